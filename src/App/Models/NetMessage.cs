@@ -1,0 +1,36 @@
+using System.IO;
+
+namespace App.Models
+{
+    /// <summary>
+    /// The base for network messages. The id is fixed at construction, while the peer can be
+    /// replaced later.
+    /// </summary>
+    public abstract class NetMessage
+    {
+        private uint id;
+        private IBinaryPacket peer;
+        public abstract bool Deserialize(System.IO.MemoryStream stream);
+    
+        public NetMessage(uint id, IBinaryPacket peer )
+        {
+            this.id = id ;
+            this.peer = peer ;
+        }
+        
+        /// <summary>
+        /// Leaves the id at 0 and the peer at null.
+        /// </summary>
+        public NetMessage(){} 
+        
+        public uint Id
+        { 
+            get { return  this.id ; } 
+        }
+        
+        public IBinaryPacket Peer
+        { 
+            get { return  this.peer ; } set { this.peer = value ; } 
+        }
+    }
+}

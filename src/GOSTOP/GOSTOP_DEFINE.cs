@@ -1,0 +1,112 @@
+using PokerLogic;
+namespace GOSTOP
+{
+	/// <summary>
+	/// The first eight events take 0 to 7; from FIRST_DDADAK the values jump to 180, so FIRST_BBUCK
+	/// is 183.
+	/// </summary>
+	internal enum EAT_EVENT
+	{
+		EAT_DDADAK,
+		EAT_JJOCK,
+		EAT_PANCLEAR,
+		EAT_BBUCK,
+		EAT_SELFBBUCK,
+		EAT_BOMB,
+		NOEAT_BBUCK,
+		NOEAT_3BBUCK,
+		FIRST_DDADAK = 180,
+		FIRST_JJOCK,
+		FIRST_PANCLEAR,
+		FIRST_BBUCK,
+		SERIES_2ND_BBUCK,
+		SERIES_3RD_BBUCK,
+		EAT_PIG,
+		MISSION_SUCCESS
+	}
+	/// <summary>
+	/// Mostly single bits, plus composites: HT_TEN_DOUBLE_PI 5 is HT_PI|HT_TEN, HT_BIDORI 80 is
+	/// HT_GODORI|HT_ALTERNATIVE_BI, HT_BICHODAN 544 is HT_CHODAN|HT_INCLUDE_BI.
+	/// </summary>
+	internal enum PAE_PROPERTY
+	{
+		HT_PI = 1,
+		HT_FIVE = 2,
+		HT_TEN = 4,
+		HT_KWANG = 8,
+		HT_TEN_DOUBLE_PI = 5,
+		HT_ALTERNATIVE_BI = 16,
+		HT_INCLUDE_BI = 32,
+		HT_GODORI = 64,
+		HT_BIDORI = 80,
+		HT_BI6DORI = 96,
+		HT_HONGDAN = 128,
+		HT_CHUNGDAN = 256,
+		HT_CHODAN = 512,
+		HT_BIDAN = 528,
+		HT_BICHODAN = 544,
+		HT_2PI = 1024,
+		HT_3PI = 2048,
+		HT_BONUS_PAE = 4096,
+		HT_PIG_EVENT = 8192,
+		HT_TAKE_PI = 16384
+	}
+	internal enum PAE_INDEX
+	{
+		MAX_GROUP = 12,
+		NANCHO_10_INDEX = 16,
+		GUKJIN_10_INDEX = 32,
+		DDONG_GROUP_INDEX = 10,
+		DDONG_PI_INDEX = 41,
+		BI_10_INDEX = 45,
+		BI_5_INDEX = 46,
+		BI_PI_INDEX = 47,
+		BI_GROUP_INDEX = 11,
+		PIG_INDEX = 24,
+		/// <summary>
+		/// At -99 it lies outside every other listed index.
+		/// </summary>
+		EMPTY_BOMB_INDEX = -99
+	}
+	internal enum THROW_TYPE
+	{
+		THROW_BONUS,
+		THROW_NOHIT,
+		THROW_HIT,
+		THROW_HIT_BBUCK,
+		THROW_HIT_SELFBBUCK,
+		THROW_2BOMB,
+		THROW_BOMB,
+		THROW_SHAKE,
+		THROW_SKIP,
+		THROW_MAX
+	}
+	internal enum UPSET_TYPE
+	{
+		UPSET_BONUS,
+		UPSET_NOHIT,
+		UPSET_HIT,
+		UPSET_HIT_BBUCK,
+		UPSET_HIT_SELFBBUCK,
+		UPSET_DDADAK,
+		UPSET_JJOCK,
+		UPSET_BBUCK,
+		UPSET_MAX
+	}
+	internal enum RESULT_TYPE
+	{
+		DRAW_NAGARI,
+		DRAW_BADAK_CHONGTONG,
+		DRAW_DOUBLE_CHONGTONG,
+		DRAW_5TIMENOEAT,
+		WIN_STOP,
+		WIN_CHONGTONG,
+		WIN_3BBUCK
+	}
+	internal enum GOSTOP_PAE_INDEX
+	{
+		HWATOO_HIDDENBACK = 53,
+		HWATOO_BOMB,
+		HWATOO_SHADOW
+	}
+}

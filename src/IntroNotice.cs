@@ -1,0 +1,79 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+using MiniJSON;
+using DrareVo.Network;
+
+/// <summary>
+/// 인트로 공지사항 관리 클래스.
+/// </summary>
+public class IntroNotice : MonoBehaviour
+{
+	[SerializeField]
+	UILabel title;
+
+	[SerializeField]
+	UILabel contents;
+
+	[SerializeField]
+	UISprite thumbnail;
+
+	[SerializeField]
+	GameObject noticeObj;
+
+	void Awake() {
+		noticeObj.SetActive(false);
+	}
+
+	void Start() {
+		if ( !PlayerPrefs.HasKey("intronotice") ) 
+			return;
+
+		string data = PlayerPrefs.GetString("intronotice");
+
+		var dict = Json.Deserialize(data) as Dictionary<string, object>;
+		if ( !dict.ContainsKey("title") ) 
+			return;
+		if ( !dict.ContainsKey("image") )
+			return;
+		if ( !dict.ContainsKey("contents") )
+			return;
+		if ( !dict.ContainsKey("enddate") )
+			return;
+
+		string t = dict["title"].ToString();
+		string c = dict["contents"].ToString();
+		string i = dict["image"].ToString();
+		string e = dict["enddate"].ToString();
+
+		if ( string.IsNullOrEmpty(t) )
+			return;
+		if ( string.IsNullOrEmpty(c) ) 
+			return;
+		if ( string.IsNullOrEmpty(i) )
+			return;
+		if ( string.IsNullOrEmpty(e) )
+			return;
+
+		var enddate = new DateTime();
+		if ( DateTime.TryParse(e, out enddate) ) {
+			enddate = enddate.ToUniversalTime();
+			if ( enddate.CompareTo(DateTime.UtcNow) <= 0 ) {
+#if UNITY_EDITOR
+				Debug.Log("intro notice enddate: " + enddate.ToString("s"));
+#endif
+				return;
+			}
+		}
+
+		title.text = t;
+		contents.text = c;
+
+		if ( thumbnail != null ) {
+			thumbnail.spriteName = i;
+			thumbnail.MarkAsChanged();
+		}
+		
+		noticeObj.SetActive(true);
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using DrareVo.Common;
+
+namespace SlotMachine.Common
+{
+	[AddComponentMenu("GALVELIO/SLOTMACHINE/Common/SlotMachinePayTableButton")]
+	public class SlotMachinePayTableButton : MonoBehaviour
+	{
+	}
+}

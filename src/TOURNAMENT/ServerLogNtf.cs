@@ -1,0 +1,32 @@
+using DrareVo;
+using App.Models;
+using DrareVo.Common;
+using CONNECTION;
+using DrareVo.Network;
+
+namespace TOURNAMENT
+{
+    /// <summary>
+    /// Receive-only server log notice on service id 10; Request sends nothing.
+    /// </summary>
+    public class ServerLogNtf : NmZalderenHandler<NCSLink, ServerLogNtf>
+    {
+        public ServerLogNtf() { }
+
+        public override void InitZalderenHandler()
+        {
+            protocol = ProtocolKind.ZALDEREN;
+            dstId = 10;
+
+            ansPayload = new ActionPacket(ActionPacket.ActionKind.ServerLogNtf, null);
+
+            serverZalderenLink = ZalbeZa<NCSLink>.Instance;
+            serverZalderenLink.RegisterAnswerHandler((ServiceId)dstId, ansPayload.Id, handlerAnswer);
+        }
+
+        public override void Request() 
+        {
+            // EMPTY
+        }
+    }
+}

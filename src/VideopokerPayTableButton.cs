@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component, used only as a marker.
+/// </summary>
+public class VideopokerPayTableButton : MonoBehaviour {
+	
+}	
