@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using GameInfo;
 using DrareVo.Common;
 using App.Models;
 

@@ -1,4 +1,3 @@
-using jaltatro;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using JOB;
 using DrareVo;
 using App.Models;
-using USER;
 
 /// <summary>
 /// 플레이어 유저 인터페이스

@@ -6,7 +6,6 @@ using System.Text.RegularExpressions;
 using System.Globalization;
 using DrareVo.Common;
 using DrareVo.Network;
-using Fugu;
 using App.Models;
 
 public static class CommonTools

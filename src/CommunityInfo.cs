@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using DrareVo.Common;
 using zalderen;
-using DrareVo.Common.UI;
 using System;
 using App.Models;
 

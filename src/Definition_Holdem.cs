@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using CardPokerBase;
 
 #region MSG_DEF
 // 방종료 및 변경 이유

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Procurios.Public;
 using DrareVo.Common;
-using com.welrabex.protocol;
 
 public partial class GalvelioConfig : ZalbeZa<GalvelioConfig>
 {

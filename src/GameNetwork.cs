@@ -194,6 +194,34 @@ public static class GameNetwork
 	}
 
 	/// <summary>
+	/// Each value goes out as an int after the tag, as in the int overloads.
+	/// </summary>
+	public static bool Send( GroupId groupID, uint tagID, object[] data )
+	{
+		using( MemoryStream stream = new MemoryStream() )
+		{
+			stream.Position	= 0;
+			MessageMarker.Write<int>( stream, (int)groupID, MessageStub.GetBytes );
+			long lengthPosition	= stream.Position;
+			stream.Position	+= sizeof(uint);
+			MessageMarker.Write<uint>( stream, tagID, MessageStub.GetBytes );
+			foreach( object data1 in data )
+				MessageMarker.Write<int>( stream, System.Convert.ToInt32( data1 ), MessageStub.GetBytes );
+			uint dataLength	= (uint)(stream.Length - (lengthPosition + sizeof(int)));
+			stream.Position	= lengthPosition;
+			MessageMarker.Write<uint>( stream, dataLength, MessageStub.GetBytes );
+			stream.Position	= 0;
+
+			return Send( stream, groupID, tagID );
+		}
+	}
+
+	public static bool Send( GroupId groupID, uint tagID, int[] data )
+	{
+		return Send( groupID, tagID, System.Array.ConvertAll( data, d => (object)d ) );
+	}
+
+	/// <summary>
 	/// 태그 추출
 	/// </summary>
 	public static uint GetTagID( MemoryStream stream )

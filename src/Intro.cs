@@ -65,6 +65,7 @@ public class Intro : MonoBehaviour
 	/// </summary>
 	IEnumerator Start()
 	{
+		SequenceLobby.Instance.Callback.AddCallback("OnJoinLobby", OnJoinLobby);
 		Invoke("ShowTimeOver", showTime);
 		introPlayer = SoundSystem.Instance.PlaySound(introSound, 0, false, false);
 

@@ -1,11 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using NmBase;
 using DrareVo.Common;
 using DrareVo.Network;
-using Packet_Online;
-using NmCommon;
-using NmNetwork.COMMAND;
 using DataPool;
 using COMMUNITY;
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using DrareVo.Network;
 using DrareVo.Common;
-using NmTracking;
-using EBC;
 
 public class RewardMissionItemInviteFB : MonoBehaviour
 {

@@ -29,3 +29,17 @@ public class AllGamePlayInfo
 	public int countNotPlaySSN;
 	public long targetReward;
 }
+/// <summary>
+/// Progress of a stepped reward mission (level, followers, gifts): count against targetCount,
+/// step current_step of max_step.
+/// </summary>
+public class RewardMissionInfo
+{
+	public bool canApply;
+	public int count;
+	public int targetCount;
+	public long targetReward;
+	public int lastApplyCount;
+	public int current_step;
+	public int max_step;
+}

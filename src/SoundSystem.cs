@@ -3,7 +3,6 @@ using UnityEngine;
 using System;
 using DrareVo.Common;
 
-using DrareVo.Common.Emulator;
 using UnityObject = UnityEngine.Object;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Arrow.Casino.Proto;
 
 /// <summary>
 /// Fills the paytable labels for the current bet, recalculated each time the panel is enabled.

@@ -2,9 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using DrareVo.Common;
 using zalderen;
-using DrareVo.Common.UI;
 using DrareVo.Network;
-using GameMenuLib;
 using System;
 using App.Models;
 

@@ -11,13 +11,7 @@ using DrareVo.Network;
 using zalderen;
 using App.Models;
 using DataPool;
-using AppleFacebook;
-using FacebookDefine;
-using CommonDefine;
 using SlotMachine.Common;
-using SlotMachine.Jackpot;
-using WMessages;
-using GameWebInfo;
 
 namespace TOURNAMENT
 {

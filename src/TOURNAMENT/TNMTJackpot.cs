@@ -1,5 +1,4 @@
 using UnityEngine;
-using Common;
 using DataPool;
 using DrareVo.Common;
 

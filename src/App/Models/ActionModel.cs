@@ -207,6 +207,11 @@ namespace App.Models
       Progress copy = new Progress(this);
       return copy;
     }
+    // The names that the game code reads; each is the field it stands for.
+    [NotOnWire] public int Zone { get { return Current; } set { Current = value; } }
+    [NotOnWire] public int mzs { get { return Current; } set { Current = value; } }
+    [NotOnWire] public long Money { get { return Total; } set { Total = value; } }
+    [NotOnWire] public long mzt { get { return Total; } set { Total = value; } }
   }
   public class ProgressHolder : System.ICloneable, IBinaryPacket
   {
@@ -289,6 +294,10 @@ namespace App.Models
       Window copy = new Window(this);
       return copy;
     }
+    // The names that the game code reads; each is the field it stands for.
+    [NotOnWire] public int ErrorType { get { return Left; } set { Left = value; } }
+    [NotOnWire] public int BankIndex { get { return Top; } set { Top = value; } }
+    [NotOnWire] public long NeedMoney { get { return Length; } set { Length = value; } }
   }
   /// <summary>
   /// The nested Window is cloned on copy, so editing the copy's Config leaves the source unchanged.
@@ -885,6 +894,9 @@ namespace App.Models
       Option copy = new Option(this);
       return copy;
     }
+    // The names that the game code reads; each is the field it stands for.
+    [NotOnWire] public int LeaderUsn { get { return Mode; } set { Mode = value; } }
+    [NotOnWire] public int PlayerBanker { get { return Level; } set { Level = value; } }
   }
   /// <summary>
   /// Four Timing values and Options are cloned, while Markers and Geometries are copied as new

@@ -12,7 +12,7 @@ namespace App.Models
 		/// <summary>
 		/// The kind becomes the message id, so for example Variant3 is sent as id 3.
 		/// </summary>
-		public ActionPacket(ActionKind kind, IBinaryPacket payload) : base((uint)kind, payload)
+		public ActionPacket(ActionKind kind, IBinaryPacket payload = null) : base((uint)kind, payload)
 		{
 		}
 
@@ -32,6 +32,18 @@ namespace App.Models
 			Variant11	= 11,
 			Variant12	= 12,
 			Variant13	= 13,
+			AddPlayerNtf	= 2200,
+			CheckTNMTChoice	= 2201,
+			GetBoard	= 2202,
+			GetBoardDetail	= 2203,
+			GetChannelList	= 2204,
+			GetCollectionBonus	= 2205,
+			GetJackpotMoney	= 2206,
+			GetMoney	= 2207,
+			PlayersList	= 2208,
+			ServerLogNtf	= 2209,
+			TNMTLobbyInfo	= 2210,
+			UpdatePlayersNtf	= 2211,
 		}
 	}
 }

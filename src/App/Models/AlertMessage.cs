@@ -6,7 +6,7 @@ namespace App.Models
     public class AlertMessage: NetMessage
     {
         public AlertMessage() { }
-        public AlertMessage(AlertLevel level, IBinaryPacket body) : base((uint)level, body) { }
+        public AlertMessage(AlertLevel level, IBinaryPacket body = null) : base((uint)level, body) { }
 
         /// <summary>
         /// The position of each member fixes its number; keep the order.
@@ -18,6 +18,9 @@ namespace App.Models
             Error,
             Critical,
             Fatal,
+            GetChannelInfo = 1800,
+            JoinLobby,
+            LeaveLobby,
         }
     }
 }

@@ -2060,12 +2060,12 @@ namespace App.Models {
         /// The kind is cast to uint and passed to the base as the packet type. For example, Slot12
         /// is sent as 12. The body is passed on as it is.
         /// </summary>
-        public SlotPacket(SlotPacket.SlotKind kind, IBinaryPacket body): 
+        public SlotPacket(SlotPacket.SlotKind kind, IBinaryPacket body = null): 
                 base((uint)kind, body) {
         }
         /// <summary>
-        /// Each member's value equals its number, from 0 to 59. Renumbering or reordering members
-        /// would change what is sent for existing kinds.
+        /// Slot0 to Slot59 equal their numbers; the named kinds follow from 2500. Renumbering or
+        /// reordering members would change what is sent for existing kinds.
         /// </summary>
         public enum SlotKind {
             Slot0 = 0,
@@ -2128,6 +2128,58 @@ namespace App.Models {
             Slot57 = 57,
             Slot58 = 58,
             Slot59 = 59,
+            COMMUNITY_DENY_FRIEND_REQ = 2500,
+            COMMUNITY_P2P_MESSAGE_DELETE_REQ = 2501,
+            COMMUNITY_P2P_MESSAGE_HISTORY_REQ = 2502,
+            COMMUNITY_P2P_MESSAGE_HISTORY_SIMPLE_REQ = 2503,
+            COMMUNITY_P2P_MESSAGE_LIST_REQ = 2504,
+            COMMUNITY_P2P_MESSAGE_SEND_REQ = 2505,
+            COMMUNITY_P2P_MESSAGE_SET_READ_REQ = 2506,
+            COMMUNITY_REGIST_FBINVITECODE_REQ = 2507,
+            COMMUNITY_REQUEST_SOMETHING_REQ = 2508,
+            COMMUNITY_REQ_ADDFRIEND = 2509,
+            COMMUNITY_REQ_CHANGEFAVORITESFRIEND = 2510,
+            COMMUNITY_REQ_CHANGENICKNAME = 2511,
+            COMMUNITY_REQ_CHANGEPROFILEIMAGE = 2512,
+            COMMUNITY_REQ_CHANNEL_USER_LIST = 2513,
+            COM_REQ_ALL_BROADCAST = 2514,
+            COM_REQ_ALL_FRIENDS = 2515,
+            COM_REQ_CHANNEL_INFO_LST = 2516,
+            COM_REQ_CHK_NOTICE = 2517,
+            COM_REQ_CONFIRM_FREQ = 2518,
+            COM_REQ_COOLTIME_BONUS = 2519,
+            COM_REQ_FB_FRIEND_INFO = 2520,
+            COM_REQ_FRIEND_COUNT = 2521,
+            COM_REQ_FRIEND_DENY = 2522,
+            COM_REQ_FRIEND_REQ_LST = 2523,
+            COM_REQ_GET_GAMEINFO = 2524,
+            COM_REQ_GET_PROFILE = 2525,
+            COM_REQ_GLOBAL_USER_CNT = 2526,
+            COM_REQ_INVITE_CODE = 2527,
+            COM_REQ_INVITE_USER = 2528,
+            COM_REQ_LEVEL_INFO_LST = 2529,
+            COM_REQ_MSG_BLOCK_UNBLOCK = 2530,
+            COM_REQ_MSG_CENTER = 2531,
+            COM_REQ_MSG_CONTENTS = 2532,
+            COM_REQ_NEW_FRIENDS = 2533,
+            COM_REQ_ONLINE_USER = 2534,
+            COM_REQ_PRESENT_INVENTORY = 2535,
+            COM_REQ_PRESENT_PICKED_UP = 2536,
+            COM_REQ_PRESENT_PICK_UP = 2537,
+            COM_REQ_REMAIN_IMPTN_CNT = 2538,
+            COM_REQ_SERVER_TIME = 2539,
+            COM_REQ_UNREAD_COUNT = 2540,
+            COM_REQ_UNREAD_COUNT_DETAIL = 2541,
+            COM_REQ_USER_BASE_INFO = 2542,
+            COM_REQ_cb_follow_bet_list = 2543,
+            NOTICE_REQ = 2544,
+            REFILL_MONEY_INFO_REQ = 2545,
+            REFILL_REQ = 2546,
+            REFRESH_MONEY_REQ = 2547,
+            REGIST_FBINVITECODE_REQ = 2548,
+            REGIST_FRIEND_INVITE_CODE_REQ = 2549,
+            REMOVE_FRIEND_REQ = 2550,
+            REQUEST_SOMETHING_REQ = 2551,
         }
     }
     

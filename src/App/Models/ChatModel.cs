@@ -58,6 +58,9 @@ namespace App.Models
       Snapshot copy = new Snapshot(this);
       return copy;
     }
+    // The names that the game code reads; each is the field it stands for.
+    [NotOnWire] public int Receiver { get { return Index; } set { Index = value; } }
+    [NotOnWire] public int Stuff { get { return Flags; } set { Flags = value; } }
   }
   /// <summary>
   /// The copy holds the same Snapshot objects, so only adding or removing items is independent
@@ -170,5 +173,7 @@ namespace App.Models
       Coordinate copy = new Coordinate(this);
       return copy;
     }
+    // The names that the game code reads; each is the field it stands for.
+    [NotOnWire] public int PlayerSeatId { get { return X; } set { X = value; } }
   }
 }

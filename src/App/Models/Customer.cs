@@ -67,5 +67,15 @@ namespace App.Models
             return clone;
         }
 
+        // The names that the handlers write; each is one of the fields above, in the same order.
+        [NotOnWire] public string Platform { get { return Company; } set { Company = value; } }
+        [NotOnWire] public int ServiceType { get { return Tier; } set { Tier = value; } }
+        [NotOnWire] public int ServiceCategory { get { return Tier; } set { Tier = value; } }
+        [NotOnWire] public string DeviceInfo { get { return Department; } set { Department = value; } }
+        [NotOnWire] public string PublicIp { get { return JobTitle; } set { JobTitle = value; } }
+        [NotOnWire] public string DeviceUniqueId { get { return Manager; } set { Manager = value; } }
+        [NotOnWire] public Dictionary<int, StringTable> SlotChannelGroup { get { return NameTables; } set { NameTables = value; } }
+        [NotOnWire] public Dictionary<int, StringTable> SlotChanGroup { get { return NameTables; } set { NameTables = value; } }
+
     }
 }

@@ -107,6 +107,11 @@ namespace App.Models
 		BonusOne = 1,
 		BonusTwo = 2,
 		BonusThree = 3,
+		SETTLEMENT_RESULT_WIN = 10,
+		SETTLEMENT_RESULT_LOSE = 11,
+		SETTLEMENT_RESULT_TIE = 12,
+		INSURANCE_RESULT_WIN = 13,
+		INSURANCE_RESULT_LOSE = 14,
 	}
 
 	public enum ViewMode : int
@@ -145,6 +150,7 @@ namespace App.Models
 		BETERROR_DONE = 6,
 		BETERROR_BUTTON = 7,
 		BETERROR_MAX = 8,
+		BETERROR_SUCCESS = BETERROR_NONE,
 	}
 
 	public enum Threshold : int
@@ -176,6 +182,9 @@ namespace App.Models
 		RetryLimitTen = 10,
 	}
 
+	/// <summary>
+	/// The names that different files give one in-room group share its value.
+	/// </summary>
 	public enum GroupId : int
 	{
 		StepZero = 0,
@@ -202,6 +211,82 @@ namespace App.Models
 		StepTwentyOne = 21,
 		StepTwentyTwo = 22,
 		StepTwentyThree = 23,
+		LNT_GALVELIO = 2,
+		GameUser = LNT_GALVELIO,
+		Room = LNT_GALVELIO,
+		COMMON = LNT_GALVELIO,
+		GROUP_SERVER = LNT_GALVELIO,
+		eSlotMachineBG = LNT_GALVELIO,
+		GameLobbyServer = LNT_GALVELIO,
+		User = LNT_GALVELIO,
+		EPG_ANTISPAM = LNT_GALVELIO,
+		SLO_02_NOMAL = LNT_GALVELIO,
+		Game = LNT_GALVELIO,
+		GAME = LNT_GALVELIO,
+		GROUP_GAME = 5,
+		BJM = GROUP_GAME,
+		IGA_C2S_REQ_BJM = GROUP_GAME,
+		GROUP_MANAGER = 6,
+		Baccarat = 7,
+		Advice = Baccarat,
+		A_CSC_ADVICE_REQ = Baccarat,
+		GF_SHORT = Baccarat,
+		mpokergame = Baccarat,
+		GID_VIDEOPOKER = 8,
+		GAME_VIDEOPOKER = GID_VIDEOPOKER,
+		GID_KENO = 9,
+		eTnmt = 10,
+		SEND_TX_ACTION = 11,
+		eCommonFG = 12,
+		GameCaroIIMessage = 17,
+		eSlotMachineFG = GameCaroIIMessage,
+		ReelPlayer = GameCaroIIMessage,
+		SlotGame = GameCaroIIMessage,
+		SLO_01_NOMAL = GameCaroIIMessage,
+		EPG_SLOT = GameCaroIIMessage,
+		SLOT = GameCaroIIMessage,
+		Reel = GameCaroIIMessage,
+		QBONUS = GameCaroIIMessage,
+		BONUS_SHOT = GameCaroIIMessage,
+		bsc2gr_sl_11 = GameCaroIIMessage,
+	}
+
+	/// <summary>
+	/// Tags of the room-common group (GroupId.LNT_GALVELIO) that GameModule reads.
+	/// </summary>
+	public enum MSG_TYPE : int
+	{
+		MT_JOIN_ROOM = 1,
+		MT_ERROR_INFO = 2,
+		MT_SIT_DOWN = 3,
+		MT_SIT_DOWN_REJECT = 4,
+		MT_LEAVE = 5,
+		MT_REGIST_EXIT = 10,
+		MT_NTF_STAND_UP_RESERVE,
+		MT_NTF_ROOMJOIN,
+		MT_NTF_ROOMEXIT,
+		MT_TIMEOUT_DISCONNECT,
+		MT_RECONN_CHANGE_NORMAL,
+		MT_REQ_BUY_INFO,
+		MT_INFORM_AUTO_BUYIN,
+		MT_NTF_FORCE_EXIT,
+		MT_NTF_MISS_MATCH_VERSION,
+		MT_NTF_UPDATE_JACKPOT_STATE,
+		MT_NTF_UPDATE_JACKPOT_TOTAL_MONEY,
+		MT_JACKPOT_BROADCAST,
+		MT_CHG_MONEY_FROM_BILLING,
+		MT_CHG_MONEY_FROM_CMS,
+		MT_CHG_NICKNAME_NTF_FROM_CMS,
+		MT_CHG_PROFILE_IMAGE_NTF_FROM_CMS,
+		MT_NTF_UPDATE_PLAYER_INFO,
+	}
+
+	/// <summary>
+	/// GameNetwork lets only GameSit through before the join, so it is the join tag.
+	/// </summary>
+	public enum GameUserMessage : int
+	{
+		GameSit = (int)MSG_TYPE.MT_JOIN_ROOM,
 	}
 
 	/// <summary>
@@ -250,6 +335,10 @@ namespace App.Models
 		GestureEight = 8,
 		GestureNine = 9,
 		GestureTen = 10,
+		BGM_SPECIAL = 11,
+		BONUS_SHOT = 12,
+		Ch1_BonusGame = 13,
+		OnPaused = 14,
 	}
 
 	public enum Emotion : int
@@ -312,6 +401,22 @@ namespace App.Models
 		PhaseSeven = 7,
 		PhaseEight = 8,
 		PhaseNine = 9,
+		Initialize = 0,
+		Entering = 1,
+		Bet = 2,
+		BetAnswer = 3,
+		Spin = 4,
+		FreeSpinStart = 5,
+		FreeSpin = 6,
+		FreeSpinResult = 7,
+		BonusGameStart = 8,
+		BonusGameResult = 9,
+		BG = 20,
+		BG_FINAL = 21,
+		BONUS_TRANSITION = 22,
+		BONUS_RESULT = 23,
+		ReelPlay = 24,
+		BGM_Basic = 25,
 	}
 
 	public enum SortOrder : int
@@ -362,10 +467,20 @@ namespace App.Models
 		VisibilityHidden = 2,
 	}
 
+	/// <summary>
+	/// The handlers' protocol names are one value, DIRECT, so every request carries src and dst.
+	/// </summary>
 	public enum ProtocolKind : int
 	{
 		ToggleOn = 1,
 		ToggleOff = 2,
+		DIRECT = 3,
+		ZALDEREN = DIRECT,
+		BINARY = DIRECT,
+		DPNETWORK = DIRECT,
+		ZALDEREN_COMMUNITY = DIRECT,
+		ZALDEREN_ConnectionMgr = DIRECT,
+		NCS = DIRECT,
 	}
 
 	public enum ServiceId : int
@@ -389,6 +504,9 @@ namespace App.Models
 		StanceTwo = 2,
 		StanceThree = 3,
 		StanceFour = 4,
+		Lobby = 1,
+		Channel = 2,
+		Room = 3,
 	}
 
 	public enum Orientation : int
@@ -440,6 +558,8 @@ namespace App.Models
 		AmountFortyNine = 49,
 		AmountFiftyOne = 51,
 		AmountNinety = 90,
+		FriendRequest = 100,
+		SnsSend = 101,
 	}
 
 	public enum SeatType : int
@@ -448,6 +568,10 @@ namespace App.Models
 		DifficultyOne = 1,
 		DifficultyTwo = 2,
 		DifficultyThree = 3,
+		SEAT_ANY = 0,
+		SEAT_LEFT = 1,
+		SEAT_RIGHT = 2,
+		Baccarat = 3,
 	}
 
 	/// <summary>
@@ -629,6 +753,11 @@ namespace App.Models
 		TNM_ERR_GETMONEY_INVALID_RANK = 12010,
 		TNM_ERR_GETCOLLECTIONBONUS_INVALID_CNT = 12011,
 		TNM_ERR_GETCOLLECTIONBONUS_GIVEMONEY_FAILED = 12012,
+		OK = SVR_SUCCESS,
+		CMS_OK = SVR_SUCCESS,
+		SUCCESS = SVR_SUCCESS,
+		Success = SVR_SUCCESS,
+		CMS_ERR_SUCCESS = SVR_SUCCESS,
 	}
 
 	public enum Availability : int

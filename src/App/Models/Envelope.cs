@@ -6,8 +6,8 @@ namespace App.Models
     public class Envelope : NetMessage
     {
         /// <summary>
-        /// Codes run from 0 to 11 in order. Inserting or reordering entries shifts every later
-        /// code.
+        /// Stage0 to Stage11 run from 0 to 11 in order; the named tags share the slot tags' values.
+        /// Inserting or reordering entries shifts every later code.
         /// </summary>
         public enum EnvelopeKind
         {
@@ -34,6 +34,11 @@ namespace App.Models
             Stage10 = Stage9 + 1,
 
             Stage11 = Stage10 + 1,
+            ReelPlayerResetReq = 1,
+            ReelPlayerBettingNtf = 3,
+            ReelPlayerSpinReq = 4,
+            ReelPlayerBonusShotReq = 5,
+            ReelPlayerBonusGameReq = 6,
         }
 
         public Envelope()
@@ -42,7 +47,7 @@ namespace App.Models
         /// <summary>
         /// The kind becomes its unsigned integer value; for example, Stage3 becomes 3.
         /// </summary>
-        public Envelope(Envelope.EnvelopeKind kind, IBinaryPacket body)
+        public Envelope(Envelope.EnvelopeKind kind, IBinaryPacket body = null)
             : base((uint)(int)kind, body)
         {}
     }

@@ -9,12 +9,12 @@ namespace App.Models
     public ExtendedRequest()
     {
     }
-    public ExtendedRequest(ExtendedRequest.ExtendedKind id, IBinaryPacket body) : base((uint) id, body)  
+    public ExtendedRequest(ExtendedRequest.ExtendedKind id, IBinaryPacket body = null) : base((uint) id, body)  
     {
     }
     /// <summary>
-    /// Contiguous codes 0 to 44; each member's number is its wire value, so keep the existing ones
-    /// fixed and add new members at the end.
+    /// Step0 to Step44 are the codes 0 to 44, the BJM tags follow from 100; each member's number is
+    /// its wire value, so keep the existing ones fixed and add new members at the end.
     /// </summary>
     public enum ExtendedKind
     {
@@ -63,6 +63,45 @@ namespace App.Models
       Step42 = 42,
       Step43 = 43,
       Step44 = 44,
+      BJM_TAG_CG_BET = 100,
+      BJM_TAG_CG_BETBUTTON = 101,
+      BJM_TAG_CG_BETDONE = 102,
+      BJM_TAG_CG_CHOICE = 103,
+      BJM_TAG_CG_PLACE = 104,
+      BJM_TAG_GC_ADVICESETTING_NTF = 105,
+      BJM_TAG_GC_ADVICE_NTF = 106,
+      BJM_TAG_GC_BETADJUST_NTF = 107,
+      BJM_TAG_GC_BETBUTTON_NTF = 108,
+      BJM_TAG_GC_BETCHIP_NTF = 109,
+      BJM_TAG_GC_DEAL = 110,
+      BJM_TAG_GC_DEALERACTION = 111,
+      BJM_TAG_GC_DEALERGUIDE = 112,
+      BJM_TAG_GC_DEALER_HIDDEN = 113,
+      BJM_TAG_GC_DEALER_ISTEN = 114,
+      BJM_TAG_GC_DEAL_MAIN = 115,
+      BJM_TAG_GC_DOUBLEDOWN = 116,
+      BJM_TAG_GC_HANDDONE = 117,
+      BJM_TAG_GC_HIT = 118,
+      BJM_TAG_GC_INSURANCE = 119,
+      BJM_TAG_GC_INSURANCE_NTF = 120,
+      BJM_TAG_GC_INVITEE_LEFT = 121,
+      BJM_TAG_GC_INVITEE_WAITS = 122,
+      BJM_TAG_GC_MISSIONGAME = 123,
+      BJM_TAG_GC_MISSIONGAME_FAIL = 124,
+      BJM_TAG_GC_MISSIONGAME_OPENREWARD_NTF = 125,
+      BJM_TAG_GC_NEXTHAND = 126,
+      BJM_TAG_GC_PLACE_ANS = 127,
+      BJM_TAG_GC_PLACE_NTF = 128,
+      BJM_TAG_GC_REBET_INFO = 129,
+      BJM_TAG_GC_RESULT_NTF = 130,
+      BJM_TAG_GC_SETTLEMENT_BET = 131,
+      BJM_TAG_GC_SETTLEMENT_INSURANCE = 132,
+      BJM_TAG_GC_SHUFFLE = 133,
+      BJM_TAG_GC_SNAPSHOT = 134,
+      BJM_TAG_GC_SPLIT = 135,
+      BJM_TAG_GC_STAND = 136,
+      BJM_TAG_GC_TABLESTUFF = 137,
+      BJM_TAG_GC_TABLESTUFFNTF = 138,
     }
   }
 }

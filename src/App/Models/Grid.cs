@@ -61,5 +61,13 @@ namespace App.Models
 			var clone = new Grid(this);
 			return clone;
 		}
+		// The names that the game code reads; each is the field it stands for.
+		[NotOnWire] public int Level { get { return Rows; } set { Rows = value; } }
+		[NotOnWire] public int nkn { get { return Rows; } set { Rows = value; } }
+		[NotOnWire] public int LevelGrade { get { return Columns; } set { Columns = value; } }
+		[NotOnWire] public int nko { get { return Columns; } set { Columns = value; } }
+		[NotOnWire] public bool LevelUpFlag { get { return IsActive; } set { IsActive = value; } }
+		[NotOnWire] public bool Changed { get { return IsActive; } set { IsActive = value; } }
+		[NotOnWire] public long LevelUpReward { get { return Duration; } set { Duration = value; } }
 	}
 }

@@ -10,7 +10,18 @@ namespace App.Models
     {
         private uint id;
         private IBinaryPacket peer;
-        public abstract bool Deserialize(System.IO.MemoryStream stream);
+        /// <summary>
+        /// Reads the peer into a fresh object of the class that AnswerTable gives for this
+        /// message class and id. Without an entry the peer is left as it is.
+        /// </summary>
+        public virtual bool Deserialize(System.IO.MemoryStream stream)
+        {
+            System.Type type = AnswerTable.Find(GetType(), id);
+            if (type == null) return false;
+            peer = (IBinaryPacket)System.Activator.CreateInstance(type);
+            peer.Serialize(stream);
+            return true;
+        }
     
         public NetMessage(uint id, IBinaryPacket peer )
         {

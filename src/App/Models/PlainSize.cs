@@ -14,6 +14,8 @@ namespace App.Models
             PlainSize clone = new PlainSize(this);
             return clone;
         }
+        [NotOnWire] public uint ssn { get { return Width; } set { Width = value; } }
+        [NotOnWire] public uint type { get { return Height; } set { Height = value; } }
 
     }
 }

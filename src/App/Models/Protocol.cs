@@ -39,7 +39,9 @@ namespace App.Models
 	public enum ToggleState
 	{
 		Off,
-		On
+		On,
+		Player = 0,
+		Banker = 1,
 	}
 	/// <summary>
 	/// None and Default both equal 0, so they compare equal and ToString may return either name;
@@ -53,7 +55,18 @@ namespace App.Models
 		Medium,
 		Large,
 		Jackpot,
-		Special
+		Special,
+		PlayerPair = 0,
+		Player = 1,
+		Tie = 2,
+		Banker = 3,
+		BankerPair = 4,
+		ALL = 5,
+		PLAYERPAIR = PlayerPair,
+		PLAYER = Player,
+		TIE = Tie,
+		BANKER = Banker,
+		BANKERPAIR = BankerPair,
 	}
 	/// <summary>
 	/// Waiting and Idle share the value 0; Running is 1.
@@ -63,7 +76,12 @@ namespace App.Models
 		Waiting,
 		Idle = 0,
 		Running,
-		Finished
+		Finished,
+		BR_FIRST = 10,
+		Betting0 = BR_FIRST,
+		Betting1 = 11,
+		BR_DONE = 12,
+		BR_MAX = 13,
 	}
 	/// <summary>
 	/// Preflop and Start share 0, so Flop is 1.
@@ -81,7 +99,24 @@ namespace App.Models
 		Betting3,
 		Betting4,
 		Betting5,
-		Betting6
+		Betting6,
+		Pass = 0,
+		Reset = 1,
+		Deal = 2,
+		Rebet = 3,
+		RebetDouble = 4,
+		Cancel = 5,
+		BB_PASS = Pass,
+		BB_RESET = Reset,
+		BB_DEAL = Deal,
+		BB_REBET = Rebet,
+		BB_DOUBLE = RebetDouble,
+		BB_UNBET_PLAYERPAIR = Cancel + (int)BonusKind.PlayerPair,
+		BB_UNBET_PLAYER = Cancel + (int)BonusKind.Player,
+		BB_UNBET_TIE = Cancel + (int)BonusKind.Tie,
+		BB_UNBET_BANKER = Cancel + (int)BonusKind.Banker,
+		BB_UNBET_BANKERPAIR = Cancel + (int)BonusKind.BankerPair,
+		BB_CHIPBET = 10,
 	}
 	public enum SeatSide
 	{
@@ -98,7 +133,15 @@ namespace App.Models
 		Zone5,
 		Zone6,
 		Zone7,
-		Zone8
+		Zone8,
+		NONE = 0,
+		MIN,
+		MAX,
+		MINUS,
+		NOMONEY,
+		NOTBETTABLE,
+		NOTCLICKABLE,
+		DONE,
 	}
 	public enum TableRole
 	{
@@ -116,7 +159,7 @@ namespace App.Models
 	}
 	public interface IBinaryPacket
 	{
-		void Deserialize(System.IO.MemoryStream ms);
-		void Serialize(System.IO.MemoryStream ms);
+		void Deserialize(System.IO.MemoryStream ms) { MessageMarker.WritePacket(this, ms); }
+		void Serialize(System.IO.MemoryStream ms) { MessageMarker.ReadPacket(this, ms); }
 	}
 }

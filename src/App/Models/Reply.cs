@@ -6,8 +6,8 @@ namespace App.Models
     public class Reply : NetMessage
     {
         /// <summary>
-        /// Codes run from 0 to 17 in order. Inserting or reordering entries shifts every later
-        /// code.
+        /// Mode0 to Mode17 run from 0 to 17 in order; the named tags share the slot tags' values.
+        /// Inserting or reordering entries shifts every later code.
         /// </summary>
         public enum ReplyKind
         {
@@ -46,6 +46,13 @@ namespace App.Models
             Mode16 = Mode15 + 1,
 
             Mode17 = Mode16 + 1,
+            DEFAULT = 0,
+            ResetReq = 1,
+            BettingNtf = 3,
+            SpinReq = 4,
+            BonusShotReq = 5,
+            BonusGameReq = 6,
+            UserInfoReq = 20,
         }
 
         public Reply()
@@ -54,7 +61,7 @@ namespace App.Models
         /// <summary>
         /// The kind becomes its unsigned integer value; for example, Mode17 becomes 17.
         /// </summary>
-        public Reply(Reply.ReplyKind kind, IBinaryPacket body)
+        public Reply(Reply.ReplyKind kind, IBinaryPacket body = null)
             : base((uint)(int)kind, body)
         {}
     }

@@ -7,7 +7,7 @@ namespace App.Models
     public class StatusMessage: NetMessage
     {
         public StatusMessage() { }
-        public StatusMessage(StatusCode code, IBinaryPacket body) : base((uint)code, body) { }
+        public StatusMessage(StatusCode code, IBinaryPacket body = null) : base((uint)code, body) { }
 
         /// <summary>
         /// Reordering or inserting members changes the numbers already in use.
@@ -25,6 +25,15 @@ namespace App.Models
             Timeout,
             Deferred,
             Unknown,
+            AddMsgCount = 1900,
+            ChangeMoney,
+            ChangedMaintenance,
+            GetChannelInfo,
+            JackpotMoney,
+            JackpotPrize,
+            JackpotState,
+            JoinLobby,
+            LeaveLobby,
         }
     }
 }

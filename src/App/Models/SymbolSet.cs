@@ -1,7 +1,7 @@
 namespace App.Models
 {
    /// <summary>
-   /// Message whose kind is one of the OutcomeKind values, 0 to 19.
+   /// Message whose kind is one of the OutcomeKind values.
    /// </summary>
    public class SymbolSet : NetMessage
    {
@@ -26,7 +26,17 @@ namespace App.Models
          Outcome16 = 16,
          Outcome17 = 17,
          Outcome18 = 18,
-         Outcome19 = 19
+         Outcome19 = 19,
+         RESET_REQ = 1,
+         ROOM_BETTING_REQ = 3,
+         SPIN_REQ = 4,
+         BONUS_SHOT_REQ = 5,
+         BonusShot = BONUS_SHOT_REQ,
+         BETTING_NTF = 20,
+         BONUS_KEEP_SHOT_REQ = 21,
+         GAME_OVER_NTF = 22,
+         INIT_BET_NTF = 23,
+         RESET_DEV_REQ = 24,
       }
 
       public SymbolSet()
@@ -37,7 +47,7 @@ namespace App.Models
       /// The enum value is passed to the base as its uint kind, so renumbering members changes what
       /// is sent.
       /// </summary>
-      public SymbolSet(SymbolSet.OutcomeKind kind, IBinaryPacket packet) : base((uint)kind, packet)
+      public SymbolSet(SymbolSet.OutcomeKind kind, IBinaryPacket packet = null) : base((uint)kind, packet)
       {
       }
    }

@@ -1027,8 +1027,8 @@ public class Archive3 : ICloneable, IBinaryPacket {
 
 public class Command : NetMessage {
     /// <summary>
-    /// The numbers run from 0 to 65 with no gaps. Each one must match the peer's table for the same
-    /// value.
+    /// Kind0 to Kind65 run from 0 to 65, the named kinds from 2400. Each one must match the peer's
+    /// table for the same value.
     /// </summary>
     public enum CommandKind {
         Kind0 = 0,
@@ -1097,6 +1097,64 @@ public class Command : NetMessage {
         Kind63 = 63,
         Kind64 = 64,
         Kind65 = 65,
+        COMMUNITY_ANS_ADDFRIEND = 2400,
+        COMMUNITY_ANS_ADDMSGCOUNT = 2401,
+        COMMUNITY_ANS_ADDNOTICE = 2402,
+        COMMUNITY_ANS_ADDP2PMESSAGE = 2403,
+        COMMUNITY_ANS_CHANGEFAVORITESFRIEND = 2404,
+        COMMUNITY_ANS_CHANGENICKNAME = 2405,
+        COMMUNITY_ANS_CHANGEPROFILEIMAGE = 2406,
+        COMMUNITY_ANS_CHANNEL_USER_LIST = 2407,
+        COMMUNITY_DENY_FRIEND_ANS = 2408,
+        COMMUNITY_P2P_MESSAGE_DELETE_ANS = 2409,
+        COMMUNITY_P2P_MESSAGE_HISTORY_ANS = 2410,
+        COMMUNITY_P2P_MESSAGE_LIST_ANS = 2411,
+        COMMUNITY_P2P_MESSAGE_SEND_ANS = 2412,
+        COMMUNITY_P2P_MESSAGE_SET_READ_ANS = 2413,
+        COMMUNITY_REGIST_FBINVITECODE_ANS = 2414,
+        COMMUNITY_REQUEST_SOMETHING_ANS = 2415,
+        COM_ANS_ALL_BROADCAST = 2416,
+        COM_ANS_ALL_FRIENDS = 2417,
+        COM_ANS_CHANNEL_INFO_LST = 2418,
+        COM_ANS_CHK_NOTICE = 2419,
+        COM_ANS_CONFIRM_FREQ = 2420,
+        COM_ANS_COOLTIME_BONUS = 2421,
+        COM_ANS_FB_FRIEND_INFO = 2422,
+        COM_ANS_FRIEND_COUNT = 2423,
+        COM_ANS_FRIEND_DENY = 2424,
+        COM_ANS_FRIEND_REQ_LST = 2425,
+        COM_ANS_GET_GAMEINFO = 2426,
+        COM_ANS_GET_PROFILE = 2427,
+        COM_ANS_GLOBAL_USER_CNT = 2428,
+        COM_ANS_INVITE_CODE = 2429,
+        COM_ANS_INVITE_USER = 2430,
+        COM_ANS_INVITE_USER_NTF = 2431,
+        COM_ANS_LEVEL_INFO_LST = 2432,
+        COM_ANS_MSG_BLOCK_UNBLOCK = 2433,
+        COM_ANS_MSG_CENTER = 2434,
+        COM_ANS_MSG_CONTENTS = 2435,
+        COM_ANS_NEW_FRIENDS = 2436,
+        COM_ANS_NOTIFY_MESSAGE = 2437,
+        COM_ANS_ONLINE_USER = 2438,
+        COM_ANS_PRESENT_INVENTORY = 2439,
+        COM_ANS_PRESENT_PICKED_UP = 2440,
+        COM_ANS_PRESENT_PICK_UP = 2441,
+        COM_ANS_REMAIN_IMPTN_CNT = 2442,
+        COM_ANS_SERVER_TIME = 2443,
+        COM_ANS_UNREAD_COUNT = 2444,
+        COM_ANS_UNREAD_COUNT_DETAIL = 2445,
+        COM_ANS_USER_BASE_INFO = 2446,
+        COM_ANS_cb_follow_bet_list = 2447,
+        NOTICE_ANS = 2448,
+        REFILL_ANS = 2449,
+        REFILL_MONEY_INFO_ANS = 2450,
+        REFRESH_MONEY_ANS = 2451,
+        REGIST_FBINVITECODE_ANS = 2452,
+        REGIST_FRIEND_INVITE_CODE_ANS = 2453,
+        REMOVE_FRIEND_ANS = 2454,
+        REQUEST_SOMETHING_ANS = 2455,
+        UPDATE_BROADCASTING_NTF = 2456,
+        UPDATE_CHANNEL_INFO_LIST_NTF = 2457,
     }
 
     public Command() {
@@ -1107,7 +1165,7 @@ public class Command : NetMessage {
     /// wire value. Renumbering a member or inserting one in the middle changes which message the
     /// other end sees. Add new kinds only after Kind65.
     /// </summary>
-    public Command(CommandKind a, IBinaryPacket b) : base((uint) a, b) {
+    public Command(CommandKind a, IBinaryPacket b = null) : base((uint) a, b) {
     }
 }
 
@@ -1278,16 +1336,20 @@ public class Alert : NetMessage {
         Kind4 = 4,
         Kind5 = 5,
         Kind6 = 6,
+        CHANNEL_REQ_JOIN = 1700,
+        CHANNEL_REQ_LEAVE = 1701,
+        CHANNEL_REQ_ROOMLIST = 1702,
+        CHANNEL_REQ_USERLIST = 1703,
     }
 
     public Alert() {
     }
 
     /// <summary>
-    /// The kind is passed to NetMessage as a uint, so only values 0 to 6 are defined here. Keep the
-    /// numbers stable and add new kinds after Kind6.
+    /// The kind is passed to NetMessage as a uint. Keep the numbers stable and add new kinds at the
+    /// end.
     /// </summary>
-    public Alert(AlertKind a, IBinaryPacket b) : base((uint) a, b) {
+    public Alert(AlertKind a, IBinaryPacket b = null) : base((uint) a, b) {
     }
 }
 

@@ -89,7 +89,7 @@ namespace App.Models
 		/// The enum is cast to uint, so Slot0 is sent as 0 and Slot15 as 15. Reordering or
 		/// inserting members changes the numbers on the wire.
 		/// </summary>
-		public SlotEntry2(SlotEntry2.SlotKind kind, IBinaryPacket packet) : base((uint)kind, packet)
+		public SlotEntry2(SlotEntry2.SlotKind kind, IBinaryPacket packet = null) : base((uint)kind, packet)
 		{
 		}
 
@@ -114,7 +114,19 @@ namespace App.Models
 			Slot12,
 			Slot13,
 			Slot14,
-			Slot15
+			Slot15,
+			CHANNEL_ANS_CHANGEMONEY = 1600,
+			CHANNEL_ANS_JACKPOTMONEY,
+			CHANNEL_ANS_JACKPOTPRIZE,
+			CHANNEL_ANS_JACKPOTSTATE,
+			CHANNEL_ANS_JOIN,
+			CHANNEL_ANS_LEAVE,
+			CHANNEL_ANS_ROOMLIST_ALL,
+			CHANNEL_ANS_ROOMLIST_DELETE,
+			CHANNEL_ANS_ROOMLIST_UPDATE,
+			CHANNEL_ANS_USERLIST_ALL,
+			CHANNEL_ANS_USERLIST_DELETE,
+			CHANNEL_ANS_USERLIST_UPDATE,
 		}
 	}
 	/// <summary>
@@ -831,7 +843,7 @@ namespace App.Models
 		/// <summary>
 		/// Mode0 through Mode9 are sent as 0 through 9, in declaration order.
 		/// </summary>
-		public ModeEntry(ModeEntry.ModeKind kind, IBinaryPacket packet) : base((uint)kind, packet)
+		public ModeEntry(ModeEntry.ModeKind kind, IBinaryPacket packet = null) : base((uint)kind, packet)
 		{
 		}
 
@@ -846,7 +858,14 @@ namespace App.Models
 			Mode6,
 			Mode7,
 			Mode8,
-			Mode9
+			Mode9,
+			CONNECTION_ALIVE_CHECK_REQ = 1000,
+			CONNECTION_CREATE_SESSION_REQ,
+			CONNECTION_FORCE_ADDRESS_SET_REQ,
+			CONNECTION_FORCE_LOBBY_ADDRESS_REQ,
+			CONNECTION_FORCE_MATCHED_ROOM_REQ,
+			CONNECTION_FORCE_ROOM_ADDRESS_REQ,
+			MatchedTNMTRoom,
 		}
 	}
 	/// <summary>
@@ -1158,7 +1177,7 @@ namespace App.Models
 		{
 		}
 
-		public KindEntry(KindEntry.KindCode kind, IBinaryPacket packet) : base((uint)kind, packet)
+		public KindEntry(KindEntry.KindCode kind, IBinaryPacket packet = null) : base((uint)kind, packet)
 		{
 		}
 
@@ -1173,7 +1192,13 @@ namespace App.Models
 			Code6,
 			Code7,
 			Code8,
-			Code9
+			Code9,
+			CONNECTION_ALIVE_CHECK_ANS = 1100,
+			CONNECTION_CREATE_SESSION_ANS,
+			CONNECTION_DISCONNECT_NTF,
+			CONNECTION_FORCE_ADDRESS_SET_ANS,
+			MatchedTNMTRoom,
+			ServerShutdown,
 		}
 	}
 	/// <summary>
@@ -1454,7 +1479,7 @@ namespace App.Models
 		{
 		}
 
-		public StateEntry(StateEntry.StateCode kind, IBinaryPacket packet) : base((uint)kind, packet)
+		public StateEntry(StateEntry.StateCode kind, IBinaryPacket packet = null) : base((uint)kind, packet)
 		{
 		}
 
@@ -1465,7 +1490,8 @@ namespace App.Models
 			State2,
 			State3,
 			State4,
-			State5
+			State5,
+			InitChannel = 1300,
 		}
 	}
 	public class TagRecord : ICloneable, IBinaryPacket
@@ -1662,7 +1688,7 @@ namespace App.Models
 		{
 		}
 
-		public PhaseEntry(PhaseEntry.PhaseCode kind, IBinaryPacket packet) : base((uint)kind, packet)
+		public PhaseEntry(PhaseEntry.PhaseCode kind, IBinaryPacket packet = null) : base((uint)kind, packet)
 		{
 		}
 
@@ -1673,7 +1699,11 @@ namespace App.Models
 			Phase2,
 			Phase3,
 			Phase4,
-			Phase5
+			Phase5,
+			InitChannel = 1200,
+			LOGIN_INIT_LOBBY_ANS,
+			LOGIN_INIT_ROOM_ANS,
+			LOGIN_MATCHED_ROOM_ANS,
 		}
 	}
 	public class TextRecord2 : ICloneable, IBinaryPacket
@@ -1978,7 +2008,7 @@ namespace App.Models
 		{
 		}
 
-		public ChannelEntry(ChannelEntry.ChannelCode kind, IBinaryPacket packet) : base((uint)kind, packet)
+		public ChannelEntry(ChannelEntry.ChannelCode kind, IBinaryPacket packet = null) : base((uint)kind, packet)
 		{
 		}
 
@@ -1987,7 +2017,8 @@ namespace App.Models
 			Channel0,
 			Channel1,
 			Channel2,
-			Channel3
+			Channel3,
+			WebCall = 1400,
 		}
 	}
 	/// <summary>
@@ -2000,7 +2031,7 @@ namespace App.Models
 		{
 		}
 
-		public LayerEntry(LayerEntry.LayerCode kind, IBinaryPacket packet) : base((uint)kind, packet)
+		public LayerEntry(LayerEntry.LayerCode kind, IBinaryPacket packet = null) : base((uint)kind, packet)
 		{
 		}
 
@@ -2009,7 +2040,8 @@ namespace App.Models
 			Layer0,
 			Layer1,
 			Layer2,
-			Layer3
+			Layer3,
+			WebCall = 1500,
 		}
 	}
 	public class ContactRecord2 : ICloneable, IBinaryPacket

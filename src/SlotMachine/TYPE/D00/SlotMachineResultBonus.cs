@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using SlotMachine;
 using SlotMachine.Common;
-using GALVELIO.RUNTIME;
 
 
 

@@ -2,11 +2,9 @@ using UnityEngine;
 
 using DrareVo.Common;
 using DrareVo.Util;
-using DrareVo.Client;
 using System;
 
 using SlotMachine.Common;
-using SlotMachine.Phase.Window;
 
 namespace SlotMachine.TYPE.G00
 {

@@ -3,7 +3,6 @@ using System.Collections;
 
 using DrareVo.Common;
 using DrareVo.Util;
-using DrareVo.Client;
 
 using System.Collections.Generic;
 

@@ -1,0 +1,198 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Makes the popups, keeps the list of open ones for the back button, and shows the loading
+/// indicator. A popup is a new object named after its class (PopupMessage, PopupConfirm, ...),
+/// placed at a layer position; it is destroyed when it closes.
+/// </summary>
+public static class PopupTools
+{
+	/// <summary>Popup positions; a smaller z is nearer to the camera.</summary>
+	public static class Layer
+	{
+		public static readonly Vector3 NORMAL = new Vector3(0f, 0f, -100f);
+		public static readonly Vector3 INGAME = new Vector3(0f, 0f, -200f);
+		public static readonly Vector3 TOP = new Vector3(0f, 0f, -300f);
+		public static readonly Vector3 TOPMOST = new Vector3(0f, 0f, -400f);
+	}
+
+	/// <summary>
+	/// The loading indicator. With a timeout above 0 and a callback, the callback runs when the
+	/// indicator is still shown after that many seconds.
+	/// </summary>
+	public class LoadingIndicator : MonoBehaviour
+	{
+		public bool Showing { get; private set; }
+		Action onTimeout;
+
+		public void Show(bool show, float timeout, Action onTimeout)
+		{
+			if (Showing != show)
+			{
+				Debug.Log("[PopupTools] loading " + (show ? "on" : "off"));
+			}
+			Showing = show;
+			this.onTimeout = onTimeout;
+			CancelInvoke("TimeOut");
+			if (show && timeout > 0f && onTimeout != null)
+			{
+				Invoke("TimeOut", timeout);
+			}
+		}
+
+		void TimeOut()
+		{
+			Show(false, 0f, null);
+			if (onTimeout != null)
+			{
+				onTimeout();
+			}
+		}
+	}
+
+	static List<GameObject> popups = new List<GameObject>();
+	static LoadingIndicator loading;
+
+	public static Vector3 GetNextLayer(Vector3 position)
+	{
+		return position + new Vector3(0f, 0f, -10f);
+	}
+
+	/// <summary>The layer in front of position, but not in front of limit.</summary>
+	public static Vector3 GetNextLayer(Vector3 position, Vector3 limit)
+	{
+		Vector3 next = GetNextLayer(position);
+		return next.z < limit.z ? limit : next;
+	}
+
+	public static void Register(GameObject popup)
+	{
+		popups.Remove(popup);
+		popups.Add(popup);
+	}
+
+	public static bool Unregister(GameObject popup)
+	{
+		return popups.Remove(popup);
+	}
+
+	/// <summary>The back button closes the popup opened last; false when none is open.</summary>
+	public static bool OnBackButton()
+	{
+		popups.RemoveAll(popup => popup == null);
+		if (popups.Count == 0)
+		{
+			return false;
+		}
+		popups[popups.Count - 1].SendMessage("OnClose", SendMessageOptions.DontRequireReceiver);
+		return true;
+	}
+
+	public static void ShowLoading(bool show = true, float timeout = 0f, Action onTimeout = null)
+	{
+		if (loading == null)
+		{
+			GameObject obj = new GameObject("PopupLoading");
+			UnityEngine.Object.DontDestroyOnLoad(obj);
+			loading = obj.AddComponent<LoadingIndicator>();
+		}
+		loading.Show(show, timeout, onTimeout);
+	}
+
+	static T Create<T>(Vector3 position) where T : Component
+	{
+		GameObject obj = new GameObject(typeof(T).Name);
+		obj.transform.localPosition = position;
+		return obj.AddComponent<T>();
+	}
+
+	static T CreateMessage<T>(Vector3 position, string message, float time, string buttonText, Action onClose) where T : PopupMessage
+	{
+		T popup = Create<T>(position);
+		popup.cachedPopup = false;
+		popup.SetMessage(message, time, buttonText, onClose);
+		return popup;
+	}
+
+	public static PopupMessage CreateMessagePopup(string message, float time = 0f, Action onClose = null)
+	{
+		return CreateMessage<PopupMessage>(Layer.TOP, message, time, string.Empty, onClose);
+	}
+
+	public static PopupMessage CreateMessagePopup(string message, float time, string buttonText, Action onClose)
+	{
+		return CreateMessage<PopupMessage>(Layer.TOP, message, time, buttonText, onClose);
+	}
+
+	public static PopupDisconnected CreateDisconnectedPopup(Vector3 position)
+	{
+		PopupDisconnected popup = Create<PopupDisconnected>(position);
+		popup.cachedPopup = false;
+		popup.Show();
+		return popup;
+	}
+
+	public static void CreateServerErrorPopup()
+	{
+		CreateMessagePopup(SettingSystem.Instance.Localize("Popup.ServerError"), 5f);
+	}
+
+	public static PopupFBFanPageReward CreateFBFanPageRewardGet()
+	{
+		return CreateMessage<PopupFBFanPageReward>(Layer.TOP, SettingSystem.Instance.Localize("Popup.FBFanPageReward.Get"), 0f, string.Empty, null);
+	}
+
+	public static PopupFBFanPageReward CreateFBFanPageRewardDupe()
+	{
+		return CreateMessage<PopupFBFanPageReward>(Layer.TOP, SettingSystem.Instance.Localize("Popup.FBFanPageReward.Dupe"), 0f, string.Empty, null);
+	}
+
+	public static PopupFBFanPageReward CreateFBFanPageRewardExpire()
+	{
+		return CreateMessage<PopupFBFanPageReward>(Layer.TOP, SettingSystem.Instance.Localize("Popup.FBFanPageReward.Expire"), 0f, string.Empty, null);
+	}
+
+	public static PopupConfirm CreateConfirmPopup(Vector3 position, string message, Action<bool> onResult)
+	{
+		return CreateConfirmPopup(position, message, SettingSystem.Instance.Localize("Popup.OK"), SettingSystem.Instance.Localize("Popup.Cancel"), onResult);
+	}
+
+	public static PopupConfirm CreateConfirmPopup(Vector3 position, string message, string okText, string cancelText, Action<bool> onResult)
+	{
+		PopupConfirm popup = Create<PopupConfirm>(position);
+		popup.SetMessage(message, okText, cancelText, onResult);
+		return popup;
+	}
+
+	/// <summary>Asks to leave the game; yes quits the application.</summary>
+	public static PopupConfirm CreateExitGamePopup(Vector3 position)
+	{
+		return CreateConfirmPopup(position, SettingSystem.Instance.Localize("Popup.ExitGame"), (exit) =>
+		{
+			if (exit)
+			{
+				Application.Quit();
+			}
+		});
+	}
+
+	public static PopupAlreadySignedUp CreateAlreadySignedUpPopup(Vector3 position, Action<bool> onResult)
+	{
+		PopupAlreadySignedUp popup = Create<PopupAlreadySignedUp>(position);
+		popup.SetMessage(SettingSystem.Instance.Localize("Popup.AlreadySignedUp"), SettingSystem.Instance.Localize("Popup.Login"), SettingSystem.Instance.Localize("Popup.Cancel"), onResult);
+		return popup;
+	}
+
+	/// <summary>Opens the web page in the (kept) web view popup; the address goes to the log.</summary>
+	public static PopupWebview CreateWebPopup(Vector3 position, string url, int width, int height, Action<string> onClickLink)
+	{
+		Debug.Log("[PopupWebview] " + url);
+		PopupWebview popup = PopupBase<PopupWebview>.Instance;
+		popup.transform.localPosition = position;
+		popup.Visible(true);
+		popup.Initialize(url, 0, 0, width, height, onClickLink);
+		return popup;
+	}
+}
