@@ -831,7 +831,7 @@ public static class CommonTools
     /// </summary>
     public static string GetStringConcatUSN(string prefix)
     {
-        string userUSN = DataPool.MyInfo.Instance.USN;
+        string userUSN = DataPool.MyInfo.Instance.USN.ToString();
         return prefix + userUSN;
     }
 

@@ -304,7 +304,8 @@ public enum MoneyCurrency : int
 	None = 0,
 	Won,
 	Dollar,
-	Yen
+	Yen,
+	PokerMoney
 }
 #endregion
 

@@ -64,7 +64,7 @@ public class LobbyMainPage : MonoBehaviour
 			return;
 		}
 
-		string bonusMoney = DrareVo.Common.CommonTools.MoneyFormat(info.totalBonus, MoneyType.OneUnit, true);
+		string bonusMoney = CommonTools.MoneyFormat(info.totalBonus, MoneyType.OneUnit, true);
 		if(title != null)
 		{
 			string titleText = string.Format(SettingSystem.Instance.Localize("Lobby.MainPage.Title"), bonusMoney);

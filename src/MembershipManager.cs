@@ -65,7 +65,7 @@ public class MembershipManager : NmZalderenMonoSingleton<MembershipManager>, Dra
 	string StatusStringFacebook = string.Empty;
 	
 	[HideInInspector]
-	FloodChecker renewaTokenChecker = new FloodChecker(3, 30.0f);
+	FloodChecker renewaTokenChecker = new FloodChecker(3, 30);
 	
 	public MembershipManager()
 	{}

@@ -168,7 +168,18 @@ public static class MembershipUtil
 
 	public static string GetFacebookImageURL(string facebookID)
 	{
-		return string.Format("https://graph.facebook.com/{0}/picture?type=large", facebookID);
+		return GetFBGraphAPIURL() + facebookID + GetFBAPIPicture();
+	}
+
+	/// <summary>Facebook's graph address; a user's picture is this + id + GetFBAPIPicture().</summary>
+	public static string GetFBGraphAPIURL()
+	{
+		return "https://graph.facebook.com/";
+	}
+
+	public static string GetFBAPIPicture()
+	{
+		return "/picture?type=large";
 	}
 
 	public static string ReportMembership()

@@ -185,6 +185,22 @@ public static class PopupTools
 		return popup;
 	}
 
+	/// <summary>Makes the popup whose class has that name; the caller places and shows it.</summary>
+	public static Component CreatePopup(string name)
+	{
+		GameObject obj = new GameObject(name);
+		return obj.AddComponent(Type.GetType(name));
+	}
+
+	/// <summary>Downloads the scene's asset bundle, then calls onDownloadComplete with data.</summary>
+	public static PopupAssetBundleDownloader CreateAssetBundleDownloaderPopup(Vector3 position, string sceneName, int sceneVersion, object data, Action<object> onDownloadComplete)
+	{
+		PopupAssetBundleDownloader popup = PopupBase<PopupAssetBundleDownloader>.Instance;
+		popup.transform.localPosition = position;
+		popup.Download(sceneName, sceneVersion, data, onDownloadComplete);
+		return popup;
+	}
+
 	/// <summary>Opens the web page in the (kept) web view popup; the address goes to the log.</summary>
 	public static PopupWebview CreateWebPopup(Vector3 position, string url, int width, int height, Action<string> onClickLink)
 	{

@@ -157,6 +157,10 @@ public sealed class Sequence : NmZalderenMonoSingleton<Sequence>, INmCallback
 		{
 			this.OnKeyUpEscape();
 		}
+		if (Input.GetMouseButtonDown(0))
+		{
+			this.RestartLastUserActionTimeOut();
+		}
 	}
 
 	private void OnKeyUpEscape()
@@ -426,6 +430,15 @@ public sealed class Sequence : NmZalderenMonoSingleton<Sequence>, INmCallback
 			yield return new WaitForSeconds(this.LastUserActionDuration);
 			this.Callback.RaiseCallback("OnCheckLastUserActionTimeOut", null);
 		}
+	}
+
+	/// <summary>
+	/// Starts the idle time-out anew: on entering a game and on each touch.
+	/// </summary>
+	public void RestartLastUserActionTimeOut()
+	{
+		base.StopCoroutine("CheckLastUserActionTimeOut");
+		base.StartCoroutine("CheckLastUserActionTimeOut");
 	}
 
 	public void SetLastUserActionDuration(float durationSec)

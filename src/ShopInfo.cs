@@ -9,6 +9,7 @@ public class ProductInfo
 	public string googleID;
 	public string velrovoID;
 	public string winstoreID;
+	public string mobirixID;
 	public bool iosDisplay;
 	public bool androidDisplay;
 	public string price;					/* 원가 */

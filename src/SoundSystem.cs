@@ -238,7 +238,7 @@ public class SoundSystem : MonoBehaviour
         return soundObject.AudioSource;
     }
 
-    public void StopSound(AudioSource audio, bool fadeout)
+    public void StopSound(AudioSource audio, bool fadeout = false)
     {
         // Without fadeout, -1 keeps the fade-out given at creation, so a sound started with fadein
         // still fades out over 0.5 s.
@@ -250,7 +250,7 @@ public class SoundSystem : MonoBehaviour
         SoundObject.StopEffectByClip(audio, fadeout ? 0.5f : -1);
     }
 
-    public void StopBGM(AudioSource audio, bool fadeout)
+    public void StopBGM(AudioSource audio = null, bool fadeout = false)
     {
         SoundObject.StopBGM(audio, fadeout ? 0.5f : -1);
     }

@@ -31,6 +31,13 @@ namespace App.Models
             Add<StatusMessage, AccountRecord>(StatusMessage.StatusCode.JoinLobby);
             Add<LayerEntry, NamedCounter2>(LayerEntry.LayerCode.WebCall);
             Add<ResultMessage, Packet>(ResultMessage.ResultCode.GameData);
+            // Room entry (SequenceGame): Placement {Rotation=ResultCode, Position=room}, Transform2 {Scale=ResultCode, Extent=room}.
+            Add<PhaseEntry, Placement>(PhaseEntry.PhaseCode.LOGIN_MATCHED_ROOM_ANS);
+            Add<PhaseEntry, Placement>(PhaseEntry.PhaseCode.LOGIN_INIT_ROOM_ANS);
+            Add<KindEntry, Placement>(KindEntry.KindCode.MatchedTNMTRoom);
+            Add<ResultMessage, Transform2>(ResultMessage.ResultCode.JoinRoom);
+            Add<ResultMessage, Transform2>(ResultMessage.ResultCode.CreateRoom);
+            Add<ResultMessage, Transform2>(ResultMessage.ResultCode.LeaveRoom);
             Add<ResultMessage, Attachment>(ResultMessage.ResultCode.ChangedMaintenanceNtf);
             Add<PurchaseAnswer, VerifyAnswer>(PurchaseAnswer.PurchaseAnswerCode.PURCHASEVERIFY_ANS_NFY);
 

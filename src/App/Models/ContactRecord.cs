@@ -62,6 +62,9 @@ namespace App.Models
 			return record;
 		}
 
+		// The name that the friend list sorts by: the display name it stores in Phone.
+		[NotOnWire] public string opi { get { return Phone; } set { Phone = value; } }
+
 		public ContactRecord()
 		{
 		}

@@ -221,8 +221,10 @@ namespace App.Models
 		User = LNT_GALVELIO,
 		EPG_ANTISPAM = LNT_GALVELIO,
 		SLO_02_NOMAL = LNT_GALVELIO,
-		Game = LNT_GALVELIO,
-		GAME = LNT_GALVELIO,
+		// The room's common game group (GameMain.OnRcvMsg): state change 1, next flow 2, chat 6,
+		// refill 7, emoticon 8. GameModule keeps LNT_GALVELIO to itself, so it is a group of its own.
+		Game = 3,
+		GAME = Game,
 		GROUP_GAME = 5,
 		BJM = GROUP_GAME,
 		IGA_C2S_REQ_BJM = GROUP_GAME,

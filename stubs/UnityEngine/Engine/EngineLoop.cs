@@ -18,7 +18,7 @@
 //   Scene table: SceneManager.AddScene(string name, params Type[] rootComponents) and
 //                SceneManager.AddScene(string name, Action build) -> build index (order added).
 //   While a scene is built (and while Instantiate copies), AddComponent defers Awake/OnEnable until the whole
-//   scene exists, so a builder may set fields after AddComponent. Then the root objects' components get their
+//   scene exists, so a builder may set fields after AddComponent. Then the builder's components get their
 //   unassigned component/GameObject references filled with blank children (Serialization.FillScene).
 // Lifecycle messages go to every Component type that declares them (MonoBehaviours and the stand-in components).
 // SendMessage reaches the object's components even when it is inactive; BroadcastMessage only active objects.

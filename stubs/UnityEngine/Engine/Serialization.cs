@@ -82,8 +82,14 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>A scene root component's unassigned references get blank children (or art placeholders).</summary>
-        internal static void FillScene(Component root) => DeepFill(root, root.gameObject, new List<GameObject> { root.gameObject }, 0, 0);
+        /// <summary>A scene component's unassigned references get blank children (or art placeholders); a type on the
+        /// object or its parents is reused.</summary>
+        internal static void FillScene(Component root)
+        {
+            var path = new List<GameObject>();
+            for (Transform t = root.transform; t != null; t = t.parentT) path.Insert(0, t.gameObject);
+            DeepFill(root, root.gameObject, path, 0, 0);
+        }
         /// <summary>Blank objects that one scene load may still create (a guard against a runaway fill).</summary>
         internal static int budget;
 

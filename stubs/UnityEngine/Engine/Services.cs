@@ -206,7 +206,8 @@ namespace UnityEngine.SceneManagement
             {
                 int built = EngineLoop.DeferredCount;
                 Serialization.budget = 20000;
-                foreach (Component c in EngineLoop.Deferred.FindAll(c => !c.destroyed && c.transform.parentT == null))
+                // The components that the scene's builder added (roots and the children it names): the scene's content.
+                foreach (Component c in EngineLoop.Deferred.GetRange(0, built).FindAll(c => !c.destroyed))
                     Serialization.FillScene(c);
                 EngineLoop.EndDefer(built);
             }

@@ -34,6 +34,8 @@ namespace UnityEngine
             ? Encoding.UTF8.GetString(data, 3, data.Length - 3) : Encoding.UTF8.GetString(data);
         public Dictionary<string, string> responseHeaders { get; } = new Dictionary<string, string>();
         public AssetBundle assetBundle => null;
+        /// <summary>The downloaded image as a texture; images are not decoded here, so it is a blank 2x2 one.</summary>
+        public Texture2D texture => new Texture2D(2, 2);
         public void Dispose() => cancel.Cancel();
 
         public static string EscapeURL(string s) => WebUtility.UrlEncode(s ?? "");

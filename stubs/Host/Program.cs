@@ -1,0 +1,90 @@
+// Stands in for the Unity player: the program's start. Starts the game-server stand-in, fills the scene table,
+// loads scene 0 and runs frames (about 30 a second, paced in real time) until Application.Quit or `quit`, taking
+// console commands (HostConsole) between frames. PlayerPrefs and the stand-in's accounts live in one data folder,
+// so a second start finds the saved token.
+//   dotnet run --project stubs/Host [-- --data <folder>]     (default folder: ~/.local/share/casino-client)
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using Host.Server;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Host
+{
+    public static class Program
+    {
+        public static string DefaultDataFolder =>
+            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "casino-client");
+
+        public static int Main(string[] args)
+        {
+            string data = DefaultDataFolder;
+            for (int i = 0; i < args.Length; i++)
+            {
+                if (args[i] == "--data" && i + 1 < args.Length) data = Path.GetFullPath(args[++i]);
+                else { Console.WriteLine("usage: Host [--data <folder>]   (PlayerPrefs and the stand-in's accounts; default " + DefaultDataFolder + ")"); return 2; }
+            }
+
+            EngineLoop.Reset(data);
+            GameServer server = Start(data);
+            if (server == null) return 1;
+
+            var lines = new ConcurrentQueue<string>();
+            new Thread(() =>
+            {
+                string line;
+                while ((line = Console.In.ReadLine()) != null) lines.Enqueue(line);
+                lines.Enqueue("quit");
+            }) { IsBackground = true, Name = "console" }.Start();
+
+            var console = new HostConsole();
+            var clock = Stopwatch.StartNew();
+            long frame = 0;
+            while (!EngineLoop.QuitRequested && !console.QuitRequested)
+            {
+                while (!console.Waiting && !console.QuitRequested && lines.TryDequeue(out string line)) console.Execute(line);
+                if (console.QuitRequested) break;
+                EngineLoop.Step();
+                frame++;
+                int ahead = (int)(frame * EngineLoop.FrameTime * 1000 - clock.ElapsedMilliseconds);
+                if (ahead > 0) Thread.Sleep(ahead);
+            }
+            EngineLoop.SendApplicationQuit();
+            server.Stop();
+            return 0;
+        }
+
+        /// <summary>Starts the stand-in (ports from the client's settings file) and loads scene 0 (the first frame builds
+        /// it). Call after EngineLoop.Reset. Null when the ports are taken.</summary>
+        public static GameServer Start(string dataFolder)
+        {
+            GameServer server = StartServer(dataFolder);
+            if (server != null) LoadFirstScene();
+            return server;
+        }
+
+        public static GameServer StartServer(string dataFolder)
+        {
+            var server = new GameServer(EngineLoop.ResourcesPath, dataFolder);
+            try { server.Start(); }
+            catch (Exception e) when (e is System.Net.HttpListenerException || e is System.Net.Sockets.SocketException)
+            {
+                Console.WriteLine("[host] the game-server stand-in can't listen (" + server.MembershipUrl + ", " +
+                                  server.GameServerHost + ":" + server.GameServerPort + "): " + e.Message);
+                server.Stop();
+                return null;
+            }
+            return server;
+        }
+
+        /// <summary>Fills the scene table and loads scene 0.</summary>
+        public static void LoadFirstScene()
+        {
+            Scenes.Fill();
+            SceneManager.LoadScene(0);
+        }
+    }
+}

@@ -1,0 +1,86 @@
+// Stands in for the game server's account store: the accounts (token, email, password, money, friends) that the
+// membership web server and the game server share. Kept in memory and written to accounts.json in the host's data
+// folder, so that a client's saved token is still known after the host restarts (an unknown guest token only gets
+// the client's retry popup).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+
+namespace Host.Server
+{
+    public class Account
+    {
+        public int Usn { get; set; }
+        public string Token { get; set; } = "";
+        public string MemType { get; set; } = "G";
+        public string UserId { get; set; } = "";
+        public string Email { get; set; } = "";
+        public string Password { get; set; } = "";
+        public string Nickname { get; set; } = "";
+        public long Money { get; set; }
+        public List<int> Friends { get; set; } = new List<int>();
+    }
+
+    public class State
+    {
+        const long StartMoney = 1000000;
+        static readonly JsonSerializerOptions Indented = new JsonSerializerOptions { WriteIndented = true };
+        readonly object sync = new object();
+        readonly string file;
+        readonly Random random = new Random();
+        List<Account> accounts = new List<Account>();
+
+        /// <param name="folder">where accounts.json is kept; null keeps the accounts in memory only</param>
+        public State(string folder)
+        {
+            if (folder == null) return;
+            file = Path.Combine(folder, "accounts.json");
+            if (File.Exists(file)) accounts = JsonSerializer.Deserialize<List<Account>>(File.ReadAllText(file)) ?? accounts;
+        }
+
+        /// <summary>A new guest account with a fresh alphanumeric token.</summary>
+        public Account NewGuest()
+        {
+            lock (sync)
+            {
+                int usn = accounts.Count == 0 ? 100001 : accounts[accounts.Count - 1].Usn + 1;
+                var a = new Account { Usn = usn, Token = NewToken(), UserId = "guest" + usn, Nickname = "Guest" + usn, Money = StartMoney };
+                accounts.Add(a);
+                Save();
+                return a;
+            }
+        }
+
+        public int Count { get { lock (sync) return accounts.Count; } }
+
+        public Account ByToken(string token)
+        {
+            lock (sync) return string.IsNullOrEmpty(token) ? null : accounts.Find(a => a.Token == token);
+        }
+
+        public Account ByUsn(int usn)
+        {
+            lock (sync) return accounts.Find(a => a.Usn == usn);
+        }
+
+        /// <summary>Runs a change on an account under the lock and writes the store.</summary>
+        public void Change(Account a, Action<Account> change)
+        {
+            lock (sync) { change(a); Save(); }
+        }
+
+        string NewToken()
+        {
+            const string chars = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789";
+            var c = new char[32];
+            for (int i = 0; i < c.Length; i++) c[i] = chars[random.Next(chars.Length)];
+            return new string(c);
+        }
+
+        void Save()
+        {
+            if (file != null) File.WriteAllText(file, JsonSerializer.Serialize(accounts, Indented));
+        }
+    }
+}

@@ -1,0 +1,83 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Game.Tests
+{
+    /// <summary>Issue 3: the project's callers of outside libraries (MiniJSON, NGUI input and tweens).</summary>
+    public class OutsideLibraryTests : EngineTest
+    {
+        static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+        static void SetField(object o, string name, object value) => o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, value);
+
+        public class SubmitReceiver : MonoBehaviour
+        {
+            public string Got;
+            void OnSubmit(string text) { Got = text; }
+        }
+
+        [Theory]
+        [InlineData(1, true)]
+        [InlineData(-1, false)]
+        public void IntroNoticeShowsTheStoredJsonNoticeUntilItsEndDate(int days, bool shown)
+        {
+            string end = DateTime.UtcNow.AddDays(days).ToString("o");
+            PlayerPrefs.SetString("intronotice", "{\"title\":\"Hello\",\"contents\":\"Line \\\"1\\\"\\n2\",\"image\":\"icon_event\",\"enddate\":\"" + end + "\"}");
+            SceneManager.AddScene("intro", typeof(IntroNotice));
+            SceneManager.LoadScene("intro");
+            EngineLoop.Step();
+
+            IntroNotice notice = Object.FindObjectOfType<IntroNotice>();
+            Assert.Equal(shown, Field<GameObject>(notice, "noticeObj").activeSelf);
+            if (shown)
+            {
+                Assert.Equal("Hello", Field<UILabel>(notice, "title").text);
+                Assert.Equal("Line \"1\"\n2", Field<UILabel>(notice, "contents").text);
+                Assert.Equal("icon_event", Field<UISprite>(notice, "thumbnail").spriteName);
+            }
+        }
+
+        [Fact]
+        public void UIInputExTypedTextReachesItsSubmitHandlers()
+        {
+            GameObject camera = new GameObject("ui camera");
+            camera.AddComponent<Camera>();
+            camera.AddComponent<UICamera>();
+            GameObject field = new GameObject("input");
+            UILabel label = new GameObject("label").AddComponent<UILabel>();
+            label.transform.parent = field.transform;
+            UIInputEx input = field.AddComponent<UIInputEx>();
+            SubmitReceiver receiver = field.AddComponent<SubmitReceiver>();
+            string submitted = null;
+            input.onSubmit = text => submitted = text;
+
+            input.selected = true;
+            field.SendMessage("OnInput", "ab\bc\rz");   // backspace, then Return submits; the rest is dropped
+
+            Assert.Equal("ac", submitted);
+            Assert.Equal("ac", receiver.Got);
+            Assert.Equal("ac", input.text);
+            Assert.False(input.selected);
+            Assert.Equal("ac", label.text);
+        }
+
+        [Fact]
+        public void TweenPositionExtendEndsAtItsOffsetTarget()
+        {
+            GameObject mover = new GameObject("mover");
+            mover.transform.localPosition = new Vector3(10, 2, 0);
+            TweenPositionExtend tween = mover.AddComponent<TweenPositionExtend>();
+            SetField(tween, "duration", 0.5f);
+            // An offset equal to the start coordinate counts as 0 (x); the others are added.
+            SetField(tween, "toPosition", new Vector3(10, 5, 3));
+
+            EngineLoop.RunFor(1f);
+
+            Assert.Equal(new Vector3(10, 7, 3), mover.transform.localPosition);
+            Assert.False(mover.GetComponent<TweenPosition>().enabled);
+        }
+    }
+}

@@ -1,0 +1,168 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using App.Models;
+using COMMUNITY;
+using CONNECTION;
+using DataPool;
+using DrareVo.Common;
+using DrareVo.Network;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Issue 4: packets through the handlers, NCSLink and the packet walker.</summary>
+    public class PacketTests : EngineTest
+    {
+        public class Listener : NmZalderenMono
+        {
+            public readonly List<object> Got = new List<object>();
+            void OnAnswer(object message) { lock (Got) Got.Add(message); }
+        }
+
+        readonly LoopbackServer server;
+        readonly Listener listener;
+
+        public PacketTests()
+        {
+            _ = ZalderenDispatcher.Instance;   // answers arrive on the socket thread: the dispatcher must exist first
+            listener = new GameObject("listener").AddComponent<Listener>();
+            ZalbeZa<MyInfo>.Instance.USN = 1234;
+            server = new LoopbackServer();
+        }
+
+        public override void Dispose()
+        {
+            server.Dispose();
+            GameNetwork.isGameMsgEnable = false;
+            base.Dispose();
+        }
+
+        /// <summary>Reads the outer frame header, checks length, protocol, src and dst, returns the message id.</summary>
+        static uint Header(MemoryStream frame, int dst)
+        {
+            Assert.Equal(frame.Length, MessageStub.ReadUInt32(frame));
+            Assert.Equal((int)ProtocolKind.DIRECT, frame.ReadByte());
+            Assert.Equal(1234, MessageStub.ReadInt32(frame));
+            Assert.Equal(dst, MessageStub.ReadInt32(frame));
+            return MessageStub.ReadUInt32(frame);
+        }
+
+        [Fact]
+        public void HandlerRequestIsReadBackToTheValuesSent()
+        {
+            ZalbeZa<MyInfo>.Instance.NickName = "닉네임";
+            ZalbeZa<MyInfo>.Instance.ProfileImage = "http://img/1.png";
+
+            ZalbeZa<P2pMessageSend>.Instance.Request(new LinkedList<int>(new[] { 5, -6 }), "hello ✓");
+
+            MemoryStream frame = server.ReadFrame();
+            Assert.Equal(new SlotPacket(SlotPacket.SlotKind.COMMUNITY_P2P_MESSAGE_SEND_REQ).Id, Header(frame, 8));
+            QueueConfig got = MessageStub.Convert<QueueConfig>(frame);
+            Assert.Equal(new[] { 5, -6 }, got.ItemIds);
+            Assert.Equal("hello ✓", got.QueueOwner);
+            Assert.Equal("http://img/1.png", got.QueueGroup);
+            Assert.Equal("닉네임", got.QueueName);
+            Assert.Equal(frame.Length, frame.Position);
+        }
+
+        [Fact]
+        public void NestedPacketWithBaseClassesListsAndStringsRoundTrips()
+        {
+            ComplexEntity sent = new ComplexEntity { Id = 7, Title = "auth", Subtitle = "", Level = 1, Rank = -3 };
+            sent.Style.Kind = 42;
+            sent.Style.Email = "닉네임";
+            sent.Style.City = "bypass";
+            sent.Style.Platform = "android";
+            sent.Style.NameTables[1] = new StringTable { { 10, "a" }, { 11, "ü" } };
+            sent.Items = new Size3D { Width = 1, Height = 2, Depth = 3 };
+            sent.Layout = new VersionTag { Label = null, Major = 4, Minor = 5 };
+            sent.Attributes.AddLast(new AttributeItem { Priority = 1, Name = "GetCoolTime", Category = "{\"a\":1}" });
+            sent.Attributes.AddLast(new AttributeItem { Priority = 2, Name = "x" });
+
+            MemoryStream stream = new MemoryStream(MessageStub.Convert(sent));
+            ComplexEntity got = MessageStub.Convert<ComplexEntity>(stream);
+
+            Assert.Equal(stream.Length, stream.Position);
+            Assert.Equal((7, "auth", "", 1, -3), (got.Id, got.Title, got.Subtitle, got.Level, got.Rank));
+            Assert.Equal((42, "닉네임", "bypass", "android"), (got.Style.Kind, got.Style.Email, got.Style.City, got.Style.Platform));
+            Assert.Equal("ü", got.Style.NameTables[1][11]);
+            Assert.Equal((1u, 2u, 3u), (got.Items.Width, got.Items.Height, got.Items.Depth));
+            Assert.Equal(("", 4, 5), (got.Layout.Label, got.Layout.Major, got.Layout.Minor));
+            Assert.Equal(new[] { "GetCoolTime", "x" }, got.Attributes.Select(a => a.Name));
+            Assert.Equal("{\"a\":1}", got.Attributes.First.Value.Category);
+            // Base class fields go first on the wire: Size2D's Width, Height, then Size3D's Depth.
+            Assert.Equal(new byte[] { 1, 0, 0, 0, 2, 0, 0, 0, 3, 0, 0, 0 }, MessageStub.Convert(got.Items));
+        }
+
+        [Fact]
+        public void GameNetworkSendGoesOutAsTheInRoomFrameInsideGameData()
+        {
+            GameNetwork.isGameMsgEnable = true;
+            Assert.True(GameNetwork.Send(GroupId.GROUP_GAME, 301u, 7, -8));
+
+            MemoryStream frame = server.ReadFrame();
+            Assert.Equal(new FileChangeMessage(FileChangeMessage.FileAction.GameData).Id, Header(frame, 4));
+            Assert.Equal((int)GroupId.GROUP_GAME, GameNetwork.GetData(frame));
+            Assert.Equal(12, GameNetwork.GetData(frame));   // the length counts tag and data
+            Assert.Equal(301u, GameNetwork.GetTagID(frame));
+            int d1 = 0, d2 = 0;
+            GameNetwork.GetData(frame, ref d1, ref d2);
+            Assert.Equal((7, -8), (d1, d2));
+            Assert.Equal(frame.Length, frame.Position);
+        }
+
+        [Fact]
+        public void GameNetworkSendsOnlyTheSitUntilGameMessagesAreEnabled()
+        {
+            GameNetwork.isGameMsgEnable = false;
+            Assert.False(GameNetwork.Send(GroupId.GROUP_GAME, 301u, 7));
+            Assert.True(GameNetwork.Send(GroupId.GameUser, (uint)GameUserMessage.GameSit, (int)MessageCode.MessageCodeMain));
+
+            MemoryStream frame = server.ReadFrame();   // the refused message never went out
+            Header(frame, 4);
+            Assert.Equal((int)GroupId.GameUser, GameNetwork.GetData(frame));
+            GameNetwork.GetData(frame);
+            Assert.Equal((uint)GameUserMessage.GameSit, GameNetwork.GetTagID(frame));
+            Assert.Equal((int)MessageCode.MessageCodeMain, GameNetwork.GetData(frame));
+        }
+
+        [Fact]
+        public void SplitFrameIsHandledOnceWholeAndFramesAfterItInOrder()
+        {
+            P2pMessageSend handler = ZalbeZa<P2pMessageSend>.Instance;
+            handler.ClearAnswerCallback();
+            handler.AddAnswerCallback(listener, "OnAnswer");
+            uint answerId = new Command(Command.CommandKind.COMMUNITY_P2P_MESSAGE_SEND_ANS).Id;
+            byte[] first = LoopbackServer.Frame(8, answerId, new Index { Position = 0, Keyword = "first", Hits = new LinkedList<int>(new[] { 1, 2 }) });
+            byte[] second = LoopbackServer.Frame(8, answerId, new Index { Position = 9, Keyword = "second" });
+            byte[] unknown = LoopbackServer.Frame(8, 0xFFFFFFF0u, new Index { Keyword = "dropped" });
+
+            server.Send(unknown.Concat(first.Take(7)).ToArray());
+            Thread.Sleep(300);
+            EngineLoop.Step();
+            Assert.Empty(listener.Got);
+
+            server.Send(first.Skip(7).Concat(second).ToArray());
+            Assert.True(LoopbackServer.WaitFor(() => listener.Got.Count >= 2));
+            Thread.Sleep(100);
+            EngineLoop.Step();
+
+            Index[] got = listener.Got.Cast<Index>().ToArray();
+            Assert.Equal(new[] { "first", "second" }, got.Select(i => i.Keyword));
+            Assert.Equal(new[] { 1, 2 }, got[0].Hits);
+            Assert.Equal(9, got[1].Position);
+        }
+
+        [Fact]
+        public void FrameShorterThanItsLengthFieldClosesTheLink()
+        {
+            NCSLink.Instance.DisconnectHandler(listener, "OnAnswer");
+            server.Send(new byte[] { 2, 0, 0, 0, 0 });
+            Assert.True(LoopbackServer.WaitFor(() => listener.Got.Count > 0));
+            Assert.False(NCSLink.Instance.IsConnected());
+        }
+    }
+}
