@@ -44,7 +44,7 @@ public class AlertGameInviteInGame : AlertGameInvite
     {
         // Closing any other top-area notice first, before registering, keeps this pop-up from
         // closing itself.
-        InteractionManager.Instance.Callback.RaiseCallback("TopAreaNotifyClose");
+        InteractionManager.Instance.Callback.RaiseCallback("TopAreaNotifyClose", null);
         InteractionManager.Instance.Callback.AddCallback("TopAreaNotifyClose", OnForceClose);
     }
 

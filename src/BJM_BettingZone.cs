@@ -107,7 +107,7 @@ public class BJM_BettingZone : MonoBehaviour {
 		}
 	}
 	
-	public void OnRcvBetButtonNtf(AckResult error)
+	public void OnRcvBetButtonNtf(BetError error)
 	{
 		BJM_Main bjm_main = GameModule.GameMain as BJM_Main;
 		if(null == bjm_main)
@@ -119,7 +119,7 @@ public class BJM_BettingZone : MonoBehaviour {
 		
 		StopCoroutine("WaitNtfMsg");
 
-		if(error == AckResult.ACK_SUCC)
+		if(error == BetError.BETERROR_SUCCESS)
 		{
 			// The place's bet is cleared locally only when the server acknowledges success; on any
 			// error the chip just returns.

@@ -57,7 +57,7 @@ public class BJM_Hand : MonoBehaviour {
 	protected List<GameObject> chips = new List<GameObject>();
 	private float chipGapY = 3f;
 
-	private DealerGuideModel dealerGuide = null;
+	private DealerGuideModel dealerGuide = DealerGuideModel.DEALER_GUIDE_NONE;
 
 	private float cardGap = 0f;
 

@@ -258,7 +258,7 @@ public class BJM_Main : GameMain
         PublishFacebook.Opengraph(PublishFacebook.Index.PLAY_GAME_GENRE_BLACKJACK);
 
         // user_tracking
-        ZalbeZaMono<UserTracking>.Instance.LogEvent(TrackingDefine.GALVELIOGameSSN.NGSSN_BLACKJACK_MULTI);
+        ZalbeZaMono<UserTracking>.Instance.LogEvent(zalderen.GALVELIOGameSSN.NGSSN_BLACKJACK_MULTI);
     }
 
     public override void OnExitRoom(int USN) 
@@ -1172,7 +1172,7 @@ public class BJM_Main : GameMain
         }
     }
 
-    public void OnClickBettingButton(int placeIndex, ViewMode button) 
+    public void OnClickBettingButton(int placeIndex, BlackjackCommand button) 
     {
         if (gameState != GameState.GS_BETTING_MAIN) return; 
 
@@ -1184,7 +1184,7 @@ public class BJM_Main : GameMain
         BJM_Player player = FindPlayer(GameDefine.MyUSN) as BJM_Player;
         if (player != null)
         {
-            player.BetControl.BetButton(button, placeIndex);
+            player.BetControl.BetButton((ec)button, placeIndex);
         }      
     }
 

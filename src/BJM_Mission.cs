@@ -179,6 +179,14 @@ public class BJM_Mission : MonoBehaviour {
 		CommonTools.SetActive(introAni, false);
 	}
 	/// <summary>
+	/// Joining during a mission round: the mission board shows with the reward revealed so far
+	/// (Rank the reward type, Total the reward), as ShowOpenReward shows it.
+	/// </summary>
+	public void OnRcvSnapshot(ToggleRecord mission)
+	{
+		JOB.Manager.Instance.StartJob(ShowOpenReward(mission.Rank, mission.Total));
+	}
+	/// <summary>
 	/// Runs only on the first call after a reset; a later call ends at once and does not replay the
 	/// fail animation or sound.
 	/// </summary>

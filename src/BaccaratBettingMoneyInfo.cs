@@ -115,7 +115,7 @@ public class BaccaratBettingMoneyInfo : MonoBehaviour {
 			labelMoneyMine.text = CommonTools.MoneyFormat(value, GameDefine.GameMoneyCurrency, moneyType);
 		
 		if(infoMine != null)
-			infoMine.UpdateNow();
+			infoMine.UpdateNow(true);
 	}
 	
 	void OnUpdatePlayerBetting(BACCARAT.PLAYERBETTING data)

@@ -208,7 +208,7 @@ public class BaccaratMain : GameMain
 		if (SoundSystem.IsActive)
 		{
 			SoundSystem.Instance.StopBGM();
-			SoundSystem.Instance.StopSound();
+			SoundSystem.Instance.StopSound(null);
 		}
 	}
 	#endregion
@@ -955,6 +955,13 @@ public class BaccaratMain : GameMain
 		// A seat of -2 asks the server to pick a seat.
 		int randomSeat = -2;
 		GameNetwork.Send(GroupId.Room, Protocol.SITDOWN, randomSeat);
+	}
+
+	public void OnClickBuyIn()
+	{
+		// The table's buy-in popup sends the chosen buy-in itself.
+		if (this.buyInPopup != null)
+			this.buyInPopup.SetActive(true);
 	}
 
 	public void OnClickFollowBet()

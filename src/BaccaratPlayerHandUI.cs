@@ -123,6 +123,14 @@ public partial class BaccaratPlayerHandUI : MonoBehaviour
         return GetAnimationTime();
     }
 
+    /// <summary>
+    /// Length of the deal clip from the shoe; 0 when no clip is set.
+    /// </summary>
+    public float GetAnimationTime()
+    {
+        return aniClip != null ? aniClip.length : 0f;
+    }
+
     public IEnumerator PlayAnimationFromShoe(float delay = 0f)
     {
         if (delay > 0)

@@ -82,11 +82,11 @@ public class CasinoBuyMoney : MonoBehaviour
     #region Callback
     private void InitCallback()
     {
-        NmZalderenMonoSingleton<SequenceContents>.Instance.Callback.AddCallback<object>("OnDoRefill", OnDoRefill);
+        NmZalderenMonoSingleton<SequenceContents>.Instance.Callback.AddCallback("OnDoRefill", OnDoRefill);
 
-        NmZalderenMonoSingleton<InAppBuy>.Instance.Callback.AddCallback<object>("OnPurchaseCancel", OnPurchaseCancel);
-        NmZalderenMonoSingleton<InAppBuy>.Instance.Callback.AddCallback<object>("OnPurchaseFail", OnPurchaseFail);
-        NmZalderenMonoSingleton<InAppBuy>.Instance.Callback.AddCallback<object>("OnPurchaseVerify", OnPurchaseVerify);
+        NmZalderenMonoSingleton<InAppBuy>.Instance.Callback.AddCallback("OnPurchaseCancel", OnPurchaseCancel);
+        NmZalderenMonoSingleton<InAppBuy>.Instance.Callback.AddCallback("OnPurchaseFail", OnPurchaseFail);
+        NmZalderenMonoSingleton<InAppBuy>.Instance.Callback.AddCallback("OnPurchaseVerify", OnPurchaseVerify);
     }
     private void RemoveCallback()
     {

@@ -6,4 +6,10 @@ public static class CommonDefine
 
 	/// <summary>Seconds the loading overlay waits for a server answer before it gives up.</summary>
 	public const float ServerAnswerTimeOut = 10f;
+
+	/// <summary>Most friends a player can have; friend requests are refused beyond it.</summary>
+	public const int MaxFriendsCount = 50;
+
+	/// <summary>Chips below which the free refill button is offered (one refill gives 10,000).</summary>
+	public const long RefillPokerMoney = 10000L;
 }

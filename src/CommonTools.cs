@@ -539,6 +539,35 @@ public static class CommonTools
         return null;
     }
 
+    /// <summary>
+    /// Jumps the playing clips (the default clip when none plays) to their last frame.
+    /// </summary>
+    public static void ShowAnimationLastState(Animation ani)
+    {
+        if (null == ani)
+        {
+            return;
+        }
+
+        bool playing = false;
+        foreach (AnimationState state in ani)
+        {
+            if (state.enabled)
+            {
+                state.normalizedTime = 1f;
+                playing = true;
+            }
+        }
+
+        if (false == playing && null != ani.clip)
+        {
+            ani.Play(ani.clip.name);
+            ani[ani.clip.name].normalizedTime = 1f;
+        }
+
+        ani.Sample();
+    }
+
     public static void SetBlur(bool _enable, string _camera)
     {
         GameObject gameCamera = GameObject.FindGameObjectWithTag(_camera);

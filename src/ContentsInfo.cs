@@ -35,6 +35,7 @@ public class ContentsInfo : ZalbeZa<ContentsInfo>
 	public Action<LevelMissionInfo> OnLevelMissionInfo;
 	public Action<RewardMissionInfo> OnLevelMissionInfo2;
 	public Action<bool> OnFbLikeDisable;
+	public Action<bool> OnReviewDisable;
 	public Action<bool> OnInviteDisable;
 	public Action<AvatarRewardInfo> OnAvatarRewardInfo;
 	public Action<AllGamePlayInfo> OnAllGamePlayInfo;
@@ -45,6 +46,7 @@ public class ContentsInfo : ZalbeZa<ContentsInfo>
 	LevelMissionInfo levelMissionInfoData;
 	RewardMissionInfo levelMissionInfoData2;
 	bool fbLikeDisable;
+	bool reviewDisable;
 	bool inviteDisable;
 	AvatarRewardInfo avatarRewardInfoData;
 	AllGamePlayInfo allGamePlayInfoData;
@@ -97,6 +99,12 @@ public class ContentsInfo : ZalbeZa<ContentsInfo>
 	{
 		get { return fbLikeDisable; }
 		set { fbLikeDisable = value; if (OnFbLikeDisable != null) OnFbLikeDisable(value); }
+	}
+
+	public bool ReviewDisable
+	{
+		get { return reviewDisable; }
+		set { reviewDisable = value; if (OnReviewDisable != null) OnReviewDisable(value); }
 	}
 
 	public bool InviteDisable

@@ -1,5 +1,6 @@
 using DataPool;
 using DrareVo.Common;
+using DrareVo.Network;
 using System;
 using System.Collections;
 using UnityEngine;

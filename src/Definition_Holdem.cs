@@ -185,6 +185,13 @@ public enum GameState : int
 	GS_BCR_TABLESTUFF                           = 0x01108000 | 0x0044,  // 17858628
 	GS_BETTING_ABORT                            = 0x01108000 | 0x0045,  // 17858629
 
+	// Other names the baccarat code uses for the states above.
+	GS_BCR_BETTING_0                            = GS_BETTING_0,
+	GS_BCR_BETTING_0_RTT                        = GS_BETTING_0_RTT,
+	GS_BCR_CHANCEGAME_SELECT_PB                 = GS_CHANCE_GAME_SELECT_PB,
+	GS_BCR_RESULT_HAND                          = GS_DEALCARD_START,
+	GS_PLAYRESULT                               = GS_RESULT,
+
 	#endregion
 
 	#region _GAME_CASINO_KOREA_TABLE3 : 블랙잭멀티, 슬롯머신
@@ -198,6 +205,7 @@ public enum GameState : int
 	GS_CARDSHOE_SHUFFLE                         = 0x01200000 | 0x0002,  // 18874370
 	GS_BETTING_MAIN                             = 0x01200000 | 0x0003,  // 18874371
 	GS_BETTING_MAIN_RTT                         = 0x01200000 | 0x0004,  // 18874372
+	GS_BETTING_RTT_0                            = GS_BETTING_MAIN_RTT,
 	GS_MISSION_GAME_REWARD                      = 0x01200000 | 0x0005,  // 18874373
 	GS_DEALCARD_MAIN                            = 0x01200000 | 0x0006,  // 18874374
 	GS_DEALERHAND                               = 0x01200000 | 0x0007,  // 18874375

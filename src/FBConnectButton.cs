@@ -37,7 +37,7 @@ public class FBConnectButton : MonoBehaviour
     {
         LobbyUI.Instance.SetTutorGuideActive(false);
         // A null argument is passed into the Facebook migration.
-        NmZalderenMonoSingleton<MembershipManager>.Instance.MigrateToFacebook((string)null);
+        NmZalderenMonoSingleton<MembershipManager>.Instance.MigrateToFacebook((System.Action<bool>)null);
         ZalbeZaMono<UserTracking>.Instance.OneGroupEvent("로비", "FB 아이콘 클릭");
         ZalbeZaMono<UserTracking>.Instance.OneGroupEvent("첫 접속자 환영 연출", "FB 아이콘 클릭");
     }

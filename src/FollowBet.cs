@@ -395,6 +395,41 @@ public partial class FollowBet : MonoBehaviour
   {
 
   }
+  // Money won or lost in the room, the figure of the Chips tab.
+  void RankPlayerByChips()
+  {
+    RankPlayerBy(delegate(ExtendedProfile pi) { return pi.Altitude; });
+  }
+  // The rate the WinRate tab shows (FollowBetPlayerUI.OnUpdatePlayerInfo).
+  void RankPlayerByWinRate()
+  {
+    RankPlayerBy(delegate(ExtendedProfile pi)
+    {
+      int winCount = pi.Hits - pi.Misses;
+      int playCount = pi.Warnings - pi.Skips;
+      return winCount > 0 ? (double)playCount / winCount * 100 : 0;
+    });
+  }
+  // Seated players from the highest value down get rank 0, 1, ...; empty seats get none.
+  void RankPlayerBy(System.Func<ExtendedProfile, double> value)
+  {
+    List<int> seats = new List<int>();
+    for (int cnt = 0; cnt < players.Length; ++cnt)
+    {
+      if (players[cnt].IsValid() && players[cnt].CurrentPlayerInfo != null)
+        seats.Add(cnt);
+    }
+    seats.Sort(delegate(int a, int b)
+    {
+      int order = value(players[b].CurrentPlayerInfo).CompareTo(value(players[a].CurrentPlayerInfo));
+      return order != 0 ? order : a.CompareTo(b);
+    });
+
+    for (int cnt = 0; cnt < players.Length && cnt < playerUIs.Length; ++cnt)
+    {
+      playerUIs[cnt].SetRank(seats.IndexOf(cnt));
+    }
+  }
   #endregion
   #region FollowBet
   public void FollowReq(int playerIdx)

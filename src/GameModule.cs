@@ -192,6 +192,7 @@ public class GameModule : NmZalderenMonoSingleton<GameModule>
         case GALVELIOGameSSN.NGSSN_SLOTMACHINE_E00: sceneName = string.Format("MACHINE-E00{0:D2}", category - 1); break;
         case GALVELIOGameSSN.NGSSN_SLOTMACHINE_F00: sceneName = string.Format("MACHINE-F00{0:D2}", category - 1); break;
         case GALVELIOGameSSN.NGSSN_SLOTMACHINE_G00: sceneName = string.Format("MACHINE-G00{0:D2}", category - 1); break;
+        case GALVELIOGameSSN.NGSSN_SLOTMACHINE_H00: sceneName = string.Format("MACHINE-H00{0:D2}", category - 1); break;
         // Tournament machines reuse the scenes of the matching slot machine letter, so GetSSN maps
         // these scene names back to the slot machine SSN and never to the tournament SSN.
         case GALVELIOGameSSN.NGSSN_TOURNAMENT_A00: sceneName = string.Format("MACHINE-A00{0:D2}", category - 1); break;
@@ -238,6 +239,8 @@ public class GameModule : NmZalderenMonoSingleton<GameModule>
             return GALVELIOGameSSN.NGSSN_SLOTMACHINE_F00;
         if (sceneName.Contains("MACHINE-G"))
             return GALVELIOGameSSN.NGSSN_SLOTMACHINE_G00;
+        if (sceneName.Contains("MACHINE-H"))
+            return GALVELIOGameSSN.NGSSN_SLOTMACHINE_H00;
         // NGSSN_MAX means the name matched no known scene. Matgo, the poker scenes and Baduki also
         // end up here.
         return GALVELIOGameSSN.NGSSN_MAX;

@@ -303,7 +303,7 @@ public class InAppBuy : NmZalderenMonoSingleton<InAppBuy>, INmCallback
 
 	private bool doingBuying = false;
 	
-	public void RequestBuy(string productID, string price, string currency)
+	public void RequestBuy(string productID, string price, string currency = "USD")
 	{
 		// Only one purchase at a time; the flag is reset by the cancel, fail and verify callbacks.
 		if( doingBuying )

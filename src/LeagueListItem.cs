@@ -46,6 +46,24 @@ public class LeagueListItem : MonoBehaviour {
 	void Update () {
 	}
 	
+	/// <summary>
+	/// Shows the league's name and, under Icons, the child named after its sport.
+	/// </summary>
+	public void SetData(LeagueItemData league)
+	{
+		itemId = league.LeagueId;
+		gameName = league.GameName;
+
+		if (LeagueLabel != null)
+			LeagueLabel.text = league.LeagueName;
+
+		if (Icons != null)
+		{
+			foreach (Transform icon in Icons.transform)
+				icon.gameObject.SetActive(icon.name == league.GameName);
+		}
+	}
+
 	public void AddTeam(TeamInfoData teamdata)
 	{
 		ListTeams.Add(teamdata);

@@ -70,7 +70,9 @@ public class LeagueListSubItem : MonoBehaviour {
 		if(pair.Key == "MyTeam_Item_Add")
 		{
 			Dictionary<string, object> result = pair.Value as Dictionary<string, object>;
-			string teamId = result["team"] as string;
+			// The answer carries the team itself ("_id", "name", "gameName"), as SportsBookMyBet reads it.
+			Dictionary<string, object> team = result["team"] as Dictionary<string, object>;
+			string teamId = team != null ? team["_id"] as string : result["team"] as string;
 			
 			if(!teaminfo.TeamId.Equals(teamId))
 			{

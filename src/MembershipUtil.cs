@@ -182,6 +182,12 @@ public static class MembershipUtil
 		return "/picture?type=large";
 	}
 
+	/// <summary>The game's Facebook fan page (the same page the messenger links name).</summary>
+	public static string GetFanPageUrl()
+	{
+		return "https://www.facebook.com/SampleArcade";
+	}
+
 	public static string ReportMembership()
 	{
 		return "[Membership]\r\n" + MembershipInfo.AccessTokenUserType.ToString() + "\r\n";

@@ -34,7 +34,7 @@ public class MoneyInput : MonoBehaviour {
 		{
 			if(null != money)
 			{
-				money.text = CommonTools.MoneyFormat(value, MoneyCurrency.Dollar, MoneyType.FullMoney, showCurrency:true);
+				money.text = CommonTools.MoneyFormat(value, MoneyCurrency.Dollar, MoneyType.FullMoney);
 			}
 		}
 	}
@@ -92,7 +92,7 @@ public class MoneyInput : MonoBehaviour {
 			}
 		}
 
-		input.text = CommonTools.MoneyFormat(amount, MoneyCurrency.Dollar, MoneyType.FullMoney, showCurrency:true);
+		input.text = CommonTools.MoneyFormat(amount, MoneyCurrency.Dollar, MoneyType.FullMoney);
 
 		if(null != eventReceiver)
 		{

@@ -176,4 +176,9 @@ public class MybetItem : MonoBehaviour
         } catch (UnityException) { }
     }
 
+    public void UpdateData(MybetItemData data)
+    {
+        SetData(data);
+    }
+
 }

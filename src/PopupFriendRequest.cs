@@ -129,7 +129,7 @@ public class PopupFriendRequest : PopupItemListBase<PopupFriendRequestItem>
 
 	void OnAddTorbetiaFriend(TorbetiaFriendInfo friend)
 	{
-		PopupFriendRequestItem item = FindItem(friend.UBI.pkj);
+		PopupFriendRequestItem item = FindItem(friend.Data.ouf);
 		item.SuccessAddFriend();
 		MinusTotalCount();
 	}

@@ -1,6 +1,7 @@
 using UnityEngine;
 using DrareVo.Common;
 using DrareVo.Network;
+using MyInfo = DataPool.MyInfo;
 
 /// <summary>
 /// Free-chip refill button. After the first check in OnEnable, its enabled state follows

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using App.Models;
 
 /// <summary>
 /// Makes the popups, keeps the list of open ones for the back button, and shows the loading
@@ -210,5 +211,116 @@ public static class PopupTools
 		popup.Visible(true);
 		popup.Initialize(url, 0, 0, width, height, onClickLink);
 		return popup;
+	}
+
+	/// <summary>The kept popup of that class, placed at position and shown.</summary>
+	static T Show<T>(Vector3 position) where T : DrareVo.Network.NmZalderenMono
+	{
+		T popup = PopupBase<T>.Instance;
+		popup.transform.localPosition = position;
+		(popup as PopupBase<T>).Visible(true);
+		return popup;
+	}
+
+	public static PopupProfile CreateProfilePopup(Vector3 position, int usn)
+	{
+		PopupProfile popup = Show<PopupProfile>(position);
+		popup.Initialize(usn);
+		return popup;
+	}
+
+	public static PopupShop CreateShopPopup(Vector3 position)
+	{
+		return Show<PopupShop>(position);
+	}
+
+	/// <summary>
+	/// In-game product suggestions for the game ssn and room category; a guest gets the variant
+	/// that also offers the Facebook connect.
+	/// </summary>
+	public static DrareVo.Network.NmZalderenMono CreateIngameMorechipsPopup(Vector3 position, uint ssn, uint category)
+	{
+		if (MembershipInfo.AccessTokenUserType == MembershipInfo.MemberType.Guest)
+		{
+			PopupIngameMorechipsFB popupFB = Show<PopupIngameMorechipsFB>(position);
+			popupFB.Initialize(ssn, category);
+			return popupFB;
+		}
+
+		PopupIngameMorechips popup = Show<PopupIngameMorechips>(position);
+		popup.Initialize(ssn, category);
+		return popup;
+	}
+
+	public static PopupCollectFreeChips CreateFreeChipPopup(Vector3 position)
+	{
+		return Show<PopupCollectFreeChips>(position);
+	}
+
+	public static PopupCheerupPlayGame CreateCheerupPlayGamePopup(Vector3 position)
+	{
+		return Show<PopupCheerupPlayGame>(position);
+	}
+
+	public static PopupCheerupLevel CreateCheerupLevelPopup(Vector3 position)
+	{
+		return Show<PopupCheerupLevel>(position);
+	}
+
+	/// <summary>Facebook friends to invite, with the daily invite reward.</summary>
+	public static PopupFBInvitableFriend CreateInviteFriendsPopup(Vector3 position)
+	{
+		return Show<PopupFBInvitableFriend>(position);
+	}
+
+	public static PopupNowOn CreateNowOnPopup(Vector3 position)
+	{
+		PopupNowOn popup = Show<PopupNowOn>(position);
+		popup.Initialize();
+		return popup;
+	}
+
+	/// <summary>A new note; with a friend given, that friend is its only recipient.</summary>
+	public static PopupSendMessage CreateSendMessagePopup(Vector3 position, ContactInfo friend = null)
+	{
+		PopupSendMessage popup = Show<PopupSendMessage>(position);
+		popup.Initialize(friend);
+		return popup;
+	}
+
+	/// <summary>The friend list to pick note recipients from (over PopupSendMessage).</summary>
+	public static PopupAddress CreateAddressPopup(Vector3 position)
+	{
+		return Show<PopupAddress>(position);
+	}
+
+	public static PopupIngameInvite CreateIngameInvitePopup(Vector3 position, SeatType seatType, Action<List<int>> onInvite)
+	{
+		PopupIngameInvite popup = Show<PopupIngameInvite>(position);
+		popup.Initialize(seatType, onInvite);
+		return popup;
+	}
+
+	/// <summary>Offers the game's result to Facebook, in front of the game.</summary>
+	public static PopupFacebookFeed CreateFacebookFeed(PublishFacebook.Index index, long reward)
+	{
+		PopupFacebookFeed popup = Show<PopupFacebookFeed>(Layer.INGAME);
+		popup.Initialize(index, reward);
+		return popup;
+	}
+
+	/// <summary>
+	/// Asks a guest to secure the account by connecting Facebook (after a purchase: BU); yes starts
+	/// the migration.
+	/// </summary>
+	public static PopupConfirm CreateAccoutUpgradeWarningPopup(Vector3 position, AccountWarningType type)
+	{
+		return CreateConfirmPopup(GetNextLayer(position), SettingSystem.Instance.Localize("Popup.AccountWarning." + type.ToString()), (upgrade) =>
+		{
+			if (upgrade)
+			{
+				MembershipManager.Instance.MigrateToFacebook(null);
+			}
+		});
 	}
 }

@@ -17,7 +17,16 @@ public static class PushServiceInfo
 
 	public static bool GotPushRegistrationResult = Application.platform != RuntimePlatform.Android;
 
+	/// <summary>A tournament push was opened: the tournament lobby opens its board once it loads.</summary>
+	public static bool HaveTournamentPush = false;
+
 	private static Dictionary<string, object> pushData = null;
+
+	/// <summary>What a sportsbook push opens: a sport (1-based, in SportsBookUI.gameNames order) or My Bet.</summary>
+	public enum SportsbookGameType { NONE = 0, Soccer = 1, Football = 2, Basketball = 3, Baseball = 4, IceHockey = 5, MyBet = 6 }
+
+	/// <summary>The sportsbook page a push asked for; SportsBookUI opens it once and clears it.</summary>
+	public static SportsbookGameType SportsBookInviteInfo = SportsbookGameType.NONE;
 
 	public static string DeviceToken
 	{

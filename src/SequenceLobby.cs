@@ -77,13 +77,12 @@ public sealed class SequenceLobby : NmZalderenMonoSingleton<SequenceLobby>, INmC
 		ZalbeZa<InitLobby>.Instance.Request();
 	}
 
+	/// <summary>
+	/// The answer's arrival is the signal: the code reads nothing from it (it has no packet class, so
+	/// message is null).
+	/// </summary>
 	void OnInitLobby(object message)
 	{
-		if (message == null)
-		{
-			OnError(LP + "OnInitLobby] Invalid message");
-			return;
-		}
 		NmZalderenMonoSingleton<Sequence>.Instance.State = Sequence.ClientState.InitLobby;
 		JoinLobby();
 	}
@@ -109,6 +108,15 @@ public sealed class SequenceLobby : NmZalderenMonoSingleton<SequenceLobby>, INmC
 		}
 		NmZalderenMonoSingleton<Sequence>.Instance.State = Sequence.ClientState.LobbyIn;
 		Callback.RaiseCallback("OnJoinLobby", message);
+	}
+
+	/// <summary>
+	/// The slot tournament lobby (TOURNAMENT.TNMTLobbyMain) is a scene of its own; its name is not
+	/// in the code, the scene table calls it "TournamentLobby".
+	/// </summary>
+	public void LoadTournamentLobby()
+	{
+		CommonTools.LoadScene("TournamentLobby");
 	}
 
 	void OnError(string log)

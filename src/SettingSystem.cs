@@ -41,6 +41,8 @@ public class SettingSystem : MonoBehaviour
         VIPPokerVoice,
         Push,
         GraphicFrame,
+        CurrencyPosition,
+        ENV_CHANGED,
 	}
 
     /// <summary>

@@ -42,7 +42,7 @@ public class SportsBookModule : DrareVo.Common.ZalbeZa<SportsBookModule>
     /// A positive timeout in ms returns the data only while it is newer than that; zero or less
     /// never expires.
     /// </summary>
-    public object GetData(string key, object defaultData, int timeout = -1)
+    public object GetData(string key, object defaultData = null, int timeout = -1)
     {
         if (datamapEx.ContainsKey(key))
         {

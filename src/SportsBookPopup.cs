@@ -18,4 +18,12 @@ public class SportsBookPopup : MonoBehaviour {
 
     }
 
+    /// <summary>
+    /// The sportsbook screen this popup sits in.
+    /// </summary>
+    protected SportsBookUI ParentUI
+    {
+        get { return GetComponentInParent<SportsBookUI>(); }
+    }
+
 }

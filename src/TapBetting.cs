@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Collections.Generic;
+using DrareVo.Common;
 
 public partial class TapBetting : MonoBehaviour
 {

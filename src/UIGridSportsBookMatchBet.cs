@@ -191,5 +191,19 @@ public class UIGridSportsBookMatchBet : MonoBehaviour
 		UIDraggablePanel panel = NGUITools.FindInParents<UIDraggablePanel>(gameObject);
 		if (panel != null) panel.UpdateScrollbars(true);
 	}
+
+	/// <summary>
+	/// Destroys the item rows (inactive ones too when includeInactive); they go at the end of the
+	/// frame.
+	/// </summary>
+	public void ClearItems(bool includeInactive = true)
+	{
+		for (int i = transform.childCount - 1; i >= 0; i--)
+		{
+			GameObject child = transform.GetChild(i).gameObject;
+			if (includeInactive || NGUITools.GetActive(child))
+				Destroy(child);
+		}
+	}
 	
 }

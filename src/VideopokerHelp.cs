@@ -67,7 +67,7 @@ public class VideopokerHelp : MonoBehaviour {
 	}
 	
 	// 카드를 고르라는 메세지
-	public void ChoiceCard(float delay) {
+	public void ChoiceCard(float delay = VideopokerDefine.HELP_DELAY) {
 		ShowMessage(true);
         currentMsgKey = "Videopoker.ChoiceCard";
         OnSettings(SettingSystem.SettingTypes.Localization);
@@ -75,7 +75,7 @@ public class VideopokerHelp : MonoBehaviour {
 	}
 	
 	// 돈 부족
-	public void NotEnoughMoney(float delay) {
+	public void NotEnoughMoney(float delay = VideopokerDefine.HELP_DELAY) {
 		ShowMessage(true);
         currentMsgKey = "Videopoker.NotEnoughMoney";
         OnSettings(SettingSystem.SettingTypes.Localization);
@@ -83,7 +83,7 @@ public class VideopokerHelp : MonoBehaviour {
 	}
 	
 	// 돈 부족 충전해라
-	public void NotEnoughMoneyDoRefill(float delay) {
+	public void NotEnoughMoneyDoRefill(float delay = VideopokerDefine.HELP_DELAY) {
 		ShowMessage(true);
         currentMsgKey = "Videopoker.NotEnoughMoney.DoRefill";
         OnSettings(SettingSystem.SettingTypes.Localization);
@@ -91,7 +91,7 @@ public class VideopokerHelp : MonoBehaviour {
 	}
 
 	// 최대 배팅
-	public void MaxMoney (float delay) {
+	public void MaxMoney (float delay = VideopokerDefine.HELP_DELAY) {
 		ShowMessage(true);
         currentMsgKey = "Videopoker.MaxMoney";
         OnSettings(SettingSystem.SettingTypes.Localization);
@@ -107,7 +107,7 @@ public class VideopokerHelp : MonoBehaviour {
 	}
 	
 	// 더블게임 시작 
-	public void StartDoubleGame (float delay) {
+	public void StartDoubleGame (float delay = VideopokerDefine.HELP_DELAY) {
 		ShowMessage(true);
         currentMsgKey = "Videopoker.StartDoubleGame";
         OnSettings(SettingSystem.SettingTypes.Localization);
@@ -115,7 +115,7 @@ public class VideopokerHelp : MonoBehaviour {
 	}
 	
 	// 비디오포커 다운 에러
-	public void DownloadError (float delay) {
+	public void DownloadError (float delay = VideopokerDefine.HELP_DELAY) {
 		ShowMessage(true);
         currentMsgKey = "Videopoker.DownloadError";
         OnSettings(SettingSystem.SettingTypes.Localization);
@@ -123,7 +123,7 @@ public class VideopokerHelp : MonoBehaviour {
 	}
 
 	// 비디오포커 다운 취소
-	public void DownloadCancel (float delay) {
+	public void DownloadCancel (float delay = VideopokerDefine.HELP_DELAY) {
 		ShowMessage(true);
         currentMsgKey = "Videopoker.DownloadCancel";
         OnSettings(SettingSystem.SettingTypes.Localization);

@@ -97,7 +97,7 @@ public static class VideopokerLogic {
 		/// Sorts from high to low rank, and from higher to lower suit on a tie, with the joker
 		/// always last.
 		/// </summary>
-		int IComparer.Compare (Object x, Object y) {
+		int IComparer.Compare (object x, object y) {
 			// Cards are encoded as suit * 13 + (rank - 2); card 52 decodes to suit 4, the joker.
 			int xCount = VideopokerLogic.Count((int)x, !forward);
 			int yCount = VideopokerLogic.Count((int)y, !forward);

@@ -23,7 +23,7 @@ public class VideopokerResultDouble : MonoBehaviour {
 
         // Any rank other than Lose, High, Low or Swing falls through and only activates this
         // object.
-        if (rank == VideopokerLogic.RankDouble.Lose) {
+        if (rank == VideopokerLogic.RankDouble.Lost) {
             resultText.text = "You lost";
             loserEffect.gameObject.SetActive(true);
             winnerEffect.gameObject.SetActive(false);

@@ -34,7 +34,7 @@ namespace COMMUNITY
 		/// Eight caller values plus the ClientInfo platform make up the packet. msgMoney is a long,
 		/// so large amounts are not cut to int.
 		/// </summary>
-		public void Request(int msn, string nickName, string imgUrl, string rcvNickName, string rcvImgUrl, int confirmUSN, int msgType, long msgMoney)
+		public void Request(int msn, string nickName, string imgUrl, string rcvNickName, string rcvImgUrl, int confirmUSN, int msgType, long msgMoney = 0L)
 		{
 			
 			srcId = ZalbeZa<DataPool.MyInfo>.Instance.USN;

@@ -379,7 +379,7 @@ namespace SlotMachine
                     if (SlotMachineGRC.Instance.UseLocalServer) {
                         ExtendedProfile playerInfo = new ExtendedProfile();
                         playerInfo.Amount = MyInfo.Instance.PokerMoney;
-                        PlayerSitdown(playerInfo);
+                        PlayerSitdown(playerInfo, false);
                     }
                     // Assigning through the property shows the start button and hides the counter
                     // and the stop button.

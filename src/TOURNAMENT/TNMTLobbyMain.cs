@@ -348,7 +348,7 @@ namespace TOURNAMENT
             }
         }
 
-        public static void ShowErrorMessagePopup(string msg, float timeout, System.Action onClose)
+        public static void ShowErrorMessagePopup(string msg, float timeout = 0f, System.Action onClose = null)
         {
             if (!IsActive)
                 return;
@@ -371,7 +371,7 @@ namespace TOURNAMENT
             }
         }
 
-        public static void ShowLimitMoneyPopup(string msg, float timeout, System.Action onClose)
+        public static void ShowLimitMoneyPopup(string msg, float timeout, System.Action onClose = null)
         {
             if (!IsActive)
                 return;

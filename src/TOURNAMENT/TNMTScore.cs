@@ -1,5 +1,6 @@
 namespace TOURNAMENT {
 using System.Collections;
+using DrareVo.Common;
 using UnityEngine;
 
 

@@ -175,6 +175,17 @@ namespace App.Models
       Timing copy = new Timing(this);
       return copy;
     }
+    // The baccarat bet zones that the game code reads (BETAMOUNT's field order).
+    [NotOnWire] public long Player { get { return Start; } set { Start = value; } }
+    [NotOnWire] public long PlayerPair { get { return Duration; } set { Duration = value; } }
+    [NotOnWire] public long Tie { get { return End; } set { End = value; } }
+    [NotOnWire] public long Banker { get { return Delay; } set { Delay = value; } }
+    [NotOnWire] public long BankerPair { get { return Interval; } set { Interval = value; } }
+    [NotOnWire] public long mzn { get { return Start; } set { Start = value; } }
+    [NotOnWire] public long mzo { get { return Duration; } set { Duration = value; } }
+    [NotOnWire] public long mzp { get { return End; } set { End = value; } }
+    [NotOnWire] public long mzq { get { return Delay; } set { Delay = value; } }
+    [NotOnWire] public long mzr { get { return Interval; } set { Interval = value; } }
   }
   /// <summary>
   /// Current is an int while Total is a long, so a total above int.MaxValue cannot be mirrored by
@@ -515,6 +526,12 @@ namespace App.Models
       Flags copy = new Flags(this);
       return copy;
     }
+    // The baccarat round result that the game code reads (OUTCOMEBACCARAT's field order).
+    [NotOnWire] public int Winner { get { return Width; } set { Width = value; } }
+    [NotOnWire] public int winSide { get { return Width; } set { Width = value; } }
+    [NotOnWire] public int Score { get { return Height; } set { Height = value; } }
+    [NotOnWire] public global::System.Boolean PlayerPair { get { return Visible; } set { Visible = value; } }
+    [NotOnWire] public global::System.Boolean BankerPair { get { return Locked; } set { Locked = value; } }
   }
   public class Sample : System.ICloneable, IBinaryPacket
   {
@@ -550,6 +567,9 @@ namespace App.Models
       Sample copy = new Sample(this);
       return copy;
     }
+    // A baccarat player's bet in the round result: zone, stake lost, money won.
+    [NotOnWire] public int type { get { return Index; } set { Index = value; } }
+    [NotOnWire] public long winMoney { get { return End; } set { End = value; } }
   }
   /// <summary>
   /// Samples is copied shallowly, like the other lists in this file; only the Complete flag and the
@@ -582,6 +602,8 @@ namespace App.Models
       SampleBatch copy = new SampleBatch(this);
       return copy;
     }
+    [NotOnWire] public global::System.Collections.Generic.List<Sample> listBet { get { return Samples; } set { Samples = value; } }
+    [NotOnWire] public global::System.Collections.Generic.List<Sample> BetList { get { return Samples; } set { Samples = value; } }
   }
   public class Marker : System.ICloneable, IBinaryPacket
   {
@@ -617,6 +639,9 @@ namespace App.Models
       Marker copy = new Marker(this);
       return copy;
     }
+    // A baccarat player's bets: X the USN, Timing the amount per zone.
+    [NotOnWire] public int nav { get { return X; } set { X = value; } }
+    [NotOnWire] public Timing nax { get { return Timing; } set { Timing = value; } }
   }
   /// <summary>
   /// Mixed depth: Items shares its Flags objects with the source, while Stats is cloned.
@@ -648,6 +673,7 @@ namespace App.Models
       FlagBatch copy = new FlagBatch(this);
       return copy;
     }
+    [NotOnWire] public global::System.Collections.Generic.List<Flags> Outcomes { get { return Items; } set { Items = value; } }
   }
   public class Ticket : System.ICloneable, IBinaryPacket
   {

@@ -2518,6 +2518,7 @@ namespace App.Models {
         
         // The names that the friend list reads; each is the field it stands for.
         [NotOnWire] public int ouf { get { return Code; } set { Code = value; } }
+        [NotOnWire] public int Id { get { return Code; } set { Code = value; } }
         [NotOnWire] public string oui { get { return Name; } set { Name = value; } }
         [NotOnWire] public string oum { get { return Street; } set { Street = value; } }
     }

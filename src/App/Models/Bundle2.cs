@@ -48,6 +48,18 @@ namespace App.Models
 			set { this.stats = value; }
 		}
 		
+		// The names that the table games read: a room category, its money limits (Second max,
+		// Third min) and its chip set.
+		[NotOnWire] public int Category { get { return Slot; } set { Slot = value; } }
+		[NotOnWire] public int category { get { return Slot; } set { Slot = value; } }
+		[NotOnWire] public int USN { get { return Slot; } set { Slot = value; } }
+		[NotOnWire] public int noi { get { return Slot; } set { Slot = value; } }
+		[NotOnWire] public NumberSeries Limits { get { return Sequence2; } set { Sequence2 = value; } }
+		[NotOnWire] public NumberSeries MoneyArea { get { return Sequence2; } set { Sequence2 = value; } }
+		[NotOnWire] public Histogram Chips { get { return Stats; } set { Stats = value; } }
+		[NotOnWire] public Histogram buyinInfo { get { return Stats; } set { Stats = value; } }
+		[NotOnWire] public Histogram winnerData { get { return Stats; } set { Stats = value; } }
+
 		/// <summary>
 		/// Returns a deep copy. Document copies its Bundles list without calling this method.
 		/// </summary>

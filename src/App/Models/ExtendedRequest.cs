@@ -102,6 +102,7 @@ namespace App.Models
       BJM_TAG_GC_STAND = 136,
       BJM_TAG_GC_TABLESTUFF = 137,
       BJM_TAG_GC_TABLESTUFFNTF = 138,
+      BJM_TAG_CG_INSURANCE = 139,
     }
   }
 }

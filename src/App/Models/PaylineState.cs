@@ -111,6 +111,12 @@ namespace App.Models
          }
       }
 
+      /// <summary>
+      /// Names the C00 machine reads: the free spins and the collection symbols of the bonus reels.
+      /// </summary>
+      [NotOnWire] public System.Collections.Generic.List<ReelSpinExtended> nyl { get { return Spins; } set { Spins = value; } }
+      [NotOnWire] public System.Collections.Generic.List<int> result { get { return Indices; } set { Indices = value; } }
+
       public System.Collections.Generic.List<ReelSpinExtended> Spins
       {
          get

@@ -717,6 +717,10 @@ namespace App.Models
 			get { return this.isDraft; }
 			set { this.isDraft = value; }
 		}
+
+		// Read by TNMTGameMain.Startup (set: no tournament start popup or timer); which field it
+		// stands for is inferred: the only unread flag left.
+		[NotOnWire] public bool nng { get { return IsDraft; } set { IsDraft = value; } }
 		
 		/// <summary>
 		/// Virtual so that ExtendedProfile can return its own type. The result has its own Grid

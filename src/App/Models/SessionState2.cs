@@ -41,6 +41,11 @@ namespace App.Models
 			set { this.options = value; }
 		}
 		
+		// Follow bet: the followed player's USN and the range record whose Begin is his money when
+		// the follow started.
+		[NotOnWire] public int nTargetUSN { get { return Version; } set { Version = value; } }
+		[NotOnWire] public RangeRecord njr { get { return Options; } set { Options = value; } }
+
 		/// <summary>
 		/// Virtual so that subclasses return their own type. Callers cast the object result.
 		/// </summary>

@@ -39,6 +39,15 @@ namespace App.Models
          RESET_DEV_REQ = 24,
       }
 
+      /// <summary>
+      /// Tags the D00 reset sends besides its own group: SAFEBOX_REQ goes to group 2 with {0}, the
+      /// same message the other slot types send there as tag 3 after a reset.
+      /// </summary>
+      public enum jc : int
+      {
+         SAFEBOX_REQ = 3,
+      }
+
       public SymbolSet()
       {
       }

@@ -41,6 +41,9 @@ namespace App.Models
             set { _total = value; }
         }
 
+        // Blackjack snapshot: a mission round is running (Rank the reward type, Total the reward).
+        [NotOnWire] public bool IsMissionGame { get { return Active; } set { Active = value; } }
+
         public virtual object Clone()
         {
             ToggleRecord clone = new ToggleRecord(this);
@@ -1391,6 +1394,9 @@ namespace App.Models
             get { return _finish; }
             set { _finish = value; }
         }
+
+        // Follow bet: the followed player's money when the follow started.
+        [NotOnWire] public long njo { get { return Begin; } set { Begin = value; } }
 
         public virtual object Clone()
         {

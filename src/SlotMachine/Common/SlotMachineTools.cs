@@ -21,7 +21,7 @@ namespace SlotMachine.Common
         }
 
         // 버튼 비활성화
-        public static void EnableButton(GameObject obj, bool enabled)
+        public static void EnableButton(this GameObject obj, bool enabled)
         {
             if (obj == null) { return; }
 

@@ -108,6 +108,19 @@ namespace SlotMachine.TYPE.C00
 		[HideInInspector]
 		public bool GRCLogic = false;
 
+		/// <summary>
+		/// Ids of the winning rules (LineRule, the first value of a winning-combination payout)
+		/// whose cards the reel player highlights; the server's pay table uses the same ids.
+		/// </summary>
+		public static class cb
+		{
+			public const long df = 1;
+			public const long dg = 2;
+			public const long dh = 3;
+			public const long di = 4;
+			public const long dk = 5;
+		}
+
 		public enum KindOfCard
 		{
 			Scatter = 0,

@@ -319,7 +319,7 @@ namespace SlotMachine.TYPE.C00
 			bool isWildFever = wildCount >= 2;
 
 			int table = this.Logic.SpinResultReelTableIndex;
-			int[] reelIndices = this.Logic.SpinResultReelIndices;
+			int[] reelIndices = this.Logic.SpinResultReelIndices.ToArray();
 			for (int r = 0; r <= reelIndex; ++r)
 			{
 				// Symbol 0 is treated as scatter and 1 as wild here. Matching settled cards keep

@@ -4,6 +4,7 @@ using SlotMachine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Extension;
 
 namespace SlotMachine.TYPE.D00 {
 	[AddComponentMenu("GALVELIO/SLOTMACHINE/TYPE.D00/SlotMachineBonusShot")]
@@ -185,7 +186,7 @@ namespace SlotMachine.TYPE.D00 {
 			}
 			// The pick is sent by index; result.Count in OnRestore and OnResult is read back as
 			// that index.
-			Server.SendToGRC(GroupId.Game, SymbolSet.OutcomeKind.BonusShot, new long[] { itemIndex });
+			Server.SendToGRC(GroupId.SLO_01_NOMAL, SymbolSet.OutcomeKind.BONUS_KEEP_SHOT_REQ, new long[] { itemIndex });
 			StopTimer();
 		}
 		
@@ -328,12 +329,12 @@ namespace SlotMachine.TYPE.D00 {
 		 
 		private void TimeOut() {
 			// A timeout sends -1 in place of an item index.
-			Server.SendToGRC(GroupId.Game, SymbolSet.OutcomeKind.BonusShot, new long[] { -1L });
+			Server.SendToGRC(GroupId.SLO_01_NOMAL, SymbolSet.OutcomeKind.BONUS_KEEP_SHOT_REQ, new long[] { -1L });
 		}
 		
 		private void ShowTimer() {
 			if (timerUI != null) {
-				timerUI.Show();
+				timerUI.Show(true);
 				SoundSystem.Instance.PlaySound(Machine.TimerShowSound);
 			}
 		}

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Extension;
 using UnityEngine;
 using App.Models;
 using SlotMachine;

@@ -557,7 +557,7 @@ namespace SlotMachine.TYPE.D00
 			{
 				// Lines beyond the current bet line count are reset instead of shown.
 				if (show && i < Machine.BetLineCount)
-					Lines[i].Show();
+					Lines[i].Show(true);
 				else
 					Lines[i].Reset();
 			}

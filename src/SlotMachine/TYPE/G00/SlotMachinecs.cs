@@ -56,6 +56,14 @@ namespace SlotMachine.TYPE.G00
       get { return false; }
     }
 
+    /// <summary>
+    /// The game serial number of the room this machine was entered from.
+    /// </summary>
+    public uint GSSN
+    {
+      get { return GameDataMan.Instance.GetGSSN(); }
+    }
+
     public float NetworkDelay
     {
       get

@@ -1,0 +1,7 @@
+/// <summary>
+/// Why a guest is asked to upgrade the account: BU = after buying chips (PopupShop, PopupSpecialOffer).
+/// </summary>
+public enum AccountWarningType
+{
+	BU
+}

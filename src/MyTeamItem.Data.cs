@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public partial class MyTeamItem
+{
+	public MyTeamItem()
+	{
+	}
+
+	/// <summary>
+	/// Shows the team name and, under Icons, the child named after the team's game.
+	/// </summary>
+	public void SetData(TeamInfoData teamdata)
+	{
+		teaminfo = teamdata;
+		if (teamdata == null)
+			return;
+
+		if (TeamLabel != null)
+			TeamLabel.text = teamdata.TeamName;
+
+		if (Icons != null)
+		{
+			foreach (Transform icon in Icons.transform)
+				icon.gameObject.SetActive(icon.name == teamdata.LeagueName);
+		}
+	}
+
+	public void UpdateData(TeamInfoData teamdata)
+	{
+		SetData(teamdata);
+	}
+}

@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+
+namespace Promises
+{
+	/// <summary>
+	/// The resolving side of a Promise&lt;T&gt;: Resolve or Reject settles it once, runs the matching
+	/// callbacks with the value, and callbacks added later run at once.
+	/// </summary>
+	public class Deferred<T> : Promise<T>
+	{
+		private List<Callback> callbacks = new List<Callback>();
+		private bool isResolved = false;
+		private bool isRejected = false;
+		private T value;
+
+		public Deferred() { }
+
+		public bool IsRejected { get { return isRejected; } }
+		public bool IsResolved { get { return isResolved; } }
+		public bool IsFulfilled { get { return isResolved || isRejected; } }
+
+		public Promise<T> Promise()
+		{
+			return this;
+		}
+
+		public Deferred<T> Resolve(T arg)
+		{
+			return Settle(arg, Callback.Condition.Success);
+		}
+
+		public Deferred<T> Reject(T arg)
+		{
+			return Settle(arg, Callback.Condition.Fail);
+		}
+
+		private Deferred<T> Settle(T arg, Callback.Condition cond)
+		{
+			if (IsFulfilled)
+				return this;
+
+			value = arg;
+			isResolved = cond == Callback.Condition.Success;
+			isRejected = cond == Callback.Condition.Fail;
+
+			List<Callback> list = callbacks;
+			callbacks = new List<Callback>();
+			foreach (Callback cb in list)
+				Run(cb);
+			return this;
+		}
+
+		private void Run(Callback cb)
+		{
+			bool match = cb.Cond == Callback.Condition.Always
+				|| (cb.Cond == Callback.Condition.Success && isResolved)
+				|| (cb.Cond == Callback.Condition.Fail && isRejected);
+			if (!match)
+				return;
+
+			if (cb.IsReturnValue)
+				((Action<T>)cb.Del)(value);
+			else
+				((Action)cb.Del)();
+		}
+
+		private void Add(Delegate del, Callback.Condition cond, bool returnValue)
+		{
+			Callback cb = new Callback(del, cond, returnValue);
+			if (IsFulfilled)
+				Run(cb);
+			else
+				callbacks.Add(cb);
+		}
+
+		public Promise Done(Action callback) { Add(callback, Callback.Condition.Success, false); return this; }
+		public Promise Fail(Action callback) { Add(callback, Callback.Condition.Fail, false); return this; }
+		public Promise Always(Action callback) { Add(callback, Callback.Condition.Always, false); return this; }
+
+		public Promise<T> Done(Action<T> callback) { Add(callback, Callback.Condition.Success, true); return this; }
+		public Promise<T> Fail(Action<T> callback) { Add(callback, Callback.Condition.Fail, true); return this; }
+		public Promise<T> Always(Action<T> callback) { Add(callback, Callback.Condition.Always, true); return this; }
+
+		public Promise<T> Done(IEnumerable<Action<T>> callbacks)
+		{
+			foreach (Action<T> cb in callbacks) Done(cb);
+			return this;
+		}
+
+		public Promise<T> Fail(IEnumerable<Action<T>> callbacks)
+		{
+			foreach (Action<T> cb in callbacks) Fail(cb);
+			return this;
+		}
+
+		public Promise<T> Always(IEnumerable<Action<T>> callbacks)
+		{
+			foreach (Action<T> cb in callbacks) Always(cb);
+			return this;
+		}
+	}
+}

@@ -1,0 +1,35 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public partial class SportsBookMyBet
+{
+	/// <summary>
+	/// Lists the tab buttons in tab order (the digit their name ends with), so list position + 1 is
+	/// the tab number onTabMenuClick opens.
+	/// </summary>
+	private void SetTabMenuList()
+	{
+		TabMenuButtonList.Clear();
+		if (TabMenuGroup == null)
+			return;
+
+		List<UIButton> buttons = new List<UIButton>(TabMenuGroup.GetComponentsInChildren<UIButton>(true));
+		buttons.Sort((a, b) => a.name.Substring(a.name.Length - 1).CompareTo(b.name.Substring(b.name.Length - 1)));
+		foreach (UIButton b in buttons)
+			TabMenuButtonList.Add(b.gameObject);
+	}
+
+	/// <summary>
+	/// Removes every row from the list; the next delivery builds it from scratch.
+	/// </summary>
+	private void ClearData()
+	{
+		UIGrid targetGrid = GetComponentInChildren<UIGrid>();
+		if (targetGrid != null)
+		{
+			for (int i = targetGrid.transform.childCount - 1; i >= 0; i--)
+				Destroy(targetGrid.transform.GetChild(i).gameObject);
+		}
+		reloading = true;
+	}
+}
