@@ -64,6 +64,9 @@ namespace App.Models
 			set { this.token = value; }
 		}
 		
+		// The room-category max money that SelectCategory shows (Second, as in Bundle2.Limits).
+		[NotOnWire] public long MaxLimit { get { return Second; } set { Second = value; } }
+		
 		/// <summary>
 		/// Returns a new NumberSeries. Bundle2 calls this to clone its Sequence2.
 		/// </summary>

@@ -43,6 +43,8 @@ namespace SlotMachine.TYPE.A00
 			RESPONSE_SPIN = 14,
 			RESPONSE_BONUS_SHOT = 15,
 			RESPONSE_BONUS_GAME = 16,
+			RESPONSE_SPECIAL_CUTTING = 17,
+			RESPONSE_SPECIAL_FINISH = 18,
 		}
 
 #region Editor Variables
@@ -90,6 +92,7 @@ namespace SlotMachine.TYPE.A00
 		int betLineCount = 0;
 		int betMoneyPerLine = 0;
 		ResultWinForDelay delayResultWin = null;
+		bool lineResultPending = false;
 		AudioSource bgmPlayer = null;
 		AudioClip bgmClip = null;
 		GameCue state;
@@ -454,9 +457,10 @@ namespace SlotMachine.TYPE.A00
 
 		IEnumerator OnResultProcess(bool playMode)
 		{
-			if (State != GameCue.SMA00S_BonusGameResult)
+			if (lineResultPending)
 			{
-				// Line wins of the spin just stopped.
+				// Line wins of the spin just stopped (once; a bonus round ending calls again).
+				lineResultPending = false;
 				long reward = Logic.RewardLine(BetMoneyPerLine);
 				if (reward > 0)
 				{
@@ -464,6 +468,7 @@ namespace SlotMachine.TYPE.A00
 					float lightTime = ReelPlayer.ActivatePayLine(ReelPlayer.FindVisibleCards());
 					yield return StartCoroutine(OnResultWin(lightTime, reward));
 				}
+
 			}
 
 			if (State == GameCue.SMA00S_FreeSpinStart)
@@ -494,6 +499,11 @@ namespace SlotMachine.TYPE.A00
 					ShowFeverLogo(false);
 					if (UIFreeSpin != null) UIFreeSpin.gameObject.SetActive(false);
 					if (resultScatterTicker != null) resultScatterTicker.Reset();
+				}
+				if (State == GameCue.SMA00S_BonusGameResult)
+				{
+					// Back from the bonus game to the reels.
+					yield return StartCoroutine(ResultBonus.PlayResult(false));
 				}
 				OnDelayResultWin();
 				PlayBGM(reelBGM);
@@ -608,6 +618,7 @@ namespace SlotMachine.TYPE.A00
 
 			// The grid must be set before the reels stop on it.
 			Logic.UpdateResultTable(res.Defenders, res.Moves, BetLineCount);
+			lineResultPending = true;
 			UpdateDelayResultWin(res.Effects, res.Ended, res.Ended - res.Started);
 			ReelPlayer.OnPlaySpin();
 		}

@@ -26,11 +26,11 @@ namespace SlotMachine.TYPE.B00
 	{
 		public bool randomTrap;
 		public bool randomForce;
-		public SlotMachine.TYPE.B00.PositionMode positionMode;
-		public SlotMachine.TYPE.B00.FireMode fireMode;
+		public global::SlotMachine.TYPE.B00.PositionMode positionMode;
+		public global::SlotMachine.TYPE.B00.FireMode fireMode;
 		public float nextFireTime;
 		public float nextGroupTime;
-		public SlotMachine.TYPE.B00.BonusGameItemInfo[] itemInfo;
+		public global::SlotMachine.TYPE.B00.BonusGameItemInfo[] itemInfo;
 	}
 	/// <summary>
 	/// [Serializable] lets Unity store these public fields with the object that holds them.

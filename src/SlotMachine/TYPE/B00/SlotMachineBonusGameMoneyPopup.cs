@@ -44,6 +44,18 @@ namespace SlotMachine.TYPE.B00
 			if (text.Length > 5) text = CommonTools.MoneyFormat(money, MoneyCurrency.None, MoneyType.OneUnit, true, false);
 			prefab.GetComponent<UISpriteText>().Text = string.Format("+{0}", text);
 		}
+		/// <summary>
+		/// Returns every popup still showing under root to its pool.
+		/// </summary>
+		public static void Clear(Transform root)
+		{
+			if (root == null) return;
+			for (int i = 0; i < root.childCount; ++i)
+			{
+				GameObject popupObject = root.GetChild(i).gameObject;
+				if (popupObject.activeSelf && objectCache.ContainsKey(popupObject.name)) Recycle(popupObject);
+			}
+		}
 		public static void Recycle(GameObject popupObject)
 		{
             popupObject.SetActive(false);

@@ -117,7 +117,7 @@ namespace SlotMachine.TYPE.B00
 			
 			// The server gets the index of the chosen item, which is its position in rewardItems.
 			Server.SendToGRC( GroupId.BONUS_SHOT,	// bonus shot
-				Reply.ReplyKind.DEFAULT,
+				Reply.ReplyKind.BonusShotReq,
 				idx );									// index of selected item
 		}
 		

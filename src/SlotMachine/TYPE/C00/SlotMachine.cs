@@ -85,7 +85,6 @@ namespace SlotMachine.TYPE.C00
 		GameCue statePrev;
 		AudioSource bgmPlayer = null;
 		long playerMoney = -1;
-		Grid userLevelInfo = null;
 
 #region Properties
 		SlotMachineLogic Logic { get { return SlotMachineLogic.Instance; } }
@@ -377,11 +376,6 @@ namespace SlotMachine.TYPE.C00
 			if (playerMoney < 0) return;
 			if (!SlotMachineCommon.IsTournament()) GameMain.CheckLimitMoney(playerMoney, true);
 			SlotMachineCommon.GameMoney = playerMoney;
-			if (userLevelInfo != null)
-			{
-				MyInfo.Instance.Level = userLevelInfo.Rows;
-				MyInfo.Instance.LevelGrade = userLevelInfo.Columns;
-			}
 			playerMoney = -1;
 		}
 #endregion
