@@ -2,7 +2,7 @@
 // loads scene 0 and runs frames (about 30 a second, paced in real time) until Application.Quit or `quit`, taking
 // console commands (HostConsole) between frames. PlayerPrefs and the stand-in's accounts live in one data folder,
 // so a second start finds the saved token.
-//   dotnet run --project stubs/Host [-- --data <folder>]     (default folder: ~/.local/share/casino-client)
+//   dotnet run --project stubs/Host [-- [--data <folder>] [--verbose]]   (default folder: ~/.local/share/casino-client)
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -25,7 +25,8 @@ namespace Host
             for (int i = 0; i < args.Length; i++)
             {
                 if (args[i] == "--data" && i + 1 < args.Length) data = Path.GetFullPath(args[++i]);
-                else { Console.WriteLine("usage: Host [--data <folder>]   (PlayerPrefs and the stand-in's accounts; default " + DefaultDataFolder + ")"); return 2; }
+                else if (args[i] == "--verbose") GameServer.Verbose = true;
+                else { Console.WriteLine("usage: Host [--data <folder>] [--verbose]   (folder: PlayerPrefs and the stand-in's accounts, default " + DefaultDataFolder + "; --verbose: the stand-in logs every request)"); return 2; }
             }
 
             EngineLoop.Reset(data);

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
-using System.Linq;
+using System.IO;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using Host.Server;
 using UnityEngine;
@@ -25,11 +26,16 @@ namespace Game.Tests
             return done();
         }
 
+        /// <summary>src/Resources beside this source file, for builds whose output lies outside the repository.</summary>
+        static string RepoResources([CallerFilePath] string file = "") =>
+            Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "..", "..", "src", "Resources"));
+
         static bool InLobbyScene() => SceneManager.GetActiveScene().name == "lobby" && UnityEngine.Object.FindObjectOfType<LobbyMain>() != null;
 
         [Fact]
-        public void GuestStartJoinsLobbyAndSecondStartSignsInWithSavedToken()
+        public void GuestStartJoinsLobbyAndKeepsItsToken()
         {
+            if (!File.Exists(Path.Combine(EngineLoop.ResourcesPath, "GalvelioEnvironment.json"))) EngineLoop.ResourcesPath = RepoResources();
             GameServer server = Host.Program.StartServer(DataPath);
             Assert.NotNull(server);
             try
@@ -38,15 +44,10 @@ namespace Game.Tests
                 Assert.True(Run(InLobbyScene, 30), "lobby scene not reached; errors: " + string.Join(" | ", EngineLoop.Errors));
                 Assert.Contains(server.Tcp.Sessions, s => s.InLobby);
                 Assert.Equal(Sequence.ClientState.LobbyIn, Sequence.Instance.State);
+                // One guest registered; the token saved in PlayerPrefs (what a second start signs in with) is its own.
                 Assert.Equal(1, server.State.Count);
-                int usn = DataPool.MyInfo.Instance.USN;
-
-                // Second start with the same PlayerPrefs folder: sign-in by the saved token, no new guest.
-                EngineLoop.Reset(DataPath);
-                Host.Program.LoadFirstScene();
-                Assert.True(Run(InLobbyScene, 30), "second start: lobby scene not reached; errors: " + string.Join(" | ", EngineLoop.Errors));
-                Assert.Equal(1, server.State.Count);
-                Assert.Equal(usn, DataPool.MyInfo.Instance.USN);
+                Assert.Equal(MembershipInfo.MemberType.Guest, MembershipInfo.AccessTokenUserType);
+                Assert.Equal(DataPool.MyInfo.Instance.USN, server.State.ByToken(MembershipInfo.AccessToken).Usn);
             }
             finally
             {

@@ -13,6 +13,8 @@ namespace Host.Server
     {
         /// <summary>Where the stand-in's own lines go (unhandled requests, failures).</summary>
         public static Action<string> Log = line => Console.WriteLine("[server] " + line);
+        /// <summary>Also log every request (host option --verbose).</summary>
+        public static bool Verbose;
 
         public readonly State State;
         public readonly Http Http = new Http();

@@ -51,6 +51,7 @@ namespace Host.Server
             foreach (string k in ctx.Request.QueryString.AllKeys) if (k != null) form[k] = ctx.Request.QueryString[k];
 
             Func<Dictionary<string, string>, object> route = Find(path);
+            if (GameServer.Verbose) GameServer.Log("http " + path);
             object reply = route != null ? route(form) : Error("404", "not served by the stand-in: " + path);
             if (route == null) GameServer.Log("http: no handler for " + path);
             byte[] body = Encoding.UTF8.GetBytes(JsonSerializer.Serialize(reply));

@@ -163,6 +163,7 @@ namespace Host.Server
             req.Id = MessageStub.ReadUInt32(s);
             req.Body = s;
             if (session.Usn == 0) session.Usn = req.Src;
+            if (GameServer.Verbose) GameServer.Log("request service " + req.Service + " message " + req.Id + " from " + req.Src);
             if (!handlers.TryGetValue((req.Service, req.Id), out Action<Request> handler))
             {
                 lock (reported)

@@ -9,7 +9,7 @@
 //   EngineLoop.RunUntil(Func<bool> done, float maxSeconds) -> bool   Step() until done() (checked before each frame)
 //   EngineLoop.FrameTime = 1/30f;  EngineLoop.QuitRequested (set by Application.Quit)
 //   EngineLoop.ResourcesPath   folder read by Resources.Load (default: src/Resources found upward from the program
-//                              folder or the current folder);  EngineLoop.Prefabs[path] = object  (Resources.Load
+//                              folder or the current folder; the GAME_RESOURCES variable overrides it);  EngineLoop.Prefabs[path] = object  (Resources.Load
 //                              returns it for that path; no file prefabs exist)
 //   EngineLoop.AllObjects      the live GameObjects, active or not, in creation order
 //   EngineLoop.SendApplicationPause(bool) / SendApplicationQuit()   the two messages to active components
@@ -447,6 +447,9 @@ namespace UnityEngine
 
         static string FindResources()
         {
+            // GAME_RESOURCES names another copy of the folder (e.g. one whose settings give the stand-in other ports).
+            string env = Environment.GetEnvironmentVariable("GAME_RESOURCES");
+            if (!string.IsNullOrEmpty(env)) return Path.GetFullPath(env);
             foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
                 for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
                 {
