@@ -90,6 +90,12 @@ public class LobbyUI : MonoBehaviour
 		}
 	}
 
+	/// <summary>The lobby's shop button (ShopButton only tracks the click).</summary>
+	void OnClickShop()
+	{
+		PopupTools.CreateShopPopup(PopupTools.Layer.NORMAL);
+	}
+
 	public void PlayBGM()
 	{
 		if (bgmPlayer == null)

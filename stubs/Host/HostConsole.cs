@@ -69,6 +69,7 @@ namespace Host
         {
             GameObject g = Find(objectName);
             if (!g) { Write("[host] no object " + objectName); return; }
+            Input.Touch();
             object value = null;
             if (arg != null)
             {

@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Reflection;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Threading;
@@ -18,6 +21,7 @@ namespace Game.Tests
 
         protected HostTest()
         {
+            ResetStatics();
             if (!File.Exists(Path.Combine(EngineLoop.ResourcesPath, "GalvelioEnvironment.json"))) EngineLoop.ResourcesPath = RepoResources();
             Server = Host.Program.StartServer(DataPath);
             Assert.NotNull(Server);
@@ -27,6 +31,46 @@ namespace Game.Tests
         {
             Server?.Stop();
             base.Dispose();
+        }
+
+        static List<KeyValuePair<FieldInfo, object>> statics;
+
+        /// <summary>The statics as they are when the test assembly loads, before any test has run the program.</summary>
+        [ModuleInitializer]
+        internal static void TakeStatics() => ResetStatics();
+
+        /// <summary>Each test is a new start of the program: the static fields of the program's own classes (caches,
+        /// flags, events) go back to what they held before the first start in this process.</summary>
+        static void ResetStatics()
+        {
+            const BindingFlags all = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+            if (statics == null)
+            {
+                statics = new List<KeyValuePair<FieldInfo, object>>();
+                foreach (Type t in typeof(Sequence).Assembly.GetTypes())
+                    if (!t.ContainsGenericParameters)
+                        foreach (FieldInfo f in t.GetFields(all))
+                            if (!f.IsLiteral) statics.Add(new KeyValuePair<FieldInfo, object>(f, Copy(f.GetValue(null))));
+                return;
+            }
+            foreach (var kv in statics)
+            {
+                object now = kv.Key.GetValue(null);
+                if (kv.Key.IsInitOnly)
+                {
+                    if (now is IList list && !(now is Array) && !list.IsReadOnly) { list.Clear(); foreach (object o in (IList)kv.Value) list.Add(o); }
+                    else if (now is IDictionary map && !map.IsReadOnly) { map.Clear(); foreach (DictionaryEntry e in (IDictionary)kv.Value) map.Add(e.Key, e.Value); }
+                }
+                else kv.Key.SetValue(null, Copy(kv.Value));
+            }
+        }
+
+        /// <summary>A collection's copy (so that what a start adds is not kept); other values as they are.</summary>
+        static object Copy(object v)
+        {
+            if (v is Array a) return a.Clone();
+            if (!(v is IEnumerable) || v is string) return v;
+            try { return Activator.CreateInstance(v.GetType(), v); } catch (Exception) { return v; }
         }
 
         /// <summary>src/Resources beside this source file, for builds whose output lies outside the repository.</summary>

@@ -39,6 +39,7 @@ namespace Host.Server
             }
             State = new State(dataFolder);
             Handlers.Register(this);
+            Handlers.ReadServerConfig(this, dataFolder);
         }
 
         public void Start()
@@ -54,13 +55,23 @@ namespace Host.Server
         }
 
         /// <summary>The config that sign-in hands out and the session answer repeats (its Caption replaces the
-        /// client's config): the game server's address and the contents server. Flattened by the client into
-        /// lower-case keys (gameserver.address, gameserver.port, membership.contentsserver).</summary>
-        public Dictionary<string, object> Config() => new Dictionary<string, object>
+        /// client's config): the game server's address, the contents server and the sportsbook API's base (its calls
+        /// are web calls under the contents server). Flattened by the client into lower-case keys (gameserver.address,
+        /// gameserver.port, membership.contentsserver, membership.sportsbook_baseurl).</summary>
+        public Dictionary<string, object> Config()
         {
-            ["gameServer"] = new Dictionary<string, object> { ["address"] = GameServerHost, ["port"] = GameServerPort },
-            ["membership"] = new Dictionary<string, object> { ["contentsserver"] = ContentsServer },
-        };
+            var config = new Dictionary<string, object>
+            {
+                ["gameServer"] = new Dictionary<string, object> { ["address"] = GameServerHost, ["port"] = GameServerPort },
+                ["membership"] = new Dictionary<string, object> { ["contentsserver"] = ContentsServer, ["sportsbook_baseurl"] = ContentsServer + "/sportsbook/" },
+            };
+            foreach (var kv in ExtraConfig) config[kv.Key] = kv.Value;
+            return config;
+        }
+
+        /// <summary>More config sections (top-level key -> value), e.g. "appinfo" {"minreq_version"} or "maintenance"
+        /// {"open"}; also read from server-config.json in the data folder (Handlers.SignIn.cs).</summary>
+        public readonly Dictionary<string, object> ExtraConfig = new Dictionary<string, object>();
 
         public string ConfigJson() => JsonSerializer.Serialize(Config());
     }

@@ -29,8 +29,7 @@ namespace Host.Server
                 ["last_refill_date"] = Now(),
                 ["server_date"] = Now(),
             },
-            // SequenceContents.OnGetBonusInfo: "Y" = today's bonus was taken (no daily bonus screen).
-            ["/bonus/report"] = (s, body) => new Dictionary<string, object> { ["already_bonus"] = "Y" },
+            // /bonus/report and the other lobby calls: Handlers.Lobby.cs; the purchase check: Handlers.Shop.cs.
         };
 
         static void RegisterWebCalls(GameServer g)

@@ -17,6 +17,14 @@ namespace Host.Server
             RegisterConnection(g);
             RegisterWebCalls(g);
             RegisterCommunity(g);
+            RegisterRoom(g);
+            RegisterVideoPoker(g);
+            RegisterLobby(g);
+            RegisterShop(g);
+            RegisterSportsBook(g);
+            RegisterSignIn(g);
+            RegisterSlots(g);
+            RegisterBaccarat(g);
         }
 
         /// <summary>A fresh answer packet of the class that the client's AnswerTable reads for the message (null when it
@@ -74,11 +82,12 @@ namespace Host.Server
             {
                 ComplexEntity p = req.Read<ComplexEntity>();
                 Account a = g.State.ByUsn(p.Id);
-                bool ok = a != null && a.Token == p.Title;
+                ResultCode result = SessionResult(g, req.Session, a, p.Title);
+                bool ok = result == ResultCode.CON_ERR_CONNECT_SUCCESS;
                 if (ok) { req.Session.Account = a; req.Session.Usn = a.Usn; }
                 req.Reply(new KindEntry(KindEntry.KindCode.CONNECTION_CREATE_SESSION_ANS, new FlaggedRecord
                 {
-                    Width = (int)(ok ? ResultCode.CON_ERR_CONNECT_SUCCESS : ResultCode.ATH_ERR_NOTFOUND_TOKEN),
+                    Width = (int)result,
                     Caption = ok ? g.ConfigJson() : "",
                 }));
                 if (!ok || p.Attributes == null) return;

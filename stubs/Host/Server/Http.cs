@@ -54,8 +54,9 @@ namespace Host.Server
             if (GameServer.Verbose) GameServer.Log("http " + path);
             object reply = route != null ? route(form) : Error("404", "not served by the stand-in: " + path);
             if (route == null) GameServer.Log("http: no handler for " + path);
-            byte[] body = Encoding.UTF8.GetBytes(JsonSerializer.Serialize(reply));
-            ctx.Response.ContentType = "application/json; charset=utf-8";
+            // A string reply is sent as it is (EventLog reads its log replies as Base64 text).
+            byte[] body = Encoding.UTF8.GetBytes(reply is string raw ? raw : JsonSerializer.Serialize(reply));
+            ctx.Response.ContentType = reply is string ? "text/plain; charset=utf-8" : "application/json; charset=utf-8";
             ctx.Response.ContentLength64 = body.Length;
             ctx.Response.OutputStream.Write(body, 0, body.Length);
             ctx.Response.Close();

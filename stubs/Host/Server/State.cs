@@ -20,6 +20,16 @@ namespace Host.Server
         public string Nickname { get; set; } = "";
         public long Money { get; set; }
         public List<int> Friends { get; set; } = new List<int>();
+        // Lobby contents (Handlers.Lobby.cs): level, the day the daily bonus was last taken (a new account counts its
+        // first day as taken), days in a row, cool-time spins today and the last one's time (UTC), refills today.
+        public int Level { get; set; } = 1;
+        public string BonusDate { get; set; } = DateTime.UtcNow.ToString("yyyy-MM-dd");
+        public int AttendDay { get; set; } = 1;
+        public int CoolTimeCount { get; set; }
+        public string CoolTimeDate { get; set; } = "";
+        public int RefillCount { get; set; }
+        public string RefillDate { get; set; } = "";
+        public int MissionLevel { get; set; }
     }
 
     public class State
@@ -30,6 +40,8 @@ namespace Host.Server
         readonly string file;
         readonly Random random = new Random();
         List<Account> accounts = new List<Account>();
+        /// <summary>Friend requests, private messages, gifts and profile images (in memory; Handlers.Community.cs).</summary>
+        public readonly CommunityState Community = new CommunityState();
 
         /// <param name="folder">where accounts.json is kept; null keeps the accounts in memory only</param>
         public State(string folder)
@@ -62,6 +74,26 @@ namespace Host.Server
         public Account ByUsn(int usn)
         {
             lock (sync) return accounts.Find(a => a.Usn == usn);
+        }
+
+        /// <summary>The member (not guest) account signed up with the e-mail (case-insensitive).</summary>
+        public Account ByEmail(string email)
+        {
+            lock (sync) return string.IsNullOrEmpty(email) ? null : accounts.Find(a => string.Equals(a.Email, email, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>A new e-mail member account ("S") with a fresh token.</summary>
+        public Account NewMember(string email, string password)
+        {
+            Account a = NewGuest();
+            Change(a, x => { x.MemType = "S"; x.Email = x.UserId = email; x.Password = password; x.Nickname = email.Split('@')[0]; });
+            return a;
+        }
+
+        /// <summary>Gives the account a fresh token (sign-in after a logout, migration); returns it.</summary>
+        public string NewTokenFor(Account a)
+        {
+            lock (sync) { a.Token = NewToken(); Save(); return a.Token; }
         }
 
         /// <summary>Runs a change on an account under the lock and writes the store.</summary>

@@ -11,7 +11,8 @@ namespace UnityEngine
         public T Call<T>(string methodName, params object[] args) => default;
         public void CallStatic(string methodName, params object[] args) { }
         public T CallStatic<T>(string methodName, params object[] args) => default;
-        public T GetStatic<T>(string fieldName) => default;
+        /// <summary>A Java object field (e.g. UnityPlayer.currentActivity) is a blank object whose calls return default.</summary>
+        public T GetStatic<T>(string fieldName) => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(fieldName) : default;
         public void Dispose() { }
     }
 

@@ -13,12 +13,33 @@ namespace UnityEngine
     {
         // Read-only in Unity; settable here so a placeholder can be given a length.
         public float length { get; set; }
+        readonly List<AnimationEvent> eventList = new List<AnimationEvent>();
+        /// <summary>The clip's events: each calls its function on the playing object when the clip's time passes it.</summary>
+        public AnimationEvent[] events
+        {
+            get => eventList.ToArray();
+            set { eventList.Clear(); if (value != null) eventList.AddRange(value); eventList.Sort((a, b) => a.time.CompareTo(b.time)); }
+        }
+        public void AddEvent(AnimationEvent evt) { eventList.Add(evt); eventList.Sort((a, b) => a.time.CompareTo(b.time)); }
+    }
+
+    public class AnimationEvent
+    {
+        public float time { get; set; }
+        public string functionName { get; set; }
+        public string stringParameter { get; set; }
+        public float floatParameter { get; set; }
+        public int intParameter { get; set; }
+        public Object objectReferenceParameter { get; set; }
     }
 
     public class AnimationState
     {
         internal Animation owner;
         internal float startTime;
+        // Events up to this clip time have been sent since the state last (re)started; each start is a new run.
+        internal float fired = -1f;
+        internal int run;
         public AnimationClip clip { get; internal set; }
         public string name { get; set; }
         public bool enabled { get; set; }
@@ -105,7 +126,48 @@ namespace UnityEngine
             var s = State(animation, true);
             foreach (var o in states) if (o != s && (mode == PlayMode.StopAll || o.layer == s.layer)) o.enabled = false;
             s.enabled = true; s.weight = 1f; s.time = 0f;
+            s.fired = -1f; s.run++;
             return true;
+        }
+
+        // The clips' events (AnimationClip.events) are sent to the object each frame as the playing states pass
+        // them: the function is called as SendMessage does, and a coroutine function is started.
+        void Update()
+        {
+            foreach (var s in states.ToArray())
+            {
+                if (!s.enabled || s.clip == null) continue;
+                AnimationEvent[] evs = s.clip.events;
+                if (evs.Length == 0) continue;
+                int run = s.run;
+                float t = s.length > 0 ? Mathf.Min(s.time, s.length) : 0f;
+                foreach (AnimationEvent e in evs)
+                {
+                    if (e.time <= s.fired || e.time > t) continue;
+                    s.fired = e.time;
+                    SendEvent(e);
+                    if (s.run != run || !s.enabled || this == null || gameObject == null) break;
+                }
+                if (s.run == run && s.fired < t) s.fired = t;
+            }
+        }
+
+        void SendEvent(AnimationEvent e)
+        {
+            object arg = e.objectReferenceParameter != null ? e.objectReferenceParameter
+                : !string.IsNullOrEmpty(e.stringParameter) ? (object)e.stringParameter : null;
+            foreach (Component c in gameObject.GetComponents<Component>())
+            {
+                if (!(c is MonoBehaviour mb)) continue;
+                var m = EngineLoop.FindMethod(c.GetType(), e.functionName, arg);
+                if (m == null) continue;
+                var ps = m.GetParameters();
+                object a = ps.Length == 0 ? null : arg ?? (ps[0].ParameterType == typeof(float) ? e.floatParameter : ps[0].ParameterType == typeof(int) ? (object)e.intParameter : null);
+                object r;
+                try { r = m.Invoke(c, ps.Length == 0 ? null : new[] { a }); }
+                catch (System.Reflection.TargetInvocationException x) { Debug.LogException(x.InnerException); continue; }
+                if (r is IEnumerator routine) mb.StartCoroutine(routine);
+            }
         }
 
         /// <summary>No queue is kept: the clip starts now (its state is returned).</summary>

@@ -27,7 +27,10 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => false;
         public static bool GetKeyUp(KeyCode key) => false;
         public static bool GetMouseButton(int button) => false;
-        public static bool GetMouseButtonDown(int button) => false;
+        /// <summary>A touch of the host's console (`send`): the next frame sees the button go down.</summary>
+        public static void Touch() => touchFrame = Time.frameCount + 1;
+        static int touchFrame = -1;
+        public static bool GetMouseButtonDown(int button) => button == 0 && Time.frameCount == touchFrame;
         public static bool GetMouseButtonUp(int button) => false;
         public static Vector3 mousePosition => Vector3.zero;
         public static int touchCount => 0;

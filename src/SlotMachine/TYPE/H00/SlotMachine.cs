@@ -16,7 +16,7 @@ namespace SlotMachine.TYPE.H00
 	/// New spins and bet changes are accepted only in GameCue SMA00S_Betting.
 	///
 	/// Answers (group GameCaroIIMessage; the code fixes none of them, so they were chosen here
-	/// like the G00 ones, see SlotMessageID below):
+	/// like the G00 ones, see SlotMachineTypeBase.SlotMessageID):
 	///   13 betting/reset answer, SessionData: UserId error (0 = ok), ServerId state, LoginTime
 	///      money, Platform bet per line, Locale lines, SessionLength max lines, Features bet
 	///      table, Timings win levels (Amount = multiple of the total bet, Ticks = least reward;
@@ -32,23 +32,9 @@ namespace SlotMachine.TYPE.H00
 	///      Progress money change, Board level info.
 	/// </summary>
 	[AddComponentMenu("GALVELIO/SLOTMACHINE/TYPE.H00/SlotMachine")]
-	public class SlotMachine : SlotMachineBase
+	public class SlotMachine : SlotMachineTypeBase<GameCue, SlotMachineLogic>
 	{
-		/// <summary>
-		/// Answer tags of the H00 server (see the class comment).
-		/// </summary>
-		public enum SlotMessageID : uint
-		{
-			RESPONSE_BETTING = 13,
-			RESPONSE_SPIN = 14,
-			RESPONSE_BONUS_SHOT = 15,
-			RESPONSE_BONUS_GAME = 16,
-			RESPONSE_SPECIAL_CUTTING = 17,
-			RESPONSE_SPECIAL_FINISH = 18,
-		}
-
 #region Editor Variables
-		[SerializeField] Animation loadingPopup;
 		[SerializeField] SlotMachineReelPlayer reelPlayer;
 		[SerializeField] SlotMachineUI uiSpin;
 		[SerializeField] SlotMachineUI uiFreeSpin;
@@ -61,55 +47,13 @@ namespace SlotMachine.TYPE.H00
 		[SerializeField] SlotMachineLogoController logoController;
 		[SerializeField] SlotMachineBonusShot bonusShot;
 		[SerializeField] GameObject ambientSoundObject;
-		[SerializeField] GameObject betMoneyPlusButton;
-		[SerializeField] GameObject betMoneyMinusButton;
-		[SerializeField] UILabel betMoneyLabel;
-		[SerializeField] GameObject betLinePlusButton;
-		[SerializeField] GameObject betLineMinusButton;
-		[SerializeField] UILabel betLineLabel;
-		[SerializeField] UILabel[] totalBetMoneyLabels;
-		[SerializeField] GameObject maxBetButton;
-		[SerializeField] GameObject spinButton;
 
-		[SerializeField] AudioClip reelBGM;
-		[SerializeField] AudioClip freeSpinBGM;
-		[SerializeField] AudioClip bonusGameBGM;
-		[SerializeField] AudioClip introSound;
-		[SerializeField] AudioClip spinSound;
-		[SerializeField] AudioClip spinStopSound;
 		[SerializeField] AudioClip[] feverMadeSound;
 		[SerializeField] AudioClip feverWheelSound;
-		[SerializeField] AudioClip scatterFreeSpinIntroSound;
-		[SerializeField] AudioClip lineMadeSound;
 		[SerializeField] AudioClip bonusShotIntroSound;
 #endregion
 
-#region Inner Variables
-		int freeSpinCount = 0;
-		int freeSpinMultiplier = 0;
-		long freeSpinAccLoot = 0;
-		int betLineCount = 0;
-		int betMoneyPerLine = 0;
-		ResultWinForDelay delayResultWin = null;
-		bool lineResultPending = false;
-		AudioSource bgmPlayer = null;
-		AudioClip bgmClip = null;
-		GameCue state;
-		GameCue statePrev;
-#endregion
-
-		/// <summary>
-		/// Money and level of the latest server answer, applied when the result has been shown.
-		/// </summary>
-		public class ResultWinForDelay
-		{
-			public long playerMoney = 0;
-			public long changeMoney = 0;
-			public Grid userLevelInfo = new Grid();
-		}
-
 #region Properties
-		SlotMachineLogic Logic { get { return SlotMachineLogic.Instance; } }
 		SlotMachineGRC Server { get { return SlotMachineGRC.Instance; } }
 
 		public SlotMachineReelPlayer ReelPlayer { get { return reelPlayer; } }
@@ -120,102 +64,28 @@ namespace SlotMachine.TYPE.H00
 		public SlotMachineResultBonus ResultBonus { get { return resultBonus; } }
 		public SlotMachinePayTable PayTablePopup { get { return payTablePopup; } }
 
-		public AudioClip IntroSound { get { return introSound; } }
-		public AudioClip SpinSound { get { return spinSound; } }
-		public AudioClip SpinStopSound { get { return spinStopSound; } }
 		public AudioClip[] FeverMadeSound { get { return feverMadeSound; } }
 		public AudioClip FeverWheelSound { get { return feverWheelSound; } }
-		public AudioClip ScatterFreeSpinIntroSound { get { return scatterFreeSpinIntroSound; } }
 		public SlotMachineBonusShot BonusShot { get { return bonusShot; } }
 		public GameObject AmbientSoundObject { get { return ambientSoundObject; } }
 		public AudioClip BonusShotIntroSound { get { return bonusShotIntroSound; } }
-		public int FreeSpinCount { get { return freeSpinCount; } set { freeSpinCount = value; } }
-		public int FreeSpinMultiplier { get { return freeSpinMultiplier; } set { freeSpinMultiplier = value; } }
-		public long FreeSpinAccLoot { get { return freeSpinAccLoot; } set { freeSpinAccLoot = value; } }
 
-		public int BetLineCount
-		{
-			get { return betLineCount; }
-			set
-			{
-				betLineCount = value;
-				if (betLineLabel != null) betLineLabel.text = betLineCount.ToString();
-				UpdateTotalBetMoneyLabel();
-			}
-		}
-
-		public int BetMoneyPerLine
-		{
-			get { return betMoneyPerLine; }
-			set
-			{
-				betMoneyPerLine = value;
-				if (betMoneyLabel != null) betMoneyLabel.text = CommonTools.MoneyFormat(betMoneyPerLine, MoneyCurrency.None, MoneyType.Normal, true, false);
-				UpdateTotalBetMoneyLabel();
-			}
-		}
-
-		public int TotalBetMoney
-		{
-			get { return BetMoneyPerLine * BetLineCount; }
-		}
-
-		public bool IsEnableSpin
+		public override bool IsEnableSpin
 		{
 			get { return State == GameCue.SMA00S_Betting && !ReelPlayer.IsPlayReels(); }
-		}
-
-		public bool IsEnableChangeBet
-		{
-			get { return State == GameCue.SMA00S_Betting && !SlotMachineCommon.IsTournament(); }
 		}
 #endregion
 
 #region State
-		public GameCue StatePrev { get { return statePrev; } }
+		protected override GameCue BettingState { get { return GameCue.SMA00S_Betting; } }
 
-		public GameCue State
-		{
-			get { return state; }
-			set
-			{
-				bool same = state == value;
-				statePrev = state;
-				state = value;
-				if (!same) OnUpdateState(value);
-			}
-		}
-
-		void OnUpdateState(GameCue value)
-		{
-			bool bet = value == GameCue.SMA00S_Betting;
-			SlotMachineTools.EnableButton(betMoneyPlusButton, bet && IsEnableChangeBet);
-			SlotMachineTools.EnableButton(betMoneyMinusButton, bet && IsEnableChangeBet);
-			SlotMachineTools.EnableButton(betLinePlusButton, bet && IsEnableChangeBet);
-			SlotMachineTools.EnableButton(betLineMinusButton, bet && IsEnableChangeBet);
-			SlotMachineTools.EnableButton(maxBetButton, bet && IsEnableChangeBet);
-			SlotMachineTools.EnableButton(spinButton, bet);
-		}
-
-		public bool FreeSpinState()
-		{
-			return FreeSpinState(State);
-		}
-
-		public bool FreeSpinState(GameCue value)
+		public override bool FreeSpinState(GameCue value)
 		{
 			return value == GameCue.SMA00S_FreeSpinStart || value == GameCue.SMA00S_FreeSpin || value == GameCue.SMA00S_FreeSpinResult;
 		}
 #endregion
 
 #region Unity
-		protected override void Awake()
-		{
-			if (SlotMachineBase.instance == null) SlotMachineBase.instance = this;
-			SoundSystem.Instance.State = SoundSystem.StageState.Casino;
-			base.Awake();
-		}
-
 		protected override void Start()
 		{
 			base.Start();
@@ -226,21 +96,6 @@ namespace SlotMachine.TYPE.H00
 				CommonTools.PlayAnimation(loadingPopup, "Loading");
 			}
 			if (PayTablePopup != null) PayTablePopup.Reset();
-		}
-
-		protected override void OnDestroy()
-		{
-			if (SlotMachineBase.instance == this) StopBGM();
-			base.OnDestroy();
-		}
-
-		protected override void Update()
-		{
-			if (Input.GetKeyUp(KeyCode.Space))
-			{
-				if (IsEnableSpin) OnClickSpin();
-			}
-			base.Update();
 		}
 #endregion
 
@@ -255,23 +110,6 @@ namespace SlotMachine.TYPE.H00
 			{
 				State = GameCue.SMA00S_Wait;
 				Server.SendToGRC(GroupId.EPG_SLOT, SymbolSet.OutcomeKind.RESET_REQ);
-			}
-		}
-
-		public override void PlayDefaultBGM()
-		{
-			PlayBGM(reelBGM);
-		}
-
-		protected override void LoadMenu(MenuInitialize menuInit)
-		{
-			base.LoadMenu(menuInit);
-
-			GameObject buyChipsButton = CommonTools.LoadResourceClone<SlotMachineBuyChips>("Prefabs/SlotMachine.BuyChips.Button", menuInit.AnchorMenuTopRight);
-			if (buyChipsButton != null)
-			{
-				buyChips = buyChipsButton.GetComponent<SlotMachineBuyChips>();
-				buyChipsButton.transform.localPosition = new Vector3(-195f, 0f, 0f);
 			}
 		}
 
@@ -308,29 +146,11 @@ namespace SlotMachine.TYPE.H00
 		}
 #endregion
 
-#region Sound
-		void PlayBGM(AudioClip clip)
-		{
-			if (clip == bgmClip && bgmPlayer != null) return;
-			StopBGM();
-			bgmClip = clip;
-			if (clip != null) bgmPlayer = SoundSystem.Instance.PlayBGM(clip, 0f, true, true, 1f);
-		}
-
-		void StopBGM()
-		{
-			if (bgmPlayer != null && SoundSystem.IsActive) SoundSystem.Instance.StopBGM(bgmPlayer);
-			bgmPlayer = null;
-			bgmClip = null;
-		}
-
-#endregion
-
 #region Plays
 		/// <summary>
 		/// Starts the reels and asks the server for the spin; refused while a spin runs.
 		/// </summary>
-		public bool PlaySpin()
+		public override bool PlaySpin()
 		{
 			if (State != GameCue.SMA00S_Betting && !FreeSpinState(State)) return false;
 			if (ReelPlayer.IsPlayReels()) return false;
@@ -341,86 +161,19 @@ namespace SlotMachine.TYPE.H00
 			return true;
 		}
 
-		/// <summary>
-		/// The stake is checked against the chips (tournament credit in a tournament) and taken
-		/// locally once the spin has started; the answer brings the server's money.
-		/// </summary>
-		public bool OnClickSpin()
-		{
-			if (!IsEnableSpin) return false;
-			if (SlotMachineCommon.IsTournament())
-			{
-				if (SlotMachineCommon.GameMoney < TotalBetMoney) return false;
-			}
-			else if (BuyChips.NotEnoughMoney(TotalBetMoney))
-			{
-				return false;
-			}
-			if (!PlaySpin()) return false;
-			SlotMachineCommon.GameMoney = SlotMachineCommon.GameMoney - TotalBetMoney;
-			return true;
-		}
-
-		void SendBettingNtf()
+		protected override void SendBettingNtf()
 		{
 			Server.SendToGRC(GroupId.EPG_SLOT, SymbolSet.OutcomeKind.ROOM_BETTING_REQ, BetMoneyPerLine, BetLineCount);
 		}
 
-		void OnClickBetMoneyPlus()
+		protected override void ShowPayLine()
 		{
-			if (!IsEnableChangeBet) return;
-			Reset();
-			BetMoneyPerLine = Logic.NextBetMoneyPerLine(BetMoneyPerLine);
-			SendBettingNtf();
-		}
-
-		void OnClickBetMoneyMinus()
-		{
-			if (!IsEnableChangeBet) return;
-			Reset();
-			BetMoneyPerLine = Logic.PrevBetMoneyPerLine(BetMoneyPerLine);
-			SendBettingNtf();
-		}
-
-		void OnClickBetLinePlus()
-		{
-			if (!IsEnableChangeBet) return;
-			BetLineCount = Logic.NextBetLineCount(BetLineCount);
 			ReelPlayer.ShowPayLine(true);
-			SendBettingNtf();
-		}
-
-		void OnClickBetLineMinus()
-		{
-			if (!IsEnableChangeBet) return;
-			BetLineCount = Logic.PrevBetLineCount(BetLineCount);
-			ReelPlayer.ShowPayLine(true);
-			SendBettingNtf();
-		}
-
-		void OnClickMaxBet()
-		{
-			if (!IsEnableChangeBet) return;
-			Reset();
-			BetMoneyPerLine = Logic.MaxBetMoneyPerLine;
-			BetLineCount = Logic.MaxBetLineCount;
-			SendBettingNtf();
-			OnClickSpin();
 		}
 
 		void OnClickPayTable()
 		{
 			if (PayTablePopup != null) PayTablePopup.Visible(true);
-		}
-
-		void UpdateTotalBetMoneyLabel()
-		{
-			if (totalBetMoneyLabels == null) return;
-			string text = CommonTools.MoneyFormat(TotalBetMoney, MoneyCurrency.None, MoneyType.Normal, true, false);
-			for (int i = 0; i < totalBetMoneyLabels.Length; i++)
-			{
-				if (totalBetMoneyLabels[i] != null) totalBetMoneyLabels[i].text = text;
-			}
 		}
 
 		void ShowFeverLogo(bool show)
@@ -520,29 +273,6 @@ namespace SlotMachine.TYPE.H00
 			if (resultWinTicker != null) resultWinTicker.PlayTicker("RESULT.Win.Ticker", reward);
 			yield return new WaitForSeconds(delay);
 		}
-
-		void OnDelayResultWin()
-		{
-			if (delayResultWin == null) return;
-			if (!SlotMachineCommon.IsTournament() && delayResultWin.changeMoney > 0)
-			{
-				GameMain.CheckLimitMoney(delayResultWin.playerMoney, true);
-			}
-			SlotMachineCommon.GameMoney = delayResultWin.playerMoney;
-			MyInfo.Instance.LevelUpReward = delayResultWin.userLevelInfo.Duration;
-			MyInfo.Instance.Level = delayResultWin.userLevelInfo.Rows;
-			MyInfo.Instance.LevelGrade = delayResultWin.userLevelInfo.Columns;
-			MyInfo.Instance.LevelUp = delayResultWin.userLevelInfo.IsActive;
-			delayResultWin = null;
-		}
-
-		void UpdateDelayResultWin(Grid userLevelInfo, long playerMoney, long changeMoney)
-		{
-			if (delayResultWin == null) delayResultWin = new ResultWinForDelay();
-			delayResultWin.userLevelInfo = userLevelInfo;
-			delayResultWin.playerMoney = playerMoney;
-			delayResultWin.changeMoney = changeMoney;
-		}
 #endregion
 
 #region Receives
@@ -558,32 +288,6 @@ namespace SlotMachine.TYPE.H00
 				case SlotMessageID.RESPONSE_BETTING: OnRcvBettingAns(stream); break;
 				case SlotMessageID.RESPONSE_SPIN: OnRcvSpinAns(stream); break;
 				case SlotMessageID.RESPONSE_BONUS_SHOT: OnRcvBonusShotAns(stream); break;
-			}
-		}
-
-		void OnRcvBettingAns(MemoryStream stream)
-		{
-			SessionData res = new SessionData();
-			res.__ndbc1b4c900ffe48d575b5da5(stream);
-			if (res.UserId != 0) return;
-
-			bool first = Logic.BetMoneyTable.Count == 0;
-			MyInfo.Instance.PokerMoney = res.LoginTime;
-			Logic.MaxBetLineCount = res.SessionLength;
-			Logic.BetMoneyTable = res.Features;
-			Logic.UpdateWinLevelTable(res.Timings);
-			Logic.UpdateReelTables(res.Tracks);
-			Logic.UpdatePayTable(res.Badges);
-			BetMoneyPerLine = res.Platform;
-			BetLineCount = res.Locale;
-			statePrev = state;
-			state = (GameCue)res.ServerId;
-			OnUpdateState(state);
-
-			if (first)
-			{
-				Reset();
-				Startup();
 			}
 		}
 

@@ -1,0 +1,135 @@
+// Stands in for the sportsbook scene ("SportsBook", GameButton.LoadScene from the lobby): SportsBook with its
+// SportsBookUI and the screens the UI switches (the sports menu and its buttons, the match list, the bet slip, my
+// bets with its two tabs and list, the team details with its two tabs, the league popups). The rows' prefabs are
+// kept under an inactive holder, as a prefab is kept out of the scene, with the child paths their code finds
+// (a match row's "Low/State.00/Checkbox_Home/Checkbox" ticks through a UIButtonMessage to the row). The other
+// references are the engine stand-in's blank children.
+using System;
+using UnityEngine;
+using static Host.Scenes;
+
+namespace Host
+{
+    public static class SportsBookScene
+    {
+        public static Scene Make() => new Scene("SportsBook",
+            Root("SportsBook").With(
+                Child("sportsBookUI", "SportsBookUI").With(
+                    Child("sportsBookMainMenu", "SportsBookMainMenu").With(Child("parentOfButtons").With(
+                        SportsButton("LIVENOW"), SportsButton("SOCCER"), SportsButton("FOOTBALL"), SportsButton("BASKETBALL"),
+                        SportsButton("BASEBALL"), SportsButton("ICE HOCKEY"))),
+                    Child("matchBetList", "MatchBetList").With(Child("NotiScoreUpdatePeriod", "UIPanel").With(
+                        Child(null, "UnityEngine.Animation").Named("ani").With(Child(null, "UILabel").Named("Label")))),
+                    Child("sportsBookBetSlip", "SportsBookBetSlip"),
+                    Child("sportsBookMyBet", "SportsBookMyBet").With(
+                        Child("TabMenuGroup").With(Tab("Tab1"), Tab("Tab2")),
+                        Child(null, "UIGrid").Named("Grid")),
+                    Child("popupTeamDetails", "SportsBookPopupTeamDetails").With(
+                        Child("tapBetting", "TapBetting"), Child("tapTeamInfo", "TapTeamInfo")),
+                    Child("popupLeague", "SportsBookPopupLeague"),
+                    Child("PopupLeagueList", "SportsBookPopupLeagueList"))))
+        {
+            Extra = Prefabs
+        };
+
+        /// <summary>A sport's button in the menu (SportsBookMainMenu finds it by name): its label and event mark.</summary>
+        static Node SportsButton(string sport) =>
+            Child(null, "UIButton").Named("Btn_" + sport).With(Child("tweenTarget", "UILabel"), Child("Event_noti"));
+
+        /// <summary>A tab button of my bets: the digit its name ends with is its tab.</summary>
+        static Node Tab(string name) => Child(null, "UIButton").Named(name).With(Child("contentSprite"), Child("CenterFrame"));
+
+        static void Prefabs()
+        {
+
+            // Match row: the three-way layout (State.00) and the two-way one (State.01).
+            GameObject match = Prefab("MatchBetList", "MatchBetItemPrefab", "MatchBetItem");
+            foreach (string box in new[] { "00/Checkbox_Home", "00/Checkbox_Drow", "00/Checkbox_Away", "01/Checkbox_Home", "01/Checkbox_Away" })
+            {
+                GameObject check = Path(match, "Low/State." + box + "/Checkbox", "UICheckbox", "UIButtonMessage");
+                Path(match, "Low/State." + box + "/CheckIn");
+                Path(match, "Low/State." + box + "/CheckOut");
+                var message = check.GetComponent<UIButtonMessage>();
+                message.target = match;
+                message.functionName = box.EndsWith("Home") ? "OnHomeCheckboxClick" : box.EndsWith("Drow") ? "OnDrawCheckboxClick" : "OnAwayCheckboxClick";
+            }
+            Prefab("SportsBookBetSlip", "BetslipItemPrefab", "BetslipItem");
+
+            GameObject mybet = Prefab("SportsBookMyBet", "MybetItemPrefab", "MybetItem");
+            foreach (string label in new[] { "Title/Label_Date", "Title/Label_PremierLeague", "Details/Team", "Details/Label_Bet",
+                                             "Details/State/Success/Label_Money", "Details/State/Fail/Label_Money" })
+                Path(mybet, "Contents/" + label, "UILabel");
+            foreach (string label in new[] { "Title/Home/Label_Team", "Title/Away/Label_Team" })
+                Path(mybet, "Contents/" + label, "UILabelEllipsis");
+            foreach (string label in new[] { "Inprogress", "Cancel", "Pending" })
+                Path(mybet, "Contents/Details/State/" + label + "/Label_Money", "UILabelEllipsisNumber");
+            foreach (string icon in new[] { "Home", "Away", "Draw" })
+                Path(mybet, "Contents/Details/Icon/" + icon);
+            Prefab("SportsBookMyBet", "MyTeamItemPrefab", "MyTeamItem");
+
+            Prefab("TapBetting", "ItemPrefab", "TeamInfoFixtureItem");
+            Prefab("TapTeamInfo", "ItemPrefab", "TeamInfoFixtureItem");
+            GameObject league = Prefab("SportsBookPopupLeague", "LeagueItemPrefab", "LeagueItem");
+            Path(league, "Normal/Label_FC", "UILabel");
+            Path(league, "Normal/Label_League", "UILabel");
+            Prefab("SportsBookPopupLeagueList", "LeagueListItemPrefab", "LeagueListItem");
+            // A league's team row: its tick adds or removes the team from my teams.
+            GameObject team = Prefab("SportsBookPopupLeagueList", "LeagueListSubItemPrefab", "LeagueListSubItem");
+            var tick = Path(team, "Checkmark", "UICheckbox").GetComponent<UICheckbox>();
+            tick.eventReceiver = team;
+            tick.functionName = "OnCheckboxClick";
+            SetField(team.GetComponent(Resolve("LeagueListSubItem")), "Checkmark", tick);
+            // The screens that the UI opens start closed.
+            foreach (string closed in new[] { "SportsBookBetSlip", "SportsBookMyBet", "SportsBookPopupTeamDetails", "SportsBookPopupLeague", "SportsBookPopupLeagueList" })
+                ((Component)UnityEngine.Object.FindObjectOfType(Resolve(closed)))?.gameObject.SetActive(false);
+        }
+
+        /// <summary>A prefab with its component, under an inactive holder below the owner, set into the owner's field.</summary>
+        static GameObject Prefab(string owner, string field, string component)
+        {
+            Component o = (Component)UnityEngine.Object.FindObjectOfType(Resolve(owner));
+            if (o == null) return new GameObject(component);
+            Transform holder = o.transform.Find("prefabs");
+            if (holder == null)
+            {
+                var h = new GameObject("prefabs");
+                h.transform.SetParent(o.transform, false);
+                h.SetActive(false);
+                holder = h.transform;
+            }
+            var prefab = new GameObject(component);
+            prefab.transform.SetParent(holder, false);
+            prefab.AddComponent(Resolve(component));
+            SetField(o, field, prefab);
+            return prefab;
+        }
+
+        static void SetField(Component c, string field, object value)
+        {
+            for (Type t = c.GetType(); t != null; t = t.BaseType)
+            {
+                var f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public |
+                                          System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+                if (f != null) { f.SetValue(c, value); return; }
+            }
+        }
+
+        /// <summary>The object at the path below root (made where missing), with these components on the last one.</summary>
+        static GameObject Path(GameObject root, string path, params string[] components)
+        {
+            Transform t = root.transform;
+            foreach (string name in path.Split('/'))
+            {
+                Transform next = t.Find(name);
+                if (next == null)
+                {
+                    next = new GameObject(name).transform;
+                    next.SetParent(t, false);
+                }
+                t = next;
+            }
+            foreach (string c in components) t.gameObject.AddComponent(Resolve(c));
+            return t.gameObject;
+        }
+    }
+}

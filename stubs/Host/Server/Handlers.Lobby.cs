@@ -1,0 +1,130 @@
+// Stands in for the lobby's contents web calls (service 9, read by SequenceContents): the daily bonus (/bonus/report,
+// with the wheel's reward), the cool-time free spin (/bonus/cooltime), the mega spin (/item/spin_again/ready and /use:
+// the item is a purchase, so nobody has it), the refill when broke (/refill/dorefill, with COMMUNITY.RefreshMoney),
+// the free-chip missions (/money/report) and the level mission (/money/applylevelmission). Each answer comes from the
+// session's account (money, the day the bonus was last taken, level, today's spins and refills) and changes it.
+using System;
+using System.Collections.Generic;
+using App.Models;
+
+namespace Host.Server
+{
+    public static partial class Handlers
+    {
+        /// <summary>The bonus wheel's slots (DailyBonus stops the wheel on the slot of the reward).</summary>
+        public static readonly long[] WheelTable = { 1000, 2000, 3000, 5000, 10000, 20000, 30000, 50000, 100000, 200000 };
+        /// <summary>The attendance rewards of days 1-7.</summary>
+        public static readonly long[] AttendTable = { 10000, 20000, 30000, 40000, 50000, 70000, 100000 };
+        /// <summary>Chips that a refill gives; the refills a day.</summary>
+        public const long RefillMoney = 50000;
+        public const int RefillsADay = 5;
+        /// <summary>Picks the wheel's slot (tests set it to know the slot).</summary>
+        public static Func<int> WheelSlot = () => Random.Shared.Next(WheelTable.Length);
+
+        static string Today() => DateTime.UtcNow.ToString("yyyy-MM-dd");
+
+        static void RegisterLobby(GameServer g)
+        {
+            State state = g.State;
+
+            // SequenceContents.OnGetBonusInfo: "Y" when today's bonus was taken; else the day's bonus, already credited.
+            WebCalls["/bonus/report"] = (s, body) =>
+            {
+                Account a = s.Account;
+                if (a == null || a.BonusDate == Today()) return new Dictionary<string, object> { ["already_bonus"] = "Y" };
+                long before = a.Money;
+                int day = a.BonusDate == DateTime.UtcNow.AddDays(-1).ToString("yyyy-MM-dd") ? a.AttendDay % AttendTable.Length + 1 : 1;
+                long attend = AttendTable[day - 1], level = 1000L * a.Level, friends = 1000L * a.Friends.Count;
+                long wheel = WheelTable[WheelSlot()];
+                long total = attend + level + friends + wheel;
+                state.Change(a, x => { x.BonusDate = Today(); x.AttendDay = day; x.Money += total; });
+                return new Dictionary<string, object>
+                {
+                    ["already_bonus"] = "N",
+                    ["user_type"] = "RU",
+                    ["attend_bonus"] = new Dictionary<string, object> { ["reward"] = attend, ["money_table"] = new List<long>(AttendTable), ["attend_day"] = day },
+                    ["level_bonus"] = new Dictionary<string, object> { ["level"] = a.Level, ["reward"] = level },
+                    ["friend_bonus"] = new Dictionary<string, object> { ["friend_cnt"] = a.Friends.Count, ["reward"] = friends },
+                    ["minigame_reward"] = new Dictionary<string, object> { ["money_table"] = new List<long>(WheelTable), ["total_reward"] = wheel },
+                    ["total"] = total,
+                    ["before_money"] = before,
+                    ["cmoney"] = a.Money,
+                };
+            };
+
+            // SequenceContents.OnGetCoolTimeBonusInfo: one free spin, credited; the count and time of today's spins.
+            WebCalls["/bonus/cooltime"] = (s, body) =>
+            {
+                Account a = s.Account;
+                if (a == null) return new Dictionary<string, object>();
+                long reward = WheelTable[WheelSlot()];
+                string now = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
+                state.Change(a, x =>
+                {
+                    x.CoolTimeCount = x.CoolTimeDate.StartsWith(Today()) ? x.CoolTimeCount + 1 : 1;
+                    x.CoolTimeDate = now;
+                    x.Money += reward;
+                });
+                return new Dictionary<string, object>
+                {
+                    ["minigame_reward"] = new Dictionary<string, object> { ["money_table"] = new List<long>(WheelTable) },
+                    ["cooltime"] = new Dictionary<string, object> { ["cool_time_cnt"] = a.CoolTimeCount, ["last_cool_time_date"] = now },
+                    ["total_reward"] = reward,
+                    ["cmoney"] = a.Money,
+                };
+            };
+
+            // SequenceContents.OnGetMegaSpinReadyInfo: the mega spin item is bought in the shop; no purchase is ever
+            // verified here, so nobody has it. The ranking is empty.
+            WebCalls["/item/spin_again/ready"] = (s, body) => new Dictionary<string, object> { ["is_have"] = "false", ["ranking"] = new List<object>() };
+            // Using the item without having it: refused.
+            WebCalls["/item/spin_again/use"] = (s, body) => new Dictionary<string, object> { ["msg"] = "no mega spin item" };
+
+            // SequenceContents.OnDoRefill: chips when broke, a few times a day.
+            WebCalls["/refill/dorefill"] = (s, body) =>
+            {
+                Account a = s.Account;
+                if (a == null) return new Dictionary<string, object> { ["can_refill"] = "NO" };
+                if (a.RefillDate != Today()) state.Change(a, x => { x.RefillDate = Today(); x.RefillCount = 0; });
+                if (a.Money <= 0 && a.RefillCount < RefillsADay)
+                    state.Change(a, x => { x.Money = RefillMoney; x.RefillCount++; });
+                return new Dictionary<string, object> { ["cmoney"] = a.Money, ["can_refill"] = a.Money <= 0 && a.RefillCount < RefillsADay ? "YES" : "NO" };
+            };
+
+            // SequenceContents.OnGetFreeChipInfo: the level mission (reward every 5 levels) and the free-chip offers.
+            WebCalls["/money/report"] = (s, body) => new Dictionary<string, object>
+            {
+                ["level_mission"] = LevelMission(s.Account),
+                ["fb_like_able"] = "YES",
+                ["invite_able"] = "YES",
+            };
+            // SequenceContents.OnApplyLevelMission: the reward of the reached step, credited.
+            WebCalls["/money/applylevelmission"] = (s, body) =>
+            {
+                Account a = s.Account;
+                if (a != null && a.Level >= TargetLevel(a)) state.Change(a, x => { x.Money += 10000L * TargetLevel(x); x.MissionLevel = TargetLevel(x); });
+                return new Dictionary<string, object> { ["level_mission"] = LevelMission(a), ["cmoney"] = a?.Money ?? 0 };
+            };
+
+            // After a refill the client asks for its money again; nothing reads the answer.
+            g.Tcp.On(8, SlotPacket.SlotKind.REFRESH_MONEY_REQ, req => ReplyBlank(req, new Command(Command.CommandKind.REFRESH_MONEY_ANS)));
+        }
+
+        static int TargetLevel(Account a) => (a.MissionLevel / 5 + 1) * 5;
+
+        static Dictionary<string, object> LevelMission(Account a)
+        {
+            int level = a?.Level ?? 1, target = a == null ? 5 : TargetLevel(a);
+            return new Dictionary<string, object>
+            {
+                ["can_apply"] = level >= target ? "YES" : "NO",
+                ["user_level"] = level,
+                ["target_level"] = target,
+                ["target_reward"] = 10000L * target,
+                ["last_apply_level"] = a?.MissionLevel ?? 0,
+                ["current_step"] = target / 5,
+                ["step_cnt"] = 20,
+            };
+        }
+    }
+}

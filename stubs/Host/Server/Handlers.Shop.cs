@@ -1,0 +1,25 @@
+// Stands in for the billing service (service 6, BILL.PurchaseVerify): it never verifies a receipt. Every purchase
+// check is answered unpaid (VerifyAnswer.Result = LOB_ERR_MONEY_PAID_FAIL, no chips) for the request's
+// purchaseCustomID, so the client shows its own "VerifyFail" popup and the chips stay as they were. The chip
+// products themselves come from the web call /shop/salelist (Handlers.WebCall.cs).
+using App.Models;
+
+namespace Host.Server
+{
+    public static partial class Handlers
+    {
+        /// <summary>The answer to a purchase check: unpaid.</summary>
+        public const int PurchaseUnpaid = (int)ResultCode.LOB_ERR_MONEY_PAID_FAIL;
+
+        static void RegisterShop(GameServer g)
+        {
+            g.Tcp.On(6, PurchaseRequest.PurchaseRequestCode.PURCHASEVERIFY_REQ_NFY, req =>
+            {
+                VersionedRecord p = req.Read<VersionedRecord>();
+                GameServer.Log("purchase check of " + p.productID + " for " + p.parameter1 + ": not verified (unpaid)");
+                req.Reply(new PurchaseAnswer(PurchaseAnswer.PurchaseAnswerCode.PURCHASEVERIFY_ANS_NFY,
+                    new VerifyAnswer { Result = PurchaseUnpaid, PurchaseCustomID = p.purchaseCustomID, Chips = 0 }));
+            });
+        }
+    }
+}
