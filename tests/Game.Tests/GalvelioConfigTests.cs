@@ -20,5 +20,25 @@ namespace Game.Tests
             Assert.True(config.GetGameConfig("event", false));
             Assert.Equal("none", config.GetGameConfig(0, "missing", "none"));
         }
+
+        [Fact]
+        public void ClientInfoTriesTheSavedSuccessfulServersFirst()
+        {
+            GalvelioConfig config = GalvelioConfig.Instance;
+            config.ClearConfig();
+            Assert.True(config.ParseConfig(0, "{\"gameServers\":[{\"host\":\"h1\",\"port\":7001},{\"host\":\"h2\",\"port\":7002},{\"host\":\"h3\",\"port\":7003}]}"));
+            UnityEngine.PlayerPrefs.SetString("success_gameserver_hostport", "h3,7003,h9,7009,h2,7002");
+            DataPool.ClientInfo info = DataPool.ClientInfo.Instance;
+            info.ReadConnectionNSAP();
+
+            var order = new System.Collections.Generic.List<string>();
+            for (info.indexConnectionNSAP = 0; info.indexConnectionNSAP < 3; info.indexConnectionNSAP++)
+            {
+                info.SetAppInfoNSAP();
+                order.Add(DataPool.NSAPInfo.Instance.host + ":" + DataPool.NSAPInfo.Instance.port);
+            }
+            // Saved pairs first in their saved order (an unknown one skipped), the rest after them.
+            Assert.Equal(new[] { "h3:7003", "h2:7002", "h1:7001" }, order);
+        }
     }
 }
