@@ -49,9 +49,7 @@ namespace Host
                     Component z = zb[i].gameObject.AddComponent(Scenes.Resolve("BaccaratBettingZone"));
                     SlotMachineScenes.SetField(z, "zone", Enum.ToObject(Scenes.Resolve("App.Models.BonusKind"), i));
                 }
-                Type pokerChip = Scenes.Resolve("PokerChip"), money = Scenes.Resolve("PokerChipsCommon+CHIPMONEY");
-                Component[] chips = Array(Find("BettingChip"), "itemList", "PokerChip", ChipNames.Length, i => ChipNames[i]);
-                for (int i = 0; i < chips.Length; i++) SlotMachineScenes.SetField(chips[i], "chipMoney", Enum.Parse(money, ChipNames[i]));
+                Chips();
                 foreach (Component hand in UnityEngine.Object.FindObjectsOfType(Scenes.Resolve("BaccaratHand")))
                     foreach (Component c in Array(hand, "handUI", "BaccaratPlayerHandUI", 3, i => hand.name + "Card" + i))
                     {
@@ -63,6 +61,22 @@ namespace Host
                     }
             }
         };
+
+        /// <summary>The BettingChip's items: one PokerChip per chip of the stand-in (Handlers.Chips).</summary>
+        public static void Chips()
+        {
+            Type money = Scenes.Resolve("PokerChipsCommon+CHIPMONEY");
+            Component[] chips = Array(Find("BettingChip"), "itemList", "PokerChip", ChipNames.Length, i => ChipNames[i]);
+            for (int i = 0; i < chips.Length; i++) SlotMachineScenes.SetField(chips[i], "chipMoney", Enum.Parse(money, ChipNames[i]));
+        }
+
+        /// <summary>Video poker: the chips and the five cards (Card0 ... Card4, slotNumber 0 ... 4).</summary>
+        public static void VideoPoker()
+        {
+            Chips();
+            Component[] cards = Array(Find("VideopokerGameMain"), "cardScripts", "VideopokerCard", 5, i => "Card" + i);
+            for (int i = 0; i < 5; i++) SlotMachineScenes.SetField(cards[i], "slotNumber", i);
+        }
 
         static Component Find(string type) => (Component)UnityEngine.Object.FindObjectOfType(Scenes.Resolve(type));
 

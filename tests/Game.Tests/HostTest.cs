@@ -47,10 +47,13 @@ namespace Game.Tests
             if (statics == null)
             {
                 statics = new List<KeyValuePair<FieldInfo, object>>();
+                var types = new HashSet<Type>();
                 foreach (Type t in typeof(Sequence).Assembly.GetTypes())
-                    if (!t.ContainsGenericParameters)
-                        foreach (FieldInfo f in t.GetFields(all))
-                            if (!f.IsLiteral) statics.Add(new KeyValuePair<FieldInfo, object>(f, Copy(f.GetValue(null))));
+                    // with the generic bases that a class closes (the singletons' instance fields, e.g. ZalbeZa<MyInfo>)
+                    for (Type b = t; b != null && b.Assembly == t.Assembly; b = b.BaseType)
+                        if (!b.ContainsGenericParameters && types.Add(b))
+                            foreach (FieldInfo f in b.GetFields(all))
+                                if (!f.IsLiteral) statics.Add(new KeyValuePair<FieldInfo, object>(f, Copy(f.GetValue(null))));
                 return;
             }
             foreach (var kv in statics)

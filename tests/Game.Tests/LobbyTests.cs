@@ -45,7 +45,7 @@ namespace Game.Tests
             Assert.False(Sequence.Instance.ShowDailyBonus);
         }
 
-        [Fact(Skip = "PENDING: fails, being mended")]
+        [Fact]
         public void CoolTimeSpinAddsTheServersRewardAndStartsTheCountdown()
         {
             StartToLobby();

@@ -24,7 +24,7 @@ namespace Game.Tests
             Assert.True(Run(InVideoPoker), "not seated in video poker; errors: " + string.Join(" | ", EngineLoop.Errors));
         }
 
-        [Fact(Skip = "PENDING: fails after other tests in one run, being mended")]
+        [Fact]
         public void VideoPokerButtonEntersTheRoomSeated()
         {
             EnterVideoPoker();
@@ -37,7 +37,7 @@ namespace Game.Tests
             Assert.Equal(s.Account.Money, CasinoTools.GameMoney);
         }
 
-        [Fact(Skip = "PENDING: fails, being mended")]
+        [Fact(Skip = "PENDING: the chat line never reaches the chat list; cause not found yet")]
         public void ChatLineComesBackOnScreen()
         {
             EnterVideoPoker();
@@ -55,7 +55,7 @@ namespace Game.Tests
             return string.Join("\n", paragraphs.Cast<object>().Select(p => (string)p.GetType().GetField("text").GetValue(p)));
         }
 
-        [Fact(Skip = "PENDING: fails, being mended")]
+        [Fact(Skip = "PENDING: no error now (scene chips, cards, pot mended), but the escape neither closes the chat panel nor sends MT_LEAVE; being mended")]
         public void LeavingReturnsToTheLobby()
         {
             EnterVideoPoker();

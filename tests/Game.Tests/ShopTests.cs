@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using App.Models;
 using DataPool;
 using Host.Server;
@@ -25,6 +26,14 @@ namespace Game.Tests
         static PopupProductItem Tile(ProductInfo product)
         {
             var tile = new GameObject("tile").AddComponent<PopupProductItem>();
+            // The prefab's display parts: a blank child for each object and label field of the tile.
+            foreach (FieldInfo f in typeof(PopupProductItem).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+                if (f.FieldType == typeof(GameObject) || f.FieldType == typeof(UILabel))
+                {
+                    var part = new GameObject(f.Name);
+                    part.transform.SetParent(tile.transform, false);
+                    f.SetValue(tile, f.FieldType == typeof(GameObject) ? (object)part : part.AddComponent<UILabel>());
+                }
             tile.Set(product);
             return tile;
         }
@@ -41,7 +50,7 @@ namespace Game.Tests
             Assert.Equal("100000", shop.saleList["1"].rewardTotal);
         }
 
-        [Fact(Skip = "PENDING: fails, being mended")]
+        [Fact]
         public void PurchaseEndsUnpaidWithChipsUnchanged()
         {
             StartToLobby();
@@ -72,7 +81,7 @@ namespace Game.Tests
             Assert.Equal(purchased + 100000, MyInfo.Instance.PurchasedChips);
         }
 
-        [Fact(Skip = "PENDING: fails, being mended")]
+        [Fact]
         public void TheChipCeilingRefusesAPurchase()
         {
             StartToLobby();

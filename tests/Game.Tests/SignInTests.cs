@@ -27,14 +27,16 @@ namespace Game.Tests
             StartToLobby();
             Command("send Sequence Logout");
             Assert.True(Run(OnLoginScreen), "login screen not reached");
+            Run(() => false, 1); // the screen's Start (its first frame) shows the selection view; click after it
         }
 
-        [Fact(Skip = "PENDING: fails, being mended")]
+        [Fact]
         public void EmailSignInJoinsLobby()
         {
             Account member = Server.State.NewMember("me@example.com", "secret12");
             StartToLoginScreen();
             Command("send Login OnClickSSLogin");
+            Run(() => false, 1); // the view's Start (its first frame) fills in the default e-mail; type after it
             Command("type TorbetiaLogin/email me@example.com");
             Command("type TorbetiaLogin/password secret12");
             Command("send TorbetiaLogin OnClickLogin");
@@ -43,12 +45,13 @@ namespace Game.Tests
             Assert.Equal(member.Token, MembershipInfo.AccessToken);
         }
 
-        [Fact(Skip = "PENDING: fails, being mended")]
+        [Fact]
         public void WrongPasswordAndUnknownEmailShowTheirErrors()
         {
             Server.State.NewMember("me@example.com", "secret12");
             StartToLoginScreen();
             Command("send Login OnClickSSLogin");
+            Run(() => false, 1); // the view's Start (its first frame) fills in the default e-mail; type after it
             Command("type TorbetiaLogin/email me@example.com");
             Command("type TorbetiaLogin/password wrong123");
             Command("send TorbetiaLogin OnClickLogin");
@@ -102,12 +105,13 @@ namespace Game.Tests
             Assert.Equal(usn, Server.State.ByEmail("up@example.com").Usn);
         }
 
-        [Fact(Skip = "PENDING: fails, being mended")]
+        [Fact]
         public void ForgotPasswordRecordsTheMailAndShowsTheAlert()
         {
             Server.State.NewMember("forgot@example.com", "secret12");
             StartToLoginScreen();
             Command("send Login OnClickForgotPW");
+            Run(() => false, 1); // as above: the view's Start fills in the default e-mail
             Command("type ForgotPassword/email forgot@example.com");
             Command("send ForgotPassword OnClickIssueTempPW");
             Assert.True(Run(() => Handlers.PasswordMails.Contains("forgot@example.com"), 15));
@@ -116,7 +120,7 @@ namespace Game.Tests
 
         static GameObject HostConsoleFind(string name) => Host.HostConsole.Find(name);
 
-        [Fact(Skip = "PENDING: fails after other tests in one run, being mended")]
+        [Fact]
         public void FacebookSignInFailsQuietlyAndTheScreenStaysUsable()
         {
             StartToLoginScreen();
@@ -128,7 +132,7 @@ namespace Game.Tests
             Assert.True(HostConsoleFind("TorbetiaLogin").activeInHierarchy);
         }
 
-        [Fact(Skip = "PENDING: fails after other tests in one run, being mended")]
+        [Fact]
         public void GuestLinkToFacebookFailsQuietlyInTheLobby()
         {
             StartToLobby();
@@ -152,7 +156,7 @@ namespace Game.Tests
             Assert.Equal(MembershipInfo.MemberType.Invalid, MembershipInfo.AccessTokenUserType);
         }
 
-        [Fact(Skip = "PENDING: fails after other tests in one run, being mended")]
+        [Fact]
         public void ExpiredTokenIsRenewedAndTheSessionStarts()
         {
             Handlers.ExpireNextSession = true;
@@ -162,7 +166,7 @@ namespace Game.Tests
             Assert.Contains(Server.Tcp.Sessions, s => s.InLobby);
         }
 
-        [Fact(Skip = "PENDING: fails after other tests in one run, being mended")]
+        [Fact]
         public void DuplicateSignInNoticeClosesTheSession()
         {
             StartToLobby();

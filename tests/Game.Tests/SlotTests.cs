@@ -37,7 +37,8 @@ namespace Game.Tests
 
         SlotPlay Play() { lock (Handlers.Slots) return Handlers.Slots.Values.FirstOrDefault(); }
 
-        static bool Idle() => Machine.State == BgmTrack.Bet && Machine.AutoSpinCount == 0 && !Machine.ReelPlayer.IsPlayReels() && Machine.DelayResultWin == null;
+        /// <summary>Ready for the next spin: a shown result leaves the machine in BetAnswer (OnResultWin), like a bet change.</summary>
+        static bool Idle() => (Machine.State == BgmTrack.Bet || Machine.State == BgmTrack.BetAnswer) && Machine.AutoSpinCount == 0 && !Machine.ReelPlayer.IsPlayReels() && Machine.DelayResultWin == null;
 
         /// <summary>The grid shown on the reels, [row, reel].</summary>
         static int[,] Shown()
@@ -49,7 +50,7 @@ namespace Game.Tests
             return kinds;
         }
 
-        [Fact(Skip = "PENDING: fails, being mended")]
+        [Fact(Skip = "PENDING: run alone it passes every check but the last: Assert.Empty(EngineLoop.Errors) gets UISpriteText.Awake NREs (blank UISpriteText children without characterSprites)")]
         public void BetUpAndSpinShowsTheGridAndMoneyTheTablesPay()
         {
             EnterMachine();
@@ -75,7 +76,7 @@ namespace Game.Tests
             Assert.Empty(EngineLoop.Errors);
         }
 
-        [Fact(Skip = "PENDING: fails, being mended")]
+        [Fact(Skip = "PENDING: auto spin not finished within 120 s (run with ThreeScatters); cause not found")]
         public void AutoSpinRunsItsCountThenStops()
         {
             EnterMachine();
@@ -90,7 +91,7 @@ namespace Game.Tests
             Assert.True(before - 3 * 3000 <= a.Money);
         }
 
-        [Fact(Skip = "PENDING: fails, being mended")]
+        [Fact(Skip = "PENDING: flaky: passed in one run, failed in the next; cause not found")]
         public void ThreeScattersStartFreeSpinsThatCountDown()
         {
             EnterMachine();
@@ -116,7 +117,7 @@ namespace Game.Tests
             for (int i = 1; i < counts.Count; i++) Assert.True(counts[i] == counts[i - 1] - 1 || counts[i] > counts[i - 1], string.Join(",", counts));
         }
 
-        [Fact(Skip = "PENDING: fails, being mended")]
+        [Fact(Skip = "PENDING: Escape sent as soon as the machine is ready does not leave (the host leaves when Escape comes 5 s later); cause not found")]
         public void LeavingTheMachineReturnsToTheSlotLobby()
         {
             EnterMachine();

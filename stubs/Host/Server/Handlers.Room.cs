@@ -39,8 +39,9 @@ namespace Host.Server
         };
         /// <summary>Seats of a room by SSN (default 5); a one-seat game gets a room of its own.</summary>
         public static readonly Dictionary<uint, int> Seats = new Dictionary<uint, int> { [301] = 1 };
-        /// <summary>The chips of a room (Document.Bundles: Histogram Seed = first chip, Samples = chips, Weights = centre chips).</summary>
-        public static readonly List<long> Chips = new List<long> { 100, 500, 1000, 5000, 10000 };
+        /// <summary>The chips of a room (Document.Bundles: Histogram Seed = first chip, Samples = chips, Weights = centre chips);
+        /// each a PokerChipsCommon.CHIPMONEY value.</summary>
+        public static readonly List<long> Chips = new List<long> { 100, 1000, 5000, 10000, 100000 };
         /// <summary>The room's game state that the join answer gives (GameState), by SSN.</summary>
         public static readonly Dictionary<uint, int> JoinState = new Dictionary<uint, int>();
         /// <summary>Runs after a player's join answer (e.g. a game's first state), by SSN.</summary>

@@ -73,7 +73,7 @@ namespace Host.Server
 
         static LevelList List(params int[] v) { var l = new LevelList(); l.AddRange(v); return l; }
 
-        /// <summary>One reel table: 5 strips of 32 symbols (kinds 0-9 often, wild, scatter and bonus seldom), fixed.</summary>
+        /// <summary>One reel table: 5 strips of 32 symbols (kinds 0-9 often, wild, scatter and bonus seldom; a scatter on each reel), fixed.</summary>
         public static List<TagListGroup> Reels
         {
             get
@@ -88,6 +88,7 @@ namespace Host.Server
                         int r = rnd.Next(100);
                         strip.Add(r < 84 ? r % 10 : r < 90 ? 10 : r < 95 ? 11 : 12);
                     }
+                    strip[reel * 6] = 11;   // a scatter on every reel, so that 3 or more in view can start free spins
                     table.Add(strip);
                 }
                 return new List<TagListGroup> { table };
@@ -106,6 +107,7 @@ namespace Host.Server
         static void RegisterSlots(GameServer g)
         {
             RegisterTournament(g);
+            sitWrapped = false;   // a new server's room handlers: wrap its sit once more
             // The slot lobby's machines: SequenceCommunity.OnGetChannelInfoList (Nodes = channels: Id SSN, Flags
             // category, Level least level, Offset/Size least/most bet; Inbound = the lobby's items: Sent SSN, Received
             // category, Attempts order, Source open "Y", Destination hot, Checksum new, Protocol recommended).

@@ -1,0 +1,92 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Text.Json;
+using Host.Server;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Issue 10's tests: settings kept over a restart, the language shown, the event log at the stand-in.</summary>
+    public class SettingsTests : HostTest
+    {
+        /// <summary>The program stops (its objects gone, its statics as at load) and starts again in the same data folder
+        /// (PlayerPrefs and the stand-in's accounts kept), as a second `dotnet run --project stubs/Host` does.</summary>
+        void Restart()
+        {
+            EngineLoop.Reset(DataPath);
+            typeof(HostTest).GetMethod("ResetStatics", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+            StartToLobby();
+        }
+
+        [Fact]
+        public void ChangedSettingIsReadBackAfterRestart()
+        {
+            StartToLobby();
+            Assert.Equal("True", SettingSystem.Instance.GetProfile(SettingSystem.SettingTypes.LobbyBGM, out string bgm));
+            SettingSystem.Instance.SetProfile(SettingSystem.SettingTypes.LobbyBGM, "False");
+            SettingSystem.Instance.SetProfile(SettingSystem.SettingTypes.GraphicFrame, GraphicFrameRateStr.LOW);
+
+            Restart();
+            Assert.Equal("False", SettingSystem.Instance.GetProfile(SettingSystem.SettingTypes.LobbyBGM, out bgm));
+            Assert.Equal("True", SettingSystem.Instance.GetProfile(SettingSystem.SettingTypes.LobbySound, out string sound));
+            // The saved frame rate is applied again at start-up.
+            Assert.Equal(GraphicFrameRate.LOW, Application.targetFrameRate);
+        }
+
+        [Fact]
+        public void LanguageSelectionChangesShownTextsAndIsKept()
+        {
+            StartToLobby();
+            Assert.Equal("English", Localization.instance.currentLanguage);
+            Assert.Equal("Sign in", SettingSystem.Instance.Localize("Popup.Login"));
+            Assert.EndsWith("M", CommonTools.MoneyFormat(1500000).Trim());
+
+            // The language list as the settings popup holds it: the player picks "Bahasa Melayu".
+            var go = new GameObject("LanguageList");
+            UIPopupList list = go.AddComponent<UIPopupList>();
+            go.AddComponent<LanguageSelectionSetting>();
+            Assert.True(Run(() => list.eventReceiver == go, 5));
+            Assert.Equal(new[] { "English", "Bahasa Melayu" }, list.items);
+            Assert.Equal("English", list.selection);
+            list.selection = "Bahasa Melayu";
+
+            Assert.Equal("Malay", Localization.instance.currentLanguage);
+            Assert.Equal("Log masuk", SettingSystem.Instance.Localize("Popup.Login"));
+            Assert.EndsWith("J", CommonTools.MoneyFormat(1500000).Trim());
+            // SettingSystem hears the change (OnLocalize) and keeps it as its Localization setting.
+            Assert.Equal("Malay", SettingSystem.Instance.GetProfile(SettingSystem.SettingTypes.Localization, out string lang));
+
+            Restart();
+            Assert.Equal("Malay", Localization.instance.currentLanguage);
+            Assert.Equal("Log masuk", SettingSystem.Instance.Localize("Popup.Login"));
+
+            // Back to English through SettingSystem.ChangeLocalization, as a console line.
+            Command("send SettingSystem ChangeLocalization English");
+            Assert.Equal("Sign in", SettingSystem.Instance.Localize("Popup.Login"));
+        }
+
+        [Fact]
+        public void EventLogReachesStandInWithFields()
+        {
+            while (Handlers.ClientLogs.TryDequeue(out _)) { }
+            // The config's connectionlog.open makes the start report each connection attempt until one succeeds.
+            Server.ExtraConfig["connectionlog"] = new Dictionary<string, object> { ["open"] = "true" };
+            StartToLobby();
+            Assert.True(Run(() => Handlers.ClientLogs.Any(l => l.Contains("TryCreateConnection")), 15), "no event log line");
+
+            using JsonDocument doc = JsonDocument.Parse(Handlers.ClientLogs.First(l => l.Contains("TryCreateConnection")));
+            JsonElement root = doc.RootElement;
+            Assert.Equal(DataPool.MyInfo.Instance.USN, root.GetProperty("USN").GetInt64());
+            Assert.Equal(DataPool.ClientInfo.Instance.Platform.ToString(), root.GetProperty("Platform").GetString());
+            JsonElement p = root.GetProperty("Param");
+            Assert.Equal(Server.GameServerHost, p.GetProperty("host").GetString());
+            Assert.Equal(Server.GameServerPort, p.GetProperty("port").GetInt32());
+            Assert.Equal("TryCreateConnection", p.GetProperty("status").GetString());
+            Assert.Equal(0, p.GetProperty("delay_time").GetInt32());
+            Assert.True(p.TryGetProperty("network_type", out _) && p.TryGetProperty("network_id", out _));
+            Assert.Contains("OnAuthorize - TryCreateConnection :(1/", p.GetProperty("msg").GetString());
+        }
+    }
+}
