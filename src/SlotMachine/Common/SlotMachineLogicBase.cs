@@ -5,12 +5,13 @@ namespace SlotMachine.Common
 	using App.Models;
 
 	/// <summary>
-	/// Tables of the A00, B00, D00 and H00 machines (bets, win levels, reel strips, pay table) as
-	/// the server sends them, and the evaluation of one spin: the server sends a reel-table index
+	/// Tables of the A00, B00, D00, G00 and H00 machines (bets, win levels, reel strips, pay table)
+	/// as the server sends them, and the evaluation of one spin: the server sends a reel-table index
 	/// and one stop per reel, and the visible rows, line wins, scatters and bonus symbols are
 	/// worked out here. Kinds 0..8 are plain symbols, 9 the wild (stands in for a plain symbol on
 	/// a line), 10 the scatter and 11 the bonus symbol, as the cards and pay table read
-	/// PayCount(10)/PayCount(11). TLogic is the machine type's own SlotMachineLogic, which keeps
+	/// PayCount(10)/PayCount(11); a machine with other kinds overrides WildKind, ScatterKind and
+	/// BonusKind. TLogic is the machine type's own SlotMachineLogic, which keeps
 	/// the one instance and what ties the logic to its machine.
 	/// </summary>
 	public abstract class SlotMachineLogicBase<TLogic> : MonoBehaviour where TLogic : SlotMachineLogicBase<TLogic>
@@ -155,10 +156,33 @@ namespace SlotMachine.Common
 		/// </summary>
 		protected abstract bool IsFreeSpin { get; }
 
+		protected virtual int WildKind
+		{
+			get { return (int)CardKind.Wild; }
+		}
+
+		protected virtual int ScatterKind
+		{
+			get { return (int)CardKind.Scatter; }
+		}
+
+		protected virtual int BonusKind
+		{
+			get { return (int)CardKind.Bonus; }
+		}
+
+		/// <summary>
+		/// Reward of a scatter rank; the scatter row gives the number of free spins, not money.
+		/// </summary>
+		protected virtual long ScatterReward(int count, int betLineCount)
+		{
+			return 0;
+		}
+
 		/// <summary>
 		/// Drops the last result, so the machine starts again as on first entry.
 		/// </summary>
-		public void ResetNow()
+		public virtual void ResetNow()
 		{
 			resultTable = null;
 			resultRank.Clear();
@@ -430,8 +454,8 @@ namespace SlotMachine.Common
 				for (int reel = 0; reel < ReelCount; reel++)
 				{
 					int symbol = resultTable[lineRule[line, reel], reel];
-					if (symbol == (int)CardKind.Scatter || symbol == (int)CardKind.Bonus) break;
-					if (symbol == (int)CardKind.Wild)
+					if (symbol == ScatterKind || symbol == BonusKind) break;
+					if (symbol == WildKind)
 					{
 						wild = true;
 					}
@@ -446,7 +470,7 @@ namespace SlotMachine.Common
 					count++;
 				}
 				// A run of wilds only pays as wilds.
-				if (kind < 0) kind = (int)CardKind.Wild;
+				if (kind < 0) kind = WildKind;
 				int pay = Pay(kind, count);
 				if (pay <= 0) continue;
 				RankInfo info = new RankInfo();
@@ -460,23 +484,22 @@ namespace SlotMachine.Common
 			}
 
 			int scatter = ScatterCount(ReelCount);
-			if (scatter >= PayCount((int)CardKind.Scatter))
+			if (scatter >= PayCount(ScatterKind))
 			{
 				RankInfo info = new RankInfo();
 				info.rank = Rank.Scatter;
-				info.card = (int)CardKind.Scatter;
+				info.card = ScatterKind;
 				info.count = scatter;
-				// The scatter row gives the number of free spins, not money.
-				info.reward = 0;
+				info.reward = ScatterReward(scatter, betLineCount);
 				resultRank.Add(info);
 			}
 
 			int bonus = BonusCount(ReelCount);
-			if (bonus >= PayCount((int)CardKind.Bonus))
+			if (bonus >= PayCount(BonusKind))
 			{
 				RankInfo info = new RankInfo();
 				info.rank = Rank.Bonus;
-				info.card = (int)CardKind.Bonus;
+				info.card = BonusKind;
 				info.count = bonus;
 				info.reward = 0;
 				resultRank.Add(info);
@@ -502,12 +525,12 @@ namespace SlotMachine.Common
 		/// </summary>
 		public int ScatterCount(int reelIndex)
 		{
-			return SymbolCount((int)CardKind.Scatter, reelIndex);
+			return SymbolCount(ScatterKind, reelIndex);
 		}
 
 		public int BonusCount(int reelIndex)
 		{
-			return SymbolCount((int)CardKind.Bonus, reelIndex);
+			return SymbolCount(BonusKind, reelIndex);
 		}
 
 		public int LineMadeCount()
@@ -540,11 +563,11 @@ namespace SlotMachine.Common
 		/// </summary>
 		public int RewardScatter()
 		{
-			return Pay((int)CardKind.Scatter, ScatterCount(ReelCount));
+			return Pay(ScatterKind, ScatterCount(ReelCount));
 		}
 
 		/// <summary>
-		/// Sum of the line wins of the last result at this per-line bet.
+		/// Sum of the line wins (and a paying scatter's) of the last result at this per-line bet.
 		/// </summary>
 		public long RewardLine(int betMoneyPerLine)
 		{

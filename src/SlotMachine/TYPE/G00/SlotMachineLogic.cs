@@ -1,34 +1,16 @@
 namespace SlotMachine.TYPE.G00
 {
-	using System.Collections.Generic;
 	using UnityEngine;
-	using App.Models;
 	using global::SlotMachine.Common;
 
 	/// <summary>
-	/// Tables of the G00 machines (bets, win levels, reel strips, pay table) as the server sends
-	/// them, and the evaluation of one spin: the server sends a reel-table index and one stop per
-	/// reel, and the visible rows, line wins, scatters and bonus symbols are worked out here.
+	/// Tables and spin evaluation of the G00 machines: those of SlotMachineLogicBase; here, what
+	/// ties the logic to the G00 machine, its own symbol kinds (wild 10, scatter 11, bonus 12),
+	/// scatters that pay money, the bonus strikeout count and the best-paying line.
 	/// </summary>
 	[AddComponentMenu("GALVELIO/SLOTMACHINE/TYPE.G00/SlotMachineLogic")]
-	public class SlotMachineLogic : MonoBehaviour
+	public class SlotMachineLogic : SlotMachineLogicBase<SlotMachineLogic>
 	{
-		public enum WinTableIndex
-		{
-			BigWin = 0,
-			SuperWin = 1,
-			MegaWin = 2,
-			Nothing = 3
-		}
-
-		public enum Rank
-		{
-			Nothing = 0,
-			Line = 1,
-			Scatter = 2,
-			Bonus = 3
-		}
-
 		/// <summary>
 		/// Kinds 0..9 are plain symbols; a wild stands in for any of them on a line.
 		/// </summary>
@@ -39,142 +21,44 @@ namespace SlotMachine.TYPE.G00
 			Bonus = 12
 		}
 
-		/// <summary>
-		/// One win of a spin: a line (line index, symbol kind, count from the first reel, whether
-		/// a wild took part) or a scatter/bonus (count anywhere on the reels).
-		/// </summary>
-		public class RankInfo
-		{
-			public Rank rank;
-			public int line;
-			public int card;
-			public int count;
-			public bool wild;
-			public long reward;
-		}
-
-		public class ReelInfo
-		{
-			public int[] kinds;
-		}
-
-		public class ReelTableInfo
-		{
-			public ReelInfo[] reels;
-		}
-
-		/// <summary>
-		/// rewards[n - 1] is the multiple of the per-line bet paid for n symbols.
-		/// </summary>
-		public class PayInfo
-		{
-			public int[] rewards;
-		}
-
-		[SerializeField]
-		int reelCount = 5;
-		[SerializeField]
-		int rowCount = 3;
-		[SerializeField]
-		int rowBuffer = 1;
-		[SerializeField]
-		int spinCount = 3;
-		[SerializeField]
-		float spinDelay = 0.2f;
-		[SerializeField]
-		float spinSpeed = 1.5f;
-		[SerializeField]
-		float freeSpinSpeed = 2f;
-		[SerializeField]
-		float introDelay = -0.7f;
-		[SerializeField]
-		float introCardDelay = 0.03f;
-
-		/// <summary>
-		/// Row used on each reel by each pay line, [line, reel]; row 0 is the top visible row.
-		/// </summary>
-		int[,] lineRule = new int[,] {
-			{ 1, 1, 1, 1, 1 }, { 0, 0, 0, 0, 0 }, { 2, 2, 2, 2, 2 }, { 0, 1, 2, 1, 0 }, { 2, 1, 0, 1, 2 },
-			{ 0, 0, 1, 0, 0 }, { 2, 2, 1, 2, 2 }, { 1, 2, 2, 2, 1 }, { 1, 0, 0, 0, 1 }, { 1, 0, 1, 0, 1 },
-			{ 1, 2, 1, 2, 1 }, { 0, 1, 0, 1, 0 }, { 2, 1, 2, 1, 2 }, { 1, 1, 0, 1, 1 }, { 1, 1, 2, 1, 1 },
-			{ 0, 1, 1, 1, 0 }, { 2, 1, 1, 1, 2 }, { 0, 2, 0, 2, 0 }, { 2, 0, 2, 0, 2 }, { 0, 2, 2, 2, 0 },
-			{ 2, 0, 0, 0, 2 }, { 0, 0, 2, 0, 0 }, { 2, 2, 0, 2, 2 }, { 1, 0, 2, 0, 1 }, { 1, 2, 0, 2, 1 },
-			{ 0, 1, 2, 2, 2 }, { 2, 1, 0, 0, 0 }, { 0, 0, 0, 1, 2 }, { 2, 2, 2, 1, 0 }, { 1, 0, 1, 2, 1 },
-		};
-
-		List<int> betMoneyTable = new List<int>();
-		int maxBetLineCount = 1;
-		List<TimedValue> winLevelTable = new List<TimedValue>();
-		List<ReelTableInfo> reelTables = new List<ReelTableInfo>();
-		int reelTableIndex = 0;
-		List<PayInfo> payTable = new List<PayInfo>();
-		int[,] resultTable = null;
-		List<RankInfo> resultRank = new List<RankInfo>();
 		int bonusStrikeoutCount = 0;
-
-		static SlotMachineLogic instance;
-
-		public static SlotMachineLogic Instance
-		{
-			get
-			{
-				if (instance == null)
-				{
-					instance = UnityEngine.Object.FindObjectOfType(typeof(SlotMachineLogic)) as SlotMachineLogic;
-					if (instance == null)
-					{
-						instance = new GameObject("SlotMachineLogic").AddComponent<SlotMachineLogic>();
-					}
-				}
-				return instance;
-			}
-		}
-
-		protected void Awake()
-		{
-			if (instance == null) instance = this;
-		}
-
-		void OnDestroy()
-		{
-			if (instance == this) instance = null;
-		}
 
 		SlotMachine Machine
 		{
 			get { return SlotMachineBase.Instance as SlotMachine; }
 		}
 
+		public override int LineCount
+		{
+			get { return Machine.ReelPlayer.Lines.Length; }
+		}
+
+		protected override bool IsFreeSpin
+		{
+			get { return Machine != null && Machine.FreeSpinState(Machine.State); }
+		}
+
+		protected override int WildKind
+		{
+			get { return (int)Symbol.Wild; }
+		}
+
+		protected override int ScatterKind
+		{
+			get { return (int)Symbol.Scatter; }
+		}
+
+		protected override int BonusKind
+		{
+			get { return (int)Symbol.Bonus; }
+		}
+
 		/// <summary>
-		/// Drops the last result, so the machine starts again as on first entry.
+		/// Scatters pay on the whole bet: multiple × per-line bet × lines.
 		/// </summary>
-		public virtual void ResetNow()
+		protected override long ScatterReward(int count, int betLineCount)
 		{
-			resultTable = null;
-			resultRank.Clear();
-		}
-
-#region Bets
-		public List<int> BetMoneyTable
-		{
-			get { return betMoneyTable; }
-			set { betMoneyTable = value; }
-		}
-
-		public int MaxBetLineCount
-		{
-			get { return maxBetLineCount; }
-			set { maxBetLineCount = value; }
-		}
-
-		public int MaxBetMoneyPerLine
-		{
-			get { return BetMoneyTable.Count > 0 ? BetMoneyTable[BetMoneyTable.Count - 1] : 0; }
-		}
-
-		public int MaxBetMoney
-		{
-			get { return MaxBetMoneyPerLine * MaxBetLineCount; }
+			return (long)Pay((int)Symbol.Scatter, count) * betLineCount;
 		}
 
 		public int BonusStrikeoutCount
@@ -183,367 +67,7 @@ namespace SlotMachine.TYPE.G00
 			set { bonusStrikeoutCount = value; }
 		}
 
-		/// <summary>
-		/// Steps wrap around: past the last bet comes the first. An unknown bet gives the first.
-		/// </summary>
-		public int NextBetMoneyPerLine(int betMoney)
-		{
-			if (BetMoneyTable.Count == 0) return betMoney;
-			int i = BetMoneyTable.IndexOf(betMoney);
-			return (i < 0 || i + 1 >= BetMoneyTable.Count) ? BetMoneyTable[0] : BetMoneyTable[i + 1];
-		}
-
-		public int PrevBetMoneyPerLine(int betMoney)
-		{
-			if (BetMoneyTable.Count == 0) return betMoney;
-			int i = BetMoneyTable.IndexOf(betMoney);
-			return (i <= 0) ? BetMoneyTable[BetMoneyTable.Count - 1] : BetMoneyTable[i - 1];
-		}
-
-		/// <summary>
-		/// Line counts run 1..MaxBetLineCount and wrap around like the bets.
-		/// </summary>
-		public int NextBetLineCount(int lineCount)
-		{
-			return (lineCount + 1 > MaxBetLineCount || lineCount < 1) ? 1 : lineCount + 1;
-		}
-
-		public int PrevBetLineCount(int lineCount)
-		{
-			return (lineCount - 1 < 1 || lineCount > MaxBetLineCount) ? MaxBetLineCount : lineCount - 1;
-		}
-#endregion
-
-#region Win levels
-		/// <summary>
-		/// Entry i (WinTableIndex) holds Amount = multiple of the total bet and Ticks = least
-		/// reward; both must be reached.
-		/// </summary>
-		public void UpdateWinLevelTable(List<TimedValue> table)
-		{
-			winLevelTable = table;
-		}
-
-		bool IsWin(WinTableIndex index, long totalBetMoney, long reward)
-		{
-			if (winLevelTable == null || winLevelTable.Count <= (int)index) return false;
-			TimedValue level = winLevelTable[(int)index];
-			return totalBetMoney * level.Amount <= reward && level.Ticks <= reward;
-		}
-
-		public bool IsBigWin(long totalBetMoney, long reward)
-		{
-			return IsWin(WinTableIndex.BigWin, totalBetMoney, reward);
-		}
-
-		public bool IsSuperWin(long totalBetMoney, long reward)
-		{
-			return IsWin(WinTableIndex.SuperWin, totalBetMoney, reward);
-		}
-
-		public bool IsMegaWin(long totalBetMoney, long reward)
-		{
-			return IsWin(WinTableIndex.MegaWin, totalBetMoney, reward);
-		}
-#endregion
-
-#region Reels
-		/// <summary>
-		/// Each table is one list per reel of the symbol kinds on its strip.
-		/// </summary>
-		public void UpdateReelTables(List<TagListGroup> tables)
-		{
-			reelTables = new List<ReelTableInfo>();
-			foreach (TagListGroup table in tables)
-			{
-				ReelTableInfo info = new ReelTableInfo();
-				info.reels = new ReelInfo[table.Count];
-				for (int i = 0; i < table.Count; i++)
-				{
-					info.reels[i] = new ReelInfo();
-					info.reels[i].kinds = table[i].ToArray();
-				}
-				reelTables.Add(info);
-			}
-			if (reelTables.Count > 0 && reelTables[0].reels.Length > 0) reelCount = reelTables[0].reels.Length;
-			if (reelTableIndex >= reelTables.Count) reelTableIndex = 0;
-		}
-
-		/// <summary>
-		/// The table the last result was drawn from, table 0 before any result.
-		/// </summary>
-		public ReelTableInfo ReelTable
-		{
-			get { return reelTables[reelTableIndex]; }
-		}
-
-		/// <summary>
-		/// Strip length of reel 0; the random fill assumes all reels of a table are as long.
-		/// </summary>
-		public int ReelTableCardCount
-		{
-			get { return ReelTable.reels[0].kinds.Length; }
-		}
-
-		public int ReelCount
-		{
-			get { return reelCount; }
-		}
-
-		public int RowCount
-		{
-			get { return rowCount; }
-		}
-
-		/// <summary>
-		/// Hidden cards above (and below) the visible rows of a reel panel.
-		/// </summary>
-		public int RowBuffer
-		{
-			get { return rowBuffer; }
-		}
-
-		public int LineCount
-		{
-			get { return Machine.ReelPlayer.Lines.Length; }
-		}
-
-		public int[,] LineRule
-		{
-			get { return lineRule; }
-		}
-
-		public int SpinCount
-		{
-			get { return spinCount; }
-		}
-
-		public float SpinDelay
-		{
-			get { return spinDelay; }
-		}
-
-		public float CurrentSpinSpeed
-		{
-			get { return (Machine != null && Machine.FreeSpinState(Machine.State)) ? freeSpinSpeed : spinSpeed; }
-		}
-
-		public float IntroDelay
-		{
-			get { return introDelay; }
-		}
-
-		public float IntroCardDelay
-		{
-			get { return introCardDelay; }
-		}
-#endregion
-
-#region Pay table
-		/// <summary>
-		/// Entry k lists the multiples paid for 1, 2, 3... symbols of kind k (11 scatter, 12 bonus).
-		/// </summary>
-		public void UpdatePayTable(List<LevelList> table)
-		{
-			payTable = new List<PayInfo>();
-			foreach (LevelList rewards in table)
-			{
-				PayInfo info = new PayInfo();
-				info.rewards = rewards.ToArray();
-				payTable.Add(info);
-			}
-		}
-
-		public List<PayInfo> PayTable
-		{
-			get { return payTable; }
-		}
-
-		/// <summary>
-		/// The fewest symbols of a kind that pay; int.MaxValue when the kind never pays.
-		/// </summary>
-		public int PayCount(int kind)
-		{
-			if (kind < 0 || kind >= payTable.Count) return int.MaxValue;
-			int[] rewards = payTable[kind].rewards;
-			for (int i = 0; i < rewards.Length; i++)
-			{
-				if (rewards[i] > 0) return i + 1;
-			}
-			return int.MaxValue;
-		}
-
-		int Pay(int kind, int count)
-		{
-			if (kind < 0 || kind >= payTable.Count || count <= 0) return 0;
-			int[] rewards = payTable[kind].rewards;
-			return count <= rewards.Length ? rewards[count - 1] : 0;
-		}
-#endregion
-
 #region Result
-		public int[,] ResultTable
-		{
-			get { return resultTable; }
-		}
-
-		public List<RankInfo> ResultRank
-		{
-			get { return resultRank; }
-		}
-
-		/// <summary>
-		/// Lays out the visible rows from the stops (row r of reel i is strip position
-		/// stops[i] + r, wrapping) and evaluates the first betLineCount lines, scatters and bonus
-		/// symbols.
-		/// </summary>
-		public void UpdateResultTable(int tableIndex, List<int> stops, int betLineCount)
-		{
-			if (tableIndex < 0 || tableIndex >= reelTables.Count) return;
-			reelTableIndex = tableIndex;
-			resultTable = new int[RowCount, ReelCount];
-			for (int reel = 0; reel < ReelCount; reel++)
-			{
-				int[] kinds = ReelTable.reels[reel].kinds;
-				int stop = reel < stops.Count ? stops[reel] : 0;
-				for (int row = 0; row < RowCount; row++)
-				{
-					resultTable[row, reel] = kinds[(stop + row) % kinds.Length];
-				}
-			}
-			UpdateResultRank(betLineCount);
-		}
-
-		void UpdateResultRank(int betLineCount)
-		{
-			resultRank.Clear();
-			int lines = Mathf.Min(betLineCount, lineRule.GetLength(0));
-			for (int line = 0; line < lines; line++)
-			{
-				int kind = -1;
-				int count = 0;
-				bool wild = false;
-				for (int reel = 0; reel < ReelCount; reel++)
-				{
-					int symbol = resultTable[lineRule[line, reel], reel];
-					if (symbol == (int)Symbol.Scatter || symbol == (int)Symbol.Bonus) break;
-					if (symbol == (int)Symbol.Wild)
-					{
-						wild = true;
-					}
-					else if (kind < 0)
-					{
-						kind = symbol;
-					}
-					else if (symbol != kind)
-					{
-						break;
-					}
-					count++;
-				}
-				// A run of wilds only pays as wilds.
-				if (kind < 0) kind = (int)Symbol.Wild;
-				int pay = Pay(kind, count);
-				if (pay <= 0) continue;
-				RankInfo info = new RankInfo();
-				info.rank = Rank.Line;
-				info.line = line;
-				info.card = kind;
-				info.count = count;
-				info.wild = wild;
-				info.reward = pay;
-				resultRank.Add(info);
-			}
-
-			int scatter = ScatterCount(ReelCount);
-			if (scatter >= PayCount((int)Symbol.Scatter))
-			{
-				RankInfo info = new RankInfo();
-				info.rank = Rank.Scatter;
-				info.card = (int)Symbol.Scatter;
-				info.count = scatter;
-				// Scatters pay on the whole bet: multiple × per-line bet × lines.
-				info.reward = (long)Pay((int)Symbol.Scatter, scatter) * betLineCount;
-				resultRank.Add(info);
-			}
-
-			int bonus = BonusCount(ReelCount);
-			if (bonus >= PayCount((int)Symbol.Bonus))
-			{
-				RankInfo info = new RankInfo();
-				info.rank = Rank.Bonus;
-				info.card = (int)Symbol.Bonus;
-				info.count = bonus;
-				info.reward = 0;
-				resultRank.Add(info);
-			}
-		}
-
-		int SymbolCount(int kind, int reelIndex)
-		{
-			if (resultTable == null) return 0;
-			int count = 0;
-			for (int reel = 0; reel < reelIndex && reel < ReelCount; reel++)
-			{
-				for (int row = 0; row < RowCount; row++)
-				{
-					if (resultTable[row, reel] == kind) count++;
-				}
-			}
-			return count;
-		}
-
-		/// <summary>
-		/// Scatters on the reels before reelIndex; the reel at reelIndex is not counted.
-		/// </summary>
-		public int ScatterCount(int reelIndex)
-		{
-			return SymbolCount((int)Symbol.Scatter, reelIndex);
-		}
-
-		public int BonusCount(int reelIndex)
-		{
-			return SymbolCount((int)Symbol.Bonus, reelIndex);
-		}
-
-		public int LineMadeCount()
-		{
-			int count = 0;
-			for (int i = 0; i < resultRank.Count; i++)
-			{
-				if (resultRank[i].rank == Rank.Line) count++;
-			}
-			return count;
-		}
-
-		public bool IsMadeLine()
-		{
-			return LineMadeCount() > 0;
-		}
-
-		public bool IsMadeScatter()
-		{
-			return resultRank.Exists(r => r.rank == Rank.Scatter);
-		}
-
-		public bool IsMadeBonus()
-		{
-			return resultRank.Exists(r => r.rank == Rank.Bonus);
-		}
-
-		/// <summary>
-		/// Sum of the line and scatter wins of the last result at this per-line bet.
-		/// </summary>
-		public long RewardLine(int betMoneyPerLine)
-		{
-			long reward = 0;
-			for (int i = 0; i < resultRank.Count; i++)
-			{
-				reward += resultRank[i].reward * betMoneyPerLine;
-			}
-			return reward;
-		}
-
 		/// <summary>
 		/// Index in ResultRank of the best-paying line, 0 when no line was made.
 		/// </summary>
@@ -551,10 +75,10 @@ namespace SlotMachine.TYPE.G00
 		{
 			int best = 0;
 			long bestReward = -1;
-			for (int i = 0; i < resultRank.Count; i++)
+			for (int i = 0; i < ResultRank.Count; i++)
 			{
-				if (resultRank[i].rank != Rank.Line) continue;
-				long reward = resultRank[i].reward * betMoneyPerLine;
+				if (ResultRank[i].rank != Rank.Line) continue;
+				long reward = ResultRank[i].reward * betMoneyPerLine;
 				if (reward > bestReward)
 				{
 					best = i;
