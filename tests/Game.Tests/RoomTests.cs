@@ -37,13 +37,14 @@ namespace Game.Tests
             Assert.Equal(s.Account.Money, CasinoTools.GameMoney);
         }
 
-        [Fact(Skip = "PENDING: the chat line never reaches the chat list; cause not found yet")]
+        [Fact]
         public void ChatLineComesBackOnScreen()
         {
             EnterVideoPoker();
             Command("type GameChat/pcInputUI hello table");
             Command("send GameChat OnClickSendButton");
-            UITextListEx list = Object.FindObjectOfType<GameChat>().GetComponentsInChildren<UITextListEx>(true).FirstOrDefault();
+            // The chat tab's list (the panel's info tab has a list too, hidden while chatting).
+            UITextListEx list = Object.FindObjectOfType<GameChat>().GetComponentsInChildren<UITextListEx>(true).FirstOrDefault(l => l.transform.parent.name == "chatUI");
             Assert.NotNull(list);
             Assert.True(Run(() => TextOf(list).Contains("hello table"), 10), "chat line not shown: " + TextOf(list));
         }
@@ -55,10 +56,18 @@ namespace Game.Tests
             return string.Join("\n", paragraphs.Cast<object>().Select(p => (string)p.GetType().GetField("text").GetValue(p)));
         }
 
-        [Fact(Skip = "PENDING: no error now (scene chips, cards, pot mended), but the escape neither closes the chat panel nor sends MT_LEAVE; being mended")]
+        [Fact]
         public void LeavingReturnsToTheLobby()
         {
             EnterVideoPoker();
+            // Escape closes the room's popups first (the dealer popup shown on joining hides itself after its time),
+            // then the chat panel, open in the room (GameMain.OnKeyUpEscape2); the next escape leaves.
+            GameDealerPopup dealer = GameModule.GameMain.GetComponentsInChildren<GameDealerPopup>(true).Single();
+            Assert.True(Run(() => !dealer.gameObject.activeSelf, 10), "dealer popup still shown");
+            Assert.True(GameChat.IsActive());
+            Command("send Sequence OnKeyUpEscape");
+            Assert.False(GameChat.IsActive());
+            Assert.Equal(Sequence.ClientState.GameIn, Sequence.Instance.State);
             Command("send Sequence OnKeyUpEscape");
             Assert.True(Run(() => InLobbyScene() && Sequence.Instance.State == Sequence.ClientState.LobbyIn), "not back in the lobby; errors: " + string.Join(" | ", EngineLoop.Errors));
             Assert.Null(Handlers.RoomOf(Server.Tcp.Sessions.Single(x => x.Account != null)));

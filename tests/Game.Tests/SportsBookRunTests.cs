@@ -49,6 +49,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ChoosingSoccerListsItsMatches()
+        {
+            EnterSportsBook();
+            Command("send SportsBookMainMenu OnClickGame Soccer");
+            var list = Object.FindObjectOfType<MatchBetList>();
+            // Soccer: two leagues, each with a match played now and two to come (last week's is dropped); Leeds play only later.
+            Assert.True(Run(() => list.GetGameName() == "Soccer" && list.GetComponentsInChildren<MatchBetItem>().Length == 6
+                && list.GetComponentsInChildren<UILabel>().Any(l => l.text == "Leeds Whites")),
+                "soccer list: " + list.GetComponentsInChildren<MatchBetItem>().Length + "; errors: " + string.Join(" | ", EngineLoop.Errors));
+        }
+
+        [Fact]
         public void TeamAddedToMyTeamsIsListed()
         {
             EnterSportsBook();

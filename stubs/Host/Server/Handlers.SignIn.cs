@@ -141,9 +141,19 @@ namespace Host.Server
             // The same account signed in elsewhere: its older session gets the duplicate notice (PopupDisconnected).
             foreach (Session old in g.Tcp.Sessions)
                 if (old.Usn == a.Usn && old.Connected && old.Account != null)
-                    old.Send(0, new KindEntry(KindEntry.KindCode.CONNECTION_DISCONNECT_NTF, new RankRecord { Rank = (int)ResultCode.CON_ERR_CONNECT_DUPLICATE }));
+                    NoticeDisconnect(old, ResultCode.CON_ERR_CONNECT_DUPLICATE);
             return ResultCode.CON_ERR_CONNECT_SUCCESS;
         }
+
+        /// <summary>The server's disconnect notice to a session (CONNECTION.Disconnect): its reason, e.g.
+        /// CON_ERR_CONNECT_DUPLICATE (the duplicate sign-in message), CON_ERR_CONNECT_SERVICE_DOWN (the maintenance
+        /// notice) or another code (the disconnected popup).</summary>
+        public static void NoticeDisconnect(Session s, ResultCode reason) =>
+            s.Send(0, new KindEntry(KindEntry.KindCode.CONNECTION_DISCONNECT_NTF, new RankRecord { Rank = (int)reason }));
+
+        /// <summary>The server's shutdown notice to a session (CONNECTION.ServerShutdown): the service that goes down.</summary>
+        public static void NoticeShutdown(Session s, ServiceId service) =>
+            s.Send(0, new KindEntry(KindEntry.KindCode.ServerShutdown, new ScoreRecord2 { Score = (int)service }));
 
         /// <summary>server-config.json in the data folder: more config sections for the stand-in to hand out, e.g.
         /// {"appinfo":{"minreq_version":"2.0.0","installurl":"..."}} or {"maintenance":{"open":"false","noticeurl":"..."}}.</summary>

@@ -114,8 +114,9 @@ namespace Host.Server
             BetsOffered[betId] = new Dictionary<string, object>
             {
                 ["_id"] = betId, ["matchId"] = matchId, ["betType"] = draw ? 0 : 1,
-                // Betting closes at the kick-off: the match played now and the finished one are closed.
-                ["betState"] = startAt > DateTime.Now ? 1 : 9, ["betCloseAt"] = Time(startAt), ["oddsList"] = odds,
+                // Betting closes at the kick-off: the match played now and the finished one are closed. betCloseAt is the
+                // match's end (2 h on): MatchBetList lists a sport's bets only while betCloseAt is after the start.
+                ["betState"] = startAt > DateTime.Now ? 1 : 9, ["betCloseAt"] = Time(startAt.AddHours(2)), ["oddsList"] = odds,
             };
         }
 
