@@ -116,7 +116,7 @@ namespace UnityEngine
         static Object Make(Type ft, string name, GameObject owner, List<GameObject> path, int depth)
         {
             if (IsArt(ft)) { var a = (Object)New(ft); if (a != null) a.name = name; return a; }
-            if (depth >= MaxDepth) return null;
+            if (depth >= MaxDepth && ft.Name != "UIFont") return null;   // a label's font is art: every label has one
             if (budget-- <= 0) { if (budget == -1) Debug.LogWarning("Scene fill: object budget spent"); return null; }
             if (ft != typeof(GameObject) && ft != typeof(Transform))
                 foreach (GameObject g in path) { Component c = g.GetComponent(ft); if (c) return c; }
