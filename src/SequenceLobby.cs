@@ -94,8 +94,8 @@ public sealed class SequenceLobby : NmZalderenMonoSingleton<SequenceLobby>, INmC
 	}
 
 	/// <summary>
-	/// AccountRecord.Number is the result. Listeners hear "OnJoinLobby" only once the user is in
-	/// the lobby; a refused join drops the link.
+	/// AccountRecord.Number is the result and Balance the player's money. Listeners hear "OnJoinLobby"
+	/// only once the user is in the lobby; a refused join drops the link.
 	/// </summary>
 	void OnJoinLobby(object message)
 	{
@@ -107,6 +107,7 @@ public sealed class SequenceLobby : NmZalderenMonoSingleton<SequenceLobby>, INmC
 			return;
 		}
 		NmZalderenMonoSingleton<Sequence>.Instance.State = Sequence.ClientState.LobbyIn;
+		ZalbeZa<DataPool.MyInfo>.Instance.PokerMoney = ack.Balance;
 		Callback.RaiseCallback("OnJoinLobby", message);
 	}
 

@@ -27,7 +27,10 @@ namespace Host
                     Child("popupTeamDetails", "SportsBookPopupTeamDetails").With(
                         Child("tapBetting", "TapBetting"), Child("tapTeamInfo", "TapTeamInfo")),
                     Child("popupLeague", "SportsBookPopupLeague"),
-                    Child("PopupLeagueList", "SportsBookPopupLeagueList"))))
+                    Child("PopupLeagueList", "SportsBookPopupLeagueList", "UnityEngine.Animation"),
+                    Child("BetSlipCount", "UnityEngine.Animation"),
+                    Popup("PopupBetCheck"), Popup("PopupBetComplete"), Popup("PopupBuyChips"), Popup("PopupUpdate"),
+                    Popup("PopupOverBet"), Popup("PopupMsgOk"), Popup("PopupTimeEvent"))))
         {
             Extra = Prefabs
         };
@@ -36,11 +39,22 @@ namespace Host
         static Node SportsButton(string sport) =>
             Child(null, "UIButton").Named("Btn_" + sport).With(Child("tweenTarget", "UILabel"), Child("Event_noti"));
 
-        /// <summary>A tab button of my bets: the digit its name ends with is its tab.</summary>
-        static Node Tab(string name) => Child(null, "UIButton").Named(name).With(Child("contentSprite"), Child("CenterFrame"));
+        /// <summary>A popup of the UI (SportsBookPopupX in the field PopupX) with its closing animation, closed until the
+        /// UI shows it.</summary>
+        static Node Popup(string field) => Child(field, "SportsBook" + field, "UnityEngine.Animation").Inactive();
+
+        /// <summary>A tab button of my bets: the digit its name ends with is its tab; a click tells my bets which tab.</summary>
+        static Node Tab(string name) => Child(null, "UIButton", "UIButtonMessage").Named(name).Set("functionName", "onTabMenuClick")
+            .With(Child("contentSprite"), Child("CenterFrame"));
 
         static void Prefabs()
         {
+            // The popups that ask, tell or sell around a bet show the UI's own slip.
+            Component ui = (Component)UnityEngine.Object.FindObjectOfType(Resolve("SportsBookUI"));
+            foreach (string popup in new[] { "PopupBetCheck", "PopupBetComplete", "PopupBuyChips", "PopupUpdate" })
+                SetField((Component)Field(ui, popup), "BetSlip", Field(ui, "sportsBookBetSlip"));
+            var myBet = (Component)Field(ui, "sportsBookMyBet");
+            foreach (UIButtonMessage tab in myBet.GetComponentsInChildren<UIButtonMessage>(true)) tab.target = myBet.gameObject;
 
             // Match row: the three-way layout (State.00) and the two-way one (State.01).
             GameObject match = Prefab("MatchBetList", "MatchBetItemPrefab", "MatchBetItem");
@@ -72,13 +86,14 @@ namespace Host
             GameObject league = Prefab("SportsBookPopupLeague", "LeagueItemPrefab", "LeagueItem");
             Path(league, "Normal/Label_FC", "UILabel");
             Path(league, "Normal/Label_League", "UILabel");
-            Prefab("SportsBookPopupLeagueList", "LeagueListItemPrefab", "LeagueListItem");
-            // A league's team row: its tick adds or removes the team from my teams.
+            Path(Prefab("SportsBookPopupLeagueList", "LeagueListItemPrefab", "LeagueListItem"), "Teams", "UIGrid");
+            // A league's team row: its tick (through a UIButtonMessage, after the box turns) adds or removes the team from my teams.
             GameObject team = Prefab("SportsBookPopupLeagueList", "LeagueListSubItemPrefab", "LeagueListSubItem");
-            var tick = Path(team, "Checkmark", "UICheckbox").GetComponent<UICheckbox>();
-            tick.eventReceiver = team;
-            tick.functionName = "OnCheckboxClick";
-            SetField(team.GetComponent(Resolve("LeagueListSubItem")), "Checkmark", tick);
+            GameObject tick = Path(team, "Checkmark", "UICheckbox", "UIButtonMessage");
+            var tickMessage = tick.GetComponent<UIButtonMessage>();
+            tickMessage.target = team;
+            tickMessage.functionName = "OnCheckboxClick";
+            SetField(team.GetComponent(Resolve("LeagueListSubItem")), "Checkmark", tick.GetComponent<UICheckbox>());
             // The screens that the UI opens start closed.
             foreach (string closed in new[] { "SportsBookBetSlip", "SportsBookMyBet", "SportsBookPopupTeamDetails", "SportsBookPopupLeague", "SportsBookPopupLeagueList" })
                 ((Component)UnityEngine.Object.FindObjectOfType(Resolve(closed)))?.gameObject.SetActive(false);
@@ -102,6 +117,17 @@ namespace Host
             prefab.AddComponent(Resolve(component));
             SetField(o, field, prefab);
             return prefab;
+        }
+
+        static object Field(Component c, string field)
+        {
+            for (Type t = c.GetType(); t != null; t = t.BaseType)
+            {
+                var f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public |
+                                          System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+                if (f != null) return f.GetValue(c);
+            }
+            return null;
         }
 
         static void SetField(Component c, string field, object value)

@@ -22,30 +22,34 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PlacedSelectionAppearsInMyBetsAndLowersTheMoney()
+        public void TickedSelectionPlacedAppearsInMyBetsAndLowersTheMoney()
         {
             EnterSportsBook();
-            var ui = Object.FindObjectOfType<SportsBookUI>();
-            SportsBookAPI.PullMatchBetItems(ui, "Soccer", "");
-            Assert.True(Run(() => Module.GetData("MatchBetItemsSoccer") != null));
-            MatchBetItemData open = ((Dictionary<string, MatchBetItemData>)Module.GetData("MatchBetItemsSoccer")).Values.First(m => !m.BetClosed);
-
-            SportsBookAPI.BetslipItemAPISave(ui, "betslipitem1", new BetslipItemData { BetId = open.BetId, BetCode = 0, oddsInfo = open.oddsInfo, Stake = 1000 });
+            Command("send SportsBookMainMenu OnClickGame Soccer");
+            var list = Object.FindObjectOfType<MatchBetList>();
+            Assert.True(Run(() => list.GetComponentsInChildren<UILabel>().Any(l => l.text == "Leeds Whites")));
+            // The last row is a match to come; its home pick goes into the slip at the code's first stake.
+            Command("send MatchBetItem_005/Low/State.00/Checkbox_Home/Checkbox OnClick");
             Assert.True(Run(() => (Module.GetData("BetSlipItems") as Dictionary<string, BetslipItemData>)?.Count == 1));
+            BetslipItemData picked = ((Dictionary<string, BetslipItemData>)Module.GetData("BetSlipItems")).Values.Single();
+            long before = MyInfo.Instance.PokerMoney;
+            Assert.Equal(Server.State.ByUsn(MyInfo.Instance.USN).Money, before);
 
-            long before = Server.State.ByUsn(MyInfo.Instance.USN).Money;
-            Dictionary<string, object> answer = null;
-            SportsBookAPI.BetslipPlaceBet(ui, new List<string> { "betslipitem1" }, r => answer = r);
-            Assert.True(Run(() => answer != null));
-            Assert.Equal("OK", answer["result"]);
-            Assert.Equal(before - 1000, Server.State.ByUsn(MyInfo.Instance.USN).Money);
-            Assert.Equal(before - 1000, MyInfo.Instance.PokerMoney);
-            Assert.Empty((Dictionary<string, BetslipItemData>)Module.GetData("BetSlipItems"));
+            Command("send SportsBookUI ShowBetslip");
+            Assert.True(Run(() => Object.FindObjectOfType<SportsBookBetSlip>().GetComponentsInChildren<UILabel>().Any(l => l.name == "CountLabel" && l.text == "1")));
+            Command("send SportsBookBetSlip OnClickPlaceBetNow");
+            Assert.True(Run(() => GameObject.Find("SportsBookPopupBetComplete") != null));
+            Command("send SportsBookBetSlip OnClickPlaceBetNowConfirm");
+            long stake = (long)SportsBookUtil.BetSlipStakeInit;
+            Assert.True(Run(() => MyInfo.Instance.PokerMoney == before - stake && GameObject.Find("SportsBookPopupMsgOk") != null),
+                "money " + MyInfo.Instance.PokerMoney + "; errors: " + string.Join(" | ", EngineLoop.Errors));
+            Assert.Equal(before - stake, Server.State.ByUsn(MyInfo.Instance.USN).Money);
 
-            SportsBookAPI.PullMybetItems2(ui);
-            Assert.True(Run(() => Module.GetData("MybetItems") is Dictionary<string, MybetItemData> d && d.Count == 1));
-            MybetItemData mine = ((Dictionary<string, MybetItemData>)Module.GetData("MybetItems")).Values.Single();
-            Assert.Equal((open.BetId, 1000.0, (int)MybetType.Inprogress), (mine.BetId, mine.Stake, mine.MybetProgress));
+            Command("send SportsBookUI ShowMybet");
+            // My bets lists the placed pick: its team, in progress.
+            Assert.True(Run(() => Object.FindObjectOfType<SportsBookMyBet>()?.GetComponentsInChildren<MybetItem>()
+                .Any(r => r.GetComponentsInChildren<UILabel>().Any(l => l.name == "Team" && l.text == picked.TeamHomeName)) == true));
+            Assert.Empty(EngineLoop.Errors);
         }
 
         [Fact]
@@ -61,16 +65,19 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TeamAddedToMyTeamsIsListed()
+        public void TeamTickedInTheLeagueListIsListedInMyTeams()
         {
             EnterSportsBook();
-            var ui = Object.FindObjectOfType<SportsBookUI>();
-            SportsBookAPI.RequestMyTeamItemAdd(ui, "team1");
+            Command("send SportsBookUI ShowPopupLeagueList true");
+            Assert.True(Run(() => Object.FindObjectsOfType<LeagueListSubItem>().Length > 0));
+            // The Premier League's first team.
+            Command("send League_001/Teams/Team_000/Checkmark OnClick");
             Assert.True(Run(() => Module.GetData("MyTeam_Item_Add") != null));
-            SportsBookAPI.RequestMyTeam();
-            Assert.True(Run(() => Module.GetData("MyTeam") is Dictionary<string, TeamInfoData> d && d.Count == 1));
-            TeamInfoData team = ((Dictionary<string, TeamInfoData>)Module.GetData("MyTeam")).Values.Single();
-            Assert.Equal(("team1", "London Lions"), (team.TeamId, team.TeamName));
+            Command("send SportsBookUI ShowPopupLeagueList false");
+            Command("send SportsBookUI ShowMybet");
+            Command("send Tab2 OnClick");
+            Assert.True(Run(() => Object.FindObjectsOfType<MyTeamItem>().Any(t => t.GetComponentsInChildren<UILabel>().Any(l => l.text == "London Lions"))),
+                "errors: " + string.Join(" | ", EngineLoop.Errors));
         }
 
         [Fact]

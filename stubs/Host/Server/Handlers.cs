@@ -95,7 +95,8 @@ namespace Host.Server
             });
             // The client's answer to the server's keep-alive check (Tcp.AliveCheckSeconds): nothing more to do.
             g.Tcp.On(0, ModeEntry.ModeKind.CONNECTION_ALIVE_CHECK_REQ, req => { });
-            // SequenceLobby: InitLobby, then JoinLobby; the join answer carries the result in AccountRecord.Number.
+            // SequenceLobby: InitLobby, then JoinLobby; the join answer carries the result in AccountRecord.Number and
+            // the player's money in AccountRecord.Balance.
             g.Tcp.On(1, ModeEntry.ModeKind.CONNECTION_FORCE_LOBBY_ADDRESS_REQ, req =>
             {
                 req.Read<LabeledGroup>();
@@ -105,7 +106,7 @@ namespace Host.Server
             {
                 req.Read<Profile4>();
                 req.Session.InLobby = true;
-                req.Reply(new StatusMessage(StatusMessage.StatusCode.JoinLobby, new AccountRecord { Number = (int)ResultCode.OK }));
+                req.Reply(new StatusMessage(StatusMessage.StatusCode.JoinLobby, new AccountRecord { Number = (int)ResultCode.OK, Balance = g.State.ByUsn(req.Session.Usn)?.Money ?? 0 }));
             });
         }
     }
