@@ -67,7 +67,12 @@ namespace Host
                 message.target = match;
                 message.functionName = box.EndsWith("Home") ? "OnHomeCheckboxClick" : box.EndsWith("Drow") ? "OnDrawCheckboxClick" : "OnAwayCheckboxClick";
             }
-            Prefab("SportsBookBetSlip", "BetslipItemPrefab", "BetslipItem");
+            // A slip row shrinks away when deleted, and then asks the API to delete it.
+            GameObject slipRow = Prefab("SportsBookBetSlip", "BetslipItemPrefab", "BetslipItem");
+            var shrink = slipRow.AddComponent<TweenScale>();
+            shrink.enabled = false;
+            shrink.eventReceiver = slipRow;
+            shrink.callWhenFinished = "TweenScaled";
 
             GameObject mybet = Prefab("SportsBookMyBet", "MybetItemPrefab", "MybetItem");
             foreach (string label in new[] { "Title/Label_Date", "Title/Label_PremierLeague", "Details/Team", "Details/Label_Bet",

@@ -22,31 +22,41 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TickedSelectionPlacedAppearsInMyBetsAndLowersTheMoney()
+        public void TickedSelectionStakedUpAndPlacedAppearsInMyBetsAndLowersTheMoney()
         {
             EnterSportsBook();
             Command("send SportsBookMainMenu OnClickGame Soccer");
             var list = Object.FindObjectOfType<MatchBetList>();
             Assert.True(Run(() => list.GetComponentsInChildren<UILabel>().Any(l => l.text == "Leeds Whites")));
-            // The last row is a match to come; its home pick goes into the slip at the code's first stake.
+            // The last two rows are matches to come; their home picks go into the slip at the code's first stake.
+            Command("send MatchBetItem_004/Low/State.00/Checkbox_Home/Checkbox OnClick");
             Command("send MatchBetItem_005/Low/State.00/Checkbox_Home/Checkbox OnClick");
-            Assert.True(Run(() => (Module.GetData("BetSlipItems") as Dictionary<string, BetslipItemData>)?.Count == 1));
-            BetslipItemData picked = ((Dictionary<string, BetslipItemData>)Module.GetData("BetSlipItems")).Values.Single();
-            long before = MyInfo.Instance.PokerMoney;
-            Assert.Equal(Server.State.ByUsn(MyInfo.Instance.USN).Money, before);
+            Assert.True(Run(() => (Module.GetData("BetSlipItems") as Dictionary<string, BetslipItemData>)?.Count == 2));
 
             Command("send SportsBookUI ShowBetslip");
-            Assert.True(Run(() => Object.FindObjectOfType<SportsBookBetSlip>().GetComponentsInChildren<UILabel>().Any(l => l.name == "CountLabel" && l.text == "1")));
+            var slip = Object.FindObjectOfType<SportsBookBetSlip>();
+            string Label(string name) => slip.GetComponentsInChildren<UILabel>().First(l => l.name == name).text;
+            Assert.True(Run(() => Label("CountLabel") == "2"));
+            // One pick's stake goes up a step, the other is deleted.
+            BetslipItem[] rows = slip.GetComponentsInChildren<BetslipItem>();
+            rows[0].OnClickPlus(null);
+            rows[1].OnClickDelete();
+            long stake = (long)(SportsBookUtil.BetSlipStakeInit + SportsBookUtil.BetSlipStakeMinimum);
+            Assert.True(Run(() => Label("CountLabel") == "1" && Label("TotalStakeLabel") == stake.ToString("N0")),
+                Label("CountLabel") + " " + Label("TotalStakeLabel") + "; errors: " + string.Join(" | ", EngineLoop.Errors));
+            BetslipItemData picked = ((Dictionary<string, BetslipItemData>)Module.GetData("BetSlipItems")).Values.Single();
+
+            long before = MyInfo.Instance.PokerMoney;
+            Assert.Equal(Server.State.ByUsn(MyInfo.Instance.USN).Money, before);
             Command("send SportsBookBetSlip OnClickPlaceBetNow");
             Assert.True(Run(() => GameObject.Find("SportsBookPopupBetComplete") != null));
             Command("send SportsBookBetSlip OnClickPlaceBetNowConfirm");
-            long stake = (long)SportsBookUtil.BetSlipStakeInit;
             Assert.True(Run(() => MyInfo.Instance.PokerMoney == before - stake && GameObject.Find("SportsBookPopupMsgOk") != null),
                 "money " + MyInfo.Instance.PokerMoney + "; errors: " + string.Join(" | ", EngineLoop.Errors));
             Assert.Equal(before - stake, Server.State.ByUsn(MyInfo.Instance.USN).Money);
 
+            // My bets lists the placed pick: its team.
             Command("send SportsBookUI ShowMybet");
-            // My bets lists the placed pick: its team, in progress.
             Assert.True(Run(() => Object.FindObjectOfType<SportsBookMyBet>()?.GetComponentsInChildren<MybetItem>()
                 .Any(r => r.GetComponentsInChildren<UILabel>().Any(l => l.name == "Team" && l.text == picked.TeamHomeName)) == true));
             Assert.Empty(EngineLoop.Errors);
