@@ -25,7 +25,7 @@ namespace Host
                         Child("TabMenuGroup").With(Tab("Tab1"), Tab("Tab2")),
                         Child(null, "UIGrid").Named("Grid")),
                     Child("popupTeamDetails", "SportsBookPopupTeamDetails").With(
-                        Child("tapBetting", "TapBetting"), Child("tapTeamInfo", "TapTeamInfo")),
+                        Child("tapBetting", "TapBetting").With(Fixtures()), Child("tapTeamInfo", "TapTeamInfo").With(Fixtures())),
                     Child("popupLeague", "SportsBookPopupLeague"),
                     Child("PopupLeagueList", "SportsBookPopupLeagueList", "UnityEngine.Animation"),
                     Child("BetSlipCount", "UnityEngine.Animation"),
@@ -42,6 +42,9 @@ namespace Host
         /// <summary>A popup of the UI (SportsBookPopupX in the field PopupX) with its closing animation, closed until the
         /// UI shows it.</summary>
         static Node Popup(string field) => Child(field, "SportsBook" + field, "UnityEngine.Animation").Inactive();
+
+        /// <summary>A team details tab's list of latest fixtures: the grid that the tab fills.</summary>
+        static Node Fixtures() => Child("DetailsLatestFixtures").With(Child(null, "UIGridSportsBookBetSlip").Named("grid"));
 
         /// <summary>A tab button of my bets: the digit its name ends with is its tab; a click tells my bets which tab.</summary>
         static Node Tab(string name) => Child(null, "UIButton", "UIButtonMessage").Named(name).Set("functionName", "onTabMenuClick")
@@ -86,11 +89,15 @@ namespace Host
                 Path(mybet, "Contents/Details/Icon/" + icon);
             Prefab("SportsBookMyBet", "MyTeamItemPrefab", "MyTeamItem");
 
-            Prefab("TapBetting", "ItemPrefab", "TeamInfoFixtureItem");
-            Prefab("TapTeamInfo", "ItemPrefab", "TeamInfoFixtureItem");
+            foreach (string tab in new[] { "TapBetting", "TapTeamInfo" })
+            {
+                GameObject fixture = Prefab(tab, "ItemPrefab", "TeamInfoFixtureItem");
+                foreach (string label in new[] { "Label_Day", "Label_Score", "HomeTeam/Label_HomeTeam", "AwayTeam/Label_AwayTeam" })
+                    Path(fixture, label, "UILabel");
+            }
             GameObject league = Prefab("SportsBookPopupLeague", "LeagueItemPrefab", "LeagueItem");
-            Path(league, "Normal/Label_FC", "UILabel");
-            Path(league, "Normal/Label_League", "UILabel");
+            foreach (string label in new[] { "Normal/Label_FC", "Normal/Label_League", "Check/Label_FC", "Check/Label_League" })
+                Path(league, label, "UILabel");
             Path(Prefab("SportsBookPopupLeagueList", "LeagueListItemPrefab", "LeagueListItem"), "Teams", "UIGrid");
             // A league's team row: its tick (through a UIButtonMessage, after the box turns) adds or removes the team from my teams.
             GameObject team = Prefab("SportsBookPopupLeagueList", "LeagueListSubItemPrefab", "LeagueListSubItem");

@@ -63,7 +63,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ChoosingSoccerListsItsMatches()
+        public void ChoosingSoccerAndALeagueListsTheirMatches()
         {
             EnterSportsBook();
             Command("send SportsBookMainMenu OnClickGame Soccer");
@@ -72,10 +72,17 @@ namespace Game.Tests
             Assert.True(Run(() => list.GetGameName() == "Soccer" && list.GetComponentsInChildren<MatchBetItem>().Length == 6
                 && list.GetComponentsInChildren<UILabel>().Any(l => l.text == "Leeds Whites")),
                 "soccer list: " + list.GetComponentsInChildren<MatchBetItem>().Length + "; errors: " + string.Join(" | ", EngineLoop.Errors));
+
+            // The league popup narrows the list to La Liga: its three matches, Leeds gone.
+            Command("send SportsBookUI OnClickShowLeague");
+            Object.FindObjectsOfType<LeagueItem>().Single(i => i.name == "La Liga").OnClickItem();
+            Assert.True(Run(() => list.GetComponentsInChildren<MatchBetItem>().Length == 3
+                && !list.GetComponentsInChildren<UILabel>().Any(l => l.text == "Leeds Whites")));
+            Assert.Empty(EngineLoop.Errors);
         }
 
         [Fact]
-        public void TeamTickedInTheLeagueListIsListedInMyTeams()
+        public void TeamTickedInTheLeagueListIsListedInMyTeamsWithItsDetails()
         {
             EnterSportsBook();
             Command("send SportsBookUI ShowPopupLeagueList true");
@@ -88,6 +95,15 @@ namespace Game.Tests
             Command("send Tab2 OnClick");
             Assert.True(Run(() => Object.FindObjectsOfType<MyTeamItem>().Any(t => t.GetComponentsInChildren<UILabel>().Any(l => l.text == "London Lions"))),
                 "errors: " + string.Join(" | ", EngineLoop.Errors));
+
+            // The team's details: its league and its fixtures.
+            Object.FindObjectOfType<MyTeamItem>().OnClickMyTeamInfo(null);
+            Command("send SportsBookPopupTeamDetails OnClickTabTeamInfo");
+            var info = Object.FindObjectOfType<TapTeamInfo>();
+            Assert.True(Run(() => info.GetComponentsInChildren<UILabel>().Any(l => l.text == "Premier League")
+                && info.GetComponentsInChildren<TeamInfoFixtureItem>().Length > 0),
+                "errors: " + string.Join(" | ", EngineLoop.Errors));
+            Assert.Empty(EngineLoop.Errors);
         }
 
         [Fact]
