@@ -107,6 +107,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TimeEventPopsUpAtTheFirstEntryAndCloses()
+        {
+            EnterSportsBook();
+            Assert.True(Run(() => GameObject.Find("SportsBookPopupTimeEvent") != null));
+            Assert.Equal("Soccer Week", GameObject.Find("SportsBookPopupTimeEvent").GetComponentsInChildren<UILabel>().First().text);
+            Command("send SportsBookPopupTimeEvent OnClickClose");
+            Assert.True(Run(() => GameObject.Find("SportsBookPopupTimeEvent") == null));
+
+        }
+
+        [Fact]
         public void SlipReturnIsStakeTimesOnePlusRateRoundedDown()
         {
             Assert.Equal(1850, new BetslipItemData { BetRate = 0.85, Stake = 1000 }.ToReturn);
