@@ -206,17 +206,24 @@ public static class PopupTools
 	public static PopupWebview CreateWebPopup(Vector3 position, string url, int width, int height, Action<string> onClickLink)
 	{
 		Debug.Log("[PopupWebview] " + url);
-		PopupWebview popup = PopupBase<PopupWebview>.Instance;
+		PopupWebview popup = Kept<PopupWebview>();
 		popup.transform.localPosition = position;
 		popup.Visible(true);
 		popup.Initialize(url, 0, 0, width, height, onClickLink);
 		return popup;
 	}
 
+	/// <summary>The kept popup of that class; the first one is made from its prefab ("Popups/<class>") where there is one.</summary>
+	static T Kept<T>() where T : DrareVo.Network.NmZalderenMono
+	{
+		if (!PopupBase<T>.IsActive) CommonTools.LoadResourceClone("Popups/" + typeof(T).Name, null);
+		return PopupBase<T>.Instance;
+	}
+
 	/// <summary>The kept popup of that class, placed at position and shown.</summary>
 	static T Show<T>(Vector3 position) where T : DrareVo.Network.NmZalderenMono
 	{
-		T popup = PopupBase<T>.Instance;
+		T popup = Kept<T>();
 		popup.transform.localPosition = position;
 		(popup as PopupBase<T>).Visible(true);
 		return popup;

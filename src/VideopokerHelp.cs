@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using Arrow.Casino.Proto;
 
 /// <summary>
 /// Shows one localized hint at a time; each new message restarts the hide timer, so only the latest

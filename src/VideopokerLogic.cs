@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections;
+using Arrow.Casino.Proto;
 
 // 비디오포커 룰
 public static class VideopokerLogic {

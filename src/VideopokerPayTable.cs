@@ -1,4 +1,5 @@
 using UnityEngine;
+using Arrow.Casino.Proto;
 
 /// <summary>
 /// Fills the paytable labels for the current bet, recalculated each time the panel is enabled.

@@ -1,6 +1,8 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using Arrow.Casino.Proto;
+using Arrow.Casino.Network;
 
 // 비디오 포커
 public class VideopokerPlayer : GamePlayer {

@@ -939,7 +939,8 @@ namespace SlotMachine
                     int madeCount = Logic.LineMadeCount();
                     SlotMachineCard[,] resultCards = ReelPlayer.FindVisibleCards();
 
-                    if (AutoSpinCount > 0 && madeCount >= 1 && !Logic.IsMadeBonus() && !Logic.IsMadeScatter()) { yield break; }
+                    // Auto spin skips the line show of a plain line win; the result still pays and the next spin starts.
+                    if (!(AutoSpinCount > 0 && madeCount >= 1 && !Logic.IsMadeBonus() && !Logic.IsMadeScatter()))
                     {
                         lightTime = ReelPlayer.ActivatePayLine(resultCards);
                         yield return StartCoroutine(ShowCardAnimationAfterLineMade(resultCards));

@@ -15,6 +15,7 @@ namespace TOURNAMENT
 		private long		jackpotMoney;
 		private int			unreadBoardCount;
 		private int			collection;
+		private long		startCredit;
 
 		public System.Action<long>	onChangeScore;
 		public System.Action<long>	onSetScore;
@@ -28,7 +29,8 @@ namespace TOURNAMENT
 		public EnTnResult Result { get; set; }
 		public long ResultScore { get; set; }
 		public long PrizeMoney { get; set; }
-		public long StartCredit { get; set; }
+		/// <summary>The credit on entering the room (the join info); the play starts from it.</summary>
+		public long StartCredit { get { return startCredit; } set { startCredit = value; Credit = value; } }
 		public int TournamentChannelID { get; set; }
 		public long TournamentID { get; set; }
 

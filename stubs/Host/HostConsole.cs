@@ -2,11 +2,13 @@
 // thread between frames.
 //   send <object> <message> [arg]   what a touched button does: the message goes to the object's components
 //                                    (NGUI's SendMessage); arg is converted to the receiving method's parameter type
+//                                    (a Vector2 as "x,y": send Lever OnDrag 0,300)
 //   type <object> <text>             fills the object's (or its child's) UIInput / UIInputEx text
-//   show                             the active objects with their label texts (the screen)
+//   show                             the active objects with their label texts and sprite names (the screen)
 //   wait <s>                         runs frames for s seconds before the next command
 //   quit                             ends the program
-// <object> is a name or a path ("TorbetiaLogin/email"): an active object first, else any live one.
+// <object> is a name or a path ("TorbetiaLogin/email"): an active object first, else any live one. "name#n" is the
+// n-th active object of that name.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -52,6 +54,10 @@ namespace Host
 
         public static GameObject Find(string name)
         {
+            // "name#n": the n-th active object of that name (1-based), e.g. the slot lobby's n-th machine.
+            int hash = name.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out int n))
+                return EngineLoop.AllObjects.Where(o => o.activeInHierarchy && o.name == name.Substring(0, hash)).ElementAtOrDefault(n - 1);
             GameObject g = GameObject.Find(name);
             if (g) return g;
             List<GameObject> all = EngineLoop.AllObjects.Where(o => Path(o) == name || Path(o).EndsWith("/" + name)).ToList();
@@ -90,6 +96,8 @@ namespace Host
         {
             if (t == typeof(GameObject)) return Find(arg);
             if (t.IsEnum) return Enum.Parse(t, arg, true);
+            if (t == typeof(Vector2) && arg.Split(',') is string[] xy && xy.Length == 2)   // a drag's delta: "x,y"
+                return new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
             if (t == typeof(string) || t == typeof(object)) return arg;
             try { return System.Convert.ChangeType(arg, t, CultureInfo.InvariantCulture); }
             catch (Exception) { return arg; }
@@ -126,6 +134,8 @@ namespace Host
             if (types.Any()) sb.Append(" [").Append(string.Join(", ", types)).Append(']');
             UILabel label = g.GetComponent<UILabel>();
             if (label != null && !string.IsNullOrEmpty(label.text)) sb.Append(" \"").Append(label.text).Append('"');
+            UISprite sprite = g.GetComponent<UISprite>();
+            if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) sb.Append(" <").Append(sprite.spriteName).Append('>');
             sb.Append('\n');
             for (int i = 0; i < g.transform.childCount; i++)
             {

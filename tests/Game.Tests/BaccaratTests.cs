@@ -1,12 +1,213 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using App.Models;
 using BACCARAT;
 using BaccaratLogic;
+using DataPool;
+using Host.Server;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
+    /// <summary>Issue 13: the baccarat table's jobs from the program's start (lobby button SSN 103) on the host and the stand-in.</summary>
+    public class BaccaratTests : HostTest
+    {
+        static BaccaratMain Main => GameModule.GameMain as BaccaratMain;
+        static GameState State => Main.CurrentGameState;
+        Account Me => Server.State.ByUsn(MyInfo.Instance.USN);
+
+        static T Field<T>(object o, string name) =>
+            (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+
+        static string Errors() => string.Join(" | ", EngineLoop.Errors);
+
+        /// <summary>From the lobby's baccarat button to the table, watching.</summary>
+        void EnterWatching()
+        {
+            StartToLobby();
+            Command("send Baccarat MatchedRoom");
+            Assert.True(Run(() => Main != null && GameNetwork.isGameMsgEnable && State != GameState.GS_INVALID), "not at the table; errors: " + Errors());
+            Assert.False(GameDefine.IsPlayerMe);
+        }
+
+        /// <summary>At the table, seated at a random seat, in a betting round with the zones open.</summary>
+        void EnterSeated()
+        {
+            EnterWatching();
+            Command("send BaccaratMain OnClickRandomSit");
+            // The betting zones open (the server's button states) once seated in a betting round.
+            Assert.True(Run(() => GameDefine.IsPlayerMe && State == GameState.GS_BETTING_0 && GameObject.Find("Player") != null), "not betting at the table; errors: " + Errors());
+        }
+
+        static int MySeat => Main.FindPlayerSeatIndex(GameDefine.MyUSN);
+        /// <summary>My seat's UI (BaccaratPlayerUI), its stake label and money as the labels show them.</summary>
+        static BaccaratPlayerUI MyUI => (BaccaratPlayerUI)Main.GetPlayerUI(MySeat);
+        static string MyStake => Field<UILabel>(MyUI, "labelBettingMoney").text;
+        static string Money(long m) => CommonTools.MoneyFormat(m, GameDefine.GameMoneyCurrency, MoneyType.Normal, true, false);
+
+        /// <summary>The scoreboard the client keeps (BaccaratDataPool): the outcomes and their counts.</summary>
+        static List<OUTCOMEBACCARAT> Board => Field<List<OUTCOMEBACCARAT>>(BaccaratDataPool.Instance, "scoreBoard");
+        static SCOREBOARDSTATS Stats => Field<SCOREBOARDSTATS>(BaccaratDataPool.Instance, "scoreBoardStats");
+
+        [Fact]
+        public void BetOnBankerDealShowsTheResultAndTheMoneyOfTheSettlement()
+        {
+            EnterSeated();
+            long before = Me.Money;
+            Command("send BettingChip OnClickChip Chip_1K");
+            Command("send BaccaratMain OnClickBettingZone Banker");
+            Assert.True(Run(() => Me.Money == before - 1000, 10), "stake not taken; errors: " + Errors());
+            Command("send BaccaratMain OnClickDeal");
+            Assert.True(Run(() => State == GameState.GS_RESULT && Board.Count == 1, 30), "no result; state " + State + "; errors: " + Errors());
+
+            OUTCOMEBACCARAT outcome = Board[0];
+            long back = BaccaratTable.Payout(BonusKind.BANKER, 1000, outcome.winner, outcome.isPlayerPair, outcome.isBankerPair);
+            Assert.Equal(before - 1000 + back, Me.Money);
+            // Shown: the winner's effect, my win or loss over my seat, my money; the scoreboard counts the round.
+            Assert.True(Field<GameObject[]>(Main, "winner_effect")[outcome.winner].activeSelf);
+            Assert.Equal(CommonTools.MoneyFormat(back == 0 ? -1000 : back - 1000, GameDefine.GameMoneyCurrency, MoneyType.Normal, true, true),
+                Field<UILabel>(MyUI, "getMoneyLabel").text);
+            Assert.Equal(Money(Me.Money), MyUI.MoneyLabel.text);
+            Assert.Equal(1, Stats.NumberOfPlayers + Stats.NumberOfBankers + Stats.NumberOfTies);
+            // The chat's info tab tells the winner and my win or loss.
+            string info = Host.HostConsole.Find("infoUI/textList/textLabel").GetComponent<UILabel>().text;
+            Assert.Contains((outcome.winner == 0 ? "Player wins with " : outcome.winner == 3 ? "Banker wins with " : "Tie at ") + outcome.score, info);
+            Assert.Contains("(me) " + (back == 0 ? "lost " : "won "), info);
+            // The winning hand shows its score (the tie's: either hand).
+            UILabel score = Field<UILabel>(GameObject.Find(outcome.winner == 3 ? "BankerHand" : "PlayerHand").GetComponent<BaccaratHand>(), "label");
+            Assert.True(Run(() => score.text == outcome.score.ToString(), 5), "hand score " + score.text + ", result " + outcome);
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
+        public void SitAtAChosenSeatInviteFromItStandUpWhenBrokeThenSitAtRandom()
+        {
+            EnterWatching();
+            Command("send BaccaratMain OnClickSeatDown Seat3");
+            Assert.True(Run(() => GameDefine.IsPlayerMe && MySeat == 3, 10), "not seated at seat 3; errors: " + Errors());
+            // A seat touched while seated invites friends to the table.
+            Command("send BaccaratMain OnClickSeatDown Seat5");
+            Assert.Contains(Object.FindObjectsOfType<PopupIngameInvite>(), p => p.gameObject.activeInHierarchy);
+            Assert.Empty(EngineLoop.Errors);
+
+            // Short of the table's minimum after a round: the stand-in stands me up and the chips offer follows.
+            Server.State.Change(Me, a => a.Money = 500);
+            Assert.True(Run(() => State == GameState.GS_BETTING_0, 20), "no betting round; state " + State);
+            Command("send BaccaratMain OnClickDeal");
+            Assert.True(Run(() => !GameDefine.IsPlayerMe && MySeat == -1, 30), "not stood up; state " + State + "; errors: " + Errors());
+            Assert.True(Run(() => Object.FindObjectOfType<PopupIngameMorechipsFB>() != null, 5), "no chips offer; errors: " + Errors());   // a guest's
+
+            Command("send BaccaratMain OnClickRandomSit");
+            Assert.True(Run(() => GameDefine.IsPlayerMe && MySeat >= 0, 10), "not seated at random; errors: " + Errors());
+        }
+
+        [Fact]
+        public void ChatLineShowsInTheBubbleOverMySeatProfileOpensThenEscapeLeavesToTheLobby()
+        {
+            EnterSeated();
+            Command("type GameChat/pcInputUI hello table");
+            Command("send GameChat OnClickSendButton");
+            Assert.True(Run(() => Field<UILabelEllipsis>(MyUI, "chattingBubbleLabel0").text == "hello table", 10), "no chat bubble; errors: " + Errors());
+            Assert.True(Field<GameObject>(MyUI, "wordBubble").activeSelf);
+            // My seat touched: my profile.
+            Command("send PlayerUI" + MySeat + " OnClickPlayer");
+            GameProfilePopup profile = Main.GetComponentsInChildren<GameProfilePopup>(true).Single();
+            Assert.True(profile.gameObject.activeSelf);
+            Assert.Equal(GameDefine.MyUSN, Field<ExtendedProfile>(profile, "pi").Code);
+
+            // Escape closes the profile, then the chat panel (the dealer popup hides itself), then leaves the table.
+            GameDealerPopup dealer = Main.GetComponentsInChildren<GameDealerPopup>(true).Single();
+            Assert.True(Run(() => !dealer.gameObject.activeSelf, 10), "dealer popup still shown");
+            Command("send Sequence OnKeyUpEscape");
+            Assert.False(profile.gameObject.activeSelf);
+            Command("send Sequence OnKeyUpEscape");
+            Command("send Sequence OnKeyUpEscape");
+            Assert.True(Run(() => InLobbyScene() && Sequence.Instance.State == Sequence.ClientState.LobbyIn), "not back in the lobby; errors: " + Errors());
+            Assert.Null(Handlers.RoomOf(Server.Tcp.Sessions.Single(x => x.Account != null)));
+        }
+
+        [Fact(Skip = "PENDING: following needs another player seated at the table (the stand-in's baccarat tables are one player's each), "
+            + "and no code of the client takes a follow's start from the server: nothing sets FollowBet.status, so the follow and the advice "
+            + "(sent only while following) can't show")]
+        public void FollowBetMirrorsTheFollowedPlayersBet()
+        {
+            // Watching, the follow panel's row of the seated player asks to follow (FollowBet.FollowReq, confirmed),
+            // then that player's bet on Banker is staked for me too.
+        }
+
+        [Fact]
+        public void ChipsOnZonesBelowTheMinimumCancelResetDealThenRebet()
+        {
+            EnterSeated();
+            long before = Me.Money;
+            // Below the zone's minimum: taken, and the zone shows its minimum.
+            Command("send BettingChip OnClickChip Chip_100");
+            Command("send BaccaratMain OnClickBettingZone Player");
+            GameObject minimum = Field<GameObject>(GameObject.Find("Player").GetComponent<BaccaratBettingZoneButton>(), "betErrorMin");
+            Assert.True(Run(() => Me.Money == before - 100 && minimum.activeSelf, 10), "no minimum shown; errors: " + Errors());
+            Assert.Equal("Min " + Money(1000), Field<UILabel>(GameObject.Find("Player").GetComponent<BaccaratBettingZoneButton>(), "betErrorMinLabel").text);
+            Command("send BettingChip OnClickChip Chip_1K");
+            Command("send BaccaratMain OnClickBettingZone Player");
+            Command("send BettingChip OnClickChip Chip_100");
+            Command("send BaccaratMain OnClickBettingZone Tie");
+            Assert.True(Run(() => Me.Money == before - 1200 && MyStake == Money(1200) && !minimum.activeSelf, 10), "stakes not taken; errors: " + Errors());
+            Command("send BaccaratMain OnCancelBettingZone Tie");
+            Assert.True(Run(() => Me.Money == before - 1100 && MyStake == Money(1100), 10), "tie not cancelled");
+            Command("send BaccaratMain OnClickReset");
+            Assert.True(Run(() => Me.Money == before && MyStake == Money(0), 10), "not reset");
+            Command("send BettingChip OnClickChip Chip_1K");
+            Command("send BaccaratMain OnClickBettingZone Player");
+            Command("send BaccaratMain OnClickDeal");
+            Assert.True(Run(() => Board.Count == 1 && State == GameState.GS_BETTING_0, 40), "no next round; state " + State + "; errors: " + Errors());
+
+            // The next round: rebet stakes the last round's bet again.
+            long after = Me.Money;
+            Command("send BaccaratMain OnClickRebet");
+            Assert.True(Run(() => Me.Money == after - 1000 && MyStake == Money(1000), 10), "no rebet");
+        }
+
+        [Fact]
+        public void ChanceGameLeaderPicksASideThenRebetsDoubleInTheSecondRound()
+        {
+            BaccaratTable.ChanceGameEvery = 1;
+            try
+            {
+                EnterSeated();
+                long before = Me.Money;
+                Command("send BettingChip OnClickChip Chip_1K");
+                Command("send BaccaratMain OnClickBettingZone Player");
+                Command("send BaccaratMain OnClickDeal");
+                Assert.True(Run(() => State == GameState.GS_CHANCE_GAME_SELECT_PB, 20), "no chance game; state " + State + "; errors: " + Errors());
+                Assert.Equal(GameDefine.MyUSN, BaccaratDataPool.Instance.chanceGameLeaderUSN);
+                Command("send BaccaratMain OnClickChanceGameSelectPlayer");
+                Assert.True(Run(() => State == GameState.GS_BETTING_1, 10), "no second round; state " + State);
+                Assert.Equal(1, BaccaratDataPool.Instance.chanceGamePB);
+                Command("send BaccaratMain OnClickRebetDouble");
+                Assert.True(Run(() => Me.Money == before - 2000 && MyStake == Money(2000), 10), "no double: money " + (before - Me.Money) + ", stake " + MyStake + "; errors: " + Errors());
+                Command("send BaccaratMain OnClickDeal");
+                Assert.True(Run(() => State == GameState.GS_RESULT && Board.Count == 1, 20), "no result; state " + State + "; errors: " + Errors());
+                OUTCOMEBACCARAT outcome = Board[0];
+                Assert.Equal(before - 2000 + BaccaratTable.ChancePayout(BonusKind.PLAYER, 1000, 1000, outcome.winner, 1), Me.Money);
+
+                // The next chance game: pass in the second round keeps only the first round's stake.
+                Assert.True(Run(() => State == GameState.GS_BETTING_0, 20), "no next round; state " + State);
+                Command("send BaccaratMain OnClickRebet");
+                Command("send BaccaratMain OnClickDeal");
+                Assert.True(Run(() => State == GameState.GS_CHANCE_GAME_SELECT_PB, 20), "no second chance game; state " + State);
+                Command("send BaccaratMain OnClickChanceGameSelectBanker");
+                Assert.True(Run(() => State == GameState.GS_BETTING_1, 10), "no second round; state " + State);
+                long staked = Me.Money;
+                Command("send BaccaratMain OnClickPass");
+                Assert.True(Run(() => State != GameState.GS_BETTING_1, 10), "pass did not end the round");
+                Assert.Equal(staked, Me.Money);
+                Assert.Equal(Money(1000), MyStake);
+            }
+            finally { BaccaratTable.ChanceGameEvery = 3; }
+        }
+    }
+
     /// <summary>Issue 13: baccarat's rules (BaccaratBetControl, BETAMOUNT, ScoreboardStats, card values).</summary>
     public class BaccaratRuleTests
     {

@@ -1,9 +1,207 @@
 using System.Collections.Generic;
+using System.Linq;
 using App.Models;
+using Host.Server;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
+    /// <summary>Issue 14: the blackjack table's jobs from the start (lobby button SSN 102, BlackjackMulti, BJM_Main) on
+    /// the stand-in's table; the cards are stacked (BlackjackTable.Stacked: rank = index % 13, 0 = two ... 8 = ten, 12 = ace).</summary>
+    public class BlackjackTests : HostTest
+    {
+        static BJM_Main Main => GameModule.GameMain as BJM_Main;
+        static GameState State => Main.CurrentGameState;
+        static BJM_Player Me => Main.FindPlayer(GameDefine.MyUSN) as BJM_Player;
+        Account Account => Server.State.ByUsn(GameDefine.MyUSN);
+        static string Errors() => string.Join(" | ", EngineLoop.Errors);
+
+        public BlackjackTests() { BlackjackTable.Stacked.Clear(); }
+
+        /// <summary>From the lobby's blackjack button into the room, watching.</summary>
+        void Enter()
+        {
+            StartToLobby();
+            Command("send BlackjackMulti MatchedRoom");
+            Assert.True(Run(() => Main != null && Main.GetPlace(0) != null && Main.CurrentGameState != GameState.GS_INVALID), "not in the blackjack room; errors: " + Errors());
+            Assert.False(GameDefine.IsPlayerMe, "seated on entry");
+        }
+
+        /// <summary>Seated at a random place with a 1K chip on the main box, in the betting state; the money before the bet.</summary>
+        long BetOneK()
+        {
+            Enter();
+            long start = Account.Money;
+            Command("send observerButton OnClickSitRandom");
+            Assert.True(Run(() => Me != null && State == GameState.GS_BETTING_MAIN), "not betting; errors: " + Errors());
+            Command("send BettingChip OnClickChip Chip_1K");
+            Command("send Place" + Me.constSeatIDX + " OnClickBettingZone");
+            Assert.True(Run(() => Me.GetMainPlace().hands[0].betAmount == 1000 && Account.Money == start - 1000, 10), "bet not taken; errors: " + Errors());
+            Assert.Equal(start - 1000, Me.Money);
+            return start;
+        }
+
+        [Fact]
+        public void SitAtAChosenPlaceTakeAndVacateTheNeighbourBox()
+        {
+            Enter();
+            Command("send Place2 OnClickSit");
+            Assert.True(Run(() => Me != null && Main.GetPlace(2).Occupant == Me, 10), "not seated at place 2; errors: " + Errors());
+            Command("send Place3 OnClickOccupy");
+            Assert.True(Run(() => Main.GetPlace(3).Occupant == Me, 10), "neighbour box not taken; errors: " + Errors());
+            Assert.Same(Main.GetPlace(2), Me.GetMainPlace());
+            Command("send BJM_Main OnClickPlayer 3");         // my neighbour box, empty: vacated at once
+            Assert.True(Run(() => Main.GetPlace(3).Occupant == null, 10), "neighbour box not vacated; errors: " + Errors());
+            Assert.Same(Me, Main.GetPlace(2).Occupant);
+        }
+
+        [Fact]
+        public void LeavingWhileBettingAsksFirstAndGivesTheStakeBack()
+        {
+            long start = BetOneK();
+            Account me = Account;
+            Command("send Sequence OnKeyUpEscape");             // the chat panel
+            Command("send Sequence OnKeyUpEscape");             // the room: a stake is down, so it asks
+            Assert.True(Run(() => GameObject.Find("exitConfirmPopup") != null, 10), "not asked; errors: " + Errors());
+            Command("send exitConfirmPopup OnClickOk");
+            Assert.True(Run(() => InLobbyScene() && me.Money == start, 20), "not back in the lobby with the stake; errors: " + Errors());
+        }
+
+        /// <summary>The cards stacked (mine, the dealer's up card, mine, his hole card, then the draws), 1K bet and dealt:
+        /// my choice is asked. The money before the bet.</summary>
+        long DealToChoice(params int[] cards)
+        {
+            BlackjackTable.Stacked.AddRange(cards);
+            long start = BetOneK();
+            Command("send bettingButton OnClickBet");
+            Assert.True(Run(() => State == GameState.GS_PLAYERHAND_CHOICE, 30), "no choice; errors: " + Errors());
+            return start;
+        }
+
+        [Fact]
+        public void BetTakesTheChipFromTheMoney() => BetOneK();
+
+        [Fact]
+        public void DealThenStandSettlesTheHandAndPaysTheWin()
+        {
+            // me 10, 9 (19); the dealer 7 up, jack in the hole (17): he stands, I win 1:1.
+            long before = DealToChoice(8, 5, 7, 21);
+            BJM_Hand mine = Me.GetMainPlace().hands[0], dealer = Main.GetPlace(5).hands[0];
+            Assert.Equal(2, mine.CardCount);
+            Assert.Equal(new List<int> { 19 }, mine.Status.Codes);
+            Assert.Equal(2, dealer.CardCount);
+            Assert.False(Main.DealerFirstCardIsAceOrTen());
+            Command("send playChoiceButton OnClickChoice BJM_CHOICE_STAND");
+            Assert.True(Run(() => Account.Money == before + 1000 && Me.Money == before + 1000, 30), "not paid; errors: " + Errors());
+            Assert.Equal(new List<int> { 17 }, dealer.Status.Codes);
+        }
+
+        [Fact]
+        public void NextRoundPutsTheLastStakeDownAgainAndX2DoublesIt()
+        {
+            long before = DealToChoice(8, 5, 7, 21);
+            Command("send playChoiceButton OnClickChoice BJM_CHOICE_STAND");
+            BJM_Hand mine = Me.GetMainPlace().hands[0];
+            Assert.True(Run(() => State == GameState.GS_END, 30), "round not over; errors: " + Errors());
+            Assert.True(Run(() => State == GameState.GS_BETTING_MAIN && mine.betAmount == 1000, 30), "no rebet; errors: " + Errors());
+            Assert.Equal(before, Account.Money);                // won 1K, 1K down again
+            Assert.Equal(before, Me.Money);
+            Assert.Equal((int)BlackjackGameplayStatus.BJM_GAMEPLAY_STATUS_REDEAL, Main.BettingButton.status.Level2);
+            Command("send Place" + Me.constSeatIDX + " OnClickX2");
+            Assert.True(Run(() => mine.betAmount == 2000 && Account.Money == before - 1000, 10), "not doubled; errors: " + Errors());
+            Assert.Equal(before - 1000, Me.Money);
+        }
+
+        [Fact]
+        public void HitToTwentyOneEndsTheHandAndWins()
+        {
+            // me 10, 2, then a 9 (21); the dealer 7 up, jack in the hole (17).
+            long before = DealToChoice(8, 5, 0, 21, 7);
+            Command("send playChoiceButton OnClickChoice BJM_CHOICE_HIT");
+            BJM_Hand mine = Me.GetMainPlace().hands[0];
+            Assert.True(Run(() => mine.CardCount == 3 && mine.Status.Beta, 30), "no third card; errors: " + Errors());
+            Assert.True(Run(() => Account.Money == before + 1000 && Me.Money == before + 1000, 30), "not paid; errors: " + Errors());
+        }
+
+        [Fact]
+        public void DoubleDownDoublesTheBetAndTheWin()
+        {
+            // me 6, 5 (11), doubled: a 10 (21); the dealer 7 up, jack in the hole (17).
+            long before = DealToChoice(4, 5, 3, 21, 8);
+            Assert.True(Me.GetMainPlace().hands[0].Status.Eta);
+            Command("send playChoiceButton OnClickChoice BJM_CHOICE_DOUBLEDOWN");
+            BJM_Hand mine = Me.GetMainPlace().hands[0];
+            Assert.True(Run(() => mine.CardCount == 3 && mine.betAmount == 2000 && mine.Status.Epsilon, 30), "not doubled; errors: " + Errors());
+            Assert.True(Run(() => Account.Money == before + 2000 && Me.Money == before + 2000, 30), "not paid; errors: " + Errors());
+        }
+
+        [Fact]
+        public void InsuranceOnTheDealersAceWinsAgainstHisBlackjack()
+        {
+            // me 10, 9; the dealer an ace up and a jack in the hole: insurance 500 pays 2:1, the 1K bet is lost.
+            BlackjackTable.Stacked.AddRange(new[] { 8, 12, 7, 21 });
+            long start = BetOneK();
+            Command("send bettingButton OnClickBet");
+            BJM_Place place = Me.GetMainPlace();
+            var popup = (GameObject)typeof(BJM_Place).GetField("insurancePopup", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(place);
+            Assert.True(Run(() => State == GameState.GS_DEALERHAND_ISACE && popup.activeSelf, 30), "no insurance asked; errors: " + Errors());
+            Assert.True(Main.DealerFirstCardIsAceOrTen());
+            Command("send Place" + place.constSeatIDX + " OnClickInsuranceYes");
+            // without the insurance the money would end 1K down
+            bool settled = false;
+            Assert.True(Run(() => (settled |= State == GameState.GS_SETTLEMENT) && Me.Money == start && place.hands[0].betAmount == 0, 30), "not settled; errors: " + Errors());
+            Assert.Equal(start, Account.Money);
+            Assert.True(Main.GetPlace(5).hands[0].Status.Alpha);
+        }
+
+        [Fact]
+        public void SplitMakesTwoHands()
+        {
+            // me 8, 8; the dealer 7 up, jack in the hole; then a 4 on my first hand.
+            long before = DealToChoice(6, 5, 19, 21, 2);
+            Assert.True(Me.GetMainPlace().hands[0].Status.Zeta);
+            Command("send playChoiceButton OnClickChoice BJM_CHOICE_SPLIT");
+            BJM_Place place = Me.GetMainPlace();
+            Assert.True(Run(() => place.GetLastHandIDX() == 1 && place.hands[1].CardCount == 1 && place.hands[0].CardCount == 2, 30), "no second hand; errors: " + Errors());
+            Assert.Equal(1000, place.hands[1].betAmount);
+            Assert.Equal(before - 2000, Account.Money);
+            Assert.Equal(new List<int> { 12 }, place.hands[0].Status.Codes);
+        }
+    }
+
+    /// <summary>Issue 14: BJM_Main.DealerFirstCardIsAceOrTen reads the rank of the dealer's first card (index % 13).</summary>
+    public class BlackjackDealerCardTests : EngineTest
+    {
+        static void Set(object o, string field, object value) =>
+            o.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(o, value);
+
+        [Fact]
+        public void AceIsRankTwelveAndTensAreEightToEleven()
+        {
+            new GameObject("cards").AddComponent<BJM_CardManager>();
+            var holder = new GameObject("table");
+            holder.SetActive(false);                    // no Awake: only the places are set
+            BJM_Main main = holder.AddComponent<BJM_Main>();
+            var places = new BJM_Place[6];
+            for (int i = 0; i < 6; i++) places[i] = holder.AddComponent<BJM_Place>();
+            BJM_Hand hand = holder.AddComponent<BJM_Hand>();
+            Set(hand, "cardRoot", new GameObject("cardRoot"));
+            places[5].hands[0] = hand;
+            Set(main, "places", places);
+            Assert.False(main.DealerFirstCardIsAceOrTen());     // no card yet
+
+            var card = new GameObject("card");
+            UISprite sprite = card.AddComponent<UISprite>();
+            hand.AddCard(card);
+            foreach (var (index, expected) in new[] { (25, true), (21, true), (8, true), (14, false), (7, false), (0, false) })
+            {
+                sprite.spriteName = BJM_CardManager.Instance.GetSpriteName(index);
+                Assert.True(expected == main.DealerFirstCardIsAceOrTen(), "card " + index);
+            }
+        }
+    }
+
     /// <summary>Issue 14: blackjack's bet rules (BJM_BetControl's button state machine, BJM_PlaceBets).</summary>
     public class BlackjackRuleTests
     {

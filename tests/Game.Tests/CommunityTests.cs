@@ -1,8 +1,10 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using App.Models;
 using DataPool;
 using Host.Server;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -16,6 +18,21 @@ namespace Game.Tests
         Account Other() => Server.State.NewGuest();
 
         int Me => MyInfo.Instance.USN;
+
+        [Fact]
+        public void TheFifthFreeSpinOpensTheFacebookInvitePopupWithNoFriendToInvite()
+        {
+            StartToLobby();
+            Account me = Server.State.ByUsn(MyInfo.Instance.USN);
+            Server.State.Change(me, a => { a.CoolTimeCount = 4; a.CoolTimeDate = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss"); });
+            MyInfo.Instance.CoolTimeCount = 4;
+            ClientInfo.Instance.CoolTime = DateTime.UtcNow.AddMinutes(-2);
+            Command("send CoolTimeButton OnClickCoolTimeBonus");
+            // After the spin's coins (CoolTimeButton.CoolTimeAni): PopupTools.CreateInviteFriendsPopup.
+            Assert.True(Run(() => PopupFBInvitableFriend.IsVisible && InvitableFBFriendsInfo.Instance.HaveValidData(), 30), string.Join(" | ", EngineLoop.Errors));
+            Assert.Equal(5, InvitableFBFriendsInfo.Instance.AuxInfo.goal_count);
+            Assert.True(PopupFBInvitableFriend.Instance.transform.Find("noFriendObj").gameObject.activeSelf);
+        }
 
         [Fact]
         public void AcceptingARequestGrowsTheFriendListAndRemoveShrinksIt()

@@ -121,6 +121,17 @@ namespace Game.Tests
             Assert.False(Find("CoolTimeButton/on").activeSelf);
         }
 
+        [Fact]
+        public void TheFreeSpinCountdownEndsWithTheButtonOn()
+        {
+            StartToLobby();
+            ClientInfo.Instance.CoolTime = DateTime.UtcNow.AddSeconds(-55);
+            Assert.False(Find("CoolTimeButton/on").activeSelf);
+            Assert.True(Find("CoolTimeButton/countDown").activeSelf);
+            // The countdown (CountDown) tells its button (OnFinishCoolDown) when it ends.
+            Assert.True(Run(() => Find("CoolTimeButton/on").activeSelf, 15));
+        }
+
         static GameObject Find(string path)
         {
             string[] parts = path.Split('/');

@@ -68,6 +68,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void MaintenanceNoticePageLoadsAndItsCloseLinkQuits()
+        {
+            Server.ExtraConfig["maintenance"] = JsonDocument.Parse("{\"open\":\"false\",\"noticeurl\":\"" + Server.MembershipUrl + "notice/{0}\"}").RootElement.Clone();
+            Host.Program.LoadFirstScene();
+            // PopupWebview (PopupTools.CreateWebPopup) loads the stand-in's page over HTTP and shows it.
+            Assert.True(Run(() => PopupWebview.IsVisible && PopupWebview.Instance.masking != null && PopupWebview.Instance.masking.activeSelf, 30));
+            Assert.Equal(Server.MembershipUrl + "notice/en", PopupWebview.Instance.webView.url);
+            Assert.False(EngineLoop.QuitRequested);
+            // The page's close link: MaintenanceInfo.OnClickMaintenanceNotice("/cancel") closes the notice and quits.
+            Command("send webView TouchLink cancel");
+            Run(() => false, 0.2);
+            Assert.False(PopupWebview.IsVisible);
+            Assert.True(EngineLoop.QuitRequested);
+        }
+
+        [Fact]
         public void EventLogReachesStandInWithFields()
         {
             while (Handlers.ClientLogs.TryDequeue(out _)) { }

@@ -51,6 +51,45 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ANewAccountsShopButtonShowsTheStarterPackWithItsCountdown()
+        {
+            StartToLobby();
+            // The stand-in's user class "1" for the account's first day: only the starter-pack offer is shown.
+            Assert.True(Run(() => UnityEngine.Object.FindObjectsOfType<ShopButtonItem>().Length == 1, 10));
+            ShopButtonItem offer = UnityEngine.Object.FindObjectOfType<ShopButtonItem>();
+            Assert.Equal(BuyUserType.TimeSale_StarterPack, offer.buyUserType);
+            Assert.Matches("^23:5[89]$", offer.transform.Find("labelTimer").GetComponent<UILabel>().text);
+            Assert.True(ContentsInfo.Instance.ShopInfoData.IsTimeSaleNow());
+        }
+
+        [Fact]
+        public void MyChipsInAGameOpensTheShopOverTheRoom()
+        {
+            StartToLobby();
+            Command("send VideoPoker MatchedRoom");
+            Assert.True(Run(() => GameModule.GameMain is Videopoker && GameNetwork.isGameMsgEnable && GameDefine.IsPlayerMe), string.Join(" | ", EngineLoop.Errors));
+            Command("send MY OnClickMyChips");   // CasinoMyInfo.OnClickMyChips -> GameModule.OnClickBuyChips
+            Assert.True(PopupShop.IsVisible);
+            Assert.Equal(PopupTools.Layer.INGAME, PopupShop.Instance.transform.localPosition);
+        }
+
+        [Fact]
+        public void ABrokeGuestSittingDownInAGameGetsTheMoreChipsOffer()
+        {
+            StartToLobby();
+            Server.State.Change(Server.State.ByUsn(MyInfo.Instance.USN), a => a.Money = 0);
+            Command("send VideoPoker MatchedRoom");
+            // Videopoker.PlayerSitdown: below the least bet and no refill -> PopupTools.CreateIngameMorechipsPopup (a guest's).
+            Assert.True(Run(() => PopupIngameMorechipsFB.IsVisible, 30), string.Join(" | ", EngineLoop.Errors));
+            Assert.Equal(PopupTools.Layer.INGAME, PopupIngameMorechipsFB.Instance.transform.localPosition);
+            // The first product of the config's list for the user class and the room's category.
+            string first = GalvelioConfig.Instance.GetGameConfig(string.Format("productlist.class.1.{0}", GameDataMan.Instance.GetRoomCategory())).Split(',')[0];
+            PopupProductItem tile = PopupIngameMorechipsFB.Instance.GetComponentInChildren<PopupProductItem>();
+            Assert.Equal(first, tile.name);
+            Assert.Equal(CommonTools.MoneyFormat(long.Parse(ContentsInfo.Instance.ShopInfoData.saleList[first].rewardTotal)), tile.transform.Find("chip").GetComponent<UILabel>().text);
+        }
+
+        [Fact]
         public void PurchaseEndsUnpaidWithChipsUnchanged()
         {
             StartToLobby();

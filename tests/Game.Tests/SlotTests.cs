@@ -50,7 +50,7 @@ namespace Game.Tests
             return kinds;
         }
 
-        [Fact(Skip = "PENDING: run alone it passes every check but the last: Assert.Empty(EngineLoop.Errors) gets UISpriteText.Awake NREs (blank UISpriteText children without characterSprites)")]
+        [Fact]
         public void BetUpAndSpinShowsTheGridAndMoneyTheTablesPay()
         {
             EnterMachine();
@@ -76,22 +76,59 @@ namespace Game.Tests
             Assert.Empty(EngineLoop.Errors);
         }
 
-        [Fact(Skip = "PENDING: auto spin not finished within 120 s (run with ThreeScatters); cause not found")]
-        public void AutoSpinRunsItsCountThenStops()
+        [Fact]
+        public void MaxBetSpinsAtTheHighestBetOnAllLines()
         {
             EnterMachine();
             Account a = Server.State.ByUsn(DataPool.MyInfo.Instance.USN);
             long before = a.Money;
-            Machine.gameObject.SendMessage("OnSelectAutoSpin", new GameObject("3"));
-            Assert.True(Run(() => Machine.AutoSpinCount > 0));
-            Assert.True(Run(() => Idle() && SlotMachineCommon.GameMoney == a.Money, 120), "auto spin not finished");
-            // Three paid spins of 100 × 30 lines, each paid by the same tables.
-            Assert.Equal(0, Machine.AutoSpinCount);
+            lock (Handlers.NextSlotStops) Handlers.NextSlotStops.Enqueue(StopsShowing(12, 0));   // no scatter, no bonus symbol
+            Command("send SlotMachine OnClickMaxBet");
+            bool spun = false;
+            Assert.True(Run(() => (spun |= !Idle()) && Idle(), 60), "max bet spin not finished: state " + Machine.State);
+            Assert.Equal((5000, 30, 5000, 30), (Machine.BetMoneyPerLine, Machine.BetLineCount, Play().BetPerLine, Play().Lines));
+            Assert.Equal(before - 150000 + G00Logic.Instance.RewardLine(5000), a.Money);
             Assert.Equal(a.Money, SlotMachineCommon.GameMoney);
-            Assert.True(before - 3 * 3000 <= a.Money);
         }
 
-        [Fact(Skip = "PENDING: flaky: passed in one run, failed in the next; cause not found")]
+        [Fact]
+        public void TooFewChipsForTheBetShowBuyChipsWhichOpensTheShop()
+        {
+            EnterMachine();
+            Account a = Server.State.ByUsn(DataPool.MyInfo.Instance.USN);
+            Server.State.Change(a, x => x.Money = 2000);
+            // A bet change brings the server's money (200 × 30 lines is more than 2,000).
+            Command("send SlotMachine OnClickBetMoneyPlus");
+            Assert.True(Run(() => Machine.State == BgmTrack.Bet && DataPool.MyInfo.Instance.PokerMoney == 2000));
+            Command("send SlotMachine OnClickSpin");
+            Assert.Equal(BgmTrack.Bet, Machine.State);
+            Assert.NotNull(Object.FindObjectOfType<PopupIngameMorechipsFB>());
+            Assert.True(Machine.BuyChips.gameObject.activeSelf);
+            Command("send buyChips OnClickBuyChips");
+            Assert.True(Run(() => Object.FindObjectOfType<PopupShop>() != null), "shop not opened; errors: " + string.Join(" | ", EngineLoop.Errors));
+            Assert.Equal(2000, a.Money);
+        }
+
+        [Fact]
+        public void AutoSpinCountsDownAndTheSameButtonStopsIt()
+        {
+            EnterMachine();
+            Account a = Server.State.ByUsn(DataPool.MyInfo.Instance.USN);
+            Command("send SlotMachine OnShowAutoSpinPopup");
+            Assert.NotNull(GameObject.Find("autoSpinPopup"));
+            // The popup's "10" button: the first spin starts at once and each next one when a result is shown.
+            Command("send SlotMachine OnSelectAutoSpin 10");
+            Assert.Null(GameObject.Find("autoSpinPopup"));
+            Assert.True(Run(() => Machine.AutoSpinCount <= 7, 120), "auto spins not counted down: " + Machine.AutoSpinCount);
+            Assert.Equal(Machine.AutoSpinCount.ToString(), GameObject.Find("autoSpinCounterLabel").GetComponent<UILabel>().text);
+            Command("send SlotMachine OnShowAutoSpinPopup");
+            Assert.Equal(0, Machine.AutoSpinCount);
+            // The running spin ends, paid as the server paid it, and no other starts.
+            Assert.True(Run(() => Idle() && SlotMachineCommon.GameMoney == a.Money, 120), "last spin not finished: state " + Machine.State);
+            Assert.False(Run(() => !Idle(), 3));
+        }
+
+        [Fact]
         public void ThreeScattersStartFreeSpinsThatCountDown()
         {
             EnterMachine();
@@ -110,17 +147,94 @@ namespace Game.Tests
             Assert.True(Run(() =>
             {
                 if (counts.Count == 0 || counts[counts.Count - 1] != Machine.FreeSpinCount) counts.Add(Machine.FreeSpinCount);
-                if (Machine.State == BgmTrack.FreeSpinStart || Machine.State == BgmTrack.FreeSpin) Command("send SlotMachine OnClickSpin");
                 return counts.Contains(SlotTables.FreeSpinCount) && Machine.FreeSpinCount == 0 && Idle();
             }, 180), "free spins not run; counts " + string.Join(",", counts) + "; state " + Machine.State + "; errors: " + string.Join(" | ", EngineLoop.Errors));
             // Counted down one by one from 10 (more scatters add 10 again).
             for (int i = 1; i < counts.Count; i++) Assert.True(counts[i] == counts[i - 1] - 1 || counts[i] > counts[i - 1], string.Join(",", counts));
+            Assert.Equal(Server.State.ByUsn(DataPool.MyInfo.Instance.USN).Money, SlotMachineCommon.GameMoney);
         }
 
-        [Fact(Skip = "PENDING: Escape sent as soon as the machine is ready does not leave (the host leaves when Escape comes 5 s later); cause not found")]
+        /// <summary>Stops that show `kind` (in `row`, if given) on the first `reels` reels and no other scatter or bonus symbol.</summary>
+        static List<int> StopsShowing(int kind, int reels, int row = -1)
+        {
+            int[][] strips = ((List<TagListGroup>)SlotTables.Reels)[0].Select(s => s.ToArray()).ToArray();
+            int[] View(int reel, int stop) => Enumerable.Range(0, 3).Select(r => strips[reel][(stop + r) % strips[reel].Length]).ToArray();
+            return Enumerable.Range(0, 5).Select(reel => Enumerable.Range(0, strips[reel].Length).First(stop =>
+                View(reel, stop).Count(k => k >= 11 && k != kind) == 0 &&
+                (reel >= reels ? !View(reel, stop).Contains(kind) : row < 0 ? View(reel, stop).Count(k => k == kind) == 1 : View(reel, stop)[row] == kind))).ToList();
+        }
+
+        [Fact]
+        public void FiveOfAKindOnOneLinePlayTheWinViewOfItsLevel()
+        {
+            EnterMachine();
+            Account a = Server.State.ByUsn(DataPool.MyInfo.Instance.USN);
+            long before = a.Money;
+            // Lines 30 -> 1 (wrap-around), then five 9s on the middle row (line 0): 110 × the bet.
+            Command("send SlotMachine OnClickBetLinePlus");
+            Assert.True(Run(() => Machine.State == BgmTrack.Bet && Play().Lines == 1));
+            lock (Handlers.NextSlotStops) Handlers.NextSlotStops.Enqueue(StopsShowing(9, 5, 1));
+            Command("send SlotMachine OnClickSpin");
+            Assert.True(Run(() => a.Money != before && Idle(), 60), "spin not finished: state " + Machine.State);
+            G00Logic logic = G00Logic.Instance;
+            long reward = logic.RewardLine(100);
+            Assert.Equal(11000, reward);
+            Assert.True(logic.IsMegaWin(100, reward));
+            var shown = Machine.ResultWin.transform.Find("showingFx").GetComponent<Animation>().Cast<AnimationState>().Select(x => x.name);
+            Assert.Equal(new[] { "RESULT.Win.Mega" }, shown.Where(n => n.StartsWith("RESULT.Win.")));
+            Assert.Equal(before - 100 + reward, a.Money);
+            Assert.Equal(a.Money, SlotMachineCommon.GameMoney);
+        }
+
+        [Fact]
+        public void ThreeBonusSymbolsStartThePickGameThatPaysItsLoot()
+        {
+            EnterMachine();
+            Account a = Server.State.ByUsn(DataPool.MyInfo.Instance.USN);
+            long before = a.Money;
+            lock (Handlers.NextSlotStops) Handlers.NextSlotStops.Enqueue(StopsShowing(12, 3));
+            Command("send SlotMachine OnClickSpin");
+            var bonus = Machine.BonusGame;
+            Assert.True(Run(() => Machine.State == BgmTrack.BonusGameStart && bonus.Interactive, 60), "pick game not started: state " + Machine.State +
+                "; errors: " + string.Join(" | ", EngineLoop.Errors));
+            long lineWin = G00Logic.Instance.RewardLine(100);
+            // The player picks tiles one by one until the strike-outs (or the last tile) end the game.
+            int picks = 0;
+            Assert.True(Run(() =>
+            {
+                if (bonus.Interactive && picks < 12) Command("send bonusGame OnPick pick" + picks++);
+                return Machine.State == BgmTrack.BetAnswer && Idle();
+            }, 120), "pick game not ended: state " + Machine.State + ", picks " + picks + "; errors: " + string.Join(" | ", EngineLoop.Errors));
+            Assert.Equal(before - 3000 + lineWin + bonus.Reward, a.Money);
+            Assert.Equal(a.Money, SlotMachineCommon.GameMoney);
+        }
+
+        [Fact]
+        public void PayTablePopupShowsTheServersPays()
+        {
+            EnterMachine();
+            Command("send SlotMachine OnClickPayTable");
+            Assert.NotNull(GameObject.Find("payTablePopup"));
+            Assert.Equal("5 : 110\n4 : 32\n3 : 11", GameObject.Find("pays9").GetComponent<UILabel>().text);
+        }
+
+        [Fact]
+        public void MachineSelectorSwitchesToAnotherMachine()
+        {
+            EnterMachine();
+            Command("send machineSelector Visible true");
+            Command("send G0002 OnClickMachine");
+            Assert.True(Run(() => SceneManager.GetActiveScene().name == "MACHINE-G0002" && Machine != null && Machine.State == BgmTrack.Bet && Play()?.Category == 3),
+                "machine not switched: " + SceneManager.GetActiveScene().name + "; errors: " + string.Join(" | ", EngineLoop.Errors));
+        }
+
+        [Fact]
         public void LeavingTheMachineReturnsToTheSlotLobby()
         {
             EnterMachine();
+            // The room's info popup, shown on joining, closes first.
+            Command("send SlotMachine OnKeyUpEscape");
+            Assert.True(Run(() => GameObject.Find("GameDealerPopup") == null));
             Command("send SlotMachine OnKeyUpEscape");
             Assert.True(Run(() => SceneManager.GetActiveScene().name == "SlotMachineLobby" && GameObject.Find("SlotMachineLobbyItem(Clone)") != null),
                 "slot lobby not reached: " + SceneManager.GetActiveScene().name);

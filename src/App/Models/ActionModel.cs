@@ -306,8 +306,8 @@ namespace App.Models
       return copy;
     }
     // The names that the game code reads; each is the field it stands for.
-    [NotOnWire] public int ErrorType { get { return Left; } set { Left = value; } }
-    [NotOnWire] public int BankIndex { get { return Top; } set { Top = value; } }
+    [NotOnWire] public int ErrorType { get { return Top; } set { Top = value; } }
+    [NotOnWire] public int BankIndex { get { return Left; } set { Left = value; } }
     [NotOnWire] public long NeedMoney { get { return Length; } set { Length = value; } }
   }
   /// <summary>

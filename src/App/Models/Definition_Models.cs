@@ -413,12 +413,15 @@ namespace App.Models
 		FreeSpinResult = 7,
 		BonusGameStart = 8,
 		BonusGameResult = 9,
-		BG = 20,
-		BG_FINAL = 21,
-		BONUS_TRANSITION = 22,
-		BONUS_RESULT = 23,
-		ReelPlay = 24,
-		BGM_Basic = 25,
+		// The G00 bonus game's and result views' names for the same states: the pick game runs in
+		// BonusGameStart and its last pick answers BonusGameResult (Machine.OnResult pays it); the
+		// basic track is Bet's (no loop), the reel track Spin's.
+		BG = BonusGameStart,
+		BG_FINAL = BonusGameResult,
+		BONUS_TRANSITION = BonusGameStart,
+		BONUS_RESULT = BonusGameResult,
+		ReelPlay = Spin,
+		BGM_Basic = Bet,
 	}
 
 	public enum SortOrder : int

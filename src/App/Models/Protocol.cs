@@ -135,7 +135,8 @@ namespace App.Models
 		Zone7,
 		Zone8,
 		NONE = 0,
-		MIN,
+		// Bet errors (BETERROR): BaccaratBettingZoneButton shows 7 as the zone's minimum, 8 as its maximum.
+		MIN = Zone7,
 		MAX,
 		MINUS,
 		NOMONEY,

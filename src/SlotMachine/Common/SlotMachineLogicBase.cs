@@ -442,6 +442,22 @@ namespace SlotMachine.Common
 			UpdateResultRank(betLineCount);
 		}
 
+		/// <summary>
+		/// Takes the visible rows as a server sends them (row r: the kind on each reel) and
+		/// evaluates them like the stops above.
+		/// </summary>
+		public void UpdateResultTable(IEnumerable<List<int>> rows, int betLineCount)
+		{
+			resultTable = new int[RowCount, ReelCount];
+			int row = 0;
+			foreach (List<int> kinds in rows)
+			{
+				for (int reel = 0; row < RowCount && reel < ReelCount && reel < kinds.Count; reel++) resultTable[row, reel] = kinds[reel];
+				row++;
+			}
+			UpdateResultRank(betLineCount);
+		}
+
 		void UpdateResultRank(int betLineCount)
 		{
 			resultRank.Clear();

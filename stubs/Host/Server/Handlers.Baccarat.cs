@@ -3,9 +3,10 @@
 // hidden cards, [the chance game and betting round two], the cards opened one by one, the result, clearing. The
 // bets are judged by the client's own BaccaratBetControl (its answers: error, amount, button states); the cards
 // come from a shuffled eight-deck shoe; totals, the third-card rule and the payouts are the standard ones (Player
-// 1:1, Banker 0.95:1, Tie 8:1, pairs 11:1; a tie returns Player and Banker bets).
+// 1:1, Banker 0.95:1, Tie 8:1, pairs 11:1; a tie returns Player and Banker bets; the chance game: ChancePayout).
 // The room flow (Handlers.Room.cs) starts the table after the join answer and hands it the frames of group
-// Baccarat (7) and the client's NextFlowStateReq; it stops when the player leaves the room.
+// Baccarat (7) and the client's NextFlowStateReq; it stops when the player leaves the room. Players enter watching
+// and sit down by the seat buttons; one left short of the minimum bet after a result stands up (code 12).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -40,15 +41,17 @@ namespace Host.Server
         GameState state = GameState.GS_INVALID;
         MatchPhase phase = MatchPhase.BR_DONE;
         int round, chanceSide;
-        bool chance, stopped;
+        bool chance, stopped, controlStarted;
 
         readonly Func<int> seat;
         readonly Func<bool> inRoom;
+        readonly Action standUp;
         bool Seated => seat() >= 0;
         public GameState State { get { lock (sync) return state; } }
 
-        public BaccaratTable(GameServer g, Session s, Func<int> seat, Func<bool> inRoom)
+        public BaccaratTable(GameServer g, Session s, Func<int> seat, Func<bool> inRoom, Action standUp)
         {
+            this.standUp = standUp;
             this.g = g;
             this.s = s;
             this.seat = seat;
@@ -121,9 +124,21 @@ namespace Host.Server
             ChangeState(first ? GameState.GS_BETTING_0 : GameState.GS_BETTING_1, (int)(BettingSeconds * 1000));
             BETAMOUNT rebet = first ? prev1.amount : curr1.amount;
             Send(7, new SlotList { Entries = new List<SlotEntry> { new SlotEntry { Index = s.Usn, Timing = BETAMOUNT.GetBetAmount(rebet) } } });
+            controlStarted = Seated;
             if (Seated) control.Start(s.Usn, p);
             int r = round;
             After(BettingSeconds, () => { if (r == round && phase == p) { if (Seated) control.Stop(); CloseBetting(); } });
+        }
+
+        /// <summary>The player sat down: while a betting round runs, his bets are taken from now on (the zones open).</summary>
+        public void SatDown()
+        {
+            lock (sync)
+                if ((state == GameState.GS_BETTING_0 || state == GameState.GS_BETTING_1) && Seated && !controlStarted)
+                {
+                    controlStarted = true;
+                    control.Start(s.Usn, phase);
+                }
         }
 
         /// <summary>A frame of group 7 from the client.</summary>
@@ -261,15 +276,20 @@ namespace Host.Server
                 {
                     long bet = staked.GetZone(zone);
                     if (bet <= 0) continue;
-                    long won = Payout(zone, bet, winner, pp, bp);
+                    long won = chance && (zone == BonusKind.PLAYER || zone == BonusKind.BANKER)
+                        ? ChancePayout(zone, curr1.amount.GetZone(zone), curr2.amount.GetZone(zone), winner, chanceSide)
+                        : Payout(zone, bet, winner, pp, bp);
                     paid += won;
-                    samples.Add(new Sample { Index = (int)zone, Start = bet, End = won });
+                    // The stake lost, the money won (BaccaratPlayerUIRoot shows -Start or End; a returned stake is neither).
+                    samples.Add(new Sample { Index = (int)zone, Start = won == 0 ? bet : 0, End = Math.Max(0, won - bet) });
                 }
                 if (paid > 0) g.State.Change(s.Account, a => a.Money += paid);
                 section.Parts.Add(new Bundle { Version = s.Usn, Batch = new SampleBatch { Samples = samples }, Payload = Handlers.PlayerProfile(s, seat()) });
             }
             ChangeState(GameState.GS_RESULT);
             Send(14, section);
+            // A player who can't stake the table's minimum any more stands up.
+            if (Seated && s.Account.Money < MinBet) standUp();
             if (chance) Send(5, new Badge { Level = 0 });
             int r = round;
             After(15, () => { if (r == round && state == GameState.GS_RESULT) Clear(); });
@@ -289,6 +309,16 @@ namespace Host.Server
             return 0;
         }
 
+        /// <summary>The chance game's main zones: the side the leader picked (1 Player, 2 Banker) brings back 1.95 times
+        /// the first round's stake and 1.90 times the second's when it wins, the other side nothing
+        /// (BaccaratBettingZoneBackgroundRoot's 195, 190 and 0 labels); a tie returns both.</summary>
+        public static long ChancePayout(BonusKind zone, long bet1, long bet2, int winner, int side)
+        {
+            if (winner == 2) return bet1 + bet2;
+            bool picked = zone == (side == 1 ? BonusKind.PLAYER : BonusKind.BANKER);
+            return picked && winner == (side == 1 ? 0 : 3) ? bet1 * 195 / 100 + bet2 * 190 / 100 : 0;
+        }
+
         void Clear()
         {
             ChangeState(GameState.GS_WAIT_GAMECLEAR);
@@ -305,12 +335,22 @@ namespace Host.Server
 
         static void RegisterBaccarat(GameServer g)
         {
-            // The table starts once the join answer is out (the client has its seat then).
+            Seats[BaccaratSsn] = 7;   // BaccaratMain's PLAYERCOUNT
+            // Players enter watching and sit down by the seat buttons (BaccaratMain.OnClickSeatDown, OnClickRandomSit).
+            WatchOnEntry.Add(BaccaratSsn);
+            // The table starts once the join answer is out.
             OnJoined[BaccaratSsn] = (s, r) =>
             {
-                var t = new BaccaratTable(g, s, () => SeatOf(r, s), () => RoomOf(s) == r && r.GameState.ContainsKey(s));
+                var t = new BaccaratTable(g, s, () => SeatOf(r, s), () => RoomOf(s) == r && r.GameState.ContainsKey(s), () => StandUp(s, r, 12));
                 lock (r.GameState) r.GameState[s] = t;
                 t.Start();
+            };
+            // A sit-down (the room's handler) opens the running betting round to the player.
+            var sit = GameMessages[(GroupId.LNT_GALVELIO, (uint)MSG_TYPE.MT_SIT_DOWN)];
+            GameMessages[(GroupId.LNT_GALVELIO, (uint)MSG_TYPE.MT_SIT_DOWN)] = (s, r, body) =>
+            {
+                sit(s, r, body);
+                if (r.GameState.TryGetValue(s, out object t) && t is BaccaratTable table) table.SatDown();
             };
             foreach (uint tag in new uint[] { 4, 8, 9, 10, 11, 19, 22 })
                 GameMessages[(GroupId.Baccarat, tag)] = (s, r, body) =>

@@ -90,6 +90,13 @@ namespace Host.Server
 
         static void RegisterCommunity(GameServer g)
         {
+            // PopupFBInvitableFriend's list (SequenceContents.OnGetInvitableFriends): nobody is signed in to Facebook here
+            // (its stand-in), so no friend to invite; none invited today of the day's goal, no reward yet.
+            WebCalls["/facebook/graph/invitable_friends"] = (s, body) => new Dictionary<string, object>
+            {
+                ["response"] = new Dictionary<string, object> { ["data"] = new List<object>() },
+                ["invite"] = new Dictionary<string, object> { ["count"] = 0, ["goal_count"] = 5, ["is_goal"] = "N", ["give_reward"] = "N", ["datetime"] = Now() },
+            };
             foreach (var entry in Community)
             {
                 var (answer, fill) = entry.Value;

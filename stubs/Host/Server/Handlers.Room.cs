@@ -39,6 +39,8 @@ namespace Host.Server
         };
         /// <summary>Seats of a room by SSN (default 5); a one-seat game gets a room of its own.</summary>
         public static readonly Dictionary<uint, int> Seats = new Dictionary<uint, int> { [301] = 1 };
+        /// <summary>Games (SSN) whose players enter watching and sit down by themselves.</summary>
+        public static readonly HashSet<uint> WatchOnEntry = new HashSet<uint>();
         /// <summary>The chips of a room (Document.Bundles: Histogram Seed = first chip, Samples = chips, Weights = centre chips);
         /// each a PokerChipsCommon.CHIPMONEY value.</summary>
         public static readonly List<long> Chips = new List<long> { 100, 1000, 5000, 10000, 100000 };
@@ -46,6 +48,8 @@ namespace Host.Server
         public static readonly Dictionary<uint, int> JoinState = new Dictionary<uint, int>();
         /// <summary>Runs after a player's join answer (e.g. a game's first state), by SSN.</summary>
         public static readonly Dictionary<uint, Action<Session, Room>> OnJoined = new Dictionary<uint, Action<Session, Room>>();
+        /// <summary>Runs as a player leaves the room, before the game's state of the player goes (e.g. a round settled), by SSN.</summary>
+        public static readonly Dictionary<uint, Action<Session, Room>> OnLeaving = new Dictionary<uint, Action<Session, Room>>();
         /// <summary>The room's game messages: (group, tag) -> handler(session, room, body).</summary>
         public static readonly Dictionary<(GroupId, uint), Action<Session, Room, MemoryStream>> GameMessages =
             new Dictionary<(GroupId, uint), Action<Session, Room, MemoryStream>>();
@@ -128,11 +132,13 @@ namespace Host.Server
 
         static int SeatCount(uint ssn) => Seats.TryGetValue(ssn, out int n) ? n : 5;
 
-        /// <summary>A room of the game and category with a free seat (not the one excluded), else a new one.</summary>
+        /// <summary>A room of the game and category with a free seat (not the one excluded), else a new one. Players whose
+        /// link is gone leave their rooms first.</summary>
         static Room Match(uint ssn, uint category, uint except)
         {
             lock (rooms)
             {
+                foreach (Session gone in roomOf.Keys.Where(x => !x.Connected).ToList()) { roomOf[gone].Members.Remove(gone); roomOf[gone].GameState.Remove(gone); roomOf.Remove(gone); }
                 Room r = rooms.FirstOrDefault(x => x.Ssn == ssn && x.Category == category && x.Number != except && x.Members.Count < SeatCount(ssn));
                 return r ?? NewRoom(ssn, category);
             }
@@ -150,7 +156,7 @@ namespace Host.Server
             Exit(s);
             lock (rooms)
             {
-                int seat = Enumerable.Range(0, SeatCount(r.Ssn)).Where(i => !r.Members.ContainsValue(i)).DefaultIfEmpty(-1).First();
+                int seat = WatchOnEntry.Contains(r.Ssn) ? -1 : Enumerable.Range(0, SeatCount(r.Ssn)).Where(i => !r.Members.ContainsValue(i)).DefaultIfEmpty(-1).First();
                 r.Members[s] = seat;
                 roomOf[s] = r;
                 pending.Remove(s);
@@ -164,6 +170,7 @@ namespace Host.Server
             lock (rooms)
             {
                 if (!roomOf.TryGetValue(s, out r)) return;
+                if (OnLeaving.TryGetValue(r.Ssn, out Action<Session, Room> leaving)) leaving(s, r);
                 roomOf.Remove(s);
                 r.Members.Remove(s);
                 r.GameState.Remove(s);
@@ -248,11 +255,10 @@ namespace Host.Server
                 TimedFlag p = MessageStub.Convert<TimedFlag>(body);
                 SendGame(s, GroupId.LNT_GALVELIO, (uint)MSG_TYPE.MT_REQ_BUY_INFO, p.Deserialize);
             };
-            // Sit down on the seat asked for (none or taken: the first free one); -2 stands up (watching).
+            // Sit down on the seat asked for (none, -2 = any, or taken: the first free one).
             GameMessages[(GroupId.LNT_GALVELIO, (uint)MSG_TYPE.MT_SIT_DOWN)] = (s, r, body) =>
             {
                 int want = ReadInt(body);
-                if (want == -2) { StandUp(s, r); return; }
                 int seat;
                 lock (rooms)
                 {
@@ -294,10 +300,11 @@ namespace Host.Server
             GameMessages[(GroupId.Game, 5)] = (s, r, body) => { };
         }
 
-        static void StandUp(Session s, Room r)
+        /// <summary>Stands the player up (watching); code 12: out of money (GameModule offers chips).</summary>
+        static void StandUp(Session s, Room r, int code = 0)
         {
             lock (rooms) r.Members[s] = -1;
-            var up = new Throttle { Rate = s.Usn, IsEnabled = false };
+            var up = new Throttle { Rate = s.Usn, IsEnabled = false, Burst = code };
             foreach (Session x in Everyone(r)) SendGame(x, GroupId.LNT_GALVELIO, (uint)MSG_TYPE.MT_NTF_STAND_UP_RESERVE, up.Deserialize);
         }
     }

@@ -32,6 +32,9 @@ namespace Host.Server
                 GameServer.Log("event log: " + line);
                 return Convert.ToBase64String(Encoding.UTF8.GetBytes("{\"status\":\"OK\"}"));
             };
+            // The maintenance notice page (config maintenance.noticeurl = <MembershipUrl>notice/{0}) that PopupWebview
+            // shows: its link "uniwebview://cancel" closes the notice (MaintenanceInfo.OnClickMaintenanceNotice).
+            g.Http.Routes["notice/*"] = form => "<html><body><p>The service is down for maintenance.</p><a href=\"uniwebview://cancel\">Close</a></body></html>";
             // The session's renewal of an expired token: a new token, then the usual sign-in by token.
             Func<Dictionary<string, string>, object> loginByToken = g.Http.Routes["auth_mobile/login"];
             g.Http.Routes["auth_mobile/login"] = form =>

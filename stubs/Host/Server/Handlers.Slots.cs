@@ -103,10 +103,13 @@ namespace Host.Server
         public static readonly Dictionary<Session, SlotPlay> Slots = new Dictionary<Session, SlotPlay>();
         /// <summary>Stops that the next spins use instead of random ones (a set deck, as SlotMachineDebug asks for).</summary>
         public static readonly Queue<List<int>> NextSlotStops = new Queue<List<int>>();
+        /// <summary>The machine types that the slot lobby lists (categories 1-3 each), in order; other types add theirs.</summary>
+        public static readonly List<zalderen.GALVELIOGameSSN> LobbyMachines = new List<zalderen.GALVELIOGameSSN> { zalderen.GALVELIOGameSSN.NGSSN_SLOTMACHINE_G00 };
+        /// <summary>Group 17 frames of the other machine types' rooms, by SSN: (server, session, room, tag, body).</summary>
+        public static readonly Dictionary<uint, Action<GameServer, Session, Room, uint, MemoryStream>> SlotTypeFrames = new Dictionary<uint, Action<GameServer, Session, Room, uint, MemoryStream>>();
 
         static void RegisterSlots(GameServer g)
         {
-            RegisterTournament(g);
             sitWrapped = false;   // a new server's room handlers: wrap its sit once more
             // The slot lobby's machines: SequenceCommunity.OnGetChannelInfoList (Nodes = channels: Id SSN, Flags
             // category, Level least level, Offset/Size least/most bet; Inbound = the lobby's items: Sent SSN, Received
@@ -115,11 +118,12 @@ namespace Host.Server
             {
                 var w = new Workspace();
                 int order = 0;
+                foreach (var ssn in LobbyMachines)
                 foreach (uint cat in new uint[] { 1, 2, 3 })
                 {
-                    w.Nodes.AddLast(new Entry2 { Id = (uint)zalderen.GALVELIOGameSSN.NGSSN_SLOTMACHINE_G00, Flags = cat, Level = 1,
-                        Offset = SlotTables.Bets[0], Size = (long)SlotTables.Bets[SlotTables.Bets.Length - 1] * SlotTables.MaxLines, Name = "G00" + (cat - 1).ToString("00") });
-                    w.Inbound.AddLast(new Transfer { Sent = (uint)zalderen.GALVELIOGameSSN.NGSSN_SLOTMACHINE_G00, Received = cat, Attempts = order++,
+                    w.Nodes.AddLast(new Entry2 { Id = (uint)ssn, Flags = cat, Level = 1,
+                        Offset = SlotTables.Bets[0], Size = (long)SlotTables.Bets[SlotTables.Bets.Length - 1] * SlotTables.MaxLines, Name = ssn.ToString().Substring(ssn.ToString().Length - 3) + (cat - 1).ToString("00") });
+                    w.Inbound.AddLast(new Transfer { Sent = (uint)ssn, Received = cat, Attempts = order++,
                         Source = "Y", Destination = cat == 1 ? "Y" : "N", Checksum = cat == 3 ? "Y" : "N", Protocol = "N" });
                 }
                 req.Reply(new Command(Command.CommandKind.COM_ANS_CHANNEL_INFO_LST, w));
@@ -129,12 +133,15 @@ namespace Host.Server
                 Seats[(uint)ssn] = 1;
                 OnJoined[(uint)ssn] = SlotJoined;
             }
-            foreach (uint tag in new uint[] { 1, 3, 4, 6 })
-            {
-                uint t = tag;
-                GameMessages[(GroupId.GameCaroIIMessage, t)] = (s, r, body) => SlotFrame(g, s, (int)GroupId.GameCaroIIMessage, t, body, (int)r.Ssn, (int)r.Category);
-            }
+            foreach (uint tag in new uint[] { 1, 3, 4, 6 }) SlotTag(g, tag);
         }
+
+        /// <summary>Group 17 tag t goes to the room's machine type (SlotTypeFrames), else to G00.</summary>
+        public static void SlotTag(GameServer g, uint t) => GameMessages[(GroupId.GameCaroIIMessage, t)] = (s, r, body) =>
+        {
+            if (SlotTypeFrames.TryGetValue(r.Ssn, out var frame)) frame(g, s, r, t, body);
+            else SlotFrame(g, s, (int)GroupId.GameCaroIIMessage, t, body, (int)r.Ssn, (int)r.Category);
+        };
 
         /// <summary>A G00 frame (group 17) to the client.</summary>
         static void SendSlot(Session s, uint tag, IBinaryPacket body) => SendGame(s, GroupId.GameCaroIIMessage, tag, body.Deserialize);
@@ -152,7 +159,7 @@ namespace Host.Server
                     sitWrapped = true;
                     GameMessages[(GroupId.LNT_GALVELIO, (uint)MSG_TYPE.MT_SIT_DOWN)] = (x, room, body) =>
                     {
-                        if (IsG00(room.Ssn) && SeatOf(room, x) >= 0) return;
+                        if ((IsG00(room.Ssn) || SlotTypeFrames.ContainsKey(room.Ssn)) && SeatOf(room, x) >= 0) return;
                         sit(x, room, body);
                     };
                 }
@@ -204,7 +211,8 @@ namespace Host.Server
         {
             SendSlot(s, 13, new SessionData
             {
-                UserId = 0, ServerId = SlotTables.Bet, LoginTime = SlotMoney(g, s, p), Platform = p.BetPerLine, Locale = p.Lines,
+                // LoginTime: the poker money, in a tournament room too (the client keeps it as such; the credit comes with the join info)
+                UserId = 0, ServerId = SlotTables.Bet, LoginTime = s.Account?.Money ?? 0, Platform = p.BetPerLine, Locale = p.Lines,
                 Revision = SlotTables.BonusStrikeouts, SessionLength = SlotTables.MaxLines, Features = new List<int>(SlotTables.Bets),
                 Timings = SlotTables.WinLevels, Tracks = SlotTables.Reels, Badges = SlotTables.Pays,
             });
@@ -316,11 +324,9 @@ namespace Host.Server
         }
 
         /// <summary>Encumbrance the picked index, Entries the tiles up to it (the picked one's category and weight), Keys
-        /// the stage, Refreshed/Sorting/Filter the loot, multiplier and strikes so far; Slots BG (20) or BG_FINAL (21).</summary>
+        /// the stage, Refreshed/Sorting/Filter the loot, multiplier and strikes so far (Slots: BG = BonusGameStart, BG_FINAL = BonusGameResult).</summary>
         static void BonusAnswer(InventoryData res, SlotPlay p, ChatLine pick)
         {
-            if (res.Slots == SlotTables.BonusGameStart) res.Slots = (int)BgmTrack.BG;
-            else res.Slots = (int)BgmTrack.BG_FINAL;
             res.Encumbrance = Math.Max(0, pick.Channel);
             res.Entries = new List<NamedEntry>();
             for (int i = 0; i <= res.Encumbrance; i++)

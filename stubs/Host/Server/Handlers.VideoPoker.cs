@@ -1,9 +1,9 @@
 // Stands in for the video poker table's server (SSN 301; groups GID_VIDEOPOKER and GID_KENO, Definition_Videopoker.cs):
 // one round per player: reset (settles the last round, answers the chips), bets (one request per chip), deal (five
 // cards from a shuffled 53-card deck, joker 52), holds (one by one, auto hold), draw, the double-up (try: the left
-// card; select High/Low/Swing: the right card; at most VideopokerLogic.MaxTryDouble tries), the snapshot that the
-// client asks for between double-up tries, and the keno ticket (three cards, a stake, a repeat count). The money is
-// settled with the client's own VideopokerLogic and KenoLogic, so both sides agree.
+// card; select High/Low/Swing: the right card; at most VideopokerLogic.MaxTryDouble tries), the double-up's start that
+// the client asks for (as a snapshot) after each win, and the keno ticket (three cards, a stake, a repeat count). The
+// money is settled with the client's own VideopokerLogic and KenoLogic, so both sides agree.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -24,13 +24,13 @@ namespace Host.Server
         public bool AutoHold;
         public bool Drawn;
         public List<int> Seen = new List<int>();
-        public int Tries, DoubleScore, Left = VideopokerDefine.HIDDEN_CARDINDEX, Right = VideopokerDefine.HIDDEN_CARDINDEX, Choice, Wins;
+        public int Tries, DoubleScore, Left = VideopokerDefine.HIDDEN_CARDINDEX, Right = VideopokerDefine.HIDDEN_CARDINDEX, Choice;
         public bool Lost;
         // keno ticket
         public List<int> KenoCards = new List<int>();
         public long KenoStake;
         public int KenoLeft;
-        public bool KenoReserve, KenoAutoBought;
+        public bool KenoPaid;
 
         public VideopokerLogic.Rank Rank => Drawn ? VideopokerLogic.Result(Hand, new ArrayList()) : VideopokerLogic.Rank.Nothing;
         /// <summary>What the round pays back now (VideopokerLogic.Reward: the hand, the double-up score, the bet).</summary>
@@ -39,6 +39,8 @@ namespace Host.Server
 
         public int Draw(Random random)
         {
+            lock (Handlers.NextCards)
+                if (Handlers.NextCards.Count > 0) { int next = Handlers.NextCards[0]; Handlers.NextCards.RemoveAt(0); return next; }
             if (Deck.Count == 0) Deck = Enumerable.Range(0, VideopokerLogic.CardCount).OrderBy(_ => random.Next()).ToList();
             int card = Deck[0];
             Deck.RemoveAt(0);
@@ -50,6 +52,8 @@ namespace Host.Server
     {
         static readonly Random cards = new Random();
         const uint VideoPokerSsn = 301;
+        /// <summary>Cards that the video poker table gives before its shuffled deck (a test fixes a hand with them).</summary>
+        public static readonly List<int> NextCards = new List<int>();
 
         static VideoPokerRound RoundOf(Session s, Room r)
         {
@@ -75,6 +79,8 @@ namespace Host.Server
             store = g.State;
             RoomRules[VideoPokerSsn] = new Dictionary<string, string> { ["MINBETMONEY"] = "100", ["MAXBETMONEY"] = "50000" };
             const GroupId VP = GroupId.GID_VIDEOPOKER;
+            // Leaving settles the round as a reset would (a bet not dealt comes back, a drawn hand is paid).
+            OnLeaving[VideoPokerSsn] = (s, r) => Settle(s, RoundOf(s, r));
 
             // Reset (Videopoker.OnStateRestart, MG.OnClickReset): a finished round is settled (its reward and the keno
             // reward), an undealt bet is given back; the answer gives the chips and the betting state.
@@ -101,17 +107,17 @@ namespace Host.Server
                 VideoPokerRound v = RoundOf(s, r);
                 if (v.Bet <= 0) { SendGame(s, VP, (uint)EVMessageKind.VMK_SC_DEAL_ANS, new BetRecord { Id = 1 }.Deserialize); return; }
                 v.Deck.Clear(); v.Seen.Clear(); v.Drawn = false; v.Lost = false;
-                v.Tries = 0; v.DoubleScore = 0; v.Wins = 0;
+                v.Tries = 0; v.DoubleScore = 0;
                 for (int i = 0; i < 5; i++) { v.Hand[i] = v.Draw(cards); v.Holds[i] = false; }
                 v.Seen.AddRange(v.Hand);
                 if (v.AutoHold) AutoHold(v);
                 v.State = VideopokerState.VPS_Deal;
-                var keno = new WindowState { Index = 0, IsVisible = true };
-                if (v.KenoLeft > 0)
-                {
-                    keno = new WindowState { Index = v.KenoLeft, IsVisible = false, IsLocked = v.KenoAutoBought };
-                    v.KenoAutoBought = false;
-                }
+                // A ticket with repeats left and not bought for this hand is bought again (its stake taken now).
+                bool autoBought = v.KenoLeft > 0 && !v.KenoPaid && MoneyOf(s) >= v.KenoStake;
+                if (autoBought) Money(s, -v.KenoStake);
+                else if (!v.KenoPaid) v.KenoLeft = 0;
+                v.KenoPaid = false;
+                var keno = v.KenoLeft > 0 ? new WindowState { Index = v.KenoLeft, IsLocked = autoBought } : new WindowState { IsVisible = true };
                 SendGame(s, VP, (uint)EVMessageKind.VMK_SC_DEAL_ANS,
                     new BetRecord { Id = 0, Round = (int)VideopokerState.VPS_Deal, Codes = v.Hand.ToList(), Detail = keno }.Deserialize);
             };
@@ -169,30 +175,22 @@ namespace Host.Server
                 VideopokerLogic.RankDouble result = VideopokerLogic.ResultDouble(v.Left, v.Right);
                 if ((int)result != v.Choice) result = VideopokerLogic.RankDouble.Lost;
                 v.DoubleScore = VideopokerLogic.DoubleScore(result, v.DoubleScore);
-                if (result == VideopokerLogic.RankDouble.Lost) { v.Lost = true; v.Wins = 0; } else v.Wins++;
+                if (result == VideopokerLogic.RankDouble.Lost) v.Lost = true;
                 v.State = VideopokerState.VPS_ResultDouble;
                 SendGame(s, VP, (uint)EVMessageKind.VMK_SC_DTT_SELECT_ANS, Ints(0, (int)VideopokerState.VPS_ResultDouble, v.Right));
             };
-            // The round as it stands (asked for when a double-up can start): the double-up try state of a won hand,
-            // else a fresh table.
+            // Asked for when a double-up can start (Videopoker.OnStateDoubleStart): a won hand with tries left gets the
+            // double-up try state (int error, int state); else the round as it stands, a fresh table (Rank 0).
             GameMessages[(VP, (uint)EVMessageKind.VMK_CS_SNAPSHOT_REQ)] = (s, r, body) =>
             {
                 VideoPokerRound v = RoundOf(s, r);
-                var snap = new RoomState
-                {
-                    Sequence = v.KenoStake, PrimaryIds = v.KenoLeft > 0 ? new List<int>(v.KenoCards) : new List<int>(),
-                    SecondaryIds = v.KenoCards.Where(c => v.Seen.Contains(c)).ToList(), IsActive = v.KenoReserve, Mode = v.KenoLeft,
-                    IsLocked = v.AutoHold,
-                };
                 if (v.Drawn && !v.Lost && v.Tries < VideopokerLogic.MaxTryDouble)
                 {
                     v.State = VideopokerState.VPS_DoubleTry;
-                    snap.Rank = (int)VideopokerState.VPS_DoubleTry;
-                    snap.Points = v.Tries; snap.Total = v.DoubleScore; snap.StartTime = v.Bet; snap.EndTime = 0;
-                    snap.Phase = v.Choice; snap.Limit = v.Wins; snap.Bonus = v.Left; snap.Penalty = v.Right;
-                    snap.Counts = v.Hand.ToList(); snap.Flags = v.Holds.ToList();
+                    SendGame(s, VP, (uint)EVMessageKind.VMK_SC_DTT_RESET_ANS, Ints(0, (int)VideopokerState.VPS_DoubleTry));
+                    return;
                 }
-                SendGame(s, VP, (uint)EVMessageKind.VMK_SC_SNAPSHOT_ANS, snap.Deserialize);
+                SendGame(s, VP, (uint)EVMessageKind.VMK_SC_SNAPSHOT_ANS, new RoomState { IsLocked = v.AutoHold }.Deserialize);
             };
             // Keno ticket: three cards, the stake and the repeat count; the stake is taken at once.
             GameMessages[(GroupId.GID_KENO, (uint)EVMessageKind.VMK_CS_KENO_BUY_REQ)] = (s, r, body) =>
@@ -205,7 +203,7 @@ namespace Host.Server
                     v.KenoCards = new List<int>(p.Items);
                     v.KenoStake = p.Offset;
                     v.KenoLeft = Math.Max(p.Count, 1);
-                    v.KenoReserve = p.Enabled;
+                    v.KenoPaid = true;
                     Money(s, -p.Offset);
                 }
                 SendGame(s, GroupId.GID_KENO, (uint)EVMessageKind.VMK_SC_KENO_BUY_ANS, Ints(ok ? 0 : 1));
@@ -227,7 +225,7 @@ namespace Host.Server
         }
 
         /// <summary>Ends the round: a drawn hand pays its reward (and the keno ticket its match reward); an undealt bet
-        /// goes back. A keno ticket with repeats left is bought again for the next hand.</summary>
+        /// goes back. A keno ticket with repeats left stays for the next hand (bought again at its deal).</summary>
         static void Settle(Session s, VideoPokerRound v)
         {
             if (v.Drawn)
@@ -238,8 +236,6 @@ namespace Host.Server
                     int match = v.KenoMatches;
                     won += KenoLogic.Reward(v.KenoStake, match);
                     v.KenoLeft = match > 0 ? 0 : v.KenoLeft - 1;
-                    if (v.KenoLeft > 0 && MoneyOf(s) + won >= v.KenoStake) { won -= v.KenoStake; v.KenoAutoBought = true; }
-                    else v.KenoLeft = 0;
                 }
                 Money(s, won);
             }

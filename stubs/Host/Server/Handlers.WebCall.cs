@@ -5,6 +5,7 @@
 // To add a call: WebCalls["/path"] = (session, body) => the "body" object of the reply.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.Json;
 using App.Models;
 
@@ -19,13 +20,15 @@ namespace Host.Server
             ["/shop/salelist"] = (s, body) => new Dictionary<string, object>
             {
                 ["money"] = new List<object> { Product("1", "100,000 Chips", "0.99", 100000), Product("2", "500,000 Chips", "4.99", 500000), Product("3", "1,200,000 Chips", "9.99", 1200000) },
+                ["user_class"] = UserClass(s.Account),
                 ["server_datetime"] = Now(),
             },
-            // SequenceContents.OnGetRefillInfo: a refill is offered when the chips are gone.
+            // SequenceContents.OnGetRefillInfo: a refill is offered when the chips are gone and today's refills are not
+            // used up; the refills left today.
             ["/refill/info"] = (s, body) => new Dictionary<string, object>
             {
-                ["can_refill"] = s.Account != null && s.Account.Money <= 0 ? "YES" : "NO",
-                ["refill_cnt"] = 5,
+                ["can_refill"] = s.Account != null && s.Account.Money <= 0 && RefillsUsed(s.Account) < RefillsADay ? "YES" : "NO",
+                ["refill_cnt"] = RefillsADay - RefillsUsed(s.Account),
                 ["last_refill_date"] = Now(),
                 ["server_date"] = Now(),
             },
@@ -57,6 +60,16 @@ namespace Host.Server
         }
 
         static string Now() => DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
+
+        static int RefillsUsed(Account a) => a != null && a.RefillDate == Today() ? a.RefillCount : 0;
+
+        /// <summary>The shop's user class (ShopButton's offer): "1", the starter pack, until a day after the account was
+        /// made (its end is the offer's countdown); then "5", the plain shop.</summary>
+        static Dictionary<string, object> UserClass(Account a)
+        {
+            DateTime end = DateTime.ParseExact(a?.Created ?? Now(), "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture).AddDays(1);
+            return new Dictionary<string, object> { ["class"] = end > DateTime.UtcNow ? "1" : "5", ["end_datetime"] = end.ToString("yyyy-MM-dd HH:mm:ss") };
+        }
 
         static Dictionary<string, object> Product(string srl, string name, string usd, long chips) => new Dictionary<string, object>
         {

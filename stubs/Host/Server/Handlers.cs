@@ -24,7 +24,11 @@ namespace Host.Server
             RegisterSportsBook(g);
             RegisterSignIn(g);
             RegisterSlots(g);
+            RegisterTournament(g);
+            RegisterSlotsCDH(g);
+            RegisterSlotsAB(g);
             RegisterBaccarat(g);
+            RegisterBlackjack(g);
         }
 
         /// <summary>A fresh answer packet of the class that the client's AnswerTable reads for the message (null when it

@@ -30,6 +30,8 @@ namespace Host.Server
         public int RefillCount { get; set; }
         public string RefillDate { get; set; } = "";
         public int MissionLevel { get; set; }
+        /// <summary>When the account was made (UTC): its first day is the shop's starter-pack day (Handlers.WebCall.cs).</summary>
+        public string Created { get; set; } = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
     }
 
     public class State

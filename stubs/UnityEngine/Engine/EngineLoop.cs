@@ -290,7 +290,8 @@ namespace UnityEngine
                 found = true;
                 ParameterInfo[] ps = m.GetParameters();
                 object arg = ps.Length == 0 ? null : value ?? (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null);
-                Invoke(m, c, ps.Length == 0 ? new object[0] : new[] { arg });
+                // A message to a coroutine method starts it, as Unity does.
+                if (Invoke(m, c, ps.Length == 0 ? new object[0] : new[] { arg }) is IEnumerator routine && c is MonoBehaviour mb) StartRoutine(mb, routine, null);
             }
             return found;
         }

@@ -1,8 +1,9 @@
 // Stand-in of the UniWebView plug-in (UniWebView, UniWebViewEdgeInsets, UniWebViewMessage). No page is drawn:
 // Load() fetches url over HTTP (HttpClient); the next Update raises OnLoadBegin, and the Update after the answer
 // raises OnLoadComplete(view, success, error). Show/Hide/LockScreenSize keep no state that anything reads.
-// OnWebViewDestroy is raised when the component is destroyed; OnReceivedMessage and OnWebViewShouldClose come from
-// a page's links and the device's back button, which do not exist here, so they are never raised.
+// OnWebViewDestroy is raised when the component is destroyed. A touch on one of the loaded page's links
+// "uniwebview://<path>" is TouchLink("<path>") (console: send <view object> TouchLink cancel), which raises
+// OnReceivedMessage with rawData "<path>". OnWebViewShouldClose comes from the device's back button: never raised.
 using System;
 using System.Net.Http;
 using System.Threading;
@@ -14,6 +15,7 @@ public class UniWebView : MonoBehaviour
     static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
     Task<string> loading;
     bool beginPending;
+    string page = "";
 
     public string url { get; set; }
     public UniWebViewEdgeInsets insets { get; set; } = new UniWebViewEdgeInsets(0, 0, 0, 0);
@@ -34,11 +36,19 @@ public class UniWebView : MonoBehaviour
             try
             {
                 using HttpResponseMessage answer = await client.GetAsync(address);
+                page = await answer.Content.ReadAsStringAsync();
                 return answer.IsSuccessStatusCode ? null : "HTTP " + (int)answer.StatusCode + " " + answer.ReasonPhrase;
             }
             catch (Exception e) { return e.Message; }
             finally { Interlocked.Decrement(ref WWW.inFlight); }
         });
+    }
+
+    /// <summary>The user touches the loaded page's link "uniwebview://" + path.</summary>
+    public void TouchLink(string path)
+    {
+        if (loading == null && page.Contains("uniwebview://" + path)) OnReceivedMessage?.Invoke(this, new UniWebViewMessage(path));
+        else Debug.Log("[UniWebView] no link uniwebview://" + path + " on the page " + url);
     }
 
     public void Show() { }

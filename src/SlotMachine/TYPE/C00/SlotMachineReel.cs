@@ -135,14 +135,14 @@ namespace SlotMachine.TYPE.C00
 			if (delay >= 0)
 			{
 				this.CurrentSpinCount = 0;
+				// Waits for the spin answer from the request on: an answer before the delayed start ends the wait.
+				this.waitSpinAns = true;
 				this.Invoke("Play", delay);
 			}
 		}
 
         private void Play()
         {
-            this.waitSpinAns = true;
-
             this.GetComponent<Animation>().PlayQueued(this.spinStartAniClip.name).speed = this.CurrentSpinSpeed;
             this.GetComponent<Animation>().PlayQueued(this.spinAniClip.name).speed = this.CurrentSpinSpeed;
 

@@ -22,10 +22,10 @@ namespace SlotMachine.TYPE.D00
 	///      table, Timings win levels (Amount = multiple of the total bet, Ticks = least reward;
 	///      big, super, mega), Tracks reel tables, Badges pay table (row k = multiples for 1..n
 	///      symbols of kind k; row 10 scatter = free spins, row 11 bonus).
-	///   14 spin answer, BattleState: Round error (0 = ok), Attackers next state, Defenders reel
-	///      table index, Moves stop per reel, Damage free spins left, Healing free-spin
-	///      multiplier, ElapsedTime free-spin accumulated win, Started/Ended money before/after,
-	///      Effects level info.
+	///   14 spin answer, SpinContext: Row next state, Seed money after, Grid level info,
+	///      LastOutcome the spin (zalderen.SlotMachineD00_SpinOutcome: matrix the visible rows,
+	///      freeAcquired free spins won, freeRemaining free spins left, freeAccMultiple free-spin
+	///      multiplier, bonusPicks bonus shots, betMoneyPerLine); no matrix = spin refused.
 	///   15 bonus-shot answer, RoundState: Lane error (0 = ok), Slot next state, Item the pick
 	///      (Count = item index, Symbol 0 money / 1 multiple, Min value in hundredths), Items all
 	///      items for the final reveal (Count -1 = none), Cost picks left, Jackpot money after,
@@ -319,19 +319,19 @@ namespace SlotMachine.TYPE.D00
 
 		void OnRcvSpinAns(MemoryStream stream)
 		{
-			BattleState res = new BattleState();
+			SpinContext res = new SpinContext();
 			res.__ndbc1b4c900ffe48d575b5da5(stream);
-			if (res.Round != 0) return;
+			zalderen.SlotMachineD00_SpinOutcome outcome = res.LastOutcome;
+			if (outcome.matrix.Count == 0) return;
 
-			State = (GameCue)res.Attackers;
-			FreeSpinCount = res.Damage;
-			FreeSpinMultiplier = res.Healing;
-			FreeSpinAccLoot = res.ElapsedTime;
+			State = (GameCue)res.Row;
+			FreeSpinCount = outcome.freeRemaining;
+			FreeSpinMultiplier = outcome.freeAccMultiple;
 
 			// The grid must be set before the reels stop on it.
-			Logic.UpdateResultTable(res.Defenders, res.Moves, BetLineCount);
+			Logic.UpdateResultTable(outcome.matrix, BetLineCount);
 			lineResultPending = true;
-			UpdateDelayResultWin(res.Effects, res.Ended, res.Ended - res.Started);
+			UpdateDelayResultWin(res.Grid, res.Seed, res.Seed - SlotMachineCommon.GameMoney);
 			ReelPlayer.OnPlaySpin();
 		}
 

@@ -1,0 +1,42 @@
+// Stands in for the blackjack table's scene content that the code can't do without: BJM_Main with its six places
+// (objects Place0 ... Place5, the dealer's is Place5), the players and their UIs (Player0 ..., PlayerUI0 ... with
+// their colliders), the chips (objects Chip_100 ... Chip_100K under BettingChip), the room's chat and popups (saved
+// hidden), the state timer and its slider, and the card and chip managers. Hands, buttons and the other references
+// are the engine stand-in's blank children.
+using UnityEngine;
+
+namespace Host
+{
+    public static class BlackjackScene
+    {
+        public static Scene Make() => new Scene("BlackjackMulti",
+            Scenes.Root("BJM_Main").With(Scenes.Child("bettingChip", "BettingChip").Named("BettingChip"),
+                Scenes.Child(null, "GameChat"), Scenes.Child("profilePopup", "GameProfilePopup").Inactive(),
+                Scenes.Child("buyInPopup", "GameBuyInPopup").Inactive(), Scenes.Child("dealerPopup", "GameDealerPopup").Inactive(),
+                Scenes.Child("vacateConfirmPopup", "GameConfirmPopup").Named("vacateConfirmPopup").Inactive(),
+                Scenes.Child("exitConfirmPopup", "GameConfirmPopup").Named("exitConfirmPopup").Inactive(), Scenes.Child("stateTimer", "BJM_StateTimer").With(Scenes.Child("timerSlider", "UITimeSlider"))),
+            Scenes.Root("BJM_CardManager"), Scenes.Root("BJM_ChipManager"))
+        {
+            Extra = () =>
+            {
+                var main = (Component)Object.FindObjectOfType(Scenes.Resolve("BJM_Main"));
+                CardScenes.Array(main, "places", "BJM_Place", 6, i => "Place" + i);
+                // Each player's left, main and right UIs are the UIs of its seat's neighbours (the seat's own at the ends).
+                Component[] ui = CardScenes.Array(main, "playerUIs", "BJM_PlayerUI", 5, i => "PlayerUI" + i);
+                foreach (Component c in ui) c.gameObject.AddComponent<BoxCollider>();
+                Component[] players = CardScenes.Array(main, "players", "BJM_Player", 5, i => "Player" + i);
+                System.Type uiType = Scenes.Resolve("BJM_PlayerUI");
+                for (int i = 0; i < 5; i++)
+                {
+                    System.Array three = System.Array.CreateInstance(uiType, 3);
+                    for (int k = 0; k < 3; k++) three.SetValue(ui[i + k - 1 >= 0 && i + k - 1 < 5 ? i + k - 1 : i], k);
+                    SlotMachineScenes.SetField(players[i], "ui", three);
+                }
+                CardScenes.Chips();
+                // The state timer's slider tells the timer when it has run out.
+                var timer = (Component)Object.FindObjectOfType(Scenes.Resolve("BJM_StateTimer"));
+                SlotMachineScenes.SetField(timer.GetComponentInChildren(Scenes.Resolve("UITimeSlider")), "timeOutHandler", timer.gameObject);
+            }
+        };
+    }
+}

@@ -1,0 +1,521 @@
+// Stands in for the multi-seat blackjack table (SSN 102, BJM_Main; protocol: /tmp/tools/cards-protocol.md). Each
+// player gets a table of his own, which starts a round once he has sat down: start, [shuffle], betting, deal,
+// [insurance when the dealer shows an ace / the dealer's peek at a ten], each hand of his boxes in turn (next hand,
+// [second card after a split], choice: hit, stand, double down, split; hand done), the dealer's hand (hole card,
+// draws to 17), settlement, result, clearing. The bets are judged by the client's own BJM_BetControl over the
+// player's boxes (his seat and the neighbour boxes he took), the last round's stakes going down again when they can;
+// the cards come from a shuffled six-deck shoe (card = suit * 13 + rank, rank 0 = two ... 8-11 = ten, 12 = ace).
+// A win pays 1:1, a blackjack 3:2, insurance 2:1.
+// The state time that goes with a state is in seconds (BJM_StateTimer). The table waits for the client's
+// NextFlowStateReq after the states whose animation ends with one, and times the others.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using App.Models;
+using Timer = System.Threading.Timer;
+using Kind = App.Models.ExtendedRequest.ExtendedKind;
+
+namespace Host.Server
+{
+    public class BlackjackTable : IFlowTable
+    {
+        public static double BettingSeconds = 20, ChoiceSeconds = 15, InsuranceSeconds = 10;
+        /// <summary>Seconds of the timed states, and the longest wait for a NextFlowStateReq.</summary>
+        public static double StepSeconds = 0.6, FlowSeconds = 15;
+        const int DealerBox = 5;
+        /// <summary>Cards dealt before the shoe's, in order (a test sets them; each deal takes the first).</summary>
+        public static readonly List<int> Stacked = new List<int>();
+
+        class Hand
+        {
+            public int Box, Index;
+            public readonly List<int> Cards = new List<int>();
+            public long Bet, Insurance;
+            public bool Doubled, Done, Settled, Split;
+        }
+
+        readonly object sync = new object();
+        readonly GameServer g;
+        readonly Session s;
+        readonly Random random = new Random();
+        readonly List<int> shoe = new List<int>();
+        readonly BJM_BetControl control = new BJM_BetControl();
+        /// <summary>The stake on each box while betting (-1: not the player's box).</summary>
+        readonly long[] bets = { -1, -1, -1, -1, -1 };
+        readonly HashSet<int> sides = new HashSet<int>();
+        /// <summary>The last round's stakes by box (-1: not the player's box then); null before the first round.</summary>
+        long[] prev;
+        readonly List<Hand> hands = new List<Hand>();
+        readonly List<SampleRecord> results = new List<SampleRecord>();
+        readonly HashSet<int> insuranceAsked = new HashSet<int>();
+        Hand dealer, current;
+        Timer timer;
+        GameState state = GameState.GS_WAIT_CANPLAY, awaited = GameState.GS_INVALID;
+        Action afterFlow;
+        int round;
+        bool stopped;
+
+        readonly Func<int> seat;
+        readonly Func<bool> inRoom;
+        bool Seated => seat() >= 0;
+        long Money => s.Account.Money;
+
+        public BlackjackTable(GameServer g, Session s, Func<int> seat, Func<bool> inRoom, long minBet, long maxBet)
+        {
+            this.g = g;
+            this.s = s;
+            this.seat = seat;
+            this.inRoom = inRoom;
+            // The player's own notices are his client's (its bet control answers him at once); here the boxes take the
+            // amounts that they report, as the client's do.
+            control.Init(() => minBet, () => maxBet, () => Money, v => g.State.Change(s.Account, a => a.Money = v),
+                pb => { for (int i = 0; i < 5; i++) pb.Set(i, bets[i]); },
+                pb => { for (int i = 0; i < 5; i++) if (bets[i] >= 0) bets[i] = pb[i]; },
+                box => Place(box, false), n => Take(n.Slots), n => Take(n.Slots), n => Take(n.Slots));
+        }
+
+        void Take(List<SlotRecord> slots) { foreach (SlotRecord r in slots) if (bets[r.Slot] >= 0) bets[r.Slot] = r.Ended; }
+
+        // ---- sending ----
+        void Send(Kind tag, IBinaryPacket p) => Handlers.SendGame(s, GroupId.GROUP_GAME, (uint)tag, p.Deserialize);
+        void ChangeState(GameState next, double seconds = 0)
+        {
+            state = next;
+            if (GameServer.Verbose) GameServer.Log("blackjack " + next);
+            Handlers.SendGame(s, GroupId.Game, 1, new MarginRecord { Top = (int)next, Bottom = (int)seconds }.Deserialize);
+        }
+        void After(double seconds, Action step)
+        {
+            timer?.Dispose();
+            timer = new Timer(_ => { lock (sync) { if (!inRoom()) stopped = true; if (!stopped) step(); } }, null, (int)(seconds * 1000), Timeout.Infinite);
+        }
+        /// <summary>The player leaves the room: the table stops; stakes not dealt yet go back to him. (The room's lock is
+        /// held there, so this goes on a thread of its own.)</summary>
+        public void Left() => ThreadPool.QueueUserWorkItem(_ =>
+        {
+            lock (sync)
+            {
+                if (stopped) return;
+                stopped = true;
+                long back = state == GameState.GS_BETTING_MAIN ? bets.Where(b => b > 0).Sum() : 0;
+                if (back > 0) g.State.Change(s.Account, a => a.Money += back);
+            }
+        });
+        /// <summary>Goes on when the client is done with the state (its NextFlowStateReq), or after FlowSeconds.</summary>
+        void AwaitFlow(GameState st, Action next)
+        {
+            awaited = st;
+            afterFlow = next;
+            After(FlowSeconds, () => Flow(st));
+        }
+        void Flow(GameState st)
+        {
+            if (st != awaited) return;
+            awaited = GameState.GS_INVALID;
+            Action next = afterFlow;
+            afterFlow = null;
+            next?.Invoke();
+        }
+
+        public void FlowDone(GameState done)
+        {
+            if (GameServer.Verbose) GameServer.Log("blackjack client done with " + done);
+            lock (sync) Flow(done);
+        }
+
+        public void Start() { lock (sync) WaitForSeat(); }
+
+        void WaitForSeat()
+        {
+            if (Seated) NewRound();
+            else After(1, WaitForSeat);
+        }
+
+        // ---- cards ----
+        static int Value(int card) { int r = card % 13; return r == 12 ? 1 : r >= 8 ? 10 : r + 2; }
+        static int Hard(List<int> cards) => cards.Sum(Value);
+        static bool Soft(List<int> cards) => cards.Any(c => c % 13 == 12) && Hard(cards) + 10 <= 21;
+        static int Best(List<int> cards) => Hard(cards) + (Soft(cards) ? 10 : 0);
+        static bool Blackjack(Hand h) => h.Cards.Count == 2 && !h.Split && Best(h.Cards) == 21;
+
+        /// <summary>The hand's status: points (hard, soft), blackjack, 21, bust, done, doubled, can split, can double.</summary>
+        FeatureFlags Status(Hand h, int shown = int.MaxValue)
+        {
+            List<int> cards = h.Cards.Take(shown).ToList();
+            bool two = cards.Count == 2 && h.Box != DealerBox && !h.Done;
+            return new FeatureFlags
+            {
+                Codes = Soft(cards) ? new List<int> { Hard(cards), Best(cards) } : new List<int> { Hard(cards) },
+                Alpha = shown >= h.Cards.Count && Blackjack(h), Beta = Best(cards) == 21 && !(shown >= h.Cards.Count && Blackjack(h)),
+                Gamma = Hard(cards) > 21, Delta = h.Done, Epsilon = h.Doubled,
+                Zeta = two && Value(cards[0]) == Value(cards[1]) && Money >= h.Bet && hands.Count(x => x.Box == h.Box) < 4,
+                Eta = two && !h.Doubled && Money >= h.Bet,
+            };
+        }
+
+        Coordinate Id(Hand h) => new Coordinate { X = h.Box == DealerBox ? 0 : s.Usn, Y = h.Box, Z = h.Index };
+        Entry Card(Hand h, int card, int shown = int.MaxValue) => new Entry { Header = Id(h), Index = card, Kind = shoe.Count, Features = Status(h, shown) };
+
+        void Shuffle()
+        {
+            shoe.Clear();
+            for (int d = 0; d < 6; d++) for (int c = 0; c < 52; c++) shoe.Add(c);
+            for (int i = shoe.Count - 1; i > 0; i--) { int j = random.Next(i + 1); (shoe[i], shoe[j]) = (shoe[j], shoe[i]); }
+        }
+
+        int Draw(Hand h)
+        {
+            List<int> from = Stacked.Count > 0 ? Stacked : shoe;
+            int c = from == Stacked ? Stacked[0] : shoe[shoe.Count - 1];
+            from.RemoveAt(from == Stacked ? 0 : shoe.Count - 1);
+            h.Cards.Add(c);
+            return c;
+        }
+
+        // ---- the round ----
+        void NewRound()
+        {
+            round++;
+            hands.Clear();
+            results.Clear();
+            dealer = null;
+            ChangeState(GameState.GS_START);
+            After(StepSeconds, () =>
+            {
+                if (shoe.Count >= 60) { Betting(); return; }
+                Shuffle();
+                ChangeState(GameState.GS_CARDSHOE_SHUFFLE);
+                Send(Kind.BJM_TAG_GC_SHUFFLE, new Release { Build = shoe.Count });
+                AwaitFlow(GameState.GS_CARDSHOE_SHUFFLE, Betting);
+            });
+        }
+
+        void Betting()
+        {
+            if (!Seated) { sides.Clear(); ChangeState(GameState.GS_WAIT_CANPLAY); After(1, WaitForSeat); return; }
+            for (int i = 0; i < 5; i++) bets[i] = i == seat() || sides.Contains(i) ? 0 : -1;
+            ChangeState(GameState.GS_BETTING_MAIN, BettingSeconds);
+            control.Start(s.Usn, seat());
+            // With the same boxes open and the money for them, the last stakes go down again (the bet control opens the
+            // round in redeal with x2 then) and the client places them from the rebet notice.
+            if (prev != null && prev.Sum(b => Math.Max(b, 0)) is long again && again > 0 && again <= Money
+                && Enumerable.Range(0, 5).All(i => prev[i] >= 0 == bets[i] >= 0))
+            {
+                g.State.Change(s.Account, a => a.Money -= again);
+                Array.Copy(prev, bets, 5);
+                Send(Kind.BJM_TAG_GC_REBET_INFO, new BundleList { Bundles = new List<SegmentBundle> { new SegmentBundle
+                {
+                    Version = s.Usn, Timeout = Money,
+                    Segments = Enumerable.Range(0, 5).Where(i => bets[i] >= 0).Select(i => new SlotRecord { Slot = i, Began = bets[i], Ended = bets[i] }).ToList(),
+                    Config = new PlaybackState { Level2 = (int)BlackjackGameplayStatus.BJM_GAMEPLAY_STATUS_REDEAL, Paused = true },
+                } } });
+            }
+            int r = round;
+            After(BettingSeconds, () => { if (r == round) CloseBetting(); });
+        }
+
+        /// <summary>A frame of the blackjack group from the client.</summary>
+        public void Frame(Kind tag, MemoryStream body)
+        {
+            lock (sync)
+            {
+                bool betting = state == GameState.GS_BETTING_MAIN && Seated;
+                switch (tag)
+                {
+                    case Kind.BJM_TAG_CG_BET:
+                        TierRecord chip = MessageStub.Convert<TierRecord>(body);
+                        if (betting) control.BetChip(chip.Cost, chip.Tier);
+                        break;
+                    case Kind.BJM_TAG_CG_BETBUTTON:
+                        GridPosition button = MessageStub.Convert<GridPosition>(body);
+                        if (!betting) break;
+                        control.BetButton((ec)button.Column, button.Row);
+                        if (control.m_Done) CloseBetting();
+                        break;
+                    case Kind.BJM_TAG_CG_BETDONE:
+                        if (betting) CloseBetting();
+                        break;
+                    case Kind.BJM_TAG_CG_CHOICE:
+                        BaseRecord choice = MessageStub.Convert<BaseRecord>(body);
+                        if (state == GameState.GS_PLAYERHAND_CHOICE && current != null && choice.Info.Y == current.Box && choice.Info.Z == current.Index)
+                            Act((BlackjackChoice)choice.Revision);
+                        break;
+                    case Kind.BJM_TAG_CG_PLACE:
+                        ScalarSettings place = MessageStub.Convert<ScalarSettings>(body);
+                        if (Seated && Math.Abs(place.Level - seat()) == 1 && place.Level < DealerBox && (state != GameState.GS_BETTING_MAIN || !place.Enabled))
+                            Place(place.Level, place.Enabled);
+                        break;
+                    case Kind.BJM_TAG_CG_INSURANCE:
+                        ScalarSettings insure = MessageStub.Convert<ScalarSettings>(body);
+                        if (state == GameState.GS_DEALERHAND_ISACE) Insure(insure.Level, insure.Enabled);
+                        break;
+                }
+            }
+        }
+
+        /// <summary>Takes or leaves a neighbour box of the player's seat (the client's PLACE_NTF).</summary>
+        void Place(int box, bool take)
+        {
+            if (take) sides.Add(box); else sides.Remove(box);
+            if (state == GameState.GS_BETTING_MAIN && !take && bets[box] > 0) g.State.Change(s.Account, a => a.Money += bets[box]);
+            if (state == GameState.GS_BETTING_MAIN) bets[box] = take ? 0 : -1;
+            Send(Kind.BJM_TAG_GC_PLACE_NTF, new ScalarSettings { Mode = s.Usn, Level = box, Enabled = take, Duration = Money });
+        }
+
+        void CloseBetting()
+        {
+            if (state != GameState.GS_BETTING_MAIN) return;
+            if (!control.m_Done) control.SetDone();
+            prev = (long[])bets.Clone();
+            for (int i = 0; i < 5; i++)
+                if (bets[i] > 0) hands.Add(new Hand { Box = i, Bet = bets[i] });
+            ChangeState(GameState.GS_BETTING_MAIN_RTT);
+            After(StepSeconds, hands.Count == 0 ? (Action)Clear : Deal);
+        }
+
+        void Deal()
+        {
+            dealer = new Hand { Box = DealerBox };
+            var entries = new List<Entry>();
+            for (int n = 0; n < 2; n++)
+            {
+                foreach (Hand h in hands) entries.Add(Card(h, Draw(h)));
+                int c = Draw(dealer);
+                entries.Add(n == 0 ? Card(dealer, c) : Card(dealer, 52, 1));
+            }
+            ChangeState(GameState.GS_DEALCARD_MAIN);
+            Send(Kind.BJM_TAG_GC_DEAL_MAIN, new EntryList { Entries = entries });
+            AwaitFlow(GameState.GS_DEALCARD_MAIN, Peek);
+        }
+
+        /// <summary>An ace showing: insurance first; a ten showing: the dealer looks for a blackjack.</summary>
+        void Peek()
+        {
+            int up = dealer.Cards[0] % 13;
+            if (up == 12)
+            {
+                insuranceAsked.Clear();
+                foreach (Hand h in hands) insuranceAsked.Add(h.Box);
+                ChangeState(GameState.GS_DEALERHAND_ISACE, InsuranceSeconds);
+                Send(Kind.BJM_TAG_GC_INSURANCE, new DescriptorList { Descriptors = hands.Select(Id).ToList() });
+                int r = round;
+                After(InsuranceSeconds, () => { if (r == round && state == GameState.GS_DEALERHAND_ISACE) SettleInsurance(); });
+            }
+            else if (up >= 8)
+            {
+                bool bj = Blackjack(dealer);
+                ChangeState(GameState.GS_DEALERHAND_ISTEN);
+                Send(Kind.BJM_TAG_GC_DEALER_ISTEN, new Container { IsLocked = bj, Payload = Card(dealer, dealer.Cards[1]) });
+                AwaitFlow(GameState.GS_DEALERHAND_ISTEN, bj ? (Action)Settlement : NextHand);
+            }
+            else NextHand();
+        }
+
+        void Insure(int box, bool take)
+        {
+            Hand h = hands.FirstOrDefault(x => x.Box == box);
+            if (h == null || !insuranceAsked.Remove(box)) return;
+            long cost = h.Bet / 2;
+            if (take && cost > 0 && Money >= cost)
+            {
+                h.Insurance = cost;
+                g.State.Change(s.Account, a => a.Money -= cost);
+                Send(Kind.BJM_TAG_GC_INSURANCE_NTF, new OriginRecord { Origin = Id(h), Mid = Money, Low = cost });
+            }
+            if (insuranceAsked.Count == 0) SettleInsurance();
+        }
+
+        void SettleInsurance()
+        {
+            bool bj = Blackjack(dealer);
+            var samples = new List<SampleRecord>();
+            foreach (Hand h in hands.Where(x => x.Insurance > 0))
+            {
+                long back = bj ? h.Insurance * 3 : 0;
+                if (back > 0) g.State.Change(s.Account, a => a.Money += back);
+                samples.Add(new SampleRecord { Core = Id(h), Code = (int)(bj ? BonusKind2.INSURANCE_RESULT_WIN : BonusKind2.INSURANCE_RESULT_LOSE),
+                    Stamp = bj ? h.Insurance * 2 : 0, Ticks = bj ? 0 : h.Insurance, Span = Money });
+            }
+            ChangeState(GameState.GS_SETTLEMENT_INSURANCE);
+            Send(Kind.BJM_TAG_GC_SETTLEMENT_INSURANCE, new SampleGroup2 { Ready = bj, Detail = Card(dealer, dealer.Cards[1]), Samples = samples });
+            AwaitFlow(GameState.GS_SETTLEMENT_INSURANCE, bj ? (Action)Settlement : NextHand);
+        }
+
+        /// <summary>The next hand to play, box by box; none left: the dealer's turn.</summary>
+        void NextHand()
+        {
+            current = hands.Where(h => !h.Done).OrderBy(h => h.Box).ThenBy(h => h.Index).FirstOrDefault();
+            if (current == null) { DealerHand(); return; }
+            ChangeState(GameState.GS_PLAYERHAND);
+            Send(Kind.BJM_TAG_GC_NEXTHAND, new PairRecord { Primary = Id(current), Secondary = Status(current) });
+            AwaitFlow(GameState.GS_PLAYERHAND, SecondCard);
+        }
+
+        /// <summary>A hand made by a split gets its second card first.</summary>
+        void SecondCard()
+        {
+            if (current.Cards.Count >= 2) { Decide(); return; }
+            int c = Draw(current);
+            ChangeState(GameState.GS_PLAYERHAND_2CARDS);
+            Send(Kind.BJM_TAG_GC_DEAL, new EntryHolder { Entry = Card(current, c) });
+            AwaitFlow(GameState.GS_PLAYERHAND_2CARDS, Decide);
+        }
+
+        void Decide()
+        {
+            if (Best(current.Cards) >= 21) { HandDone(); return; }
+            ChangeState(GameState.GS_PLAYERHAND_CHOICE, ChoiceSeconds);
+            Hand h = current;
+            After(ChoiceSeconds, () => { if (current == h && state == GameState.GS_PLAYERHAND_CHOICE) Act(BlackjackChoice.BJM_CHOICE_STAND); });
+        }
+
+        void Act(BlackjackChoice choice)
+        {
+            Hand h = current;
+            FeatureFlags can = Status(h);
+            if (choice == BlackjackChoice.BJM_CHOICE_DOUBLEDOWN && !can.Eta || choice == BlackjackChoice.BJM_CHOICE_SPLIT && !can.Zeta) return;
+            var info = new BaseRecord { Info = Id(h), Revision = (int)choice };
+            switch (choice)
+            {
+                case BlackjackChoice.BJM_CHOICE_HIT:
+                    int c = Draw(h);
+                    ChangeState(GameState.GS_PLAYERHAND_HIT);
+                    Send(Kind.BJM_TAG_GC_HIT, new ExtendedRecord { Info = info.Info, Revision = info.Revision, Extra = Card(h, c) });
+                    AwaitFlow(GameState.GS_PLAYERHAND_HIT, () => { if (Best(h.Cards) >= 21) HandDone(); else Decide(); });
+                    break;
+                case BlackjackChoice.BJM_CHOICE_DOUBLEDOWN:
+                    long add = h.Bet;
+                    g.State.Change(s.Account, a => a.Money -= add);
+                    h.Bet += add;
+                    h.Doubled = true;
+                    int d = Draw(h);
+                    ChangeState(GameState.GS_PLAYERHAND_DOUBLEDOWN);
+                    Send(Kind.BJM_TAG_GC_DOUBLEDOWN, new TimedRecord { Info = info.Info, Revision = info.Revision, Start = add, End = Money, Meta = Card(h, d) });
+                    AwaitFlow(GameState.GS_PLAYERHAND_DOUBLEDOWN, HandDone);
+                    break;
+                case BlackjackChoice.BJM_CHOICE_SPLIT:
+                    var second = new Hand { Box = h.Box, Index = hands.Count(x => x.Box == h.Box), Bet = h.Bet, Split = true };
+                    second.Cards.Add(h.Cards[1]);
+                    h.Cards.RemoveAt(1);
+                    h.Split = true;
+                    hands.Add(second);
+                    g.State.Change(s.Account, a => a.Money -= second.Bet);
+                    ChangeState(GameState.GS_PLAYERHAND_SPLIT);
+                    Send(Kind.BJM_TAG_GC_SPLIT, new PairedRecord { Info = info.Info, Revision = info.Revision, First = Card(h, h.Cards[0]),
+                        Second = Card(second, second.Cards[0]), Size = second.Bet, Limit = Money });
+                    AwaitFlow(GameState.GS_PLAYERHAND_SPLIT, SecondCard);
+                    break;
+                default:
+                    ChangeState(GameState.GS_PLAYERHAND_STAND);
+                    Send(Kind.BJM_TAG_GC_STAND, info);
+                    AwaitFlow(GameState.GS_PLAYERHAND_STAND, HandDone);
+                    break;
+            }
+        }
+
+        /// <summary>The hand is over; a bust loses and a blackjack wins at once (the dealer has none by now).</summary>
+        void HandDone()
+        {
+            Hand h = current;
+            h.Done = true;
+            ChangeState(GameState.GS_PLAYERHAND_DONE);
+            Send(Kind.BJM_TAG_GC_HANDDONE, new HeadTailRecord { Head = Id(h), Tail = Status(h) });
+            if (Hard(h.Cards) > 21 || Blackjack(h))
+            {
+                Send(Kind.BJM_TAG_GC_SETTLEMENT_BET, new ReadingBatch { Readings = new List<SampleRecord> { Settle(h) } });
+                AwaitFlow(GameState.GS_PLAYERHAND_DONE, NextHand);
+            }
+            else After(StepSeconds, NextHand);
+        }
+
+        /// <summary>The dealer turns the hole card and draws to 17 while a hand is left to beat.</summary>
+        void DealerHand()
+        {
+            ChangeState(GameState.GS_DEALERHAND);
+            Send(Kind.BJM_TAG_GC_DEALER_HIDDEN, new EntryHolder { Entry = Card(dealer, dealer.Cards[1]) });
+            After(StepSeconds * 2, DealerDraw);
+        }
+
+        void DealerDraw()
+        {
+            if (hands.All(h => h.Settled) || Best(dealer.Cards) >= 17) { Settlement(); return; }
+            int c = Draw(dealer);
+            Send(Kind.BJM_TAG_GC_DEAL, new EntryHolder { Entry = Card(dealer, c) });
+            AwaitFlow(GameState.GS_DEALERHAND, DealerDraw);
+        }
+
+        /// <summary>Pays or takes one hand: win 1:1 (blackjack 3:2), tie returns the bet.</summary>
+        SampleRecord Settle(Hand h)
+        {
+            int me = Best(h.Cards), bank = Best(dealer.Cards);
+            bool bust = Hard(h.Cards) > 21, bankBust = Hard(dealer.Cards) > 21;
+            bool bj = Blackjack(h), bankBj = dealer.Cards.Count == 2 && bank == 21;
+            BonusKind2 code = bust ? BonusKind2.SETTLEMENT_RESULT_LOSE
+                : bj ? (bankBj ? BonusKind2.SETTLEMENT_RESULT_TIE : BonusKind2.SETTLEMENT_RESULT_WIN)
+                : bankBj ? BonusKind2.SETTLEMENT_RESULT_LOSE
+                : bankBust || me > bank ? BonusKind2.SETTLEMENT_RESULT_WIN
+                : me == bank ? BonusKind2.SETTLEMENT_RESULT_TIE : BonusKind2.SETTLEMENT_RESULT_LOSE;
+            long won = code == BonusKind2.SETTLEMENT_RESULT_WIN ? (bj ? h.Bet * 3 / 2 : h.Bet) : 0;
+            long back = code == BonusKind2.SETTLEMENT_RESULT_LOSE ? 0 : h.Bet + won;
+            if (back > 0) g.State.Change(s.Account, a => a.Money += back);
+            h.Settled = true;
+            var r = new SampleRecord { Core = Id(h), Code = (int)code, Stamp = won, Ticks = code == BonusKind2.SETTLEMENT_RESULT_LOSE ? h.Bet : 0, Span = Money };
+            results.Add(r);
+            return r;
+        }
+
+        void Settlement()
+        {
+            foreach (Hand h in hands) h.Done = true;
+            var readings = hands.Where(h => !h.Settled).OrderBy(h => h.Box).ThenBy(h => h.Index).Select(Settle).ToList();
+            ChangeState(GameState.GS_SETTLEMENT);
+            Send(Kind.BJM_TAG_GC_SETTLEMENT_BET, new ReadingBatch { Readings = readings });
+            AwaitFlow(GameState.GS_SETTLEMENT, Result);
+        }
+
+        void Result()
+        {
+            ChangeState(GameState.GS_RESULT);
+            Send(Kind.BJM_TAG_GC_RESULT_NTF, new ItemCollection
+            {
+                Traces = results.OrderBy(r => r.Core.Y).ThenBy(r => r.Core.Z).ToList(),
+                Items = new List<MarkedItem> { new MarkedItem { Meta = Handlers.PlayerProfile(s, seat()) } },
+            });
+            After(StepSeconds, () => { ChangeState(GameState.GS_END); After(StepSeconds, Clear); });
+        }
+
+        void Clear()
+        {
+            ChangeState(GameState.GS_WAIT_GAMECLEAR);
+            AwaitFlow(GameState.GS_WAIT_GAMECLEAR, NewRound);
+        }
+    }
+
+    public static partial class Handlers
+    {
+        const uint BlackjackSsn = 102;
+
+        static void RegisterBlackjack(GameServer g)
+        {
+            WatchOnEntry.Add(BlackjackSsn);
+            // The table starts once the join answer is out; it deals when the player has sat down, and stops when he has
+            // left the room or his link is gone.
+            OnJoined[BlackjackSsn] = (s, r) =>
+            {
+                var t = new BlackjackTable(g, s, () => SeatOf(r, s), () => s.Connected && RoomOf(s) == r && r.GameState.ContainsKey(s),
+                    long.Parse(DefaultRules["MINTABLEMONEY"]), long.Parse(DefaultRules["MAXBETMONEY"]));
+                lock (r.GameState) r.GameState[s] = t;
+                t.Start();
+            };
+            OnLeaving[BlackjackSsn] = (s, r) => { if (r.GameState.TryGetValue(s, out object t) && t is BlackjackTable table) table.Left(); };
+            foreach (Kind tag in new[] { Kind.BJM_TAG_CG_BET, Kind.BJM_TAG_CG_BETBUTTON, Kind.BJM_TAG_CG_BETDONE, Kind.BJM_TAG_CG_CHOICE,
+                Kind.BJM_TAG_CG_PLACE, Kind.BJM_TAG_CG_INSURANCE })
+                GameMessages[(GroupId.GROUP_GAME, (uint)tag)] = (s, r, body) =>
+                {
+                    if (r.GameState.TryGetValue(s, out object t) && t is BlackjackTable table) table.Frame(tag, body);
+                };
+        }
+    }
+}
