@@ -6,6 +6,8 @@
 //   type <object> <text>             fills the object's (or its child's) UIInput / UIInputEx text
 //   show                             the active objects with their label texts and sprite names (the screen)
 //   wait <s>                         runs frames for s seconds before the next command
+//   swipe x0,y0 x1,y1                a finger drawn over the screen (pixels, 0,0 bottom left) in 0.6 s: Input's
+//                                    button 0 held while its mousePosition moves (the touch stand-in of B00's slicing)
 //   quit                             ends the program
 // <object> is a name or a path ("TorbetiaLogin/email"): an active object first, else any live one. "name#n" is the
 // n-th active object of that name.
@@ -47,8 +49,12 @@ namespace Host
                 case "wait" when w.Length >= 2 && float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float s):
                     waitUntil = Time.time + s;
                     break;
+                case "swipe" when w.Length >= 3:
+                    new GameObject("[swipe]").AddComponent<Swipe>().Path = (Swipe.Point(w[1]), Swipe.Point(w[2]));
+                    waitUntil = Time.time + Swipe.Duration + 0.1f;
+                    break;
                 case "quit": QuitRequested = true; break;
-                default: Write("[host] commands: send <object> <message> [arg] | type <object> <text> | show | wait <s> | quit"); break;
+                default: Write("[host] commands: send <object> <message> [arg] | type <object> <text> | swipe x0,y0 x1,y1 | show | wait <s> | quit"); break;
             }
         }
 
@@ -143,5 +149,30 @@ namespace Host
                 if (ch.activeSelf) Show(ch, depth + 1, sb);
             }
         }
+    }
+
+    /// <summary>The console's swipe: holds Input's button 0 and moves it from the first point to the second, holds it there a moment
+    /// (0.1 s), then lets go.</summary>
+    public class Swipe : MonoBehaviour
+    {
+        public const float Duration = 0.6f;
+        public (Vector3 from, Vector3 to) Path;
+        float t;
+
+        public static Vector3 Point(string xy)
+        {
+            string[] p = xy.Split(',');
+            return new Vector3(float.Parse(p[0], CultureInfo.InvariantCulture), float.Parse(p[1], CultureInfo.InvariantCulture), 0f);
+        }
+
+        void Update()
+        {
+            Input.mouseHeld = t < Duration + 0.1f;
+            Input.mousePosition = Vector3.Lerp(Path.from, Path.to, t / Duration);
+            if (!Input.mouseHeld) Destroy(gameObject);
+            t += Time.deltaTime;
+        }
+
+        void OnDestroy() => Input.mouseHeld = false;
     }
 }

@@ -4,7 +4,11 @@
 // has 5 stages (planets) of 3 items, each item's closed face a button, the ship's clip of each stage, and its result
 // view the open and close clips it waits on; B00's bonus shot has 9 items, and the special game the parts that the
 // machine's Reset walks (the cutting target's 2D collider, the finish stage, its panel), its bonus game a character
-// with its intro clip. The other references are the engine stand-in's blank children.
+// with its intro clip. B00's swipe games (SwipeGamesB00): a camera that maps screen pixels to world units about the
+// centre; the bonus game's 3 waves, each 3 items in a row at y 0 (x -300, 0, 300) and a trap above (0, 250), each a
+// 100×100 square 2D collider; the money popups; the special game's cutting target a 160×160 square at the centre,
+// its gauge and the finish stage's target with its swinging gauge and stop; the 6 bonus icons. The other references
+// are the engine stand-in's blank children.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -67,15 +71,23 @@ namespace Host
             Scenes.Root(B00 + "SlotMachine").Named("SlotMachine").With(Views(B00,
                 Scenes.Child("bonusShot", B00 + "SlotMachineBonusShot").Named("bonusShot").With(Enumerable.Range(0, 9).Select(i =>
                     Scenes.Child("rewardItems[]", B00 + "SlotMachineBonusShotItem").Named("item" + i).With(SlotMachineScenes.SpriteText("multipleSpriteText", "UISpriteText"))).ToArray()),
-                Scenes.Child("specialGame", B00 + "SlotMachineSpecialGame", "UIPanel").Named("specialGame").With(
+                Scenes.Child("specialGame", B00 + "SlotMachineSpecialGame", "UIPanel", "UnityEngine.Animation").Named("specialGame").With(
                     Scenes.Child("cutting", B00 + "SlotMachineSpecialGameCutting").Named("cutting").With(
                         Scenes.Child("cuttingTarget", B00 + "SlotMachineSpecialGameCuttingTarget", "UnityEngine.PolygonCollider2D").Named("cuttingTarget"),
                         SlotMachineScenes.SpriteText("rewardMoney", "UISpriteText")),
-                    Scenes.Child("finish", B00 + "SlotMachineSpecialGameFinish").Named("finish"),
+                    Scenes.Child("finish", B00 + "SlotMachineSpecialGameFinish", "UnityEngine.Animation").Named("finish").With(
+                        Scenes.Child("finishTarget", B00 + "SlotMachineSpecialGameFinishTarget").Named("finishTarget").With(
+                            Scenes.Child("finishGauge", B00 + "SlotMachineSpecialGameFinishGauge").Named("finishGauge"))),
                     SlotMachineScenes.SpriteText("reward", "UIMoneySpriteText")),
-                Scenes.Child("bonusGame", B00 + "SlotMachineBonusGame").Named("bonusGame").With(
+                Scenes.Child("bonusGameIcon", B00 + "SlotMachineBonusGameIcon").Named("bonusGameIcon"),
+                // The room's top menu (its money), which the bonus result shows again on the way back to the reels.
+                Scenes.Child(null, "GameRoomBar").Named("GameTopMenu"),
+                Scenes.Child("bonusGame", B00 + "SlotMachineBonusGame", "UnityEngine.Animation").Named("bonusGame").With(
+                    Scenes.Child("popup", "UnityEngine.Animation").Named("popup"), Scenes.Child("wave", "UnityEngine.Animation").Named("wave"),
                     Scenes.Child("character", "SlotMachineBonusGameCharacter", "UnityEngine.Animation").Named("character"),
-                    Scenes.Child("combo", B00 + "SlotMachineBonusGameCombo").Named("combo").With(SlotMachineScenes.SpriteText("count", "UISpriteText"))))).WithMenus(),
+                    Scenes.Child("combo", B00 + "SlotMachineBonusGameCombo").Named("combo").With(SlotMachineScenes.SpriteText("count", "UISpriteText"),
+                        Scenes.Child("countContainer", "UnityEngine.Animation").Named("countContainer"),
+                        Scenes.Child("multipleContainer", "UnityEngine.Animation").Named("multipleContainer"))))).WithMenus(),
             Scenes.Root(B00 + "SlotMachineLogic").Named("SlotMachineLogic"),
             Scenes.Root(B00 + "SlotMachineGRC").Named("SlotMachineGRC"),
             Scenes.Root("GameTutorial"))
@@ -86,8 +98,115 @@ namespace Host
                 // The bonus game's character starts with its intro clip.
                 Find("SlotMachineBonusGameCharacter").GetComponent<Animation>().AddClip(SlotMachineScenes.Clip("BONUSGAME.Char.Start", 0.5f), "BONUSGAME.Char.Start");
                 Find(B00 + "SlotMachinePayTable").gameObject.SetActive(false);
+                SwipeGamesB00();
             }
         };
+
+        static void SwipeGamesB00()
+        {
+            Component game = Find(B00 + "SlotMachineBonusGame"), cutting = Find(B00 + "SlotMachineSpecialGameCutting");
+            SlotMachineScenes.SetField(game, "targetName", "sliceItem");
+            SlotMachineScenes.SetField(Find(B00 + "SlotMachine"), "comboSound", Enumerable.Range(0, 3).Select(i => new AudioClip { name = "combo" + i }).ToArray());
+            SlotMachineScenes.SetField(cutting, "targetName", "cuttingTarget");
+            foreach (Component slice in new[] { game, cutting })
+            {
+                var cam = (Camera)Add(slice.transform, "cam", typeof(Camera));
+                cam.orthographicSize = Screen.height / 2f;
+                SlotMachineScenes.SetField(slice, "cam", cam);
+            }
+            var holder = new GameObject("prefabs");
+            holder.transform.SetParent(game.transform, false);
+            holder.SetActive(false);
+            GameObject[] items = { Item(holder.transform, "trap"), Item(holder.transform, "item") };
+            var popups = new GameObject[3];
+            for (int i = 0; i < popups.Length; i++)
+            {
+                popups[i] = new GameObject("moneyPopup" + i);
+                popups[i].transform.SetParent(holder.transform, false);
+                popups[i].AddComponent<Animation>();
+                var chars = new GameObject("chars");
+                chars.transform.SetParent(popups[i].transform, false);
+                SlotMachineScenes.SetField(popups[i].AddComponent<UISpriteText>(), "characterSprites",
+                    Enumerable.Range(0, 8).Select(c => (UISprite)Add(chars.transform, "char" + c, typeof(UISprite))).ToArray());
+                popups[i].AddComponent(Scenes.Resolve(B00 + "SlotMachineBonusGameMoneyPopup"));
+            }
+            foreach (Component c in new[] { game, cutting })
+            {
+                SlotMachineScenes.SetField(c, "moneyPopup", popups);
+                SlotMachineScenes.SetField(c, "moneyPopupRoot", Add(c.transform, "moneyPopupRoot", typeof(Transform)).transform);
+            }
+
+            Type stageType = Scenes.Resolve(B00 + "SlotMachineBonusGameStage"), groupType = Scenes.Resolve(B00 + "BonusGameItemGroupInfo"),
+                infoType = Scenes.Resolve(B00 + "BonusGameItemInfo");
+            Array stages = Array.CreateInstance(stageType, 3);
+            for (int s = 0; s < stages.Length; s++)
+            {
+                Component stage = Add(game.transform, "stage" + s, stageType);
+                Array infos = Array.CreateInstance(infoType, 4);
+                for (int i = 0; i < infos.Length; i++)
+                {
+                    object info = Activator.CreateInstance(infoType);
+                    SlotMachineScenes.SetField(info, "trap", i == 3);
+                    SlotMachineScenes.SetField(info, "position", i == 3 ? new Vector3(0, 250, 0) : new Vector3(300 * (i - 1), 0, 0));
+                    infos.SetValue(info, i);
+                }
+                object group = Activator.CreateInstance(groupType);
+                SlotMachineScenes.SetField(group, "positionMode", Enum.Parse(Scenes.Resolve(B00 + "PositionMode"), "Fixed"));
+                SlotMachineScenes.SetField(group, "itemInfo", infos);
+                Array groups = Array.CreateInstance(groupType, 1);
+                groups.SetValue(group, 0);
+                SlotMachineScenes.SetField(stage, "itemGroupInfo", groups);
+                SlotMachineScenes.SetField(stage, "prefabGameItem", items);
+                stage.gameObject.SetActive(false);
+                stages.SetValue(stage, s);
+            }
+            SlotMachineScenes.SetField(game, "gameStages", stages);
+
+            // The special game: its target, the cut gauge's steps, the finish stage's gauge and its close clip.
+            Component target = Find(B00 + "SlotMachineSpecialGameCuttingTarget");
+            target.name = "cuttingTarget";
+            target.GetComponent<PolygonCollider2D>().points = Square(80);
+            SlotMachineScenes.SetField(target, "eventReceiver", cutting.gameObject);
+            SlotMachineScenes.SetField(cutting, "increase", new[] { 20, 20, 20 });
+            SlotMachineScenes.SetField(cutting, "decrease", new[] { 5, 5, 5 });
+            SlotMachineScenes.SetField(cutting, "gauge", Add(cutting.transform, "gauge", Scenes.Resolve(B00 + "SlotMachineSpecialGameGauge")));
+            Component special = Find(B00 + "SlotMachineSpecialGame");
+            special.GetComponent<Animation>().AddClip(SlotMachineScenes.Clip("SPECIALGAME.Close", 0.5f), "SPECIALGAME.Close");
+            var guide = (Animation)Add(special.transform, "guidePopup", typeof(Animation));
+            SlotMachineScenes.SetField(special, "guidePopup", guide.gameObject);
+            Component finishTarget = Find(B00 + "SlotMachineSpecialGameFinishTarget"), finishGauge = Find(B00 + "SlotMachineSpecialGameFinishGauge");
+            SlotMachineScenes.SetField(finishTarget, "stopButton", Add(finishTarget.transform, "stopButton", typeof(UIButton)).gameObject);
+            SlotMachineScenes.SetField(finishGauge, "movingGauge", Add(finishGauge.transform, "movingGauge", typeof(Transform)).transform);
+
+            // The six bonus icons, each with its lighting clip.
+            Component icon = Find(B00 + "SlotMachineBonusGameIcon");
+            var icons = new GameObject[6];
+            for (int i = 0; i < icons.Length; i++)
+            {
+                Animation a = (Animation)Add(icon.transform, "iconOn" + i, typeof(Animation));
+                a.clip = SlotMachineScenes.Clip("ICON.On", 0.2f);
+                a.gameObject.SetActive(false);
+                icons[i] = a.gameObject;
+            }
+            SlotMachineScenes.SetField(icon, "iconOn", icons);
+        }
+
+        /// <summary>A bonus game item's prefab: the item with its body, a square collider and its slice effect.</summary>
+        static GameObject Item(Transform holder, string name)
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(holder, false);
+            go.AddComponent<Rigidbody2D>();
+            go.AddComponent<PolygonCollider2D>().points = Square(50);
+            Component item = go.AddComponent(Scenes.Resolve(B00 + "SlotMachineBonusGameItem"));
+            var effect = new GameObject("sliceEffect");
+            effect.transform.SetParent(go.transform, false);
+            effect.SetActive(false);
+            SlotMachineScenes.SetField(item, "sliceEffect", effect);
+            return go;
+        }
+
+        static Vector2[] Square(float h) => new[] { new Vector2(-h, -h), new Vector2(h, -h), new Vector2(h, h), new Vector2(-h, h) };
 
         /// <summary>The type's (namespace ns) reel player, the machine's own children, the line and scatter result views
         /// and the pay table.</summary>
@@ -103,7 +222,7 @@ namespace Host
         {
             var go = new GameObject(name);
             go.transform.SetParent(parent, false);
-            return go.AddComponent(type);
+            return type == typeof(Transform) ? go.transform : go.AddComponent(type);
         }
     }
 }

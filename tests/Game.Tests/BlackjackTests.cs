@@ -17,7 +17,7 @@ namespace Game.Tests
         Account Account => Server.State.ByUsn(GameDefine.MyUSN);
         static string Errors() => string.Join(" | ", EngineLoop.Errors);
 
-        public BlackjackTests() { BlackjackTable.Stacked.Clear(); }
+        public BlackjackTests() { BlackjackTable.Stacked.Clear(); BlackjackTable.MissionEvery = 5; }
 
         /// <summary>From the lobby's blackjack button into the room, watching.</summary>
         void Enter()
@@ -81,6 +81,42 @@ namespace Game.Tests
 
         [Fact]
         public void BetTakesTheChipFromTheMoney() => BetOneK();
+
+        [Fact]
+        public void MissionRoundWonPaysTheWinTwice()
+        {
+            // every round a mission round (reward X2); me 10, 9 (19) against the dealer's 7 and jack (17).
+            BlackjackTable.MissionEvery = 1;
+            long before = DealToChoice(8, 5, 7, 21);
+            Command("send playChoiceButton OnClickChoice BJM_CHOICE_STAND");
+            Assert.True(Run(() => Account.Money == before + 2000 && Me.Money == before + 2000, 30), "mission reward not paid; errors: " + Errors());
+            Assert.True(Run(() => Main.Dealer.GetComponentInChildren<UILabel>(true)?.text == "Mission complete!", 10), "the dealer did not say it; errors: " + Errors());
+        }
+
+        [Fact]
+        public void WonPastTheEntryLimitTheChangeChannelPopupTakesMeToTheNextChannel()
+        {
+            DealToChoice(8, 5, 7, 21);
+            uint channel = DrareVo.Common.ZalbeZa<GameDataMan>.Instance.GetRoomCategory();
+            Command("send playChoiceButton OnClickChoice BJM_CHOICE_STAND");
+            Assert.True(Run(() => GameObject.Find("changeChannelAlert") != null, 30), "no change-channel popup; errors: " + Errors());
+            Command("send BJM_ChangeChannelPopup OnClickChangeChannel");
+            if (Run(() => GameObject.Find("exitConfirmPopup") != null, 3)) Command("send exitConfirmPopup OnClickOk");   // a stake down again
+            Assert.True(Run(() => Main != null && DrareVo.Common.ZalbeZa<GameDataMan>.Instance.GetRoomCategory() == channel + 1
+                && State != GameState.GS_INVALID, 30), "not in the next channel; errors: " + Errors());
+        }
+
+        [Fact]
+        public void InviteButtonOfAFarEmptyPlaceOpensTheFriendInvite()
+        {
+            Enter();
+            Command("send Place0 OnClickSit");
+            Assert.True(Run(() => Me != null && Main.GetPlace(0).Occupant == Me, 10), "not seated at place 0; errors: " + Errors());
+            Assert.True(Main.GetPlace(3).transform.Find("inviteButton").gameObject.activeSelf, "no invite button on place 3");
+            Command("send Place3 OnClickInvite");
+            Assert.True(Run(() => Object.FindObjectsOfType<PopupIngameInvite>().Any(p => p.gameObject.activeInHierarchy), 5), "no invite popup; errors: " + Errors());
+            Assert.Empty(EngineLoop.Errors);
+        }
 
         [Fact]
         public void DealThenStandSettlesTheHandAndPaysTheWin()

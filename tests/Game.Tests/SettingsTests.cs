@@ -67,6 +67,24 @@ namespace Game.Tests
             Assert.Equal("Sign in", SettingSystem.Instance.Localize("Popup.Login"));
         }
 
+        /// <summary>The keys that the code builds from enum names and game numbers have an English text (a missing key
+        /// shows the key itself): game names, winners' banners, the Facebook feed popup, sit-down and tournament errors.</summary>
+        [Fact]
+        public void KeysBuiltFromEnumsHaveEnglishTexts()
+        {
+            var keys = new List<string>();
+            foreach (zalderen.GALVELIOGameSSN ssn in System.Enum.GetValues(typeof(zalderen.GALVELIOGameSSN)))
+                if (ssn != zalderen.GALVELIOGameSSN.NGSSN_MAX) keys.Add(string.Format("Game.Name.SSN_{0:D3}", (uint)ssn));
+            foreach (string n in System.Enum.GetNames(typeof(App.Models.GameType))) keys.AddRange(new[] { n + ".gameName", n + ".result" });
+            foreach (string n in System.Enum.GetNames(typeof(PublishFacebook.Index)).Skip(1)) keys.Add("Popup.FacebookFeed." + n);
+            foreach (string n in System.Enum.GetNames(typeof(App.Models.ResultCode)))
+            {
+                if (n.StartsWith("TNM_ERR")) keys.Add("SlotTNMT." + n);
+                if (n.StartsWith("GRC_ERR_SITDOWN_") && n != "GRC_ERR_SITDOWN_INVITERISPLAYING") keys.Add("Game." + n);
+            }
+            Assert.DoesNotContain(keys, k => SettingSystem.Instance.Localize(k) == k);
+        }
+
         [Fact]
         public void MaintenanceNoticePageLoadsAndItsCloseLinkQuits()
         {

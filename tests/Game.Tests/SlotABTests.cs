@@ -161,6 +161,62 @@ namespace Game.Tests
             Assert.Equal(before + p.Money * p.Multiple / 100, me.Money);
         }
 
+        /// <summary>Stops that show exactly one bonus symbol on each of the first n reels and no scatter.</summary>
+        static List<int> StopsWithBonus(int n)
+        {
+            int[][] strips = SlotTablesAB.Reels[0].Select(s => s.ToArray()).ToArray();
+            int Count(int reel, int st, int kind) => Enumerable.Range(0, 3).Count(r => strips[reel][(st + r) % 32] == kind);
+            return Enumerable.Range(0, 5).Select(reel => Enumerable.Range(0, 32).First(st => Count(reel, st, SlotTablesAB.Scatter) == 0
+                && Count(reel, st, SlotTablesAB.Bonus) == (reel < n ? 1 : 0))).ToList();
+        }
+
+        /// <summary>B00: four bonus symbols start the slicing bonus game; a swipe over the first wave's row slices its three
+        /// items (each adds the combo's money), the other waves run out, and the game pays the stand-in's money × multiple.</summary>
+        [Fact]
+        public void B00BonusGameSwipeSlicesAndPays()
+        {
+            Enter(B00);
+            Account me = Me(Server);
+            Spin(StopsWithBonus(4));
+            SlotMachine.TYPE.B00.SlotMachineBonusGame game = Machine.BonusGame;
+            Assert.True(Run(() => State == 13 && game.gameObject.activeInHierarchy, 60), "bonus game not started: state " + State + "; errors: " + Errors);
+            long before = me.Money;
+            Command("send bonusGame OnClickStart");
+            Assert.True(Run(() => GameObject.Find("bonusGame/stage0/sliceItem") != null), "no items; errors: " + Errors);
+            Command("swipe 240,360 1040,360");
+            Assert.True(Run(() => game.Money == 3000 + 3 * 300, 5), "not sliced: money " + game.Money + "; errors: " + Errors);
+            Assert.True(Run(() => Idle() && SlotMachineCommon.GameMoney == me.Money, 120), "not back to the reels: state " + State + "; errors: " + Errors);
+            SlotPlayAB<B00Logic> p = Play();
+            Assert.Equal((p.Money, p.Multiple, p.Money * p.Multiple), (game.Money, game.Multiple, game.RewardBonusGame));
+            Assert.Equal(before + game.RewardBonusGame, me.Money);
+            Assert.True(EngineLoop.Errors.Count == 0, Errors);
+        }
+
+        /// <summary>B00: five bonus symbols start the special game; two swipes cut the target, the time runs out, the finish
+        /// gauge is stopped and the game pays (total bet + the cuts) × the finish multiple.</summary>
+        [Fact]
+        public void B00SpecialGameCutsThenTheGaugeStopsAndPays()
+        {
+            Enter(B00);
+            Account me = Me(Server);
+            Spin(StopsWithBonus(5));
+            SlotMachine.TYPE.B00.SlotMachineSpecialGame game = Machine.SpecialGame;
+            Assert.True(Run(() => State == 11 && game.gameObject.activeInHierarchy, 60), "special game not started: state " + State + "; errors: " + Errors);
+            long before = me.Money;
+            Command("send specialGame OnClickGuidePopupClose");
+            Assert.True(Run(() => GameObject.Find("cuttingTarget")?.GetComponent<PolygonCollider2D>().enabled == true), "cutting not started; errors: " + Errors);
+            Command("swipe 140,360 1140,360");
+            Run(() => !Input.mouseHeld && GameObject.Find("[swipe]") == null, 2);
+            Command("swipe 1140,300 140,300");
+            Assert.True(Run(() => GameObject.Find("finishGauge")?.activeInHierarchy == true, 60), "finish not reached; errors: " + Errors);
+            Command("send finishTarget OnClickStop");
+            Assert.True(Run(() => Idle() && SlotMachineCommon.GameMoney == me.Money, 60), "not back to the reels: state " + State + "; errors: " + Errors);
+            // Two cuts in the gauge's first section (5 hundredths of 3000 each), the finish graded bad (× 1).
+            Assert.Equal(3000 + 2 * 150, game.RewardSpecialGame);
+            Assert.Equal(before + game.RewardSpecialGame, me.Money);
+            Assert.True(EngineLoop.Errors.Count == 0, Errors);
+        }
+
         /// <summary>The pay table opens with the stand-in's pays; Escape leaves for the slot lobby.</summary>
         [Theory, InlineData(A00), InlineData(B00)]
         public void PayTableShowsThePaysAndEscapeLeaves(uint ssn)

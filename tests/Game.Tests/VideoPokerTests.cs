@@ -128,6 +128,56 @@ namespace Game.Tests
             Assert.Equal("x10", alarm.rewardText.text);
         }
 
+        static VideopokerHelp Help => Table.HP;
+        static bool Shown(string key) => Help.messageObject.activeSelf && Help.message.text == SettingSystem.Instance.Localize(key);
+        static bool Visible(string part) => Table.buyMoneyScript.transform.Find(part).gameObject.activeSelf;
+
+        [Fact]
+        public void HelpTellsTheMaxBetAndTheHoldThenHides()
+        {
+            Enter();
+            Command("send VideopokerGameMain OnClickChip Chip_100K");   // over the table's 50K maximum: refused
+            Assert.True(Shown("Videopoker.MaxMoney"));
+            Assert.Equal(0, Table.MG.BettingMoney);
+            Command("send VideopokerGameMain OnClickChip Chip_1K");
+            Command("send VideopokerGameMain OnClickDeal dealButton");
+            Assert.True(Run(() => State == VideopokerState.VPS_Hold && Shown("Videopoker.ChoiceCard")), "no hold hint; errors: " + Errors);
+            Assert.True(Run(() => !Help.messageObject.activeSelf, VideopokerDefine.HELP_DELAY + 2), "hint not hidden");
+        }
+
+        [Fact]
+        public void BuyChipsAtTheTableOpensTheShop()
+        {
+            StartToLobby();
+            Server.State.Change(Server.State.ByUsn(MyInfo.Instance.USN), a => a.Money = 50);   // below the 100 least bet
+            Command("send VideoPoker MatchedRoom");
+            Assert.True(Run(() => Table != null && Visible("buyChipsObject")), "no buy chips; errors: " + Errors);
+            Assert.True(Shown("Videopoker.NotEnoughMoney"));
+            Assert.False(Visible("refillObject"));
+            Command("send buyMoneyScript OnClickBuyChips");
+            Assert.True(PopupShop.IsVisible);
+            Assert.Equal(PopupTools.Layer.INGAME, PopupShop.Instance.transform.localPosition);
+        }
+
+        [Fact]
+        public void RefillAtTheTableGivesTheStandInsChips()
+        {
+            // Broke before the session opens (its /refill/info then offers a refill).
+            Host.Program.LoadFirstScene();
+            Assert.True(Run(() => Server.State.Count == 1), "no guest; errors: " + Errors);
+            Server.State.Change(Server.State.ByUsn(100001), a => a.Money = 0);
+            Assert.True(Run(InLobbyScene), "no lobby; errors: " + Errors);
+            Command("send VideoPoker MatchedRoom");
+            Assert.True(Run(() => Table != null && Visible("refillObject")), "no refill; errors: " + Errors);
+            Assert.True(Shown("Videopoker.NotEnoughMoney.DoRefill"));
+            Command("send buyMoneyScript OnClickRefill");
+            Assert.True(Run(() => CasinoTools.GameMoney == Handlers.RefillMoney && !Visible("refillObject")), "not refilled: " + CasinoTools.GameMoney + "; errors: " + Errors);
+            Assert.Equal(Handlers.RefillMoney, Money);
+            Assert.Equal("50,000", Table.MY.gameMoney.text);
+            Assert.Equal("+50K", Table.MY.refillMoneyLabel.text);   // the table's chip box ran the refill effect
+            Assert.Empty(EngineLoop.Errors);
+        }
+
         // ---- rules ----
 
         [Theory]

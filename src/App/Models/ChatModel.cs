@@ -174,6 +174,6 @@ namespace App.Models
       return copy;
     }
     // The names that the game code reads; each is the field it stands for.
-    [NotOnWire] public int PlayerSeatId { get { return X; } set { X = value; } }
+    [NotOnWire] public int PlayerSeatId { get { return Y; } set { Y = value; } }
   }
 }

@@ -6,6 +6,8 @@
 // player's boxes (his seat and the neighbour boxes he took), the last round's stakes going down again when they can;
 // the cards come from a shuffled six-deck shoe (card = suit * 13 + rank, rank 0 = two ... 8-11 = ten, 12 = ace).
 // A win pays 1:1, a blackjack 3:2, insurance 2:1.
+// Every MissionEvery-th round is a mission round (the dealer's mission: the mission game's intro, the reward shown, then
+// the round; when every hand of it wins, the wins are paid MissionTimes over).
 // The state time that goes with a state is in seconds (BJM_StateTimer). The table waits for the client's
 // NextFlowStateReq after the states whose animation ends with one, and times the others.
 using System;
@@ -24,6 +26,7 @@ namespace Host.Server
         public static double BettingSeconds = 20, ChoiceSeconds = 15, InsuranceSeconds = 10;
         /// <summary>Seconds of the timed states, and the longest wait for a NextFlowStateReq.</summary>
         public static double StepSeconds = 0.6, FlowSeconds = 15;
+        public static int MissionEvery = 5, MissionTimes = 2;
         const int DealerBox = 5;
         /// <summary>Cards dealt before the shoe's, in order (a test sets them; each deal takes the first).</summary>
         public static readonly List<int> Stacked = new List<int>();
@@ -55,7 +58,7 @@ namespace Host.Server
         GameState state = GameState.GS_WAIT_CANPLAY, awaited = GameState.GS_INVALID;
         Action afterFlow;
         int round;
-        bool stopped;
+        bool stopped, missionRound, missionAlive;
 
         readonly Func<int> seat;
         readonly Func<bool> inRoom;
@@ -182,14 +185,27 @@ namespace Host.Server
             results.Clear();
             dealer = null;
             ChangeState(GameState.GS_START);
+            missionRound = missionAlive = MissionEvery > 0 && round % MissionEvery == 0;
             After(StepSeconds, () =>
             {
-                if (shoe.Count >= 60) { Betting(); return; }
-                Shuffle();
-                ChangeState(GameState.GS_CARDSHOE_SHUFFLE);
-                Send(Kind.BJM_TAG_GC_SHUFFLE, new Release { Build = shoe.Count });
-                AwaitFlow(GameState.GS_CARDSHOE_SHUFFLE, Betting);
+                if (!missionRound) { ShuffleOrBetting(); return; }
+                ChangeState(GameState.GS_MISSION_GAME);
+                Send(Kind.BJM_TAG_GC_MISSIONGAME, new EmptyRecord());
+                AwaitFlow(GameState.GS_MISSION_GAME, () =>
+                {
+                    Send(Kind.BJM_TAG_GC_MISSIONGAME_OPENREWARD_NTF, new BatchRecord { Batch = 2, Bytes = MissionTimes });
+                    ShuffleOrBetting();
+                });
             });
+        }
+
+        void ShuffleOrBetting()
+        {
+            if (shoe.Count >= 60) { Betting(); return; }
+            Shuffle();
+            ChangeState(GameState.GS_CARDSHOE_SHUFFLE);
+            Send(Kind.BJM_TAG_GC_SHUFFLE, new Release { Build = shoe.Count });
+            AwaitFlow(GameState.GS_CARDSHOE_SHUFFLE, Betting);
         }
 
         void Betting()
@@ -424,7 +440,8 @@ namespace Host.Server
             Send(Kind.BJM_TAG_GC_HANDDONE, new HeadTailRecord { Head = Id(h), Tail = Status(h) });
             if (Hard(h.Cards) > 21 || Blackjack(h))
             {
-                Send(Kind.BJM_TAG_GC_SETTLEMENT_BET, new ReadingBatch { Readings = new List<SampleRecord> { Settle(h) } });
+                SampleRecord r = Settle(h);
+                Send(Kind.BJM_TAG_GC_SETTLEMENT_BET, new ReadingBatch { Open = missionRound, Closed = missionAlive, Readings = new List<SampleRecord> { r } });
                 AwaitFlow(GameState.GS_PLAYERHAND_DONE, NextHand);
             }
             else After(StepSeconds, NextHand);
@@ -460,6 +477,7 @@ namespace Host.Server
             long won = code == BonusKind2.SETTLEMENT_RESULT_WIN ? (bj ? h.Bet * 3 / 2 : h.Bet) : 0;
             long back = code == BonusKind2.SETTLEMENT_RESULT_LOSE ? 0 : h.Bet + won;
             if (back > 0) g.State.Change(s.Account, a => a.Money += back);
+            if (code != BonusKind2.SETTLEMENT_RESULT_WIN) missionAlive = false;
             h.Settled = true;
             var r = new SampleRecord { Core = Id(h), Code = (int)code, Stamp = won, Ticks = code == BonusKind2.SETTLEMENT_RESULT_LOSE ? h.Bet : 0, Span = Money };
             results.Add(r);
@@ -470,8 +488,16 @@ namespace Host.Server
         {
             foreach (Hand h in hands) h.Done = true;
             var readings = hands.Where(h => !h.Settled).OrderBy(h => h.Box).ThenBy(h => h.Index).Select(Settle).ToList();
+            if (missionRound && missionAlive)
+            {
+                long more = readings.Sum(r => r.Stamp) * (MissionTimes - 1);
+                g.State.Change(s.Account, a => a.Money += more);
+                foreach (SampleRecord r in readings) { r.Stamp *= MissionTimes; r.Span = Money; }
+            }
             ChangeState(GameState.GS_SETTLEMENT);
-            Send(Kind.BJM_TAG_GC_SETTLEMENT_BET, new ReadingBatch { Readings = readings });
+            Send(Kind.BJM_TAG_GC_SETTLEMENT_BET, new ReadingBatch { Open = missionRound, Closed = missionAlive, Readings = readings });
+            if (missionRound) Send(Kind.BJM_TAG_GC_DEALERACTION, new WeightRecord { Weight = (int)(missionAlive
+                ? DealerActionKind.DEALER_ACTION_SUCCESSFUL_MISSION : DealerActionKind.DEALER_ACTION_FAILED_MISSION) });
             AwaitFlow(GameState.GS_SETTLEMENT, Result);
         }
 
@@ -500,6 +526,8 @@ namespace Host.Server
         static void RegisterBlackjack(GameServer g)
         {
             WatchOnEntry.Add(BlackjackSsn);
+            // The most money for this channel (the start money): a player who sat down with no more and won past it is offered the next.
+            RoomRules[BlackjackSsn] = new Dictionary<string, string> { ["ENTRYLIMITMONEY"] = "1000000" };
             // The table starts once the join answer is out; it deals when the player has sat down, and stops when he has
             // left the room or his link is gone.
             OnJoined[BlackjackSsn] = (s, r) =>

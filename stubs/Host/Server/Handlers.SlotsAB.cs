@@ -5,7 +5,11 @@
 // A00's 6 stage pick with tag 16 Layout2, B00's 5 bonus shot pick with tag 15 BonusState. Symbol kinds: 0-8 plain,
 // 9 wild, 10 scatter (its pay row = free spins), 11 bonus (A00: the bonus game's starting multiple in hundredths;
 // B00: the bonus shot's picks). States: A00 GameCue, B00 BackgroundMusic (the same numbers: 3 betting, 4 spin,
-// 5/6/7 free spins; A00 9/10 bonus game; B00 12 bonus shot, 14 back from it).
+// 5/6/7 free spins; A00 9/10 bonus game; B00 12 bonus shot, 13 slicing bonus game, 11 special game, 14 back from them).
+// B00's bonus symbols (3 bonus shot, 4 slicing bonus game, 5+ special game; BattleState TurnLimit = their count, the
+// icons) and its swipe games: bonus game 9 wave end (combo) -> 16 InventoryData, 16 combo broken (no answer); special
+// game 11 cuts per gauge section -> 17, 13 finish gauge grade -> 18 (InventoryData Slots state, Encumbrance wave or
+// finish multiple, Refreshed reward, Revision money).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -26,6 +30,8 @@ namespace Host.Server
         /// <summary>A00 bonus game: stage, money and multiple (hundredths) so far, final money. B00 bonus shot: picks left,
         /// the items, money and multiple so far.</summary>
         public int Stage, Multiple, ShotsLeft;
+        /// <summary>B00 swipe games: bonus symbols of the spin, the bonus game's running combo.</summary>
+        public int Bonuses, Combo;
         public long Money, FinalMoney;
         public List<Matrix> Shots;
         public readonly TLogic Logic = NewLogic();
@@ -49,6 +55,7 @@ namespace Host.Server
     {
         public const int Betting = 3, Spin = 4, FreeSpinStart = 5, FreeSpin = 6, FreeSpinResult = 7;
         public const int A00BonusGame = 9, A00BonusGameResult = 10, B00BonusShot = 12, B00BonusOver = 14;
+        public const int B00Special = 11, B00BonusGame = 13, B00BonusWaves = 3;
         public const int Scatter = 10, Bonus = 11, StageItems = 3, ShotItems = 9;
 
         /// <summary>[kind][n-1]: kinds 0-8 and wild 9 multiples of the per-line bet; scatter 10 free spins; bonus 11 A00's
@@ -104,7 +111,7 @@ namespace Host.Server
             }
             SlotTypeFrames[(uint)zalderen.GALVELIOGameSSN.NGSSN_SLOTMACHINE_A00] = SlotFrameAB<A00Logic>;
             SlotTypeFrames[(uint)zalderen.GALVELIOGameSSN.NGSSN_SLOTMACHINE_B00] = SlotFrameAB<B00Logic>;
-            SlotTag(g, 5);
+            foreach (uint tag in new uint[] { 5, 9, 11, 13, 16 }) SlotTag(g, tag);
         }
 
         static void SlotFrameAB<TLogic>(GameServer g, Session s, Room r, uint tag, MemoryStream body) where TLogic : SlotMachineLogicBase<TLogic>, new()
@@ -130,6 +137,13 @@ namespace Host.Server
                     case 4: SlotSpinAB(g, s, p); break;
                     case 5: if (p.Logic is B00Logic) BonusShotAB(g, s, p, MessageStub.ReadInt32(body)); break;
                     case 6: if (p.Logic is A00Logic) StagePickAB(g, s, p, MessageStub.ReadInt32(body)); break;
+                    case 9: if (p.Logic is B00Logic) BonusWaveB00(g, s, p, MessageStub.ReadInt32(body)); break;
+                    case 16: if (p.Logic is B00Logic && p.State == SlotTablesAB.B00BonusGame) ComboB00(p, MessageStub.ReadInt32(body), true); break;
+                    case 11:
+                        if (p.Logic is B00Logic)
+                            CuttingB00(g, s, p, new[] { MessageStub.ReadInt32(body), MessageStub.ReadInt32(body), MessageStub.ReadInt32(body) });
+                        break;
+                    case 13: if (p.Logic is B00Logic) FinishB00(g, s, p, MessageStub.ReadInt32(body)); break;
                 }
             }
         }
@@ -187,6 +201,12 @@ namespace Host.Server
                 p.State = SlotTablesAB.A00BonusGame;
                 p.Stage = 0; p.Money = p.TotalBet; p.Multiple = (int)a.RewardBonusGame(); p.FinalMoney = 10L * p.TotalBet;
             }
+            else if (p.Logic.IsMadeBonus() && p.Logic is B00Logic b4 && b4.BonusCount(5) >= 4)
+            {
+                p.State = b4.BonusCount(5) == 4 ? SlotTablesAB.B00BonusGame : SlotTablesAB.B00Special;
+                p.Stage = 0; p.Combo = 0; p.Money = p.TotalBet;
+                p.Multiple = b4.BonusGameSettingsData.initialMultiple[Math.Min(b4.BonusCount(5), 6) - 1];
+            }
             else if (p.Logic.IsMadeBonus() && p.Logic is B00Logic b)
             {
                 p.State = SlotTablesAB.B00BonusShot;
@@ -202,6 +222,7 @@ namespace Host.Server
             {
                 Round = 0, Attackers = p.State, Damage = p.FreeSpins, Healing = 1, ElapsedTime = p.FreeLoot,
                 Defenders = 0, Moves = stops, Effects = SlotLevel(s), Started = started, Ended = s.Account?.Money ?? 0,
+                TurnLimit = p.Logic is B00Logic && !free && p.Logic.IsMadeBonus() ? Math.Min(p.Logic.BonusCount(5), 6) : 0,
             });
             if (p.State == SlotTablesAB.Spin || p.State == SlotTablesAB.FreeSpinResult) p.State = SlotTablesAB.Betting;
         }
@@ -270,6 +291,65 @@ namespace Host.Server
                 Prize = s.Account?.Money ?? 0, Pot = change, Reels = SlotLevel(s),
             });
             if (p.ShotsLeft <= 0) p.State = SlotTablesAB.Betting;
+        }
+
+        /// <summary>B00 bonus game: the slices of a combo from `from` to `to` pay each the combo band's money (hundredths of
+        /// the total bet, as the client adds them); a broken combo adds its band's multiple.</summary>
+        static void ComboB00<TLogic>(SlotPlayAB<TLogic> p, int to, bool broken) where TLogic : SlotMachineLogicBase<TLogic>, new()
+        {
+            var b = (B00Logic)(object)p.Logic;
+            for (int i = p.Combo + 1; i <= to; i++) p.Money += p.TotalBet * b.GetBonusGameMoney(i) / 100;
+            p.Combo = to;
+            if (broken) { p.Multiple += b.GetBonusGameMultiple(to); p.Combo = 0; }
+        }
+
+        /// <summary>Tag 16 (B00): a wave is over (the running combo); after the last wave the game pays money × multiple.</summary>
+        static void BonusWaveB00<TLogic>(GameServer g, Session s, SlotPlayAB<TLogic> p, int combo) where TLogic : SlotMachineLogicBase<TLogic>, new()
+        {
+            if (p.State != SlotTablesAB.B00BonusGame) { SendSlot(s, 16, new InventoryData { Capacity = 1 }); return; }
+            ComboB00(p, combo, false);
+            bool over = ++p.Stage >= SlotTablesAB.B00BonusWaves;
+            long reward = 0;
+            if (over)
+            {
+                ComboB00(p, combo, true);
+                reward = p.Money * p.Multiple;
+                PayAB(g, s, reward);
+            }
+            SendSlot(s, 16, new InventoryData
+            {
+                Capacity = 0, Slots = over ? SlotTablesAB.B00BonusOver : SlotTablesAB.B00BonusGame, Encumbrance = p.Stage,
+                Refreshed = reward, Revision = s.Account?.Money ?? 0, Bonuses = SlotLevel(s),
+            });
+            if (over) p.State = SlotTablesAB.Betting;
+        }
+
+        /// <summary>Tag 17 (B00 special game): the cuts of each gauge section pay its money per cut (hundredths of the total
+        /// bet); paid at the finish with the total bet, times the finish multiple.</summary>
+        static void CuttingB00<TLogic>(GameServer g, Session s, SlotPlayAB<TLogic> p, int[] cuts) where TLogic : SlotMachineLogicBase<TLogic>, new()
+        {
+            if (p.State != SlotTablesAB.B00Special || p.Stage != 0) { SendSlot(s, 17, new InventoryData { Capacity = 1 }); return; }
+            long[] perCut = ((B00Logic)(object)p.Logic).SpecialGameSettingsData.moneyPerCut;
+            long cut = 0;
+            for (int i = 0; i < cuts.Length; i++) cut += cuts[i] * (p.TotalBet * perCut[i] / 100);
+            p.Money += cut;
+            p.Stage = 1;
+            SendSlot(s, 17, new InventoryData { Capacity = 0, Slots = p.State, Refreshed = cut, Revision = s.Account?.Money ?? 0, Bonuses = SlotLevel(s) });
+        }
+
+        /// <summary>Tag 18 (B00): the finish gauge's grade (0 bad, 1 good, 2 perfect) gives the multiple 1, 2, 3.</summary>
+        static void FinishB00<TLogic>(GameServer g, Session s, SlotPlayAB<TLogic> p, int grade) where TLogic : SlotMachineLogicBase<TLogic>, new()
+        {
+            if (p.State != SlotTablesAB.B00Special || p.Stage != 1) { SendSlot(s, 18, new InventoryData { Capacity = 1 }); return; }
+            int multiple = Math.Clamp(grade, 0, 2) + 1;
+            long reward = p.Money * multiple;
+            PayAB(g, s, reward);
+            p.State = SlotTablesAB.Betting;
+            SendSlot(s, 18, new InventoryData
+            {
+                Capacity = 0, Slots = SlotTablesAB.B00BonusOver, Encumbrance = multiple, Refreshed = reward, Revision = s.Account?.Money ?? 0,
+                Bonuses = SlotLevel(s),
+            });
         }
     }
 }

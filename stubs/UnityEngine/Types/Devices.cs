@@ -1,5 +1,6 @@
 // Stand-in of the Unity engine: input and device parts (Input, KeyCode, Screen, SystemInfo, Network, Handheld,
-// TouchScreenKeyboard, GUI) and asset bundles/caching. No devices: keys are never down, nothing is touched.
+// TouchScreenKeyboard, GUI) and asset bundles/caching. No devices: keys are never down; the mouse button is down only
+// while the host or a test holds it (Input.mouseHeld at mousePosition: the console's swipe).
 using System;
 using System.Security.Cryptography;
 using System.Text;
@@ -26,13 +27,15 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) => false;
         public static bool GetKeyDown(KeyCode key) => false;
         public static bool GetKeyUp(KeyCode key) => false;
-        public static bool GetMouseButton(int button) => false;
+        public static bool GetMouseButton(int button) => button == 0 && mouseHeld;
+        /// <summary>A held finger of the host's console (`swipe`) or a test: button 0 is down at mousePosition.</summary>
+        public static bool mouseHeld;
         /// <summary>A touch of the host's console (`send`): the next frame sees the button go down.</summary>
         public static void Touch() => touchFrame = Time.frameCount + 1;
         static int touchFrame = -1;
         public static bool GetMouseButtonDown(int button) => button == 0 && Time.frameCount == touchFrame;
         public static bool GetMouseButtonUp(int button) => false;
-        public static Vector3 mousePosition => Vector3.zero;
+        public static Vector3 mousePosition { get; set; }
         public static int touchCount => 0;
         public static string inputString => "";
         public static string compositionString => "";
