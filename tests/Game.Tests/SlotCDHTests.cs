@@ -101,8 +101,8 @@ namespace Game.Tests
             Command("send SlotMachine OnClickBetMoneyPlus");
             if (ssn != C00) Command("send SlotMachine OnClickBetLineMinus");
             int total = ssn == C00 ? 200 : 200 * 29;
-            Assert.True(Run(() => Play().BetPerLine == 200 && (ssn == C00 || Play().Lines == 29) && State == Betting), "bet not taken; errors: " + Errors);
-            Assert.Equal(total, (int)Machine.TotalBetMoney);
+            Assert.True(Run(() => Play().BetPerLine == 200 && (ssn == C00 || Play().Lines == 29) && State == Betting && (int)Machine.TotalBetMoney == total),
+                "bet not taken: " + Machine.TotalBetMoney + "; errors: " + Errors);
             long before = Me.Money;
             Spin(ssn == C00 ? C00Stops(false, 7, 7, 7) : Plain());
             Assert.True(Run(() => Me.Money != before && Idle() && SlotMachineCommon.GameMoney == Me.Money, 60), "spin not shown; errors: " + Errors);
