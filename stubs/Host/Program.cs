@@ -1,7 +1,8 @@
 // Stands in for the Unity player: the program's start. Starts the game-server stand-in, fills the scene table,
 // loads scene 0 and runs frames (about 30 a second, paced in real time) until Application.Quit or `quit`, taking
 // console commands (HostConsole) between frames. PlayerPrefs and the stand-in's accounts live in one data folder,
-// so a second start finds the saved token.
+// so a second start finds the saved token. A second program started while the ports are taken (give it its own
+// --data folder) plays on the stand-in of the first, so two players meet.
 //   dotnet run --project stubs/Host [-- [--data <folder>] [--verbose]]   (default folder: ~/.local/share/casino-client)
 using System;
 using System.Collections.Concurrent;
@@ -30,8 +31,10 @@ namespace Host
             }
 
             EngineLoop.Reset(data);
-            GameServer server = Start(data);
-            if (server == null) return 1;
+            // A second program on this machine finds the settings' ports taken and uses the stand-in running there.
+            GameServer server = StartServer(data);
+            if (server == null) Console.WriteLine("[host] using the game-server stand-in already running on the settings' ports");
+            LoadFirstScene();
 
             var lines = new ConcurrentQueue<string>();
             new Thread(() =>
@@ -54,19 +57,11 @@ namespace Host
                 if (ahead > 0) Thread.Sleep(ahead);
             }
             EngineLoop.SendApplicationQuit();
-            server.Stop();
+            server?.Stop();
             return 0;
         }
 
-        /// <summary>Starts the stand-in (ports from the client's settings file) and loads scene 0 (the first frame builds
-        /// it). Call after EngineLoop.Reset. Null when the ports are taken.</summary>
-        public static GameServer Start(string dataFolder)
-        {
-            GameServer server = StartServer(dataFolder);
-            if (server != null) LoadFirstScene();
-            return server;
-        }
-
+        /// <summary>Starts the stand-in (ports from the client's settings file). Null when the ports are taken.</summary>
         public static GameServer StartServer(string dataFolder)
         {
             var server = new GameServer(EngineLoop.ResourcesPath, dataFolder);
