@@ -69,6 +69,7 @@ public class Intro : MonoBehaviour
 		Invoke("ShowTimeOver", showTime);
 		introPlayer = SoundSystem.Instance.PlaySound(introSound, 0, false, false);
 
+		PushNotificationsAndroid.Instance.Init();   // the push registration that the wait below is for
 		float remainTime = 10f;
 		while(PushServiceInfo.IsPushEnabled == true
 			&& PushServiceInfo.GotPushRegistrationResult == false

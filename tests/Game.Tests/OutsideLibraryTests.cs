@@ -55,6 +55,7 @@ namespace Game.Tests
             input.onSubmit = text => submitted = text;
 
             input.selected = true;
+            EngineLoop.Platform = RuntimePlatform.WindowsPlayer;   // a desktop keyboard (a phone's text comes from its touch keyboard)
             field.SendMessage("OnInput", "ab\bc\rz");   // backspace, then Return submits; the rest is dropped
 
             Assert.Equal("ac", submitted);

@@ -11,7 +11,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>The shop and purchases through the running program: products from the stand-in, purchases that end
-    /// unpaid (no store off Android; the billing stand-in never verifies), then the rules they rest on.</summary>
+    /// unpaid (the billing plug-in's stand-in never takes a payment; the purchase check never verifies), then the rules they rest on.</summary>
     public class ShopTests : HostTest
     {
         readonly List<string> log = new List<string>();
@@ -21,22 +21,6 @@ namespace Game.Tests
         bool Logged(string text) { lock (log) return log.Any(l => l.Contains(text)); }
 
         static string Text(string key) => SettingSystem.Instance.Localize(key);
-
-        /// <summary>A shop tile (the shop prefab's tiles are not written) showing the product.</summary>
-        static PopupProductItem Tile(ProductInfo product)
-        {
-            var tile = new GameObject("tile").AddComponent<PopupProductItem>();
-            // The prefab's display parts: a blank child for each object and label field of the tile.
-            foreach (FieldInfo f in typeof(PopupProductItem).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
-                if (f.FieldType == typeof(GameObject) || f.FieldType == typeof(UILabel))
-                {
-                    var part = new GameObject(f.Name);
-                    part.transform.SetParent(tile.transform, false);
-                    f.SetValue(tile, f.FieldType == typeof(GameObject) ? (object)part : part.AddComponent<UILabel>());
-                }
-            tile.Set(product);
-            return tile;
-        }
 
         [Fact]
         public void ShopListsTheStandInsProducts()
@@ -94,15 +78,15 @@ namespace Game.Tests
         {
             StartToLobby();
             long money = MyInfo.Instance.PokerMoney, purchased = MyInfo.Instance.PurchasedChips, server = Server.State.ByUsn(MyInfo.Instance.USN).Money;
-            PopupProductItem tile = Tile(ContentsInfo.Instance.ShopInfoData.saleList["1"]);
-            lock (log) log.Clear();
-            tile.SendMessage("OnClick");
-            // Off Android the store plug-in is absent: the purchase waits (loading on) and nothing is paid.
-            Run(() => false, 1);
-            Assert.True(Logged("[PopupTools] loading on"));
-            // The store's answer, given by this test: the purchase failed -> the code's failure popup.
-            InAppBuy.Instance.OnPurchaseFail("unpaid");
-            Assert.True(Logged("[PopupMessage] " + Text("Popup.Buy.PurchaseFail")));
+            Command("send LobbyUI OnClickShop");
+            // The shop's first tile; the store answers not paid -> the code's failure popup, loading off.
+            for (int touch = 0; touch < 2; touch++)
+            {
+                lock (log) log.Clear();
+                Command("send 1 OnClick");
+                Assert.True(Run(() => Logged("[PopupMessage] " + Text("Popup.Buy.PurchaseFail")), 5));
+                Assert.True(Logged("[PopupTools] loading on") && Logged("[PopupTools] loading off"));
+            }
             // A receipt given by this test goes to the billing service, which does not verify it.
             InAppBuy.Instance.RequestPurchaseReward("{\"mOriginalJson\":\"{}\",\"mSignature\":\"none\"}");
             Assert.True(Run(() => Logged("[PopupMessage] " + Text("Popup.Buy.VerifyFail")), 10));
@@ -125,8 +109,9 @@ namespace Game.Tests
         {
             StartToLobby();
             ContentsInfo.Instance.LimitMoney = MyInfo.Instance.PokerMoney + 1000;
+            Command("send LobbyUI OnClickShop");
             lock (log) log.Clear();
-            Tile(ContentsInfo.Instance.ShopInfoData.saleList["1"]).SendMessage("OnClick");
+            Command("send 1 OnClick");
             Assert.True(Logged("[PopupMessage] " + string.Format(Text("Popup.Shop.ExceedChipsPurchase"), CommonTools.MoneyFormat(ContentsInfo.Instance.LimitMoney))));
             Assert.False(Logged("[PopupTools] loading on"));
         }

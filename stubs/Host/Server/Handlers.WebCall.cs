@@ -82,7 +82,7 @@ namespace Host.Server
             ["msn"] = 0,
             ["reward"] = new Dictionary<string, object> { ["base"] = chips.ToString(), ["total"] = chips.ToString(), ["rate"] = "0" },
             ["type"] = "M",
-            ["class"] = "1",
+            ["class"] = "0",   // "1": kept off the shop's tiles (PopupShop), "2": a special offer
         };
     }
 }

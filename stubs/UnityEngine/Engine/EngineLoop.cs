@@ -38,6 +38,8 @@ namespace UnityEngine
     {
         public static float FrameTime = 1f / 30f;
         public static bool QuitRequested { get; internal set; }
+        /// <summary>Application.platform: Android (the app is a phone app); Reset sets it back.</summary>
+        public static RuntimePlatform Platform = RuntimePlatform.Android;
         public static Action<string> LogWriter = Console.WriteLine;
         public static readonly List<string> Errors = new List<string>();
         public static readonly Dictionary<string, Object> Prefabs = new Dictionary<string, Object>();
@@ -53,6 +55,9 @@ namespace UnityEngine
         static readonly List<Component> startQueue = new List<Component>();
         static readonly List<Component> deferred = new List<Component>();
         static int deferDepth;
+        static readonly List<Action> posted = new List<Action>();
+        /// <summary>Runs the action in the next frame, after the Invokes (a plug-in's answer to the player).</summary>
+        internal static void Post(Action a) => posted.Add(a);
         class InvokeEntry { public MonoBehaviour owner; public string method; public float at, rate; public bool dead; }
 
         public static IReadOnlyList<GameObject> AllObjects => objects.FindAll(g => !g.destroyed);
@@ -61,11 +66,12 @@ namespace UnityEngine
         {
             foreach (GameObject g in objects.ToArray()) if (!g.destroyed && g.transform.parentT == null) DestroyNow(g);
             objects.Clear(); components.Clear(); assets.Clear(); routines.Clear(); invokes.Clear();
-            destroyQueue.Clear(); startQueue.Clear(); deferred.Clear(); deferDepth = 0;
+            destroyQueue.Clear(); startQueue.Clear(); deferred.Clear(); deferDepth = 0; posted.Clear();
             Prefabs.Clear();
             SceneManager.Clear();
             Time.Reset();
             QuitRequested = false;
+            Platform = RuntimePlatform.Android;
             Errors.Clear();
             if (persistentDataPath != null) Application.SetPersistentDataPath(persistentDataPath);
             PlayerPrefs.Reload();
@@ -80,6 +86,7 @@ namespace UnityEngine
             ForEach("Update");
             RunRoutines(false);
             RunInvokes();
+            foreach (Action a in posted.ToArray()) { posted.Remove(a); a(); }
             ForEach("LateUpdate");
             RunRoutines(true);
             ProcessDestroys();

@@ -33,7 +33,7 @@ namespace UnityEngine
     public sealed class Application
     {
         static string dataPath = Path.Combine(Path.GetTempPath(), "unity-standin-data");
-        public static RuntimePlatform platform => RuntimePlatform.WindowsPlayer;
+        public static RuntimePlatform platform => EngineLoop.Platform;
         public static bool isPlaying => true;
         public static bool isEditor => false;
         public static bool isMobilePlatform => false;
