@@ -96,6 +96,12 @@ public class LobbyUI : MonoBehaviour
 		PopupTools.CreateShopPopup(PopupTools.Layer.NORMAL);
 	}
 
+	/// <summary>The lobby's settings button.</summary>
+	void OnClickSettings()
+	{
+		PopupSettings.Open(PopupTools.Layer.NORMAL);
+	}
+
 	public void PlayBGM()
 	{
 		if (bgmPlayer == null)

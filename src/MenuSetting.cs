@@ -15,6 +15,12 @@ public class MenuSetting : MonoBehaviour
 	[SerializeField]
 	private int colorIndex = 0;
 
+	/// <summary>The menu's settings button: the settings screen over the game.</summary>
+	void OnClickSettings()
+	{
+		PopupSettings.Open(PopupTools.Layer.INGAME);
+	}
+
 	/// <summary>
 	/// Without a colour at colorIndex the widgets keep their own.
 	/// </summary>

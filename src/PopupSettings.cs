@@ -3,20 +3,118 @@ using UnityEngine;
 using App.Models;
 using DrareVo.Common;
 using DataPool;
+using DrareVo.Network;
 
 /// <summary>
-/// Settings popup. Its notice tab (PopupNotice) reports each notice the player opens; the tab's
+/// Settings popup. Its switches keep the settings that the code reads (each switch is named after
+/// its SettingSystem.SettingTypes; the frame rate switches after a GraphicFrameRateStr value); the
+/// push switch asks the server and keeps what it answers; the language list, log out and help.
+/// Its notice tab (PopupNotice) reports each notice the player opens; the tab's
 /// badge shows how many stored notices are still unread (Count 0).
 /// </summary>
 public class PopupSettings : PopupBase<PopupSettings>
 {
 	[SerializeField]
 	UILabel newNoticeLabel;
+	[SerializeField]
+	UICheckbox[] switches;
+	[SerializeField]
+	UICheckbox[] frameRates;
+	[SerializeField]
+	UICheckbox push;
+	[SerializeField]
+	PopupNotice notice;
+
+	/// <summary>Opens the settings screen at the layer (the lobby's and the games' menu buttons).</summary>
+	public static PopupSettings Open(Vector3 position)
+	{
+		if (!IsActive) CommonTools.LoadResourceClone("Popups/PopupSettings", null);
+		Instance.transform.localPosition = position;
+		Instance.Visible(true);
+		return Instance;
+	}
 
 	protected override void OnEnable()
 	{
 		UpdateNewNotice();
+		// The switches show the saved settings.
+		string value;
+		foreach (UICheckbox s in switches)
+			s.isChecked = SettingSystem.Instance.GetProfile(Type(s), out value) == "True";
+		foreach (UICheckbox s in frameRates)
+			s.isChecked = SettingSystem.Instance.GetProfile(SettingSystem.SettingTypes.GraphicFrame, out value) == s.name;
+		if (push != null)
+			push.isChecked = PushServiceInfo.IsPushEnabled;
+		SequenceContents.Instance.Callback.AddCallback("OnSetPush", OnSetPush);
 		base.OnEnable();
+	}
+
+	protected override void OnDisable()
+	{
+		if (SequenceContents.IsActive)
+			SequenceContents.Instance.Callback.RemoveCallback("OnSetPush", OnSetPush);
+		base.OnDisable();
+	}
+
+	static SettingSystem.SettingTypes Type(UICheckbox s)
+	{
+		return (SettingSystem.SettingTypes)System.Enum.Parse(typeof(SettingSystem.SettingTypes), s.name);
+	}
+
+	/// <summary>A switch turned (UICheckbox's message): its setting is saved, and SoundSystem follows it.</summary>
+	void OnSwitch(bool state)
+	{
+		UICheckbox s = UICheckbox.current;
+		string value;
+		if (System.Array.IndexOf(frameRates, s) >= 0)
+		{
+			if (!state || SettingSystem.Instance.GetProfile(SettingSystem.SettingTypes.GraphicFrame, out value) == s.name)
+				return;
+			foreach (UICheckbox other in frameRates)
+				if (other != s) other.isChecked = false;
+			SettingSystem.Instance.SetProfile(SettingSystem.SettingTypes.GraphicFrame, s.name);
+			SettingSystem.Instance.ChangeGraphicFrameRate(s.name);
+		}
+		else if (System.Array.IndexOf(switches, s) >= 0 && SettingSystem.Instance.GetProfile(Type(s), out value) != state.ToString())
+		{
+			SettingSystem.Instance.SetProfile(Type(s), state.ToString());
+		}
+	}
+
+	/// <summary>The push switch (UICheckboxPush's message on a drag, the button's on a touch): the server is asked.</summary>
+	void OnClickPush(GameObject go)
+	{
+		NmZalderenMonoSingleton<SequenceContents>.Instance.SetPush(push.isChecked);
+	}
+
+	/// <summary>The server's answer to the push switch: the saved setting follows it; the switch shows it.</summary>
+	void OnSetPush(object message)
+	{
+		Dictionary<string, object> body = message as Dictionary<string, object>;
+		if (body != null && body.ContainsKey("push"))
+			SettingSystem.Instance.SetProfile(SettingSystem.SettingTypes.Push, (body["push"].ToString() == "Y").ToString());
+		push.isChecked = PushServiceInfo.IsPushEnabled;
+	}
+
+	void OnClickNotice()
+	{
+		CommonTools.SetActive(notice.gameObject, true);
+		notice.Initialize();
+	}
+
+	void OnClickLogout()
+	{
+		OnClose();
+		Sequence.Instance.Logout();
+	}
+
+	/// <summary>The help page on the contents server, in the game's language; its close link closes it.</summary>
+	void OnClickHelp()
+	{
+		string url = string.Format("{0}/help/{1}", GalvelioConfig.Instance.GetGameConfig("membership.contentsserver"), MembershipUtil.GetLanguageUrlPrefix());
+		PopupWebview web = null;
+		web = PopupTools.CreateWebPopup(PopupTools.GetNextLayer(transform.localPosition), url, Screen.width, Screen.height,
+			link => { if (link.EndsWith("cancel")) web.OnClickClose(web.gameObject); });
 	}
 
 	public void ReadNotice(int noticeSrl)

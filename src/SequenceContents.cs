@@ -293,6 +293,10 @@ public sealed class SequenceContents : NmZalderenMonoSingleton<SequenceContents>
                 OnGetProductDetail(body);
                 break;
 
+            case Type.SetPush:
+                OnSetPush(body);
+                break;
+
             case Type.FreeChip:
                 OnGetFreeChipInfo(body);
                 break;

@@ -4,7 +4,7 @@
 //                                    (NGUI's SendMessage); arg is converted to the receiving method's parameter type
 //                                    (a Vector2 as "x,y": send Lever OnDrag 0,300)
 //   type <object> <text>             fills the object's (or its child's) UIInput / UIInputEx text
-//   show                             the active objects with their label texts and sprite names (the screen)
+//   show                             the active objects with their label texts, sprite names, switches (on)/(off) and lists {items} (the screen)
 //   wait <s>                         runs frames for s seconds before the next command
 //   swipe x0,y0 x1,y1                a finger drawn over the screen (pixels, 0,0 bottom left) in 0.6 s: Input's
 //                                    button 0 held while its mousePosition moves (the touch stand-in of B00's slicing)
@@ -142,6 +142,10 @@ namespace Host
             if (label != null && !string.IsNullOrEmpty(label.text)) sb.Append(" \"").Append(label.text).Append('"');
             UISprite sprite = g.GetComponent<UISprite>();
             if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) sb.Append(" <").Append(sprite.spriteName).Append('>');
+            UICheckbox box = g.GetComponent<UICheckbox>();
+            if (box != null) sb.Append(box.isChecked ? " (on)" : " (off)");
+            UIPopupList list = g.GetComponent<UIPopupList>();
+            if (list != null) sb.Append(" {").Append(string.Join(" | ", list.items)).Append("} ").Append(list.selection);
             sb.Append('\n');
             for (int i = 0; i < g.transform.childCount; i++)
             {

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 10's tests: settings kept over a restart, the language shown, the event log at the stand-in.</summary>
+    /// <summary>Settings kept over a restart, the settings screen, the language shown, the event log at the stand-in.</summary>
     public class SettingsTests : HostTest
     {
         /// <summary>The program stops (its objects gone, its statics as at load) and starts again in the same data folder
@@ -43,14 +43,13 @@ namespace Game.Tests
             Assert.Equal("Sign in", SettingSystem.Instance.Localize("Popup.Login"));
             Assert.EndsWith("M", CommonTools.MoneyFormat(1500000).Trim());
 
-            // The language list as the settings popup holds it: the player picks "Bahasa Melayu".
-            var go = new GameObject("LanguageList");
-            UIPopupList list = go.AddComponent<UIPopupList>();
-            go.AddComponent<LanguageSelectionSetting>();
-            Assert.True(Run(() => list.eventReceiver == go, 5));
+            // The settings screen's language list: the player picks "Bahasa Melayu".
+            Command("send LobbyUI OnClickSettings");
+            Run(() => false, 0.2);
+            UIPopupList list = GameObject.Find("LanguageList").GetComponent<UIPopupList>();
             Assert.Equal(new[] { "English", "Bahasa Melayu" }, list.items);
             Assert.Equal("English", list.selection);
-            list.selection = "Bahasa Melayu";
+            Command("send LanguageList OnItemClick Bahasa Melayu");
 
             Assert.Equal("Malay", Localization.instance.currentLanguage);
             Assert.Equal("Log masuk", SettingSystem.Instance.Localize("Popup.Login"));
@@ -65,6 +64,35 @@ namespace Game.Tests
             // Back to English through SettingSystem.ChangeLocalization, as a console line.
             Command("send SettingSystem ChangeLocalization English");
             Assert.Equal("Sign in", SettingSystem.Instance.Localize("Popup.Login"));
+        }
+
+        [Fact]
+        public void SettingsScreenTurnsTheLobbyMusicOffForGood()
+        {
+            StartToLobby();
+            Command("send LobbyUI OnClickSettings");
+            Run(() => false, 0.2);
+            Assert.False(SoundObject.BGM.mute);
+            Command("send LobbyBGM OnClick");
+            Assert.True(SoundObject.BGM.mute);
+            Restart();
+            Assert.True(SoundObject.BGM.mute);
+            // In a game, from its top menu.
+            Command("send VideoPoker MatchedRoom");
+            Assert.True(Run(() => GameObject.Find("GameTopMenu(Clone)") != null, 30));
+            Command("send GameTopMenu(Clone) OnClickSettings");
+            Assert.Equal(PopupTools.Layer.INGAME, PopupSettings.Instance.transform.localPosition);
+        }
+
+        [Fact]
+        public void PushSwitchIsKeptByTheStandIn()
+        {
+            StartToLobby();
+            Command("send LobbyUI OnClickSettings");
+            Run(() => false, 0.2);
+            Command("send Push OnClick");
+            Assert.True(Run(() => !PushServiceInfo.IsPushEnabled, 10));
+            Assert.Equal("N", Server.State.ByUsn(DataPool.MyInfo.Instance.USN).Push);
         }
 
         /// <summary>The keys that the code builds from enum names and game numbers have an English text (a missing key

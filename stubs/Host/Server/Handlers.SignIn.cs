@@ -58,7 +58,7 @@ namespace Host.Server
                 if (a.MemType == "F") return Http.Error("201", "a Facebook account");
                 if (a.Password != Form(form, "passwd")) return Http.Error("205", "wrong password");
                 string token = string.IsNullOrEmpty(a.Token) ? g.State.NewTokenFor(a) : a.Token;
-                return Http.Ok(new Dictionary<string, object> { ["acc_token"] = token, ["push_receive"] = "Y" });
+                return Http.Ok(new Dictionary<string, object> { ["acc_token"] = token, ["push_receive"] = a.Push });
             };
             // Registration: route G (a new guest, as before) or S (a new e-mail account).
             Func<Dictionary<string, string>, object> guestJoin = g.Http.Routes["account_mobile/join"];

@@ -29,6 +29,7 @@ namespace Host.Server
             RegisterSlotsAB(g);
             RegisterBaccarat(g);
             RegisterBlackjack(g);
+            RegisterSettings(g);
         }
 
         /// <summary>A fresh answer packet of the class that the client's AnswerTable reads for the message (null when it
@@ -75,6 +76,7 @@ namespace Host.Server
             ["nickname"] = WebUtility.UrlEncode(a.Nickname),
             ["mem_type"] = a.MemType,
             ["img_url"] = "",
+            ["push_receive"] = a.Push,
         };
 
         // ---- connection manager (service 0), login (1), lobby (3) ----

@@ -32,6 +32,8 @@ namespace Host.Server
         public int MissionLevel { get; set; }
         /// <summary>When the account was made (UTC): its first day is the shop's starter-pack day (Handlers.WebCall.cs).</summary>
         public string Created { get; set; } = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
+        /// <summary>Push messages wanted ("Y"/"N"; Handlers.Settings.cs).</summary>
+        public string Push { get; set; } = "Y";
     }
 
     public class State

@@ -105,6 +105,9 @@ public class UIPopupList : MonoBehaviour
         }
     }
 
+    /// <summary>A touched item of the opened list (`send <list> OnItemClick <item>`) becomes the selection.</summary>
+    void OnItemClick(string item) { if (items.Contains(item)) selection = item; }
+
     void Start()
     {
         if (string.IsNullOrEmpty(mSelectedItem)) { if (items.Count > 0) selection = items[0]; }

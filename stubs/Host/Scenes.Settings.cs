@@ -1,0 +1,59 @@
+// Stands in for the settings screen's prefab ("Popups/PopupSettings") and the games' top menu prefab
+// ("Prefabs/Window - GameTopMenu", named GameTopMenu here: its MenuSetting opens the settings over the game).
+// PopupSettings: a switch (UICheckbox) per setting that the code reads, named after its SettingSystem.SettingTypes,
+// the frame rate switches (named after GraphicFrameRateStr), the push switch (its button message and UICheckboxPush's
+// drag go to the screen's OnClickPush), the language list (UIPopupList with LanguageSelectionSetting) and the notice
+// tab (PopupNotice). The switches' messages go to the screen, as the prefab's references would send them.
+using System.Linq;
+using UnityEngine;
+
+namespace Host
+{
+    public static class SettingsScenes
+    {
+        static readonly string[] Settings = { "LobbyBGM", "LobbySound", "LobbyEffect", "LobbyInvite", "LobbyMemo", "LobbyRequest",
+            "CasinoBGM", "CasinoSound", "CasinoVibration" };
+
+        /// <summary>A switch: off and on by touch (no radio group).</summary>
+        static Node Switch(string field, string name, params string[] more) =>
+            Scenes.Child(field, new[] { "UICheckbox" }.Concat(more).ToArray()).Named(name).Set("optionCanBeNone", true);
+
+        public static Node Popup() => Scenes.Child(null, "PopupSettings").With(
+            Settings.Select(s => Switch("switches[]", s))
+            .Concat(new[] { GraphicFrameRateStr.HIGH, GraphicFrameRateStr.MID, GraphicFrameRateStr.LOW }.Select(s => Switch("frameRates[]", s)))
+            .Concat(new[] {
+                Switch("push", "Push", "UIButtonMessage", "UICheckboxPush"),
+                Scenes.Child(null, "UIPopupList", "LanguageSelectionSetting").Named("LanguageList"),
+                Scenes.Child("notice", "PopupNotice").Named("PopupNotice").Inactive() }).ToArray());
+
+        /// <summary>The holder of the games' top menu (kept over scene loads).</summary>
+        public static Node Menus() => new Node { Name = "menus", Components = new string[0] }.Inactive().With(
+            Scenes.Child(null, "GameRoomBar", "MenuSetting").Named("GameTopMenu"));
+
+        /// <summary>After the intro is built: the switches' messages go to the screen; the top menu is a prefab.</summary>
+        public static void Wire()
+        {
+            GameObject popup = null, menus = null;
+            foreach (GameObject g in EngineLoop.AllObjects)
+            {
+                if (g.name == "PopupSettings" && g.GetComponent<PopupSettings>() != null) popup = g;
+                if (g.name == "menus" && g.transform.parent == null) menus = g;
+            }
+            foreach (UICheckbox c in popup.GetComponentsInChildren<UICheckbox>(true))
+                if (c.name == "Push")
+                {
+                    UIButtonMessage m = c.GetComponent<UIButtonMessage>();
+                    m.target = popup;
+                    m.functionName = "OnClickPush";
+                    c.functionName = "";
+                }
+                else
+                {
+                    c.eventReceiver = popup;
+                    c.functionName = "OnSwitch";
+                }
+            Object.DontDestroyOnLoad(menus);
+            EngineLoop.Prefabs["Prefabs/Window - GameTopMenu"] = menus.transform.Find("GameTopMenu").gameObject;
+        }
+    }
+}

@@ -1,0 +1,25 @@
+// Stands in for the servers' side of the settings screen: the push setting (contents web call /user/setpush, kept in
+// the account and given back at sign-in as push_receive) and the help page (<contentsserver>/help/<language>).
+using System.Collections.Generic;
+using System.Text.Json;
+
+namespace Host.Server
+{
+    public static partial class Handlers
+    {
+        static void RegisterSettings(GameServer g)
+        {
+            // SequenceContents.SetPush: {"push":"Y"|"N"}; the answer names the value kept.
+            WebCalls["/user/setpush"] = (s, body) =>
+            {
+                string push = JsonDocument.Parse(body).RootElement.GetProperty("push").GetString() == "Y" ? "Y" : "N";
+                if (s.Account == null) return new Dictionary<string, object> { ["msg"] = "not signed in" };
+                g.State.Change(s.Account, a => a.Push = push);
+                return new Dictionary<string, object> { ["push"] = push };
+            };
+            // PopupSettings' help page; its link "uniwebview://cancel" closes it.
+            g.Http.Routes["contents/help/*"] = form => "<html><body><h1>Help</h1><p>Touch a game in the lobby to play. Chips are bought in the shop.</p>" +
+                "<a href=\"uniwebview://cancel\">Close</a></body></html>";
+        }
+    }
+}
