@@ -160,10 +160,12 @@ public static class MembershipUtil
 		return Convert.ToBase64String(Encoding.UTF8.GetBytes(text == null ? string.Empty : text));
 	}
 
-	/// <summary>Language part of web page addresses ({0} in maintenance.noticeurl).</summary>
+	/// <summary>Language part of web page addresses ({0} in maintenance.noticeurl): the current language's
+	/// Language.UrlPrefix text, "en" where it has none.</summary>
 	public static string GetLanguageUrlPrefix()
 	{
-		return "en";
+		string prefix = SettingSystem.Instance.Localize("Language.UrlPrefix");
+		return prefix == "Language.UrlPrefix" ? "en" : prefix;
 	}
 
 	public static string GetFacebookImageURL(string facebookID)

@@ -54,6 +54,7 @@ namespace Game.Tests
             Assert.Equal("Malay", Localization.instance.currentLanguage);
             Assert.Equal("Log masuk", SettingSystem.Instance.Localize("Popup.Login"));
             Assert.EndsWith("J", CommonTools.MoneyFormat(1500000).Trim());
+            Assert.Equal("ms", MembershipUtil.GetLanguageUrlPrefix());   // web pages follow the language
             // SettingSystem hears the change (OnLocalize) and keeps it as its Localization setting.
             Assert.Equal("Malay", SettingSystem.Instance.GetProfile(SettingSystem.SettingTypes.Localization, out string lang));
 
@@ -93,6 +94,14 @@ namespace Game.Tests
             Command("send Push OnClick");
             Assert.True(Run(() => !PushServiceInfo.IsPushEnabled, 10));
             Assert.Equal("N", Server.State.ByUsn(DataPool.MyInfo.Instance.USN).Push);
+        }
+
+        [Fact]
+        public void MalayHasATextForEveryEnglishKey()
+        {
+            string[] Keys(string file) => System.IO.File.ReadAllLines(System.IO.Path.Combine(EngineLoop.ResourcesPath, file))
+                .Where(l => !l.StartsWith("//") && l.Contains('=')).Select(l => l.Split('=')[0].Trim()).ToArray();
+            Assert.Empty(Keys("English.txt").Except(Keys("Malay.txt")).Except(new[] { "Language.Enum" }));
         }
 
         /// <summary>The keys that the code builds from enum names and game numbers have an English text (a missing key
