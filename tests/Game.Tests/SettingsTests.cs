@@ -97,6 +97,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void LogOutFromTheSettingsScreenReturnsToSignIn()
+        {
+            StartToLobby();
+            Command("send LobbyUI OnClickSettings");
+            Command("send PopupSettings(Clone) OnClickLogout");
+            Assert.True(Run(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "login", 15));
+            Assert.False(PopupSettings.IsVisible);
+        }
+
+        [Fact]
         public void MalayHasATextForEveryEnglishKey()
         {
             string[] Keys(string file) => System.IO.File.ReadAllLines(System.IO.Path.Combine(EngineLoop.ResourcesPath, file))
