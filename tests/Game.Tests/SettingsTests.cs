@@ -107,6 +107,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void HelpButtonShowsTheStandInsHelpPage()
+        {
+            StartToLobby();
+            Command("send LobbyUI OnClickSettings");
+            Command("send PopupSettings(Clone) OnClickHelp");
+            Assert.True(Run(() => PopupWebview.IsVisible && PopupWebview.Instance.masking.activeSelf, 15));
+            Assert.Equal(Server.ContentsServer + "/help/en", PopupWebview.Instance.webView.url);
+            Command("send webView TouchLink cancel");   // the page's close link
+            Run(() => false, 0.2);
+            Assert.False(PopupWebview.IsVisible);
+        }
+
+        [Fact]
         public void MalayHasATextForEveryEnglishKey()
         {
             string[] Keys(string file) => System.IO.File.ReadAllLines(System.IO.Path.Combine(EngineLoop.ResourcesPath, file))
