@@ -99,6 +99,10 @@ public class Intro : MonoBehaviour
 		//디바이스 지역설정 언어 구해오기.
 		SetDeviceLanguage();
 
+		// The cross promotion is fetched once, for the lobby to show (LobbyMain).
+		if (GalvelioEnvironment.Instance.IsVelrovoPlatform)
+			CrossPromotion.Instance.Initialize();
+
 		DoLogin();
 
 #if DEBUG

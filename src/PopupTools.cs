@@ -186,11 +186,12 @@ public static class PopupTools
 		return popup;
 	}
 
-	/// <summary>Makes the popup whose class has that name; the caller places and shows it.</summary>
+	/// <summary>Makes the popup whose class has that name (from its prefab "Popups/<name>" where there is one); the
+	/// caller places and shows it.</summary>
 	public static Component CreatePopup(string name)
 	{
-		GameObject obj = new GameObject(name);
-		return obj.AddComponent(Type.GetType(name));
+		GameObject obj = CommonTools.LoadResourceClone("Popups/" + name, null) ?? new GameObject(name);
+		return obj.GetComponent(Type.GetType(name)) ?? obj.AddComponent(Type.GetType(name));
 	}
 
 	/// <summary>Downloads the scene's asset bundle, then calls onDownloadComplete with data.</summary>

@@ -61,10 +61,14 @@ namespace Host
             return 0;
         }
 
+        /// <summary>The cross promotion's server that the code names (CrossPromotion).</summary>
+        public const string CrossPromotionHost = "promo.example";
+
         /// <summary>Starts the stand-in (ports from the client's settings file). Null when the ports are taken.</summary>
         public static GameServer StartServer(string dataFolder)
         {
             var server = new GameServer(EngineLoop.ResourcesPath, dataFolder);
+            WWW.Hosts[CrossPromotionHost] = server.MembershipUrl;   // the promotion server: the stand-in (Handlers.Settings.cs)
             try { server.Start(); }
             catch (Exception e) when (e is System.Net.HttpListenerException || e is System.Net.Sockets.SocketException)
             {

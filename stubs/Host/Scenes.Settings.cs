@@ -4,6 +4,7 @@
 // the frame rate switches (named after GraphicFrameRateStr), the push switch (its button message and UICheckboxPush's
 // drag go to the screen's OnClickPush), the language list (UIPopupList with LanguageSelectionSetting) and the notice
 // tab (PopupNotice). The switches' messages go to the screen, as the prefab's references would send them.
+// Also the cross promotion's popup ("Popups/PopupCrossPromotion": its texture; a UIRoot, the UI root it sits under).
 using System.Linq;
 using UnityEngine;
 
@@ -25,6 +26,8 @@ namespace Host
                 Switch("push", "Push", "UIButtonMessage", "UICheckboxPush"),
                 Scenes.Child(null, "UIPopupList", "LanguageSelectionSetting").Named("LanguageList"),
                 Scenes.Child("notice", "PopupNotice").Named("PopupNotice").Inactive() }).ToArray());
+
+        public static Node CrossPromotion() => Scenes.Child(null, "PopupCrossPromotion", "UIRoot").With(Scenes.Child("texture", "UITexture").Named("texture"));
 
         /// <summary>The holder of the games' top menu (kept over scene loads).</summary>
         public static Node Menus() => new Node { Name = "menus", Components = new string[0] }.Inactive().With(

@@ -120,6 +120,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void CrossPromotionShowsTheStandInsPromotionAndOpensItsApp()
+        {
+            var log = new List<string>();
+            EngineLoop.LogWriter = line => { lock (log) log.Add(line); };
+            typeof(GalvelioEnvironment).GetProperty("IsVelrovoPlatform").SetValue(GalvelioEnvironment.Instance, true);
+            StartToLobby();
+            // Fetched at the start from the code's address (pointed at the stand-in), shown before the lobby.
+            Assert.True(Run(() => PopupCrossPromotion.IsVisible, 15));
+            Assert.False(LobbyUI.IsActive);
+            Command("send PopupCrossPromotion(Clone) OnClickCrossPromotion");
+            lock (log) Assert.Contains("[Android] startActivity https://play.google.com/store/apps/details?id=com.example.puzzle", log);
+            Assert.True(Run(() => LobbyUI.IsActive, 5));
+        }
+
+        [Fact]
         public void MalayHasATextForEveryEnglishKey()
         {
             string[] Keys(string file) => System.IO.File.ReadAllLines(System.IO.Path.Combine(EngineLoop.ResourcesPath, file))

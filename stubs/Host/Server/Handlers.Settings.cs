@@ -1,5 +1,6 @@
 // Stands in for the servers' side of the settings screen: the push setting (contents web call /user/setpush, kept in
-// the account and given back at sign-in as push_receive) and the help page (<contentsserver>/help/<language>).
+// the account and given back at sign-in as push_receive) and the help page (<contentsserver>/help/<language>); and for
+// the cross promotion's server (its fixed address is pointed here by the host: WWW.Hosts): one promotion and its image.
 using System.Collections.Generic;
 using System.Text.Json;
 
@@ -17,6 +18,14 @@ namespace Host.Server
                 g.State.Change(s.Account, a => a.Push = push);
                 return new Dictionary<string, object> { ["push"] = push };
             };
+            // CrossPromotion.GetData: the promotions (one), each an app's package id and its image address without ".png".
+            g.Http.Routes["ExtNotify/ExtNotify.aspx"] = form => new Dictionary<string, object>
+            {
+                ["notilistcnt"] = 1,
+                ["notilist"] = new List<object> { new Dictionary<string, object> { ["id"] = "com.example.puzzle", ["url"] = "http://" + Program.CrossPromotionHost + "/ExtNotify/banner" } },
+            };
+            // The image (the engine stand-in does not decode images).
+            g.Http.Routes["ExtNotify/banner.png"] = form => "PNG";
             // PopupSettings' help page; its link "uniwebview://cancel" closes it.
             g.Http.Routes["contents/help/*"] = form => "<html><body><h1>Help</h1><p>Touch a game in the lobby to play. Chips are bought in the shop.</p>" +
                 "<a href=\"uniwebview://cancel\">Close</a></body></html>";

@@ -18,6 +18,10 @@ namespace UnityEngine
         volatile string err;
         byte[] data = new byte[0];
 
+        /// <summary>Hosts that the code names and the stand-ins serve (set by the host from the settings): a request to
+        /// http://name/path goes to the given address + path.</summary>
+        public static readonly Dictionary<string, string> Hosts = new Dictionary<string, string>();
+
         public WWW(string url) { Begin(url, null, null); }
         public WWW(string url, WWWForm form) { Begin(url, form?.data, form?.headers); }
         public WWW(string url, byte[] postData) { Begin(url, postData, null); }
@@ -50,7 +54,9 @@ namespace UnityEngine
             {
                 try
                 {
-                    var req = new HttpRequestMessage(post == null ? HttpMethod.Get : HttpMethod.Post, address);
+                    string target = Uri.TryCreate(address, UriKind.Absolute, out Uri u) && Hosts.TryGetValue(u.Host, out string to)
+                        ? to.TrimEnd('/') + u.PathAndQuery : address;
+                    var req = new HttpRequestMessage(post == null ? HttpMethod.Get : HttpMethod.Post, target);
                     if (post != null) req.Content = new ByteArrayContent(post);
                     if (headers != null)
                         foreach (var h in headers)

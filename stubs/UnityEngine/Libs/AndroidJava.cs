@@ -5,7 +5,7 @@
 //   RequestPurchase is answered OnPurchaseFail (not paid); a purchase is never made.
 // - push plug-in (GCMManager): registering answers its listener onRegisteredForPushNotifications with a fixed token.
 // - misc plug-in (PluginUtil) and the device: on the network, not rooted, density 1, version Application.version,
-//   locale en_US, network country "us"; no other app is installed (startActivity is logged).
+//   locale en_US, network country "us"; no other app is installed (startActivity logs the intent's address).
 // Other calls do nothing and return default ("" for a string, a blank object for an object).
 using System;
 
@@ -16,7 +16,7 @@ namespace UnityEngine
         const string Billing = "com.selrorex.plugins.iab.BillingActivity";
         const string PushToken = "standin-push-token";
         readonly string className;
-        string listener;
+        string listener, data;
 
         public AndroidJavaObject(string className, params object[] args) { this.className = className; }
         public void Call(string methodName, params object[] args) => Answer(methodName, args);
@@ -34,7 +34,8 @@ namespace UnityEngine
             else if (className == Billing && method == "RequestPurchase") UnitySendMessage("InAppBuy", "OnPurchaseFail", "not paid");
             else if (method == "setListenerName") listener = (string)args[0];
             else if (method == "registerForPushNotifications") UnitySendMessage(listener, "onRegisteredForPushNotifications", PushToken);
-            else if (method == "startActivity") Debug.Log("[Android] startActivity");
+            else if (method == "setData") data = ((AndroidJavaObject)args[0]).className;
+            else if (method == "startActivity") Debug.Log("[Android] startActivity " + ((AndroidJavaObject)args[0]).data);
         }
 
         T Return<T>(string method, object[] args)
@@ -49,6 +50,7 @@ namespace UnityEngine
                 "toString" => "en_US",
                 "getNetworkCountryIso" => "us",
                 "getPushToken" => PushToken,
+                "parse" => new AndroidJavaObject((string)args[0]),
                 _ => null,
             };
             if (r == null && typeof(T) == typeof(string)) r = "";
