@@ -71,6 +71,9 @@ namespace Game.Tests
             PopupProductItem tile = PopupIngameMorechipsFB.Instance.GetComponentInChildren<PopupProductItem>();
             Assert.Equal(first, tile.name);
             Assert.Equal(CommonTools.MoneyFormat(long.Parse(ContentsInfo.Instance.ShopInfoData.saleList[first].rewardTotal)), tile.transform.Find("chip").GetComponent<UILabel>().text);
+            // Its tile goes to the store like the shop's: not paid.
+            tile.SendMessage("OnClick");
+            Assert.True(Run(() => Logged("[PopupMessage] " + Text("Popup.Buy.PurchaseFail")), 5));
         }
 
         [Fact]
