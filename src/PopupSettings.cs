@@ -40,11 +40,10 @@ public class PopupSettings : PopupBase<PopupSettings>
 		// The switches show the saved settings.
 		string value;
 		foreach (UICheckbox s in switches)
-			s.isChecked = SettingSystem.Instance.GetProfile(Type(s), out value) == "True";
+			s.isChecked = SettingSystem.Instance.GetProfile(Setting(s), out value) == "True";
 		foreach (UICheckbox s in frameRates)
 			s.isChecked = SettingSystem.Instance.GetProfile(SettingSystem.SettingTypes.GraphicFrame, out value) == s.name;
-		if (push != null)
-			push.isChecked = PushServiceInfo.IsPushEnabled;
+		push.isChecked = PushServiceInfo.IsPushEnabled;
 		SequenceContents.Instance.Callback.AddCallback("OnSetPush", OnSetPush);
 		base.OnEnable();
 	}
@@ -56,7 +55,7 @@ public class PopupSettings : PopupBase<PopupSettings>
 		base.OnDisable();
 	}
 
-	static SettingSystem.SettingTypes Type(UICheckbox s)
+	static SettingSystem.SettingTypes Setting(UICheckbox s)
 	{
 		return (SettingSystem.SettingTypes)System.Enum.Parse(typeof(SettingSystem.SettingTypes), s.name);
 	}
@@ -68,16 +67,22 @@ public class PopupSettings : PopupBase<PopupSettings>
 		string value;
 		if (System.Array.IndexOf(frameRates, s) >= 0)
 		{
-			if (!state || SettingSystem.Instance.GetProfile(SettingSystem.SettingTypes.GraphicFrame, out value) == s.name)
-				return;
-			foreach (UICheckbox other in frameRates)
-				if (other != s) other.isChecked = false;
-			SettingSystem.Instance.SetProfile(SettingSystem.SettingTypes.GraphicFrame, s.name);
-			SettingSystem.Instance.ChangeGraphicFrameRate(s.name);
+			string rate = SettingSystem.Instance.GetProfile(SettingSystem.SettingTypes.GraphicFrame, out value);
+			if (state && rate != s.name)
+			{
+				SettingSystem.Instance.SetProfile(SettingSystem.SettingTypes.GraphicFrame, s.name);
+				SettingSystem.Instance.ChangeGraphicFrameRate(s.name);
+				foreach (UICheckbox other in frameRates)
+					if (other != s) other.isChecked = false;
+			}
+			else if (!state && rate == s.name)
+			{
+				s.isChecked = true;   // one rate is always chosen
+			}
 		}
-		else if (System.Array.IndexOf(switches, s) >= 0 && SettingSystem.Instance.GetProfile(Type(s), out value) != state.ToString())
+		else if (System.Array.IndexOf(switches, s) >= 0 && SettingSystem.Instance.GetProfile(Setting(s), out value) != state.ToString())
 		{
-			SettingSystem.Instance.SetProfile(Type(s), state.ToString());
+			SettingSystem.Instance.SetProfile(Setting(s), state.ToString());
 		}
 	}
 
