@@ -20,6 +20,9 @@ public class LobbyUI : MonoBehaviour
 	[SerializeField]
 	GameObject spinGameChipAni = null;
 
+	[SerializeField]
+	UILabel unreadMsgCount = null;
+
 	AudioSource bgmPlayer = null;
 
 	public static LobbyUI Instance
@@ -51,11 +54,24 @@ public class LobbyUI : MonoBehaviour
 	void OnEnable()
 	{
 		Reset();
+		DataPool.ClientInfo.Instance.onUnreadMsgCount += SetUnreadMsgCount;
+		SetUnreadMsgCount(DataPool.ClientInfo.Instance.UnreadMsgCount);
 	}
 
 	void OnDisable()
 	{
 		StopBGM();
+		if (DataPool.ClientInfo.IsActive)
+		{
+			DataPool.ClientInfo.Instance.onUnreadMsgCount -= SetUnreadMsgCount;
+		}
+	}
+
+	/// <summary>The message centre button's badge: the unread gifts, requests and notes.</summary>
+	void SetUnreadMsgCount(int count)
+	{
+		CommonTools.SetActive(unreadMsgCount.gameObject, count > 0);
+		unreadMsgCount.text = CommonTools.GetValidNotificationCount(count);
 	}
 
 	void OnDestroy()
@@ -94,6 +110,37 @@ public class LobbyUI : MonoBehaviour
 	void OnClickShop()
 	{
 		PopupTools.CreateShopPopup(PopupTools.Layer.NORMAL);
+	}
+
+	/// <summary>The lobby's message centre button (EventAction.OnClickMessageCenter).</summary>
+	void OnClickMessageCenter()
+	{
+		PopupTools.CreateMessageCenterPopup(PopupTools.Layer.NORMAL, PopupMessageCenter.Tab.Gift);
+	}
+
+	/// <summary>The lobby's own avatar (EventAction.OnClickMyProfile).</summary>
+	void OnClickMyProfile()
+	{
+		PopupTools.CreateProfilePopup(PopupTools.Layer.NORMAL, DataPool.MyInfo.Instance.USN);
+	}
+
+	/// <summary>Who's playing (EventAction.OnClickFBWhosPlaying): the players online now.</summary>
+	void OnClickNowOn()
+	{
+		PopupTools.CreateNowOnPopup(PopupTools.Layer.NORMAL);
+	}
+
+	/// <summary>The invite friend button (EventAction.OnClickInviteFriendButton): the player's code, copied to share.</summary>
+	void OnClickInviteFriend()
+	{
+		CommonTools.clipboard = CommunityInfo.Instance.InviteCode;
+		PopupTools.CreateCopyInviteCodePopup(PopupTools.Layer.NORMAL);
+	}
+
+	/// <summary>Entering a friend's invitation code (EventAction.OnClickInviteFriendIcon).</summary>
+	void OnClickEnterInvitationCode()
+	{
+		PopupTools.CreateEnterInvitationCodePopup(PopupTools.Layer.NORMAL);
 	}
 
 	public void PlayBGM()

@@ -9,7 +9,8 @@ using DataPool;
 /// A player's profile, opened on a usn from avatars and lists (friends, rankings, messages,
 /// broadcasts). It shows what the client knows of the player (a friend's nickname and chips),
 /// asks the community server for the profile and game record, and lets the viewer add the player
-/// as a friend or write a note. The buttons are hidden on the viewer's own profile.
+/// as a friend (or remove a friend) or write a note. The buttons are hidden on the viewer's own
+/// profile, whose avatar opens the avatar picker.
 /// </summary>
 public class PopupProfile : PopupBase<PopupProfile>
 {
@@ -28,12 +29,10 @@ public class PopupProfile : PopupBase<PopupProfile>
 	[SerializeField]
 	GameObject sendMessageButton;
 
-	int usn;
+	[SerializeField]
+	GameObject removeFriendButton;
 
-	public int USN
-	{
-		get { return usn; }
-	}
+	int usn;
 
 	protected override void OnEnable()
 	{
@@ -77,6 +76,7 @@ public class PopupProfile : PopupBase<PopupProfile>
 
 		CommonTools.SetActive(addFriendButton, !isMe && friend == null);
 		CommonTools.SetActive(sendMessageButton, !isMe);
+		CommonTools.SetActive(removeFriendButton, !isMe && friend != null);
 
 		ShowLoading(true);
 		ZalbeZa<GetProfile>.Instance.Request(usn);
@@ -93,6 +93,7 @@ public class PopupProfile : PopupBase<PopupProfile>
 			return;
 
 		CommonTools.SetActive(addFriendButton, false);
+		CommonTools.SetActive(removeFriendButton, true);
 		nickName.text = friend.Data.Name;
 		money.text = CommonTools.MoneyFormat(friend.PokerMoney, MoneyType.Normal, true, false);
 	}
@@ -107,6 +108,19 @@ public class PopupProfile : PopupBase<PopupProfile>
 		}
 
 		NmZalderenMonoSingleton<SequenceCommunity>.Instance.AddFriend(usn);
+	}
+
+	/// <summary>The player's own avatar opens the avatar picker.</summary>
+	void OnClickAvatar()
+	{
+		if (usn == ZalbeZa<MyInfo>.Instance.USN)
+			PopupTools.CreateAvatarPopup(PopupTools.GetNextLayer(transform.localPosition));
+	}
+
+	void OnClickRemoveFriend()
+	{
+		NmZalderenMonoSingleton<SequenceCommunity>.Instance.RemoveFriend(usn);
+		OnClose();
 	}
 
 	void OnClickSendMessage()

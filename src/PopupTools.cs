@@ -287,6 +287,32 @@ public static class PopupTools
 		return popup;
 	}
 
+	/// <summary>The message centre, open on that tab.</summary>
+	public static PopupMessageCenter CreateMessageCenterPopup(Vector3 position, PopupMessageCenter.Tab tab)
+	{
+		PopupMessageCenter popup = Show<PopupMessageCenter>(position);
+		popup.Initialize(tab);
+		return popup;
+	}
+
+	/// <summary>The built-in avatars, the player's own ticked.</summary>
+	public static PopupAvatar CreateAvatarPopup(Vector3 position)
+	{
+		PopupAvatar popup = Show<PopupAvatar>(position);
+		popup.Initialize();
+		return popup;
+	}
+
+	public static PopupEnterInvitationCode CreateEnterInvitationCodePopup(Vector3 position)
+	{
+		return Show<PopupEnterInvitationCode>(position);
+	}
+
+	public static PopupCopyInviteCode CreateCopyInviteCodePopup(Vector3 position)
+	{
+		return Show<PopupCopyInviteCode>(position);
+	}
+
 	/// <summary>A new note; with a friend given, that friend is its only recipient.</summary>
 	public static PopupSendMessage CreateSendMessagePopup(Vector3 position, ContactInfo friend = null)
 	{

@@ -206,9 +206,15 @@ namespace Game.Tests
         public void ChangingTheAvatarKeepsTheNewImage()
         {
             StartToLobby();
-            Command("send SequenceCommunity ChangeImage avatar_07");
-            Assert.True(Run(() => MyInfo.Instance.ProfileImage == "avatar_07", 10));
-            Assert.Equal("avatar_07", Server.State.Community.Image(Me));
+            Command("send LobbyUI OnClickMessageCenter");
+            Assert.True(Run(() => PopupMessageCenter.IsVisible && PopupMessageCenter.Instance.transform.Find("PopupGift/noGift").gameObject.activeSelf, 10));
+            Command("send PopupMessageCenter(Clone) OnClose");
+            Command("send LobbyUI OnClickMyProfile");
+            Command("send PopupProfile(Clone) OnClickAvatar");
+            Assert.True(PopupAvatar.IsVisible);
+            Command("send PopupAvatar(Clone) OnClickChangeAvatar chavatar-02");
+            Assert.True(Run(() => MyInfo.Instance.ProfileImage == "chavatar-02", 10));
+            Assert.Equal("chavatar-02", Server.State.Community.Image(Me));
         }
 
         [Fact]

@@ -1,0 +1,43 @@
+// Stands in for the community popups' prefabs (PopupTools loads them as "Popups/<class>"): the message centre with
+// its three pages (gifts, friend requests, notes), the note writer and its address book, who is online and the
+// avatar picker. Each has the children its code looks up (a list's grid or table, an animated button) and its rows'
+// prefabs; the engine stand-in fills the other references with blank children.
+using static Host.Scenes;
+
+namespace Host
+{
+    public static class CommunityScenes
+    {
+        /// <summary>A list popup's rows: the list object (with its grid or table) and the row prefab.</summary>
+        static Node[] List(string layout, params string[] row) => new[] { Child("list", layout).Named("list"), Child("itemPrefab", row).AsPrefab() };
+
+        static Node Animated(string field) => Child(field, "UnityEngine.Animation").Named(field);
+
+        public static Node MessageCenter() => Child(null, "PopupMessageCenter").With(
+            Child("giftPage", "PopupGift").With(Concat(List("UIGrid", "PopupGiftItem"), Animated("getAllAniObj"))),
+            Child("friendsPage", "PopupFriendRequest").With(Concat(List("UIGrid", "PopupFriendRequestItem"), Animated("allAcceptObj"))),
+            Child("notePage", "PopupP2pMessage").With(Concat(List("UIGrid", "PopupMessageReadUserItem", "UICheckbox"),
+                Child("chatList", "UITable").Named("chatList"), Child("MessageReadItemPrefab", "PopupMessageReadItem").AsPrefab())));
+
+        public static Node SendMessage() => Child(null, "PopupSendMessage").With(List("UIGrid", "PopupSendSelectorItem"));
+
+        /// <summary>The address book: a row's tick box tells the row (OnSelectItem).</summary>
+        public static Node Address()
+        {
+            Node[] list = List("UIGrid", "PopupSendUserItem", "UICheckbox");
+            list[1].Set("functionName", "OnSelectItem");
+            return Child(null, "PopupAddress").With(list);
+        }
+
+        /// <summary>Who is online: the list keeps one child below the rows.</summary>
+        public static Node NowOn() => Child(null, "PopupNowOn").With(Child("list", "UITable").Named("list").With(Child(null).Named("bottom")),
+            Child("itemPrefab", "PopupNowOnUserItem").AsPrefab());
+
+        /// <summary>The avatar picker: one tick box a built-in avatar, named after its sprite.</summary>
+        public static Node Avatar() => Child(null, "PopupAvatar").With(Child("avatarRoot").Named("avatarRoot").With(
+            System.Array.ConvertAll(new[] { "chavatar-00", "chavatar-01", "chavatar-02", "chavatar-03" },
+                a => Child(null, "UICheckbox").Named(a).With(Child(null, "UISprite").Set("mSpriteName", a)))));
+
+        static Node[] Concat(Node[] a, params Node[] b) => System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Concat(a, b));
+    }
+}
