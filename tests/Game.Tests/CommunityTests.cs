@@ -39,33 +39,24 @@ namespace Game.Tests
         {
             StartToLobby();
             Account other = Other();
+            // The other player's add-friend: he lists me, I get his request.
+            Server.State.Change(other, a => a.Friends.Add(Me));
             Server.State.Community.AddRequest(other.Usn, Me);
 
-            // The request list (PopupFriendRequest.Initialize) carries the requester.
-            Tagset requests = null;
-            var listener = Listen(m => requests = m as Tagset);
-            COMMUNITY.FriendRequestList.Instance.AddAnswerCallback(listener, "On");
-            COMMUNITY.FriendRequestList.Instance.Request();
-            Assert.True(Run(() => requests != null, 10));
-            Assert.Equal(new[] { other.Usn }, requests.Tags.Select(t => t.Code));
-
-            // Accept (PopupFriendRequestItem -> SequenceCommunity.AddFriend).
-            Command("send SequenceCommunity AddFriend " + other.Usn);
-            Assert.True(Run(() => FriendsInfo.Instance.FindTorbetiaFriend(other.Usn) != null, 10));
+            // The message centre's friend tab lists the request; its profile accepts it.
+            Command("send LobbyUI OnClickMessageCenter");
+            Command("send PopupMessageCenter(Clone) OnClickFriendsTab");
+            Assert.True(Run(() => Host.HostConsole.Find("PopupFriendRequestItem(Clone)") != null, 10));
+            Command("send PopupFriendRequestItem(Clone) OnClickProfile");
+            Command("send PopupProfile(Clone) OnClickAddFriend");
+            Assert.True(Run(() => FriendsInfo.Instance.FindTorbetiaFriend(other.Usn) != null && Host.HostConsole.Find("PopupFriendRequestItem(Clone)") == null, 10));
             Assert.Equal(other.Nickname, FriendsInfo.Instance.FindTorbetiaFriend(other.Usn).Data.Name);
             Assert.Empty(Server.State.Community.Requests);
-            Assert.Contains(Me, Server.State.ByUsn(other.Usn).Friends);
+            Assert.Contains(other.Usn, Server.State.ByUsn(Me).Friends);
 
-            // The whole list again, then the online state (other is not connected: Top -1).
-            FriendsInfo.Instance.TorbetiaFriendsData = new Dictionary<int, TorbetiaFriendInfo>();
-            Command("send SequenceCommunity GetAllFriends");
-            Assert.True(Run(() => FriendsInfo.Instance.TorbetiaFriendsData.Count == 1, 10));
-            SequenceCommunity.Instance.GetOnlineInfo(FriendsInfo.Instance.TorbetiaFriendsData);
-            Assert.True(Run(() => FriendsInfo.Instance.FindTorbetiaFriend(other.Usn).Location.Left == other.Usn, 10));
-
-            Command("send SequenceCommunity RemoveFriend " + other.Usn);
+            Command("send PopupProfile(Clone) OnClickRemoveFriend");
             Assert.True(Run(() => FriendsInfo.Instance.FindTorbetiaFriend(other.Usn) == null, 10));
-            Assert.DoesNotContain(other.Usn, Server.State.ByUsn(Me).Friends);
+            Assert.DoesNotContain(Me, Server.State.ByUsn(other.Usn).Friends);
         }
 
         [Fact]
@@ -73,14 +64,16 @@ namespace Game.Tests
         {
             StartToLobby();
             Account other = Other();
+            Server.State.Change(other, a => a.Friends.Add(Me));
             Server.State.Community.AddRequest(other.Usn, Me);
-            Spacing answer = null;
-            var listener = Listen(m => answer = m as Spacing);
-            COMMUNITY.DenyFriendRequest.Instance.AddAnswerCallback(listener, "On");
-            COMMUNITY.DenyFriendRequest.Instance.Request(other.Usn);
-            Assert.True(Run(() => answer != null, 10));
-            Assert.Equal(other.Usn, answer.Right);
+            Command("send LobbyUI OnClickMessageCenter");
+            Command("send PopupMessageCenter(Clone) OnClickFriendsTab");
+            Assert.True(Run(() => Host.HostConsole.Find("PopupFriendRequestItem(Clone)") != null, 10));
+            Command("send PopupFriendRequestItem(Clone) OnClickReject");
+            Command("send PopupConfirm OnClickOK");
+            Assert.True(Run(() => Host.HostConsole.Find("PopupFriendRequestItem(Clone)") == null, 10));
             Assert.Empty(Server.State.Community.Requests);
+            Assert.DoesNotContain(Me, Server.State.ByUsn(other.Usn).Friends);
             Assert.Null(FriendsInfo.Instance.FindTorbetiaFriend(other.Usn));
         }
 

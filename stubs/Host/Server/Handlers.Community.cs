@@ -144,14 +144,29 @@ namespace Host.Server
                 foreach (int u in p.Numbers) a.Items.AddLast(new Frame { Left = u, Top = Online(g).Any(s => s.Usn == u) ? 0 : -1 });
                 Answer(req, Command.CommandKind.COM_ANS_ONLINE_USER, a);
             });
-            // AddFriend (accepting a request, or from a profile): the two become friends; a request either way is done.
+            // AddFriend: accepting the other's request makes the two friends; else the player adds the other to his
+            // list and the other gets a request (told to his open session), which he accepts or rejects.
             On<Transaction>(g, SlotPacket.SlotKind.COMMUNITY_REQ_ADDFRIEND, (req, p) =>
             {
                 var a = new Wrapper();
                 Account other = g.State.ByUsn(p.TxId);
-                if (other == null || other.Usn == req.Session.Usn) a.Index = (int)ResultCode.SVR_ERR_NOT_FOUND;
-                else if (Friends(g, req.Session.Usn).Contains(other.Usn)) a.Index = (int)ResultCode.CMS_ERR_ADDFRIEND_DUPLICATE;
-                else { MakeFriends(g, req.Session.Usn, other.Usn); a.Index = Ok; a.Segment = AddressOf(g, other); }
+                int me = req.Session.Usn;
+                bool asked;
+                lock (c.Sync) asked = c.Requests.Contains((p.TxId, me));
+                if (other == null || other.Usn == me) a.Index = (int)ResultCode.SVR_ERR_NOT_FOUND;
+                else if (Friends(g, me).Contains(other.Usn)) a.Index = (int)ResultCode.CMS_ERR_ADDFRIEND_DUPLICATE;
+                else
+                {
+                    if (asked) MakeFriends(g, me, other.Usn);
+                    else
+                    {
+                        g.State.Change(req.Session.Account, x => x.Friends.Add(other.Usn));
+                        c.AddRequest(me, other.Usn);
+                        Tell(g, other.Usn, PresentType.FriendRequest);
+                    }
+                    a.Index = Ok;
+                    a.Segment = AddressOf(g, other);
+                }
                 Answer(req, Command.CommandKind.COMMUNITY_ANS_ADDFRIEND, a);
             });
             // Accept all: each requester becomes a friend; the answer lists them.
@@ -187,15 +202,16 @@ namespace Host.Server
                 }
                 Answer(req, Command.CommandKind.COM_ANS_FRIEND_REQ_LST, a);
             });
+            // A rejected request takes the player off the requester's list too.
             On<Weight>(g, SlotPacket.SlotKind.COM_REQ_FRIEND_DENY, (req, p) =>
             {
-                lock (c.Sync) c.Requests.Remove((p.Grams, req.Session.Usn));
+                Reject(g, p.Grams, req.Session.Usn);
                 Answer(req, Command.CommandKind.COM_ANS_FRIEND_DENY, new Spacing { Left = Ok, Right = p.Grams });
             });
             // Reject all: no one reads the answer.
             On<IdQueue>(g, SlotPacket.SlotKind.COMMUNITY_DENY_FRIEND_REQ, (req, p) =>
             {
-                lock (c.Sync) foreach (int u in p.Pending) c.Requests.Remove((u, req.Session.Usn));
+                foreach (int u in p.Pending) Reject(g, u, req.Session.Usn);
                 ReplyBlank(req, new Command(Command.CommandKind.COMMUNITY_DENY_FRIEND_ANS));
             });
 
@@ -250,11 +266,9 @@ namespace Host.Server
                     lock (c.Sync) c.Notes.Add(new P2pNote { From = req.Session.Usn, To = to, Text = p.QueueOwner ?? "", Created = now });
                     a.Hits.AddLast(to);
                     foreach (Session s in g.Tcp.Sessions.Where(s => s.Usn == to && s.Account != null))
-                    {
                         s.Send(8, new Command(Command.CommandKind.COMMUNITY_ANS_ADDP2PMESSAGE,
                             new Badge2 { Rank = req.Session.Usn, Label = req.Session.Account?.Nickname ?? "", Icon = c.Image(req.Session.Usn), Tooltip = p.QueueOwner }));
-                        s.Send(8, new Command(Command.CommandKind.COMMUNITY_ANS_ADDMSGCOUNT, new Counter3 { Total = (int)PresentType.SnsSend }));
-                    }
+                    Tell(g, to, PresentType.SnsSend);
                 }
                 Answer(req, Command.CommandKind.COMMUNITY_P2P_MESSAGE_SEND_ANS, a);
             });
@@ -319,6 +333,22 @@ namespace Host.Server
         {
             Account a = g.State.ByUsn(usn);
             return a == null ? new List<int>() : new List<int>(a.Friends);
+        }
+
+        /// <summary>A new message of that kind for the player's open sessions (the unread count).</summary>
+        static void Tell(GameServer g, int usn, PresentType type)
+        {
+            foreach (Session s in g.Tcp.Sessions.Where(s => s.Usn == usn && s.Account != null))
+                s.Send(8, new Command(Command.CommandKind.COMMUNITY_ANS_ADDMSGCOUNT, new Counter3 { Total = (int)type }));
+        }
+
+        /// <summary>The request from one player to another is done, and the requester's list loses the other.</summary>
+        static void Reject(GameServer g, int from, int to)
+        {
+            CommunityState c = g.State.Community;
+            lock (c.Sync) c.Requests.Remove((from, to));
+            Account a = g.State.ByUsn(from);
+            if (a != null) g.State.Change(a, x => x.Friends.Remove(to));
         }
 
         /// <summary>Both become friends; the requests between them are done.</summary>
