@@ -82,28 +82,30 @@ namespace Game.Tests
         {
             StartToLobby();
             Account other = Other();
-            COMMUNITY.P2pMessageSend.Instance.Request(other.Usn, "hello there");
-            Assert.True(Run(() => Server.State.Community.Notes.Count == 1, 10));
+            Server.State.Change(other, a => a.Friends.Add(Me));
+            Server.State.Change(Server.State.ByUsn(Me), a => a.Friends.Add(other.Usn));
+            // A new note from the message centre, its recipient ticked in the address book.
+            Command("send LobbyUI OnClickMessageCenter");
+            Command("send PopupP2pMessage OnClickNewMessage");
+            Command("send PopupSendMessage(Clone) OnClickAddUser");
+            Assert.True(Run(() => Host.HostConsole.Find("PopupSendUserItem(Clone)") != null, 10));
+            Command("send PopupSendUserItem(Clone) OnClick");
+            Assert.True(Run(() => PopupSendMessage.Instance.SelectedCount == 1, 10));
+            Command("send PopupAddress(Clone) OnClose");
+            Command("type PopupSendMessage(Clone)/messageInput hello there");
+            Command("send PopupSendMessage(Clone) OnClickSend");
+            Assert.True(Run(() => !PopupSendMessage.IsVisible, 10));
+            Assert.Equal("hello there", Server.State.Community.Notes.Single(n => n.From == Me && n.To == other.Usn).Text);
 
-            Command("send SequenceCommunity GetP2pMessageList");
-            Assert.True(Run(() => CommunityInfo.Instance.P2pMessageListData != null && CommunityInfo.Instance.P2pMessageListData.ContainsKey(other.Usn), 10));
-            Asset talk = CommunityInfo.Instance.P2pMessageListData[other.Usn];
-            Assert.Equal(other.Nickname, talk.Path);
-            Assert.Equal("hello there", talk.Mime);
-            Assert.Equal(0, talk.Flags);
-
-            Document2 history = null;
-            var listener = Listen(m => history = m as Document2);
-            COMMUNITY.P2pMessageHistory.Instance.AddAnswerCallback(listener, "On");
-            COMMUNITY.P2pMessageHistorySimple.Instance.Request(other.Usn, talk.Path, talk.Hash);
-            Assert.True(Run(() => history != null, 10));
-            Assert.Equal(0, history.Width);
-            Assert.Equal("hello there", history.Blocks.Single().Text);
-            Assert.Equal(Me, history.Blocks.Single().Priority);
-
-            Command("send SequenceCommunity P2pMessageDelete " + other.Usn);
-            Assert.True(Run(() => !CommunityInfo.Instance.P2pMessageListData.ContainsKey(other.Usn), 10));
-            Assert.Empty(Server.State.Community.Notes);
+            // The note tab shows the talk; deleting it empties my list only.
+            Assert.True(Run(() => CommunityInfo.Instance.P2pMessageListData.ContainsKey(other.Usn), 10));
+            Command("send LobbyUI OnClickMessageCenter");
+            Command("send PopupMessageCenter(Clone) OnClickNoteTab");
+            Assert.True(Run(() => Host.HostConsole.Find("PopupMessageReadItem(Clone)/message")?.GetComponent<UILabel>().text == "hello there", 10));
+            Command("send PopupMessageCenter(Clone)/PopupP2pMessage OnClickDelete");
+            Command("send PopupConfirm OnClickOK");
+            Assert.True(Run(() => Host.HostConsole.Find("PopupMessageReadUserItem(Clone)") == null, 10));
+            Assert.Equal(new[] { Me }, Server.State.Community.Notes.Single().DeletedBy);
         }
 
         [Fact]
@@ -111,15 +113,19 @@ namespace Game.Tests
         {
             StartToLobby();
             Account other = Other();
-            int before = ClientInfo.Instance.UnreadMsgCount;
-            // Another player's note: the stand-in tells the open session (AddMsgCount SnsSend, AddP2pMessageNtf).
+            // Another player's note: the stand-in tells the open session (AddMsgCount SnsSend).
             Server.State.Community.Notes.Add(new P2pNote { From = other.Usn, To = Me, Text = "hi", Created = Handlers.TimeNumber(System.DateTime.Now) });
-            foreach (Host.Server.Session s in Server.Tcp.Sessions.Where(s => s.Usn == Me))
-                s.Send(8, new App.Models.Command(App.Models.Command.CommandKind.COMMUNITY_ANS_ADDMSGCOUNT, new Counter3 { Total = (int)PresentType.SnsSend }));
-            Assert.True(Run(() => ClientInfo.Instance.UnreadMsgCount == before + 1, 10));
-            // SnsSend also reloads the message list: the talk has one unread note.
-            Assert.True(Run(() => CommunityInfo.Instance.P2pMessageListData != null && CommunityInfo.Instance.P2pMessageListData.ContainsKey(other.Usn), 10));
-            Assert.Equal(1, CommunityInfo.Instance.P2pMessageListData[other.Usn].Flags);
+            Handlers.Tell(Server, Me, PresentType.SnsSend);
+            Assert.True(Run(() => Host.HostConsole.Find("LobbyUI/unreadMsgCount")?.activeSelf == true, 10));
+            Assert.Equal("1", Host.HostConsole.Find("LobbyUI/unreadMsgCount").GetComponent<UILabel>().text);
+
+            // Read in the note tab: the badge goes, the note is read.
+            Assert.True(Run(() => CommunityInfo.Instance.P2pMessageListData.ContainsKey(other.Usn), 10));
+            Command("send LobbyUI OnClickMessageCenter");
+            Command("send PopupMessageCenter(Clone) OnClickNoteTab");
+            Assert.True(Run(() => Host.HostConsole.Find("PopupMessageReadItem(Clone)/message")?.GetComponent<UILabel>().text == "hi", 10));
+            Assert.False(Host.HostConsole.Find("LobbyUI/unreadMsgCount").activeSelf);
+            Assert.True(Run(() => Server.State.Community.Notes.Single().Read, 10));
         }
 
         [Fact]

@@ -34,6 +34,8 @@ namespace Host.Server
         public string Text;
         public long Created;
         public bool Read;
+        /// <summary>The players who deleted the talk from their list (the note goes when both did).</summary>
+        public readonly List<int> DeletedBy = new List<int>();
     }
 
     /// <summary>The community side of the accounts, in memory: friends live in Account.Friends (saved with the
@@ -68,7 +70,7 @@ namespace Host.Server
         /// <summary>Unread notes, gifts and friend requests of the player (the lobby's unread count).</summary>
         public int Unread(int usn)
         {
-            lock (Sync) return Notes.Count(n => n.To == usn && !n.Read) + Gifts.Count(g => g.To == usn) + Requests.Count(r => r.To == usn);
+            lock (Sync) return Notes.Count(n => n.To == usn && !n.Read && !n.DeletedBy.Contains(usn)) + Gifts.Count(g => g.To == usn) + Requests.Count(r => r.To == usn);
         }
     }
 
@@ -241,7 +243,7 @@ namespace Host.Server
                 var a = new Bundle3 { Revision = Ok };
                 int me = req.Session.Usn;
                 lock (c.Sync)
-                    foreach (var talk in c.Notes.Where(n => n.From == me || n.To == me).GroupBy(n => n.From == me ? n.To : n.From))
+                    foreach (var talk in c.Notes.Where(n => (n.From == me || n.To == me) && !n.DeletedBy.Contains(me)).GroupBy(n => n.From == me ? n.To : n.From))
                     {
                         Account other = g.State.ByUsn(talk.Key);
                         P2pNote last = talk.Last();
@@ -281,7 +283,11 @@ namespace Host.Server
             On<LimitSetting>(g, SlotPacket.SlotKind.COMMUNITY_P2P_MESSAGE_DELETE_REQ, (req, p) =>
             {
                 int me = req.Session.Usn;
-                lock (c.Sync) c.Notes.RemoveAll(n => (n.From == me && n.To == p.MaxItems) || (n.From == p.MaxItems && n.To == me));
+                lock (c.Sync)
+                {
+                    foreach (P2pNote n in c.Notes.Where(n => (n.From == me && n.To == p.MaxItems) || (n.From == p.MaxItems && n.To == me))) n.DeletedBy.Add(me);
+                    c.Notes.RemoveAll(n => n.DeletedBy.Contains(n.From) && n.DeletedBy.Contains(n.To));
+                }
                 Answer(req, Command.CommandKind.COMMUNITY_P2P_MESSAGE_DELETE_ANS, new Range5 { Start = Ok, End = p.MaxItems });
             });
 
@@ -336,7 +342,7 @@ namespace Host.Server
         }
 
         /// <summary>A new message of that kind for the player's open sessions (the unread count).</summary>
-        static void Tell(GameServer g, int usn, PresentType type)
+        public static void Tell(GameServer g, int usn, PresentType type)
         {
             foreach (Session s in g.Tcp.Sessions.Where(s => s.Usn == usn && s.Account != null))
                 s.Send(8, new Command(Command.CommandKind.COMMUNITY_ANS_ADDMSGCOUNT, new Counter3 { Total = (int)type }));
@@ -373,7 +379,7 @@ namespace Host.Server
             var a = new Document2 { Width = (int)ResultCode.CMS_OK, Height = other, Heading = oa?.Nickname ?? "", Footer = c.Image(other) };
             int me = req.Session.Usn;
             lock (c.Sync)
-                foreach (P2pNote n in c.Notes.Where(n => (n.From == me && n.To == other) || (n.From == other && n.To == me)).Reverse())
+                foreach (P2pNote n in c.Notes.Where(n => ((n.From == me && n.To == other) || (n.From == other && n.To == me)) && !n.DeletedBy.Contains(me)).Reverse())
                     a.Blocks.AddLast(new Note { Priority = n.From, Text = n.Text, Created = n.Created });
             Answer(req, Command.CommandKind.COMMUNITY_P2P_MESSAGE_HISTORY_ANS, a);
         }
