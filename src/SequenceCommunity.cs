@@ -304,8 +304,9 @@ public sealed class SequenceCommunity : NmZalderenMonoSingleton<SequenceCommunit
 			info.Location.Top = -1;
 		}
 		
-		// Replaces the whole friend map rather than merging into it.
+		// Replaces the whole friend map rather than merging into it; then asks where the friends are.
 		ZalbeZa<FriendsInfo>.Instance.TorbetiaFriendsData = torbetiaFriends;
+		GetOnlineInfo(torbetiaFriends);
 		
 		m_callback.RaiseCallback("OnGetAllFriends", message);
 	}

@@ -172,9 +172,22 @@ namespace Game.Tests
         public void WhoIsOnlineListsTheChannelsPlayers()
         {
             StartToLobby();
-            Command("send SequenceCommunity ChannelUserList");
-            Assert.True(Run(() => CommunityInfo.Instance.UserData != null && CommunityInfo.Instance.UserData.ContainsKey(Me), 10));
-            Assert.Equal(MyInfo.Instance.NickName, CommunityInfo.Instance.UserData[Me].Data.Sender);
+            // A second player in the lobby: a session of the stand-in.
+            Account other = Other();
+            using var link = new System.Net.Sockets.TcpClient(Server.GameServerHost, Server.GameServerPort);
+            Assert.True(Run(() => Server.Tcp.Sessions.Any(s => s.Account == null), 10));
+            Host.Server.Session session = Server.Tcp.Sessions.First(s => s.Account == null);
+            (session.Account, session.Usn, session.InLobby) = (other, other.Usn, true);
+            Server.State.Change(Server.State.ByUsn(Me), a => a.Friends.Add(other.Usn));
+
+            Command("send LobbyUI OnClickNowOn");
+            Assert.True(Run(() => Host.HostConsole.Find("PopupNowOnUserItem(Clone)/userNickName/label")?.GetComponent<UILabel>().text == other.Nickname, 10));
+            // The friend list (the note writer's address book) comes with where each friend is.
+            Command("send PopupNowOn(Clone) OnClose");
+            Command("send LobbyUI OnClickMessageCenter");
+            Command("send PopupP2pMessage OnClickNewMessage");
+            Command("send PopupSendMessage(Clone) OnClickAddUser");
+            Assert.True(Run(() => FriendsInfo.Instance.FindTorbetiaFriend(other.Usn)?.Location.Top == 0, 10));
         }
 
         [Fact]
