@@ -24,6 +24,9 @@ public class PopupProfile : PopupBase<PopupProfile>
 	UILabel money;
 
 	[SerializeField]
+	UILabel level;
+
+	[SerializeField]
 	GameObject addFriendButton;
 
 	[SerializeField]
@@ -82,9 +85,18 @@ public class PopupProfile : PopupBase<PopupProfile>
 		ZalbeZa<GetProfile>.Instance.Request(usn);
 	}
 
+	/// <summary>The player's profile: nickname, chips, avatar and level.</summary>
 	void OnGetProfile(object message)
 	{
 		ShowLoading(false);
+		ProfileRecord answer = message as ProfileRecord;
+		if (answer == null || answer.Code != usn)
+			return;
+
+		nickName.text = answer.Title;
+		money.text = CommonTools.MoneyFormat(answer.Amount, MoneyType.Normal, true, false);
+		avatar.SetAvatar(answer.Publisher);
+		level.text = answer.Rank.ToString();
 	}
 
 	void OnAddFriend(TorbetiaFriendInfo friend)

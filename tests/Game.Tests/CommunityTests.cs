@@ -230,6 +230,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnotherPlayersProfileShowsHisChangedAvatar()
+        {
+            StartToLobby();
+            Account other = Other();
+            Server.State.Community.AddRequest(other.Usn, Me);
+            Server.State.Community.Images[other.Usn] = "chavatar-03";
+            Command("send LobbyUI OnClickMessageCenter");
+            Command("send PopupMessageCenter(Clone) OnClickFriendsTab");
+            Assert.True(Run(() => Host.HostConsole.Find("PopupFriendRequestItem(Clone)") != null, 10));
+            Command("send PopupFriendRequestItem(Clone) OnClickProfile");
+            Assert.True(Run(() => Host.HostConsole.Find("PopupProfile(Clone)/nickName").GetComponent<UILabel>().text == other.Nickname, 10));
+            Assert.Equal("chavatar-03", Host.HostConsole.Find("PopupProfile(Clone)/avatar/spriteAvatar").GetComponent<UISprite>().spriteName);
+        }
+
+        [Fact]
         public void UnreadCountAtTheStartCountsGiftsRequestsAndNotes()
         {
             // The first guest's usn is known before the start: seed its inbox.

@@ -76,6 +76,8 @@ namespace App.Models
             Add<Command, Marker4>(Command.CommandKind.COMMUNITY_ANS_CHANGEPROFILEIMAGE);
             Add<Command, Caption>(Command.CommandKind.COMMUNITY_ANS_CHANGENICKNAME);
             Add<Command, Archive2>(Command.CommandKind.COMMUNITY_ANS_CHANNEL_USER_LIST);
+            // PopupProfile: ProfileRecord {Code usn, Title nickname, Publisher image, Amount money, Rank level}.
+            Add<Command, ProfileRecord>(Command.CommandKind.COM_ANS_GET_PROFILE);
             Add<Command, Bundle3>(Command.CommandKind.COMMUNITY_P2P_MESSAGE_LIST_ANS);
             Add<Command, Range5>(Command.CommandKind.COMMUNITY_P2P_MESSAGE_DELETE_ANS);
             Add<Command, Document2>(Command.CommandKind.COMMUNITY_P2P_MESSAGE_HISTORY_ANS);

@@ -48,6 +48,8 @@ namespace Host.Server
         public readonly List<P2pNote> Notes = new List<P2pNote>();
         public readonly List<Gift> Gifts = new List<Gift>();
         public readonly Dictionary<int, string> Images = new Dictionary<int, string>();
+        /// <summary>Uploaded photos (JPEG) by player.</summary>
+        public readonly Dictionary<int, byte[]> Photos = new Dictionary<int, byte[]>();
         int nextSerial = 1;
 
         public void AddRequest(int from, int to)
@@ -227,11 +229,31 @@ namespace Host.Server
             });
 
             // ---- profile and avatar ----
-            // No client code reads the profile answer (PopupProfile only takes its arrival): its packet stays blank.
-            On(g, SlotPacket.SlotKind.COM_REQ_GET_PROFILE, (req, p) => ReplyBlank(req, new Command(Command.CommandKind.COM_ANS_GET_PROFILE)));
+            // PopupProfile: the player asked (Quota2.Limit).
+            On<Quota2>(g, SlotPacket.SlotKind.COM_REQ_GET_PROFILE, (req, p) =>
+            {
+                Account a = g.State.ByUsn(p.Limit);
+                Answer(req, Command.CommandKind.COM_ANS_GET_PROFILE, a == null ? new ProfileRecord() :
+                    new ProfileRecord { Code = a.Usn, Title = a.Nickname, Publisher = c.Image(a.Usn), Amount = a.Money, Rank = a.Level });
+            });
+            // An uploaded photo (PopupAvatar, base64 JPEG) becomes the player's image, served at the returned url.
+            WebCalls["/user/uploadimage"] = (s, body) =>
+            {
+                string url = g.MembershipUrl.TrimEnd('/') + "/image?usn=" + s.Usn;
+                using (var doc = System.Text.Json.JsonDocument.Parse(body))
+                    lock (c.Sync) { c.Photos[s.Usn] = Convert.FromBase64String(doc.RootElement.GetProperty("image_contents").GetString()); c.Images[s.Usn] = url; }
+                return new Dictionary<string, object> { ["url"] = url };
+            };
+            g.Http.Routes["image"] = form => { lock (c.Sync) return c.Photos.TryGetValue(int.Parse(form["usn"]), out byte[] b) ? b : new byte[0]; };
+            // A new image; the players at the player's table see it (MT_CHG_PROFILE_IMAGE_NTF_FROM_CMS).
+            community = c;
             On<Summary>(g, SlotPacket.SlotKind.COMMUNITY_REQ_CHANGEPROFILEIMAGE, (req, p) =>
             {
                 lock (c.Sync) c.Images[req.Session.Usn] = p.Text ?? "";
+                Room room = RoomOf(req.Session);
+                if (room != null)
+                    foreach (Session x in Everyone(room))
+                        SendGame(x, GroupId.LNT_GALVELIO, (uint)MSG_TYPE.MT_CHG_PROFILE_IMAGE_NTF_FROM_CMS, new LabeledCode { Number = req.Session.Usn, Title = p.Text ?? "" }.Deserialize);
                 Answer(req, Command.CommandKind.COMMUNITY_ANS_CHANGEPROFILEIMAGE, new Marker4 { Code = Ok });
             });
 
@@ -340,6 +362,9 @@ namespace Host.Server
             Account a = g.State.ByUsn(usn);
             return a == null ? new List<int>() : new List<int>(a.Friends);
         }
+
+        /// <summary>The community state of the running stand-in (the room's profiles carry its images).</summary>
+        static CommunityState community;
 
         /// <summary>A new message of that kind for the player's open sessions (the unread count).</summary>
         public static void Tell(GameServer g, int usn, PresentType type)

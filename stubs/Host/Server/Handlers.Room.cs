@@ -185,17 +185,17 @@ namespace Host.Server
 
         static string Nickname(Session s) => s.Account?.Nickname ?? ("User" + s.Usn);
 
-        /// <summary>The player's profile as the room gives it: USN, nickname, money on the table (all of it), seat.</summary>
+        /// <summary>The player's profile as the room gives it: USN, nickname, image, money on the table (all of it), seat.</summary>
         public static ExtendedProfile PlayerProfile(Session s, int seat) => new ExtendedProfile
         {
-            Code = s.Usn, Title = Nickname(s), Subtitle = Nickname(s), Amount = s.Account?.Money ?? 0, Alpha = seat,
+            Code = s.Usn, Title = Nickname(s), Subtitle = Nickname(s), Publisher = community?.Image(s.Usn) ?? "", Amount = s.Account?.Money ?? 0, Alpha = seat,
             Length = s.Account?.Money ?? 0, Depth = s.Account?.Money ?? 0,
         };
 
         /// <summary>The player's own profile (Document.Profile: a ProfileRecord on the wire, not its subclass).</summary>
         static ProfileRecord MyProfile(Session s) => new ProfileRecord
         {
-            Code = s.Usn, Title = Nickname(s), Subtitle = Nickname(s), Amount = s.Account?.Money ?? 0,
+            Code = s.Usn, Title = Nickname(s), Subtitle = Nickname(s), Publisher = community?.Image(s.Usn) ?? "", Amount = s.Account?.Money ?? 0,
             Length = s.Account?.Money ?? 0, Depth = s.Account?.Money ?? 0,
         };
 

@@ -55,8 +55,9 @@ namespace Host.Server
             object reply = route != null ? route(form) : Error("404", "not served by the stand-in: " + path);
             if (route == null) GameServer.Log("http: no handler for " + path);
             // A string reply is sent as it is (EventLog reads its log replies as Base64 text).
-            byte[] body = Encoding.UTF8.GetBytes(reply is string raw ? raw : JsonSerializer.Serialize(reply));
-            ctx.Response.ContentType = reply is string ? "text/plain; charset=utf-8" : "application/json; charset=utf-8";
+            // Bytes (an uploaded photo) go as a JPEG.
+            byte[] body = reply as byte[] ?? Encoding.UTF8.GetBytes(reply is string raw ? raw : JsonSerializer.Serialize(reply));
+            ctx.Response.ContentType = reply is byte[] ? "image/jpeg" : reply is string ? "text/plain; charset=utf-8" : "application/json; charset=utf-8";
             ctx.Response.ContentLength64 = body.Length;
             ctx.Response.OutputStream.Write(body, 0, body.Length);
             ctx.Response.Close();
