@@ -194,24 +194,22 @@ namespace Game.Tests
         public void AnotherPlayersInvitationCodeMakesAFriend()
         {
             StartToLobby();
-            // The session's own code arrived at the start.
+            // My own code, copied to share, and the bonus that the lobby tells.
             Assert.True(Run(() => CommunityInfo.Instance.FriendInviteInfoData != null, 10));
-            Assert.Equal(Me.ToString(), CommunityInfo.Instance.FriendInviteInfoData.inviteCode);
-            Assert.True(CommunityInfo.Instance.FriendInviteInfoData.openEvent);
+            Command("send LobbyUI OnClickInviteFriend");
+            Assert.True(Run(() => Host.HostConsole.Find("PopupCopyInviteCode(Clone)/inviteCode").GetComponent<UILabel>().text == Me.ToString("X12"), 10));
+            Assert.Equal(50000, CommunityInfo.Instance.FriendInviteInfoData.totalBonus);
 
+            // The other player's code: friends, and a bonus gift in each inbox.
             Account other = Other();
-            Slot2 answer = null;
-            var listener = Listen(m => answer = m as Slot2);
-            COMMUNITY.RegistFriendInviteCode.Instance.AddAnswerCallback(listener, "On");
-            COMMUNITY.RegistFriendInviteCode.Instance.Request(other.Usn.ToString(), MyInfo.Instance.NickName, MyInfo.Instance.ProfileImage);
-            Assert.True(Run(() => answer != null, 10));
-            Assert.Equal((int)ResultCode.CMS_OK, answer.Index);
-            Assert.Equal(other.Usn, answer.Content.Id);
-
-            answer = null;
-            COMMUNITY.RegistFriendInviteCode.Instance.Request(Me.ToString(), MyInfo.Instance.NickName, MyInfo.Instance.ProfileImage);
-            Assert.True(Run(() => answer != null, 10));
-            Assert.Equal((int)ResultCode.CMS_ERR_AUTHFRIENDINVITE_MY_CODE, answer.Index);
+            Command("send PopupCopyInviteCode(Clone) OnClose");
+            Command("send LobbyUI OnClickEnterInvitationCode");
+            Command("type PopupEnterInvitationCode(Clone)/invitationCode " + other.Usn.ToString("X12"));
+            Command("send PopupEnterInvitationCode(Clone) OnClickConfirm");
+            Assert.True(Run(() => FriendsInfo.Instance.FindTorbetiaFriend(other.Usn) != null, 10));
+            Assert.Equal(20000, Server.State.Community.Gifts.Single(x => x.To == Me).Chips);
+            Assert.Equal(50000, Server.State.Community.Gifts.Single(x => x.To == other.Usn).Chips);
+            Assert.Equal(other.Usn, Server.State.ByUsn(Me).InvitedBy);
         }
 
         [Fact]

@@ -118,18 +118,35 @@ namespace Host.Server
             // ---- session start: unread count, invite code, message list ----
             On(g, SlotPacket.SlotKind.COM_REQ_UNREAD_COUNT, (req, p) =>
                 Answer(req, Command.CommandKind.COM_ANS_UNREAD_COUNT, new Bookmark { Index = c.Unread(req.Session.Usn) }));
-            // The invite code is the player's usn; the invite event is open (CMS_OK).
+            // The invite code: the player's usn as 12 hex digits (the form PopupEnterInvitationCode takes); the event is
+            // open (CMS_OK) with the bonus of server-config.json's "friendinvite" section (parent_bonus for the inviter,
+            // shown in the lobby as each friend's worth, child_bonus for the friend), at most 50 friends.
             On(g, SlotPacket.SlotKind.COM_REQ_INVITE_CODE, (req, p) =>
-                Answer(req, Command.CommandKind.COM_ANS_INVITE_CODE, new Profile3 { Id = Ok, Name = req.Session.Usn.ToString(), Flags = 50 }));
-            // PopupEnterInvitationCode: another player's code makes the two friends; the answer carries that player.
+                Answer(req, Command.CommandKind.COM_ANS_INVITE_CODE, new Profile3
+                {
+                    Id = Ok, Name = req.Session.Usn.ToString("X12"), Flags = 50,
+                    Expires = InviteBonus(g, "parent_bonus", 50000), Modified = InviteBonus(g, "child_bonus", 20000), Revision = InviteBonus(g, "parent_bonus", 50000),
+                }));
+            // PopupEnterInvitationCode: another player's code, once, makes the two friends; each gets the bonus as a gift.
             On<Contact>(g, SlotPacket.SlotKind.REGIST_FRIEND_INVITE_CODE_REQ, (req, p) =>
             {
                 var a = new Slot2();
-                Account other = int.TryParse(p.FirstName, out int code) ? g.State.ByUsn(code) : null;
+                Account me = req.Session.Account;
+                Account other = p.FirstName?.Length >= 12 && int.TryParse(p.FirstName, System.Globalization.NumberStyles.HexNumber, null, out int code) ? g.State.ByUsn(code) : null;
                 if (other == null) a.Index = (int)ResultCode.CMS_ERR_AUTHFRIENDINVITE_INVALIDKEY;
                 else if (other.Usn == req.Session.Usn) a.Index = (int)ResultCode.CMS_ERR_AUTHFRIENDINVITE_MY_CODE;
-                else if (Friends(g, req.Session.Usn).Contains(other.Usn)) a.Index = (int)ResultCode.CMS_ERR_AUTHFRIENDINVITE_ALREADY;
-                else { MakeFriends(g, req.Session.Usn, other.Usn); a.Index = Ok; a.Content = AddressOf(g, other); }
+                else if (me.InvitedBy != 0 || Friends(g, req.Session.Usn).Contains(other.Usn)) a.Index = (int)ResultCode.CMS_ERR_AUTHFRIENDINVITE_ALREADY;
+                else
+                {
+                    MakeFriends(g, me.Usn, other.Usn);
+                    g.State.Change(me, x => x.InvitedBy = other.Usn);
+                    c.AddGift(other.Usn, me.Usn, InviteBonus(g, "child_bonus", 20000));
+                    c.AddGift(me.Usn, other.Usn, InviteBonus(g, "parent_bonus", 50000));
+                    Tell(g, me.Usn, PresentType.AmountEleven);
+                    Tell(g, other.Usn, PresentType.AmountEleven);
+                    a.Index = Ok;
+                    a.Content = AddressOf(g, other);
+                }
                 Answer(req, Command.CommandKind.REGIST_FRIEND_INVITE_CODE_ANS, a);
             });
 
@@ -362,6 +379,11 @@ namespace Host.Server
             Account a = g.State.ByUsn(usn);
             return a == null ? new List<int>() : new List<int>(a.Friends);
         }
+
+        /// <summary>A chips figure of server-config.json's "friendinvite" section, or the default.</summary>
+        static long InviteBonus(GameServer g, string key, long fallback) =>
+            g.ExtraConfig.TryGetValue("friendinvite", out object o) && o is System.Text.Json.JsonElement e && e.ValueKind == System.Text.Json.JsonValueKind.Object
+                && e.TryGetProperty(key, out System.Text.Json.JsonElement v) && v.TryGetInt64(out long n) ? n : fallback;
 
         /// <summary>The community state of the running stand-in (the room's profiles carry its images).</summary>
         static CommunityState community;

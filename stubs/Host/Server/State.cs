@@ -23,6 +23,8 @@ namespace Host.Server
         // Lobby contents (Handlers.Lobby.cs): level, the day the daily bonus was last taken (a new account counts its
         // first day as taken), days in a row, cool-time spins today and the last one's time (UTC), refills today.
         public int Level { get; set; } = 1;
+        /// <summary>The player whose invitation code this player entered (0: none yet).</summary>
+        public int InvitedBy { get; set; }
         public string BonusDate { get; set; } = DateTime.UtcNow.ToString("yyyy-MM-dd");
         public int AttendDay { get; set; } = 1;
         public int CoolTimeCount { get; set; }
