@@ -131,40 +131,21 @@ namespace Game.Tests
         [Fact]
         public void TakingAGiftGrowsTheMoneyAndEmptiesTheInbox()
         {
+            // Six reward gifts of the server's config, delivered at the start.
+            Server.ExtraConfig["gifts"] = System.Text.Json.JsonDocument.Parse("[" + string.Join(",", Enumerable.Repeat("{\"chips\":1000,\"name\":\"Welcome\"}", 6)) + "]").RootElement;
             StartToLobby();
-            Account other = Other();
             long money = Server.State.ByUsn(Me).Money;
-            Gift gift = Server.State.Community.AddGift(other.Usn, Me, 5000);
-            Server.State.Community.AddGift(other.Usn, Me, 7000);
+            int Rows() => EngineLoop.AllObjects.Count(o => o.name == "PopupGiftItem(Clone)" && o.activeInHierarchy);
+            Command("send LobbyUI OnClickMessageCenter");
+            Assert.True(Run(() => Rows() == 6, 10));
 
-            Route inbox = null;
-            var listener = Listen(m => inbox = m as Route);
-            COMMUNITY.DisplayPresentInventory.Instance.AddAnswerCallback(listener, "On");
-            COMMUNITY.DisplayPresentInventory.Instance.Request((PresentInventoryType)PopupGift.Tab.Received);
-            Assert.True(Run(() => inbox != null, 10));
-            Assert.Equal(2, inbox.Tiles.Count);
-            LayoutItem first = inbox.Tiles.Single(t => t.Width == gift.Serial);
-            Assert.Equal(5000, first.End);
-
-            // Take one (PopupGiftItem.OnClickAccept -> PopupGift.ConfirmSomething).
-            Vector taken = null;
-            var l2 = Listen(m => taken = m as Vector);
-            COMMUNITY.ConfirmSomething.Instance.AddAnswerCallback(l2, "On");
-            COMMUNITY.ConfirmSomething.Instance.Request(first);
-            Assert.True(Run(() => taken != null, 10));
-            Assert.Equal(0, taken.X);
-            Assert.Equal(gift.Serial, taken.Y);
-            Assert.Equal(money + 5000, Server.State.ByUsn(Me).Money);
-
-            // Take all (PopupGift.OnClickAllAccept -> NConfirmSomething).
-            Chain all = null;
-            var l3 = Listen(m => all = m as Chain);
-            COMMUNITY.NConfirmSomething.Instance.AddAnswerCallback(l3, "On");
-            var rest = new LinkedList<Dimensions>(Server.State.Community.Gifts.Select(x => new Dimensions { Width = x.Serial, Height = x.Type }));
-            COMMUNITY.NConfirmSomething.Instance.Request(MyInfo.Instance.NickName, MyInfo.Instance.ProfileImage, rest);
-            Assert.True(Run(() => all != null, 10));
-            Assert.Single(all.Forward);
-            Assert.Equal(money + 12000, Server.State.ByUsn(Me).Money);
+            // Take one, then all.
+            Command("send PopupGiftItem(Clone) OnClickAccept");
+            Assert.True(Run(() => Rows() == 5, 10));
+            Assert.Equal(money + 1000, Server.State.ByUsn(Me).Money);
+            Command("send PopupMessageCenter(Clone)/PopupGift OnClickAllAccept");
+            Assert.True(Run(() => Rows() == 0, 10));
+            Assert.Equal(money + 6000, Server.State.ByUsn(Me).Money);
             Assert.Empty(Server.State.Community.Gifts);
         }
 

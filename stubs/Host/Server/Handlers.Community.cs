@@ -24,6 +24,8 @@ namespace Host.Server
         public int Type;
         public long Chips;
         public long Sent;
+        /// <summary>The sender's name shown (a reward's title); null: the sender's nickname.</summary>
+        public string Name;
     }
 
     /// <summary>One private message (a Note: Priority writer, Text, Created).</summary>
@@ -117,7 +119,10 @@ namespace Host.Server
 
             // ---- session start: unread count, invite code, message list ----
             On(g, SlotPacket.SlotKind.COM_REQ_UNREAD_COUNT, (req, p) =>
-                Answer(req, Command.CommandKind.COM_ANS_UNREAD_COUNT, new Bookmark { Index = c.Unread(req.Session.Usn) }));
+            {
+                ConfigGifts(g, req.Session.Account);
+                Answer(req, Command.CommandKind.COM_ANS_UNREAD_COUNT, new Bookmark { Index = c.Unread(req.Session.Usn) });
+            });
             // The invite code: the player's usn as 12 hex digits (the form PopupEnterInvitationCode takes); the event is
             // open (CMS_OK) with the bonus of server-config.json's "friendinvite" section (parent_bonus for the inviter,
             // shown in the lobby as each friend's worth, child_bonus for the friend), at most 50 friends.
@@ -338,7 +343,7 @@ namespace Host.Server
                 if (p.Fps == 1)
                     lock (c.Sync)
                         foreach (Gift gift in c.Gifts.Where(x => x.To == req.Session.Usn))
-                            a.Tiles.AddLast(new LayoutItem { Width = gift.Serial, Depth = gift.Type, Index = gift.From, Name = g.State.ByUsn(gift.From)?.Nickname ?? "", Start = gift.Sent, End = gift.Chips });
+                            a.Tiles.AddLast(new LayoutItem { Width = gift.Serial, Depth = gift.Type, Index = gift.From, Name = gift.Name ?? g.State.ByUsn(gift.From)?.Nickname ?? "", Start = gift.Sent, End = gift.Chips });
                 Answer(req, Command.CommandKind.COM_ANS_PRESENT_INVENTORY, a);
             });
             // Take one: the chips go to the account; the gift leaves the inbox (its row goes with DeleteMessage).
@@ -378,6 +383,18 @@ namespace Host.Server
         {
             Account a = g.State.ByUsn(usn);
             return a == null ? new List<int>() : new List<int>(a.Friends);
+        }
+
+        /// <summary>server-config.json's "gifts" ([{"chips": 5000, "name": "Welcome"}, ...]): each player gets each one once, in
+        /// his inbox at his session's start.</summary>
+        static void ConfigGifts(GameServer g, Account a)
+        {
+            if (a == null || !g.ExtraConfig.TryGetValue("gifts", out object o) || !(o is System.Text.Json.JsonElement e) || e.ValueKind != System.Text.Json.JsonValueKind.Array) return;
+            int n = 0;
+            foreach (System.Text.Json.JsonElement x in e.EnumerateArray())
+                if (n++ >= a.GiftsGiven)
+                    g.State.Community.AddGift(0, a.Usn, x.GetProperty("chips").GetInt64()).Name = x.TryGetProperty("name", out var name) ? name.GetString() : "";
+            g.State.Change(a, x => x.GiftsGiven = Math.Max(x.GiftsGiven, n));
         }
 
         /// <summary>A chips figure of server-config.json's "friendinvite" section, or the default.</summary>

@@ -25,6 +25,8 @@ namespace Host.Server
         public int Level { get; set; } = 1;
         /// <summary>The player whose invitation code this player entered (0: none yet).</summary>
         public int InvitedBy { get; set; }
+        /// <summary>How many of server-config.json's gifts the player got.</summary>
+        public int GiftsGiven { get; set; }
         public string BonusDate { get; set; } = DateTime.UtcNow.ToString("yyyy-MM-dd");
         public int AttendDay { get; set; } = 1;
         public int CoolTimeCount { get; set; }
