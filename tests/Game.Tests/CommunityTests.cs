@@ -9,9 +9,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The community jobs through the running program: the client's requests (console commands to
-    /// SequenceCommunity, or the handlers that the popups call) against the stand-in's community state, and the
-    /// lists and counts that the client's code keeps from the answers.</summary>
+    /// <summary>The community jobs through the running program's screens (the lobby's buttons, the message centre and
+    /// the community popups); the second player acts on the stand-in's state (accounts, requests, notes, sessions).</summary>
     public class CommunityTests : HostTest
     {
         /// <summary>A second player that the stand-in knows (another guest).</summary>
@@ -238,22 +237,8 @@ namespace Game.Tests
             Server.State.Community.AddGift(sender.Usn, usn, 100);
             Server.State.Community.AddRequest(other.Usn, usn);
             Assert.True(Run(InLobbyScene, 30));
-            COMMUNITY.GetUnreadMsgCount.Instance.Request();
-            Assert.True(Run(() => ClientInfo.Instance.UnreadMsgCount == 2, 10));
-        }
-
-        /// <summary>Takes a handler's answers (the handlers call back a component's method by name).</summary>
-        public class Listener : DrareVo.Network.NmZalderenMono
-        {
-            public System.Action<object> Got;
-            public void On(object message) => Got(message);
-        }
-
-        static Listener Listen(System.Action<object> got)
-        {
-            Listener l = new UnityEngine.GameObject("listener").AddComponent<Listener>();
-            l.Got = got;
-            return l;
+            // The lobby's message centre button shows the count.
+            Assert.True(Run(() => Host.HostConsole.Find("LobbyUI/unreadMsgCount")?.GetComponent<UILabel>().text == "2", 10));
         }
     }
 }
