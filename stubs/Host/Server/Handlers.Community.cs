@@ -2,10 +2,12 @@
 // exists (server time, unread count, invite code, level table, message list, channel list), the profile image, and
 // the community jobs: friends (list, online state, add, remove, requests and their answers), private messages
 // (list, history, send, read, delete), the gift inbox (list, take one or all, delete), who is online, invitation
-// codes and profiles. Each answer is the packet class that the client's AnswerTable reads. Friends, requests,
-// messages and gifts are kept in memory (CommunityState) between the accounts that the State knows, so that what one
-// request changes the next list shows; a message or a request to a player whose session is open is also told to that
-// session (AddP2pMessageNtf, AddMsgCount), as the client's notify handlers expect.
+// codes (with their bonus, paid as gifts), profiles and the photo upload (a web call; the photo served over HTTP). The
+// gifts come from invitations and from server-config.json's "gifts". Each answer is the packet class that the
+// client's AnswerTable reads. Friends, requests, messages and gifts are kept in memory (CommunityState) between the
+// accounts that the State knows, so that what one request changes the next list shows; a message, request or gift to
+// a player whose session is open is also told to that session (AddP2pMessageNtf, AddMsgCount), as the client's notify
+// handlers expect.
 // To add a request: Community[request kind] = (answer kind, fill), or g.Tcp.On(8, kind, handler) in RegisterCommunity.
 using System;
 using System.Collections.Generic;
