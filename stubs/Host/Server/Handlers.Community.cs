@@ -142,7 +142,7 @@ namespace Host.Server
                 Account other = p.FirstName?.Length >= 12 && int.TryParse(p.FirstName, System.Globalization.NumberStyles.HexNumber, null, out int code) ? g.State.ByUsn(code) : null;
                 if (other == null) a.Index = (int)ResultCode.CMS_ERR_AUTHFRIENDINVITE_INVALIDKEY;
                 else if (other.Usn == req.Session.Usn) a.Index = (int)ResultCode.CMS_ERR_AUTHFRIENDINVITE_MY_CODE;
-                else if (me.InvitedBy != 0 || Friends(g, req.Session.Usn).Contains(other.Usn)) a.Index = (int)ResultCode.CMS_ERR_AUTHFRIENDINVITE_ALREADY;
+                else if (me.InvitedBy != 0) a.Index = (int)ResultCode.CMS_ERR_AUTHFRIENDINVITE_ALREADY;
                 else
                 {
                     MakeFriends(g, me.Usn, other.Usn);
