@@ -9,9 +9,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The community jobs through the running program: the client's requests (console commands to
-    /// SequenceCommunity, or the handlers that the popups call) against the stand-in's community state, and the
-    /// lists and counts that the client's code keeps from the answers.</summary>
+    /// <summary>The community jobs through the running program's screens (the lobby's buttons, the message centre and
+    /// the community popups); the second player acts on the stand-in's state (accounts, requests, notes, sessions).</summary>
     public class CommunityTests : HostTest
     {
         /// <summary>A second player that the stand-in knows (another guest).</summary>
@@ -39,33 +38,24 @@ namespace Game.Tests
         {
             StartToLobby();
             Account other = Other();
+            // The other player's add-friend: he lists me, I get his request.
+            Server.State.Change(other, a => a.Friends.Add(Me));
             Server.State.Community.AddRequest(other.Usn, Me);
 
-            // The request list (PopupFriendRequest.Initialize) carries the requester.
-            Tagset requests = null;
-            var listener = Listen(m => requests = m as Tagset);
-            COMMUNITY.FriendRequestList.Instance.AddAnswerCallback(listener, "On");
-            COMMUNITY.FriendRequestList.Instance.Request();
-            Assert.True(Run(() => requests != null, 10));
-            Assert.Equal(new[] { other.Usn }, requests.Tags.Select(t => t.Code));
-
-            // Accept (PopupFriendRequestItem -> SequenceCommunity.AddFriend).
-            Command("send SequenceCommunity AddFriend " + other.Usn);
-            Assert.True(Run(() => FriendsInfo.Instance.FindTorbetiaFriend(other.Usn) != null, 10));
+            // The message centre's friend tab lists the request; its profile accepts it.
+            Command("send LobbyUI OnClickMessageCenter");
+            Command("send PopupMessageCenter(Clone) OnClickFriendsTab");
+            Assert.True(Run(() => Host.HostConsole.Find("PopupFriendRequestItem(Clone)") != null, 10));
+            Command("send PopupFriendRequestItem(Clone) OnClickProfile");
+            Command("send PopupProfile(Clone) OnClickAddFriend");
+            Assert.True(Run(() => FriendsInfo.Instance.FindTorbetiaFriend(other.Usn) != null && Host.HostConsole.Find("PopupFriendRequestItem(Clone)") == null, 10));
             Assert.Equal(other.Nickname, FriendsInfo.Instance.FindTorbetiaFriend(other.Usn).Data.Name);
             Assert.Empty(Server.State.Community.Requests);
-            Assert.Contains(Me, Server.State.ByUsn(other.Usn).Friends);
+            Assert.Contains(other.Usn, Server.State.ByUsn(Me).Friends);
 
-            // The whole list again, then the online state (other is not connected: Top -1).
-            FriendsInfo.Instance.TorbetiaFriendsData = new Dictionary<int, TorbetiaFriendInfo>();
-            Command("send SequenceCommunity GetAllFriends");
-            Assert.True(Run(() => FriendsInfo.Instance.TorbetiaFriendsData.Count == 1, 10));
-            SequenceCommunity.Instance.GetOnlineInfo(FriendsInfo.Instance.TorbetiaFriendsData);
-            Assert.True(Run(() => FriendsInfo.Instance.FindTorbetiaFriend(other.Usn).Location.Left == other.Usn, 10));
-
-            Command("send SequenceCommunity RemoveFriend " + other.Usn);
+            Command("send PopupProfile(Clone) OnClickRemoveFriend");
             Assert.True(Run(() => FriendsInfo.Instance.FindTorbetiaFriend(other.Usn) == null, 10));
-            Assert.DoesNotContain(other.Usn, Server.State.ByUsn(Me).Friends);
+            Assert.DoesNotContain(Me, Server.State.ByUsn(other.Usn).Friends);
         }
 
         [Fact]
@@ -73,14 +63,16 @@ namespace Game.Tests
         {
             StartToLobby();
             Account other = Other();
+            Server.State.Change(other, a => a.Friends.Add(Me));
             Server.State.Community.AddRequest(other.Usn, Me);
-            Spacing answer = null;
-            var listener = Listen(m => answer = m as Spacing);
-            COMMUNITY.DenyFriendRequest.Instance.AddAnswerCallback(listener, "On");
-            COMMUNITY.DenyFriendRequest.Instance.Request(other.Usn);
-            Assert.True(Run(() => answer != null, 10));
-            Assert.Equal(other.Usn, answer.Right);
+            Command("send LobbyUI OnClickMessageCenter");
+            Command("send PopupMessageCenter(Clone) OnClickFriendsTab");
+            Assert.True(Run(() => Host.HostConsole.Find("PopupFriendRequestItem(Clone)") != null, 10));
+            Command("send PopupFriendRequestItem(Clone) OnClickReject");
+            Command("send PopupConfirm OnClickOK");
+            Assert.True(Run(() => Host.HostConsole.Find("PopupFriendRequestItem(Clone)") == null, 10));
             Assert.Empty(Server.State.Community.Requests);
+            Assert.DoesNotContain(Me, Server.State.ByUsn(other.Usn).Friends);
             Assert.Null(FriendsInfo.Instance.FindTorbetiaFriend(other.Usn));
         }
 
@@ -89,28 +81,30 @@ namespace Game.Tests
         {
             StartToLobby();
             Account other = Other();
-            COMMUNITY.P2pMessageSend.Instance.Request(other.Usn, "hello there");
-            Assert.True(Run(() => Server.State.Community.Notes.Count == 1, 10));
+            Server.State.Change(other, a => a.Friends.Add(Me));
+            Server.State.Change(Server.State.ByUsn(Me), a => a.Friends.Add(other.Usn));
+            // A new note from the message centre, its recipient ticked in the address book.
+            Command("send LobbyUI OnClickMessageCenter");
+            Command("send PopupP2pMessage OnClickNewMessage");
+            Command("send PopupSendMessage(Clone) OnClickAddUser");
+            Assert.True(Run(() => Host.HostConsole.Find("PopupSendUserItem(Clone)") != null, 10));
+            Command("send PopupSendUserItem(Clone) OnClick");
+            Assert.True(Run(() => PopupSendMessage.Instance.SelectedCount == 1, 10));
+            Command("send PopupAddress(Clone) OnClose");
+            Command("type PopupSendMessage(Clone)/messageInput hello there");
+            Command("send PopupSendMessage(Clone) OnClickSend");
+            Assert.True(Run(() => !PopupSendMessage.IsVisible, 10));
+            Assert.Equal("hello there", Server.State.Community.Notes.Single(n => n.From == Me && n.To == other.Usn).Text);
 
-            Command("send SequenceCommunity GetP2pMessageList");
-            Assert.True(Run(() => CommunityInfo.Instance.P2pMessageListData != null && CommunityInfo.Instance.P2pMessageListData.ContainsKey(other.Usn), 10));
-            Asset talk = CommunityInfo.Instance.P2pMessageListData[other.Usn];
-            Assert.Equal(other.Nickname, talk.Path);
-            Assert.Equal("hello there", talk.Mime);
-            Assert.Equal(0, talk.Flags);
-
-            Document2 history = null;
-            var listener = Listen(m => history = m as Document2);
-            COMMUNITY.P2pMessageHistory.Instance.AddAnswerCallback(listener, "On");
-            COMMUNITY.P2pMessageHistorySimple.Instance.Request(other.Usn, talk.Path, talk.Hash);
-            Assert.True(Run(() => history != null, 10));
-            Assert.Equal(0, history.Width);
-            Assert.Equal("hello there", history.Blocks.Single().Text);
-            Assert.Equal(Me, history.Blocks.Single().Priority);
-
-            Command("send SequenceCommunity P2pMessageDelete " + other.Usn);
-            Assert.True(Run(() => !CommunityInfo.Instance.P2pMessageListData.ContainsKey(other.Usn), 10));
-            Assert.Empty(Server.State.Community.Notes);
+            // The note tab shows the talk; deleting it empties my list only.
+            Assert.True(Run(() => CommunityInfo.Instance.P2pMessageListData.ContainsKey(other.Usn), 10));
+            Command("send LobbyUI OnClickMessageCenter");
+            Command("send PopupMessageCenter(Clone) OnClickNoteTab");
+            Assert.True(Run(() => Host.HostConsole.Find("PopupMessageReadItem(Clone)/message")?.GetComponent<UILabel>().text == "hello there", 10));
+            Command("send PopupMessageCenter(Clone)/PopupP2pMessage OnClickDelete");
+            Command("send PopupConfirm OnClickOK");
+            Assert.True(Run(() => Host.HostConsole.Find("PopupMessageReadUserItem(Clone)") == null, 10));
+            Assert.Equal(new[] { Me }, Server.State.Community.Notes.Single().DeletedBy);
         }
 
         [Fact]
@@ -118,54 +112,39 @@ namespace Game.Tests
         {
             StartToLobby();
             Account other = Other();
-            int before = ClientInfo.Instance.UnreadMsgCount;
-            // Another player's note: the stand-in tells the open session (AddMsgCount SnsSend, AddP2pMessageNtf).
+            // Another player's note: the stand-in tells the open session (AddMsgCount SnsSend).
             Server.State.Community.Notes.Add(new P2pNote { From = other.Usn, To = Me, Text = "hi", Created = Handlers.TimeNumber(System.DateTime.Now) });
-            foreach (Host.Server.Session s in Server.Tcp.Sessions.Where(s => s.Usn == Me))
-                s.Send(8, new App.Models.Command(App.Models.Command.CommandKind.COMMUNITY_ANS_ADDMSGCOUNT, new Counter3 { Total = (int)PresentType.SnsSend }));
-            Assert.True(Run(() => ClientInfo.Instance.UnreadMsgCount == before + 1, 10));
-            // SnsSend also reloads the message list: the talk has one unread note.
-            Assert.True(Run(() => CommunityInfo.Instance.P2pMessageListData != null && CommunityInfo.Instance.P2pMessageListData.ContainsKey(other.Usn), 10));
-            Assert.Equal(1, CommunityInfo.Instance.P2pMessageListData[other.Usn].Flags);
+            Handlers.Tell(Server, Me, PresentType.SnsSend);
+            Assert.True(Run(() => Host.HostConsole.Find("LobbyUI/unreadMsgCount")?.activeSelf == true, 10));
+            Assert.Equal("1", Host.HostConsole.Find("LobbyUI/unreadMsgCount").GetComponent<UILabel>().text);
+
+            // Read in the note tab: the badge goes, the note is read.
+            Assert.True(Run(() => CommunityInfo.Instance.P2pMessageListData.ContainsKey(other.Usn), 10));
+            Command("send LobbyUI OnClickMessageCenter");
+            Command("send PopupMessageCenter(Clone) OnClickNoteTab");
+            Assert.True(Run(() => Host.HostConsole.Find("PopupMessageReadItem(Clone)/message")?.GetComponent<UILabel>().text == "hi", 10));
+            Assert.False(Host.HostConsole.Find("LobbyUI/unreadMsgCount").activeSelf);
+            Assert.True(Run(() => Server.State.Community.Notes.Single().Read, 10));
         }
 
         [Fact]
         public void TakingAGiftGrowsTheMoneyAndEmptiesTheInbox()
         {
+            // Six reward gifts of the server's config, delivered at the start.
+            Server.ExtraConfig["gifts"] = System.Text.Json.JsonDocument.Parse("[" + string.Join(",", Enumerable.Repeat("{\"chips\":1000,\"name\":\"Welcome\"}", 6)) + "]").RootElement;
             StartToLobby();
-            Account other = Other();
             long money = Server.State.ByUsn(Me).Money;
-            Gift gift = Server.State.Community.AddGift(other.Usn, Me, 5000);
-            Server.State.Community.AddGift(other.Usn, Me, 7000);
+            int Rows() => EngineLoop.AllObjects.Count(o => o.name == "PopupGiftItem(Clone)" && o.activeInHierarchy);
+            Command("send LobbyUI OnClickMessageCenter");
+            Assert.True(Run(() => Rows() == 6, 10));
 
-            Route inbox = null;
-            var listener = Listen(m => inbox = m as Route);
-            COMMUNITY.DisplayPresentInventory.Instance.AddAnswerCallback(listener, "On");
-            COMMUNITY.DisplayPresentInventory.Instance.Request((PresentInventoryType)PopupGift.Tab.Received);
-            Assert.True(Run(() => inbox != null, 10));
-            Assert.Equal(2, inbox.Tiles.Count);
-            LayoutItem first = inbox.Tiles.Single(t => t.Width == gift.Serial);
-            Assert.Equal(5000, first.End);
-
-            // Take one (PopupGiftItem.OnClickAccept -> PopupGift.ConfirmSomething).
-            Vector taken = null;
-            var l2 = Listen(m => taken = m as Vector);
-            COMMUNITY.ConfirmSomething.Instance.AddAnswerCallback(l2, "On");
-            COMMUNITY.ConfirmSomething.Instance.Request(first);
-            Assert.True(Run(() => taken != null, 10));
-            Assert.Equal(0, taken.X);
-            Assert.Equal(gift.Serial, taken.Y);
-            Assert.Equal(money + 5000, Server.State.ByUsn(Me).Money);
-
-            // Take all (PopupGift.OnClickAllAccept -> NConfirmSomething).
-            Chain all = null;
-            var l3 = Listen(m => all = m as Chain);
-            COMMUNITY.NConfirmSomething.Instance.AddAnswerCallback(l3, "On");
-            var rest = new LinkedList<Dimensions>(Server.State.Community.Gifts.Select(x => new Dimensions { Width = x.Serial, Height = x.Type }));
-            COMMUNITY.NConfirmSomething.Instance.Request(MyInfo.Instance.NickName, MyInfo.Instance.ProfileImage, rest);
-            Assert.True(Run(() => all != null, 10));
-            Assert.Single(all.Forward);
-            Assert.Equal(money + 12000, Server.State.ByUsn(Me).Money);
+            // Take one, then all.
+            Command("send PopupGiftItem(Clone) OnClickAccept");
+            Assert.True(Run(() => Rows() == 5, 10));
+            Assert.Equal(money + 1000, Server.State.ByUsn(Me).Money);
+            Command("send PopupMessageCenter(Clone)/PopupGift OnClickAllAccept");
+            Assert.True(Run(() => Rows() == 0, 10));
+            Assert.Equal(money + 6000, Server.State.ByUsn(Me).Money);
             Assert.Empty(Server.State.Community.Gifts);
         }
 
@@ -173,42 +152,74 @@ namespace Game.Tests
         public void WhoIsOnlineListsTheChannelsPlayers()
         {
             StartToLobby();
-            Command("send SequenceCommunity ChannelUserList");
-            Assert.True(Run(() => CommunityInfo.Instance.UserData != null && CommunityInfo.Instance.UserData.ContainsKey(Me), 10));
-            Assert.Equal(MyInfo.Instance.NickName, CommunityInfo.Instance.UserData[Me].Data.Sender);
+            // A second player in the lobby: a session of the stand-in.
+            Account other = Other();
+            using var link = new System.Net.Sockets.TcpClient(Server.GameServerHost, Server.GameServerPort);
+            Assert.True(Run(() => Server.Tcp.Sessions.Any(s => s.Account == null), 10));
+            Host.Server.Session session = Server.Tcp.Sessions.First(s => s.Account == null);
+            (session.Account, session.Usn, session.InLobby) = (other, other.Usn, true);
+            Server.State.Change(Server.State.ByUsn(Me), a => a.Friends.Add(other.Usn));
+
+            Command("send LobbyUI OnClickNowOn");
+            Assert.True(Run(() => Host.HostConsole.Find("PopupNowOnUserItem(Clone)/userNickName/label")?.GetComponent<UILabel>().text == other.Nickname, 10));
+            // The friend list (the note writer's address book) comes with where each friend is.
+            Command("send PopupNowOn(Clone) OnClose");
+            Command("send LobbyUI OnClickMessageCenter");
+            Command("send PopupP2pMessage OnClickNewMessage");
+            Command("send PopupSendMessage(Clone) OnClickAddUser");
+            Assert.True(Run(() => FriendsInfo.Instance.FindTorbetiaFriend(other.Usn)?.Location.Top == 0, 10));
         }
 
         [Fact]
         public void AnotherPlayersInvitationCodeMakesAFriend()
         {
             StartToLobby();
-            // The session's own code arrived at the start.
+            // My own code, copied to share, and the bonus that the lobby tells.
             Assert.True(Run(() => CommunityInfo.Instance.FriendInviteInfoData != null, 10));
-            Assert.Equal(Me.ToString(), CommunityInfo.Instance.FriendInviteInfoData.inviteCode);
-            Assert.True(CommunityInfo.Instance.FriendInviteInfoData.openEvent);
+            Command("send LobbyUI OnClickInviteFriend");
+            Assert.True(Run(() => Host.HostConsole.Find("PopupCopyInviteCode(Clone)/inviteCode").GetComponent<UILabel>().text == Me.ToString("X12"), 10));
+            Assert.Equal(50000, CommunityInfo.Instance.FriendInviteInfoData.totalBonus);
 
+            // The other player's code: friends, and a bonus gift in each inbox.
             Account other = Other();
-            Slot2 answer = null;
-            var listener = Listen(m => answer = m as Slot2);
-            COMMUNITY.RegistFriendInviteCode.Instance.AddAnswerCallback(listener, "On");
-            COMMUNITY.RegistFriendInviteCode.Instance.Request(other.Usn.ToString(), MyInfo.Instance.NickName, MyInfo.Instance.ProfileImage);
-            Assert.True(Run(() => answer != null, 10));
-            Assert.Equal((int)ResultCode.CMS_OK, answer.Index);
-            Assert.Equal(other.Usn, answer.Content.Id);
-
-            answer = null;
-            COMMUNITY.RegistFriendInviteCode.Instance.Request(Me.ToString(), MyInfo.Instance.NickName, MyInfo.Instance.ProfileImage);
-            Assert.True(Run(() => answer != null, 10));
-            Assert.Equal((int)ResultCode.CMS_ERR_AUTHFRIENDINVITE_MY_CODE, answer.Index);
+            Command("send PopupCopyInviteCode(Clone) OnClose");
+            Command("send LobbyUI OnClickEnterInvitationCode");
+            Command("type PopupEnterInvitationCode(Clone)/invitationCode " + other.Usn.ToString("X12"));
+            Command("send PopupEnterInvitationCode(Clone) OnClickConfirm");
+            Assert.True(Run(() => FriendsInfo.Instance.FindTorbetiaFriend(other.Usn) != null, 10));
+            Assert.Equal(20000, Server.State.Community.Gifts.Single(x => x.To == Me).Chips);
+            Assert.Equal(50000, Server.State.Community.Gifts.Single(x => x.To == other.Usn).Chips);
+            Assert.Equal(other.Usn, Server.State.ByUsn(Me).InvitedBy);
         }
 
         [Fact]
         public void ChangingTheAvatarKeepsTheNewImage()
         {
             StartToLobby();
-            Command("send SequenceCommunity ChangeImage avatar_07");
-            Assert.True(Run(() => MyInfo.Instance.ProfileImage == "avatar_07", 10));
-            Assert.Equal("avatar_07", Server.State.Community.Image(Me));
+            Command("send LobbyUI OnClickMessageCenter");
+            Assert.True(Run(() => PopupMessageCenter.IsVisible && PopupMessageCenter.Instance.transform.Find("PopupGift/noGift").gameObject.activeSelf, 10));
+            Command("send PopupMessageCenter(Clone) OnClose");
+            Command("send LobbyUI OnClickMyProfile");
+            Command("send PopupProfile(Clone) OnClickAvatar");
+            Assert.True(PopupAvatar.IsVisible);
+            Command("send PopupAvatar(Clone) OnClickChangeAvatar chavatar-02");
+            Assert.True(Run(() => MyInfo.Instance.ProfileImage == "chavatar-02", 10));
+            Assert.Equal("chavatar-02", Server.State.Community.Image(Me));
+        }
+
+        [Fact]
+        public void AnotherPlayersProfileShowsHisChangedAvatar()
+        {
+            StartToLobby();
+            Account other = Other();
+            Server.State.Community.AddRequest(other.Usn, Me);
+            Server.State.Community.Images[other.Usn] = "chavatar-03";
+            Command("send LobbyUI OnClickMessageCenter");
+            Command("send PopupMessageCenter(Clone) OnClickFriendsTab");
+            Assert.True(Run(() => Host.HostConsole.Find("PopupFriendRequestItem(Clone)") != null, 10));
+            Command("send PopupFriendRequestItem(Clone) OnClickProfile");
+            Assert.True(Run(() => Host.HostConsole.Find("PopupProfile(Clone)/nickName").GetComponent<UILabel>().text == other.Nickname, 10));
+            Assert.Equal("chavatar-03", Host.HostConsole.Find("PopupProfile(Clone)/avatar/spriteAvatar").GetComponent<UISprite>().spriteName);
         }
 
         [Fact]
@@ -226,22 +237,8 @@ namespace Game.Tests
             Server.State.Community.AddGift(sender.Usn, usn, 100);
             Server.State.Community.AddRequest(other.Usn, usn);
             Assert.True(Run(InLobbyScene, 30));
-            COMMUNITY.GetUnreadMsgCount.Instance.Request();
-            Assert.True(Run(() => ClientInfo.Instance.UnreadMsgCount == 2, 10));
-        }
-
-        /// <summary>Takes a handler's answers (the handlers call back a component's method by name).</summary>
-        public class Listener : DrareVo.Network.NmZalderenMono
-        {
-            public System.Action<object> Got;
-            public void On(object message) => Got(message);
-        }
-
-        static Listener Listen(System.Action<object> got)
-        {
-            Listener l = new UnityEngine.GameObject("listener").AddComponent<Listener>();
-            l.Got = got;
-            return l;
+            // The lobby's message centre button shows the count.
+            Assert.True(Run(() => Host.HostConsole.Find("LobbyUI/unreadMsgCount")?.GetComponent<UILabel>().text == "2", 10));
         }
     }
 }

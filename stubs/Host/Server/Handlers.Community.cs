@@ -2,10 +2,12 @@
 // exists (server time, unread count, invite code, level table, message list, channel list), the profile image, and
 // the community jobs: friends (list, online state, add, remove, requests and their answers), private messages
 // (list, history, send, read, delete), the gift inbox (list, take one or all, delete), who is online, invitation
-// codes and profiles. Each answer is the packet class that the client's AnswerTable reads. Friends, requests,
-// messages and gifts are kept in memory (CommunityState) between the accounts that the State knows, so that what one
-// request changes the next list shows; a message or a request to a player whose session is open is also told to that
-// session (AddP2pMessageNtf, AddMsgCount), as the client's notify handlers expect.
+// codes (with their bonus, paid as gifts), profiles and the photo upload (a web call; the photo served over HTTP). The
+// gifts come from invitations and from server-config.json's "gifts". Each answer is the packet class that the
+// client's AnswerTable reads. Friends, requests, messages and gifts are kept in memory (CommunityState) between the
+// accounts that the State knows, so that what one request changes the next list shows; a message, request or gift to
+// a player whose session is open is also told to that session (AddP2pMessageNtf, AddMsgCount), as the client's notify
+// handlers expect.
 // To add a request: Community[request kind] = (answer kind, fill), or g.Tcp.On(8, kind, handler) in RegisterCommunity.
 using System;
 using System.Collections.Generic;
@@ -24,6 +26,8 @@ namespace Host.Server
         public int Type;
         public long Chips;
         public long Sent;
+        /// <summary>The sender's name shown (a reward's title); null: the sender's nickname.</summary>
+        public string Name;
     }
 
     /// <summary>One private message (a Note: Priority writer, Text, Created).</summary>
@@ -34,6 +38,8 @@ namespace Host.Server
         public string Text;
         public long Created;
         public bool Read;
+        /// <summary>The players who deleted the talk from their list (the note goes when both did).</summary>
+        public readonly List<int> DeletedBy = new List<int>();
     }
 
     /// <summary>The community side of the accounts, in memory: friends live in Account.Friends (saved with the
@@ -46,6 +52,8 @@ namespace Host.Server
         public readonly List<P2pNote> Notes = new List<P2pNote>();
         public readonly List<Gift> Gifts = new List<Gift>();
         public readonly Dictionary<int, string> Images = new Dictionary<int, string>();
+        /// <summary>Uploaded photos (JPEG) by player.</summary>
+        public readonly Dictionary<int, byte[]> Photos = new Dictionary<int, byte[]>();
         int nextSerial = 1;
 
         public void AddRequest(int from, int to)
@@ -68,7 +76,7 @@ namespace Host.Server
         /// <summary>Unread notes, gifts and friend requests of the player (the lobby's unread count).</summary>
         public int Unread(int usn)
         {
-            lock (Sync) return Notes.Count(n => n.To == usn && !n.Read) + Gifts.Count(g => g.To == usn) + Requests.Count(r => r.To == usn);
+            lock (Sync) return Notes.Count(n => n.To == usn && !n.Read && !n.DeletedBy.Contains(usn)) + Gifts.Count(g => g.To == usn) + Requests.Count(r => r.To == usn);
         }
     }
 
@@ -113,19 +121,39 @@ namespace Host.Server
 
             // ---- session start: unread count, invite code, message list ----
             On(g, SlotPacket.SlotKind.COM_REQ_UNREAD_COUNT, (req, p) =>
-                Answer(req, Command.CommandKind.COM_ANS_UNREAD_COUNT, new Bookmark { Index = c.Unread(req.Session.Usn) }));
-            // The invite code is the player's usn; the invite event is open (CMS_OK).
+            {
+                ConfigGifts(g, req.Session.Account);
+                Answer(req, Command.CommandKind.COM_ANS_UNREAD_COUNT, new Bookmark { Index = c.Unread(req.Session.Usn) });
+            });
+            // The invite code: the player's usn as 12 hex digits (the form PopupEnterInvitationCode takes); the event is
+            // open (CMS_OK) with the bonus of server-config.json's "friendinvite" section (parent_bonus for the inviter,
+            // shown in the lobby as each friend's worth, child_bonus for the friend), at most 50 friends.
             On(g, SlotPacket.SlotKind.COM_REQ_INVITE_CODE, (req, p) =>
-                Answer(req, Command.CommandKind.COM_ANS_INVITE_CODE, new Profile3 { Id = Ok, Name = req.Session.Usn.ToString(), Flags = 50 }));
-            // PopupEnterInvitationCode: another player's code makes the two friends; the answer carries that player.
+                Answer(req, Command.CommandKind.COM_ANS_INVITE_CODE, new Profile3
+                {
+                    Id = Ok, Name = req.Session.Usn.ToString("X12"), Flags = 50,
+                    Expires = InviteBonus(g, "parent_bonus", 50000), Modified = InviteBonus(g, "child_bonus", 20000), Revision = InviteBonus(g, "parent_bonus", 50000),
+                }));
+            // PopupEnterInvitationCode: another player's code, once, makes the two friends; each gets the bonus as a gift.
             On<Contact>(g, SlotPacket.SlotKind.REGIST_FRIEND_INVITE_CODE_REQ, (req, p) =>
             {
                 var a = new Slot2();
-                Account other = int.TryParse(p.FirstName, out int code) ? g.State.ByUsn(code) : null;
+                Account me = req.Session.Account;
+                Account other = p.FirstName?.Length >= 12 && int.TryParse(p.FirstName, System.Globalization.NumberStyles.HexNumber, null, out int code) ? g.State.ByUsn(code) : null;
                 if (other == null) a.Index = (int)ResultCode.CMS_ERR_AUTHFRIENDINVITE_INVALIDKEY;
                 else if (other.Usn == req.Session.Usn) a.Index = (int)ResultCode.CMS_ERR_AUTHFRIENDINVITE_MY_CODE;
-                else if (Friends(g, req.Session.Usn).Contains(other.Usn)) a.Index = (int)ResultCode.CMS_ERR_AUTHFRIENDINVITE_ALREADY;
-                else { MakeFriends(g, req.Session.Usn, other.Usn); a.Index = Ok; a.Content = AddressOf(g, other); }
+                else if (me.InvitedBy != 0) a.Index = (int)ResultCode.CMS_ERR_AUTHFRIENDINVITE_ALREADY;
+                else
+                {
+                    MakeFriends(g, me.Usn, other.Usn);
+                    g.State.Change(me, x => x.InvitedBy = other.Usn);
+                    c.AddGift(other.Usn, me.Usn, InviteBonus(g, "child_bonus", 20000));
+                    c.AddGift(me.Usn, other.Usn, InviteBonus(g, "parent_bonus", 50000));
+                    Tell(g, me.Usn, PresentType.AmountEleven);
+                    Tell(g, other.Usn, PresentType.AmountEleven);
+                    a.Index = Ok;
+                    a.Content = AddressOf(g, other);
+                }
                 Answer(req, Command.CommandKind.REGIST_FRIEND_INVITE_CODE_ANS, a);
             });
 
@@ -144,14 +172,29 @@ namespace Host.Server
                 foreach (int u in p.Numbers) a.Items.AddLast(new Frame { Left = u, Top = Online(g).Any(s => s.Usn == u) ? 0 : -1 });
                 Answer(req, Command.CommandKind.COM_ANS_ONLINE_USER, a);
             });
-            // AddFriend (accepting a request, or from a profile): the two become friends; a request either way is done.
+            // AddFriend: accepting the other's request makes the two friends; else the player adds the other to his
+            // list and the other gets a request (told to his open session), which he accepts or rejects.
             On<Transaction>(g, SlotPacket.SlotKind.COMMUNITY_REQ_ADDFRIEND, (req, p) =>
             {
                 var a = new Wrapper();
                 Account other = g.State.ByUsn(p.TxId);
-                if (other == null || other.Usn == req.Session.Usn) a.Index = (int)ResultCode.SVR_ERR_NOT_FOUND;
-                else if (Friends(g, req.Session.Usn).Contains(other.Usn)) a.Index = (int)ResultCode.CMS_ERR_ADDFRIEND_DUPLICATE;
-                else { MakeFriends(g, req.Session.Usn, other.Usn); a.Index = Ok; a.Segment = AddressOf(g, other); }
+                int me = req.Session.Usn;
+                bool asked;
+                lock (c.Sync) asked = c.Requests.Contains((p.TxId, me));
+                if (other == null || other.Usn == me) a.Index = (int)ResultCode.SVR_ERR_NOT_FOUND;
+                else if (Friends(g, me).Contains(other.Usn)) a.Index = (int)ResultCode.CMS_ERR_ADDFRIEND_DUPLICATE;
+                else
+                {
+                    if (asked) MakeFriends(g, me, other.Usn);
+                    else
+                    {
+                        g.State.Change(req.Session.Account, x => x.Friends.Add(other.Usn));
+                        c.AddRequest(me, other.Usn);
+                        Tell(g, other.Usn, PresentType.FriendRequest);
+                    }
+                    a.Index = Ok;
+                    a.Segment = AddressOf(g, other);
+                }
                 Answer(req, Command.CommandKind.COMMUNITY_ANS_ADDFRIEND, a);
             });
             // Accept all: each requester becomes a friend; the answer lists them.
@@ -187,15 +230,16 @@ namespace Host.Server
                 }
                 Answer(req, Command.CommandKind.COM_ANS_FRIEND_REQ_LST, a);
             });
+            // A rejected request takes the player off the requester's list too.
             On<Weight>(g, SlotPacket.SlotKind.COM_REQ_FRIEND_DENY, (req, p) =>
             {
-                lock (c.Sync) c.Requests.Remove((p.Grams, req.Session.Usn));
+                Reject(g, p.Grams, req.Session.Usn);
                 Answer(req, Command.CommandKind.COM_ANS_FRIEND_DENY, new Spacing { Left = Ok, Right = p.Grams });
             });
             // Reject all: no one reads the answer.
             On<IdQueue>(g, SlotPacket.SlotKind.COMMUNITY_DENY_FRIEND_REQ, (req, p) =>
             {
-                lock (c.Sync) foreach (int u in p.Pending) c.Requests.Remove((u, req.Session.Usn));
+                foreach (int u in p.Pending) Reject(g, u, req.Session.Usn);
                 ReplyBlank(req, new Command(Command.CommandKind.COMMUNITY_DENY_FRIEND_ANS));
             });
 
@@ -209,11 +253,31 @@ namespace Host.Server
             });
 
             // ---- profile and avatar ----
-            // No client code reads the profile answer (PopupProfile only takes its arrival): its packet stays blank.
-            On(g, SlotPacket.SlotKind.COM_REQ_GET_PROFILE, (req, p) => ReplyBlank(req, new Command(Command.CommandKind.COM_ANS_GET_PROFILE)));
+            // PopupProfile: the player asked (Quota2.Limit).
+            On<Quota2>(g, SlotPacket.SlotKind.COM_REQ_GET_PROFILE, (req, p) =>
+            {
+                Account a = g.State.ByUsn(p.Limit);
+                Answer(req, Command.CommandKind.COM_ANS_GET_PROFILE, a == null ? new ProfileRecord() :
+                    new ProfileRecord { Code = a.Usn, Title = a.Nickname, Publisher = c.Image(a.Usn), Amount = a.Money, Rank = a.Level });
+            });
+            // An uploaded photo (PopupAvatar, base64 JPEG) becomes the player's image, served at the returned url.
+            WebCalls["/user/uploadimage"] = (s, body) =>
+            {
+                string url = g.MembershipUrl.TrimEnd('/') + "/image?usn=" + s.Usn;
+                using (var doc = System.Text.Json.JsonDocument.Parse(body))
+                    lock (c.Sync) { c.Photos[s.Usn] = Convert.FromBase64String(doc.RootElement.GetProperty("image_contents").GetString()); c.Images[s.Usn] = url; }
+                return new Dictionary<string, object> { ["url"] = url };
+            };
+            g.Http.Routes["image"] = form => { lock (c.Sync) return c.Photos.TryGetValue(int.Parse(form["usn"]), out byte[] b) ? b : new byte[0]; };
+            // A new image; the players at the player's table see it (MT_CHG_PROFILE_IMAGE_NTF_FROM_CMS).
+            community = c;
             On<Summary>(g, SlotPacket.SlotKind.COMMUNITY_REQ_CHANGEPROFILEIMAGE, (req, p) =>
             {
                 lock (c.Sync) c.Images[req.Session.Usn] = p.Text ?? "";
+                Room room = RoomOf(req.Session);
+                if (room != null)
+                    foreach (Session x in Everyone(room))
+                        SendGame(x, GroupId.LNT_GALVELIO, (uint)MSG_TYPE.MT_CHG_PROFILE_IMAGE_NTF_FROM_CMS, new LabeledCode { Number = req.Session.Usn, Title = p.Text ?? "" }.Deserialize);
                 Answer(req, Command.CommandKind.COMMUNITY_ANS_CHANGEPROFILEIMAGE, new Marker4 { Code = Ok });
             });
 
@@ -225,7 +289,7 @@ namespace Host.Server
                 var a = new Bundle3 { Revision = Ok };
                 int me = req.Session.Usn;
                 lock (c.Sync)
-                    foreach (var talk in c.Notes.Where(n => n.From == me || n.To == me).GroupBy(n => n.From == me ? n.To : n.From))
+                    foreach (var talk in c.Notes.Where(n => (n.From == me || n.To == me) && !n.DeletedBy.Contains(me)).GroupBy(n => n.From == me ? n.To : n.From))
                     {
                         Account other = g.State.ByUsn(talk.Key);
                         P2pNote last = talk.Last();
@@ -250,11 +314,9 @@ namespace Host.Server
                     lock (c.Sync) c.Notes.Add(new P2pNote { From = req.Session.Usn, To = to, Text = p.QueueOwner ?? "", Created = now });
                     a.Hits.AddLast(to);
                     foreach (Session s in g.Tcp.Sessions.Where(s => s.Usn == to && s.Account != null))
-                    {
                         s.Send(8, new Command(Command.CommandKind.COMMUNITY_ANS_ADDP2PMESSAGE,
                             new Badge2 { Rank = req.Session.Usn, Label = req.Session.Account?.Nickname ?? "", Icon = c.Image(req.Session.Usn), Tooltip = p.QueueOwner }));
-                        s.Send(8, new Command(Command.CommandKind.COMMUNITY_ANS_ADDMSGCOUNT, new Counter3 { Total = (int)PresentType.SnsSend }));
-                    }
+                    Tell(g, to, PresentType.SnsSend);
                 }
                 Answer(req, Command.CommandKind.COMMUNITY_P2P_MESSAGE_SEND_ANS, a);
             });
@@ -267,7 +329,11 @@ namespace Host.Server
             On<LimitSetting>(g, SlotPacket.SlotKind.COMMUNITY_P2P_MESSAGE_DELETE_REQ, (req, p) =>
             {
                 int me = req.Session.Usn;
-                lock (c.Sync) c.Notes.RemoveAll(n => (n.From == me && n.To == p.MaxItems) || (n.From == p.MaxItems && n.To == me));
+                lock (c.Sync)
+                {
+                    foreach (P2pNote n in c.Notes.Where(n => (n.From == me && n.To == p.MaxItems) || (n.From == p.MaxItems && n.To == me))) n.DeletedBy.Add(me);
+                    c.Notes.RemoveAll(n => n.DeletedBy.Contains(n.From) && n.DeletedBy.Contains(n.To));
+                }
                 Answer(req, Command.CommandKind.COMMUNITY_P2P_MESSAGE_DELETE_ANS, new Range5 { Start = Ok, End = p.MaxItems });
             });
 
@@ -279,7 +345,7 @@ namespace Host.Server
                 if (p.Fps == 1)
                     lock (c.Sync)
                         foreach (Gift gift in c.Gifts.Where(x => x.To == req.Session.Usn))
-                            a.Tiles.AddLast(new LayoutItem { Width = gift.Serial, Depth = gift.Type, Index = gift.From, Name = g.State.ByUsn(gift.From)?.Nickname ?? "", Start = gift.Sent, End = gift.Chips });
+                            a.Tiles.AddLast(new LayoutItem { Width = gift.Serial, Depth = gift.Type, Index = gift.From, Name = gift.Name ?? g.State.ByUsn(gift.From)?.Nickname ?? "", Start = gift.Sent, End = gift.Chips });
                 Answer(req, Command.CommandKind.COM_ANS_PRESENT_INVENTORY, a);
             });
             // Take one: the chips go to the account; the gift leaves the inbox (its row goes with DeleteMessage).
@@ -321,6 +387,42 @@ namespace Host.Server
             return a == null ? new List<int>() : new List<int>(a.Friends);
         }
 
+        /// <summary>server-config.json's "gifts" ([{"chips": 5000, "name": "Welcome"}, ...]): each player gets each one once, in
+        /// his inbox at his session's start.</summary>
+        static void ConfigGifts(GameServer g, Account a)
+        {
+            if (a == null || !g.ExtraConfig.TryGetValue("gifts", out object o) || !(o is System.Text.Json.JsonElement e) || e.ValueKind != System.Text.Json.JsonValueKind.Array) return;
+            int n = 0;
+            foreach (System.Text.Json.JsonElement x in e.EnumerateArray())
+                if (n++ >= a.GiftsGiven)
+                    g.State.Community.AddGift(0, a.Usn, x.GetProperty("chips").GetInt64()).Name = x.TryGetProperty("name", out var name) ? name.GetString() : "";
+            g.State.Change(a, x => x.GiftsGiven = Math.Max(x.GiftsGiven, n));
+        }
+
+        /// <summary>A chips figure of server-config.json's "friendinvite" section, or the default.</summary>
+        static long InviteBonus(GameServer g, string key, long fallback) =>
+            g.ExtraConfig.TryGetValue("friendinvite", out object o) && o is System.Text.Json.JsonElement e && e.ValueKind == System.Text.Json.JsonValueKind.Object
+                && e.TryGetProperty(key, out System.Text.Json.JsonElement v) && v.TryGetInt64(out long n) ? n : fallback;
+
+        /// <summary>The community state of the running stand-in (the room's profiles carry its images).</summary>
+        static CommunityState community;
+
+        /// <summary>A new message of that kind for the player's open sessions (the unread count).</summary>
+        public static void Tell(GameServer g, int usn, PresentType type)
+        {
+            foreach (Session s in g.Tcp.Sessions.Where(s => s.Usn == usn && s.Account != null))
+                s.Send(8, new Command(Command.CommandKind.COMMUNITY_ANS_ADDMSGCOUNT, new Counter3 { Total = (int)type }));
+        }
+
+        /// <summary>The request from one player to another is done, and the requester's list loses the other.</summary>
+        static void Reject(GameServer g, int from, int to)
+        {
+            CommunityState c = g.State.Community;
+            lock (c.Sync) c.Requests.Remove((from, to));
+            Account a = g.State.ByUsn(from);
+            if (a != null) g.State.Change(a, x => x.Friends.Remove(to));
+        }
+
         /// <summary>Both become friends; the requests between them are done.</summary>
         static void MakeFriends(GameServer g, int a, int b)
         {
@@ -343,7 +445,7 @@ namespace Host.Server
             var a = new Document2 { Width = (int)ResultCode.CMS_OK, Height = other, Heading = oa?.Nickname ?? "", Footer = c.Image(other) };
             int me = req.Session.Usn;
             lock (c.Sync)
-                foreach (P2pNote n in c.Notes.Where(n => (n.From == me && n.To == other) || (n.From == other && n.To == me)).Reverse())
+                foreach (P2pNote n in c.Notes.Where(n => ((n.From == me && n.To == other) || (n.From == other && n.To == me)) && !n.DeletedBy.Contains(me)).Reverse())
                     a.Blocks.AddLast(new Note { Priority = n.From, Text = n.Text, Created = n.Created });
             Answer(req, Command.CommandKind.COMMUNITY_P2P_MESSAGE_HISTORY_ANS, a);
         }
