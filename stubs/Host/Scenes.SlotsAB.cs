@@ -4,7 +4,7 @@
 // has 5 stages (planets) of 3 items, each item's closed face a button, the ship's clip of each stage, and its result
 // view the open and close clips it waits on; B00's bonus shot has 9 items, and the special game the parts that the
 // machine's Reset walks (the cutting target's 2D collider, the finish stage, its panel), its bonus game a character
-// with its intro clip. B00's swipe games (SwipeGamesB00): a camera that maps screen pixels to world units about the
+// with its intro clip; A0003 its planet effects. B00's swipe games (SwipeGamesB00): a camera that maps screen pixels to world units about the
 // centre; the bonus game's 3 waves, each 3 items in a row at y 0 (x -300, 0, 300) and a trap above (0, 250), each a
 // 100×100 square 2D collider; the money popups; the special game's cutting target a 160×160 square at the centre,
 // its gauge and the finish stage's target with its swinging gauge and stop; the 6 bonus icons. The other references
@@ -64,6 +64,9 @@ namespace Host
                 var result = Find(A00 + "SlotMachineResultBonus").GetComponent<Animation>();
                 foreach (string clip in new[] { "RESULT.Bonus.Open", "RESULT.Bonus.Close" }) result.AddClip(SlotMachineScenes.Clip(clip, 0.1f), clip);
                 Find(A00 + "SlotMachinePayTable").gameObject.SetActive(false);
+                // A0003's planets fly out behind the reels (sprites of its planet atlas).
+                if (name == "MACHINE-A0003")
+                    SlotMachineScenes.SetField(Add(Find(A00 + "SlotMachine").transform, "planetFX", Scenes.Resolve(A00 + "SlotMachineA0003PlanetFX")), "spriteList", new[] { "planet_0", "planet_1", "planet_2" });
             }
         };
 

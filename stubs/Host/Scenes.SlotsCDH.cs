@@ -1,8 +1,8 @@
 // Stands in for the C00, D00 and H00 machines' scenes MACHINE-C00nn / D00nn / H00nn: the main SlotMachine with its
 // reel player (built as G00's: SlotMachineScenes.BuildReels; C00 has 3 reels and 1 line, its reels name their spin
-// clips in fields), result views, pay table and bonus round, its logic, its sender and GameTutorial. C00 has a lever
-// and its bonus game a bonus reel player of 3 reels of 3 collection-symbol cards; D00's bonus shot has 9 items, each
-// with its click button; H00's 9 shot buttons and labels. The other references are the engine stand-in's blank children.
+// clips in fields), result views (their sprite texts with character sprites), pay table and bonus round, its logic, its
+// sender and GameTutorial. C00 has a lever and its bonus game a bonus reel player of 3 reels of 3 collection-symbol
+// cards; D00's bonus shot has 9 items, each with its click button; H00's 9 shot buttons and labels. The other references are the engine stand-in's blank children.
 using System;
 using UnityEngine;
 
@@ -25,7 +25,10 @@ namespace Host
                     // C00's lever: pulled past 60° it spins (the scene's angle; the code's default is past its own stop).
                     letter == 'C' ? Scenes.Child(null, C00 + "SlotMachineLever").Named("Lever").Set("spinEnableAngle", 60f)
                         : Scenes.Child("bonusShot", ns + "SlotMachineBonusShot").Named("bonusShot"),
-                    Scenes.Child("payTablePopup", ns + (letter == 'C' ? "SlotMachinePayTablePopup" : "SlotMachinePayTable")).Named("payTablePopup")).WithMenus(),
+                    Scenes.Child("payTablePopup", ns + (letter == 'C' ? "SlotMachinePayTablePopup" : "SlotMachinePayTable")).Named("payTablePopup"),
+                    // The result views' sprite texts, with the character sprites that their Awake measures.
+                    Win(ns, "resultWin"), Win(ns, "resultWinTicker"), letter == 'C' ? Win(ns, "resultScatterWinTicker") : Scatter(ns, "resultScatterTicker"),
+                    Scatter(ns, "resultScatter")).WithMenus(),
                 Scenes.Root(ns + "SlotMachineLogic").Named("SlotMachineLogic"),
                 Scenes.Root(ns + "SlotMachineGRC").Named("SlotMachineGRC"),
                 Scenes.Root("GameTutorial"))
@@ -33,6 +36,9 @@ namespace Host
                 Extra = letter == 'C' ? BuildC00 : letter == 'D' ? BuildD00 : BuildH00
             };
         }
+
+        static Node Win(string ns, string field) => Scenes.Child(field, ns + "SlotMachineResultWin").Named(field).With(SlotMachineScenes.SpriteText("rewardSpriteText", "UIMoneySpriteText"));
+        static Node Scatter(string ns, string field) => Scenes.Child(field, ns + "SlotMachineResultScatter").Named(field).With(SlotMachineScenes.SpriteText("spriteText", "UISpriteText"));
 
         static void BuildC00()
         {

@@ -90,6 +90,24 @@ namespace Game.Tests
             Assert.Equal(before - 3000 + reward, me.Money);
         }
 
+        /// <summary>The slot lobby's banners, one a machine type: a touch on A00's (A0003, with its planets) enters it, and it spins.</summary>
+        [Fact]
+        public void ABannerEntersItsMachineAndA0003Spins()
+        {
+            StartToLobby();
+            Command("send SlotMachine LoadScene");
+            Assert.True(Run(() => GameObject.Find("item.004") != null), "banners not shown; errors: " + Errors);
+            Command("send item.004 OnClick");
+            Assert.True(Run(() => Machine != null && State == Betting), "machine not ready; errors: " + Errors);
+            Assert.Equal("MACHINE-A0003", SceneManager.GetActiveScene().name);
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<SlotMachine.TYPE.A00.SlotMachineA0003PlanetFX>());
+            Account me = Me(Server);
+            long before = me.Money;
+            Spin(StopsWith(SlotTablesAB.Scatter, 0));
+            Assert.True(Run(() => me.Money != before && Idle(), 60), "spin not shown; errors: " + Errors);
+            Assert.Equal(4u, Play().Category);
+        }
+
         /// <summary>Bet per line up and one line less: the stand-in takes them, the next spin costs 200 × 29.</summary>
         [Theory, InlineData(A00), InlineData(B00)]
         public void BetAndLinesGoToTheServerAndSetTheStake(uint ssn)

@@ -29,7 +29,7 @@ namespace Game.Tests
         static dynamic Machine => UnityEngine.Object.FindObjectOfType<SlotMachineBase>();
         static int State => Convert.ToInt32(Machine.State);
         Account Me => Server.State.ByUsn(DataPool.MyInfo.Instance.USN);
-        static string Errors => string.Join(" | ", EngineLoop.Errors.Where(e => !e.Contains("UISpriteText")));
+        static string Errors => string.Join(" | ", EngineLoop.Errors);
         static dynamic Play() { lock (Handlers.SlotsCDH) return Handlers.SlotsCDH.Values.First(); }
         static bool Idle() => State == Betting && !Machine.ReelPlayer.IsPlayReels();
 
@@ -44,6 +44,7 @@ namespace Game.Tests
             Command("send SlotMachineLobbyItem(Clone)#" + n + " OnClick");
             Assert.True(Run(() => Machine != null && State == Betting && Idle()), "machine not ready; errors: " + Errors);
             Assert.StartsWith("MACHINE-" + (ssn == C00 ? "C" : ssn == D00 ? "D" : "H") + "0000", SceneManager.GetActiveScene().name);
+            Assert.Empty(EngineLoop.Errors);
         }
 
         /// <summary>D00/H00 stops without a scatter or bonus symbol in view.</summary>
@@ -84,6 +85,18 @@ namespace Game.Tests
                 Assert.Equal((long)Play().Logic.RewardLine(100), reward);
             }
             Assert.Equal(before - (ssn == C00 ? 100 : 3000) + reward, Me.Money);
+        }
+
+        /// <summary>A C00 spin that the server refuses (its account lacks the bet) is answered: back to betting, the money kept.</summary>
+        [Fact]
+        public void C00RefusedSpinEndsWithTheMoneyKept()
+        {
+            Enter(C00);
+            Server.State.Change(Me, a => a.Money = 50);
+            Command("send Lever OnDrag 0,300");
+            Command("send Lever OnPress false");
+            Assert.True(Run(() => SlotMachineCommon.GameMoney == 50 && Idle(), 60), "refused spin not ended; state " + State + "; errors: " + Errors);
+            Assert.Equal(50, Me.Money);
         }
 
         /// <summary>D00/H00 stops showing the kind on the middle row of the first `count` reels (others: Plain's).</summary>

@@ -192,6 +192,10 @@ namespace Game.Tests
             EnterMachine();
             Account a = Server.State.ByUsn(DataPool.MyInfo.Instance.USN);
             long before = a.Money;
+            // The board's A tiles: 5 × and the jackpot's 50 × the total bet; no C tiles, so both come before the strikes.
+            var group = Machine.BonusGame.GetComponentInChildren<SlotMachine.TYPE.G00.G0000BonusGameGroup>(true);
+            foreach (var (field, tiles) in new[] { ("tilesA", new List<string> { "money:5", "jackpot:50" }), ("tilesC", new List<string>()) })
+                group.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(group, tiles);
             lock (Handlers.NextSlotStops) Handlers.NextSlotStops.Enqueue(StopsShowing(12, 3));
             Command("send SlotMachine OnClickSpin");
             var bonus = Machine.BonusGame;
@@ -205,6 +209,7 @@ namespace Game.Tests
                 if (bonus.Interactive && picks < 12) Command("send bonusGame OnPick pick" + picks++);
                 return Machine.State == BgmTrack.BetAnswer && Idle();
             }, 120), "pick game not ended: state " + Machine.State + ", picks " + picks + "; errors: " + string.Join(" | ", EngineLoop.Errors));
+            Assert.Equal(55 * 3000, bonus.Reward);   // both A tiles' values, the jackpot's too
             Assert.Equal(before - 3000 + lineWin + bonus.Reward, a.Money);
             Assert.Equal(a.Money, SlotMachineCommon.GameMoney);
         }

@@ -103,7 +103,7 @@ namespace Host.Server
         public static readonly Dictionary<Session, SlotPlay> Slots = new Dictionary<Session, SlotPlay>();
         /// <summary>Stops that the next spins use instead of random ones (a set deck, as SlotMachineDebug asks for).</summary>
         public static readonly Queue<List<int>> NextSlotStops = new Queue<List<int>>();
-        /// <summary>The machine types that the slot lobby lists (categories 1-3 each), in order; other types add theirs.</summary>
+        /// <summary>The machine types that the slot lobby lists (categories 1-3 each, A00 1-4), in order; other types add theirs.</summary>
         public static readonly List<zalderen.GALVELIOGameSSN> LobbyMachines = new List<zalderen.GALVELIOGameSSN> { zalderen.GALVELIOGameSSN.NGSSN_SLOTMACHINE_G00 };
         /// <summary>Group 17 frames of the other machine types' rooms, by SSN: (server, session, room, tag, body).</summary>
         public static readonly Dictionary<uint, Action<GameServer, Session, Room, uint, MemoryStream>> SlotTypeFrames = new Dictionary<uint, Action<GameServer, Session, Room, uint, MemoryStream>>();
@@ -113,18 +113,25 @@ namespace Host.Server
             sitWrapped = false;   // a new server's room handlers: wrap its sit once more
             // The slot lobby's machines: SequenceCommunity.OnGetChannelInfoList (Nodes = channels: Id SSN, Flags
             // category, Level least level, Offset/Size least/most bet; Inbound = the lobby's items: Sent SSN, Received
-            // category, Attempts order, Source open "Y", Destination hot, Checksum new, Protocol recommended).
+            // category, Attempts order, Source open "Y", Destination hot, Checksum new, Protocol recommended; Outbound = the
+            // banners, the same fields: one a machine type, its newest category).
             g.Tcp.On(8, SlotPacket.SlotKind.COM_REQ_CHANNEL_INFO_LST, req =>
             {
                 var w = new Workspace();
                 int order = 0;
                 foreach (var ssn in LobbyMachines)
-                foreach (uint cat in new uint[] { 1, 2, 3 })
                 {
-                    w.Nodes.AddLast(new Entry2 { Id = (uint)ssn, Flags = cat, Level = 1,
-                        Offset = SlotTables.Bets[0], Size = (long)SlotTables.Bets[SlotTables.Bets.Length - 1] * SlotTables.MaxLines, Name = ssn.ToString().Substring(ssn.ToString().Length - 3) + (cat - 1).ToString("00") });
-                    w.Inbound.AddLast(new Transfer { Sent = (uint)ssn, Received = cat, Attempts = order++,
-                        Source = "Y", Destination = cat == 1 ? "Y" : "N", Checksum = cat == 3 ? "Y" : "N", Protocol = "N" });
+                    // A0003 (category 4) has its own scene effects; the other types have three categories.
+                    uint cats = ssn == zalderen.GALVELIOGameSSN.NGSSN_SLOTMACHINE_A00 ? 4u : 3u;
+                    for (uint cat = 1; cat <= cats; cat++)
+                    {
+                        w.Nodes.AddLast(new Entry2 { Id = (uint)ssn, Flags = cat, Level = 1,
+                            Offset = SlotTables.Bets[0], Size = (long)SlotTables.Bets[SlotTables.Bets.Length - 1] * SlotTables.MaxLines, Name = ssn.ToString().Substring(ssn.ToString().Length - 3) + (cat - 1).ToString("00") });
+                        w.Inbound.AddLast(new Transfer { Sent = (uint)ssn, Received = cat, Attempts = order++,
+                            Source = "Y", Destination = cat == 1 ? "Y" : "N", Checksum = cat == cats ? "Y" : "N", Protocol = "N" });
+                    }
+                    w.Outbound.AddLast(new Transfer { Sent = (uint)ssn, Received = cats, Attempts = w.Outbound.Count + 1,
+                        Source = "Y", Destination = "N", Checksum = "Y", Protocol = "N" });
                 }
                 req.Reply(new Command(Command.CommandKind.COM_ANS_CHANNEL_INFO_LST, w));
             });
@@ -285,8 +292,9 @@ namespace Host.Server
         }
 
         /// <summary>Tag 16: the bonus pick confirmed. The client draws the picked tile (ChatLine: Channel index,
-        /// IsMuted A tile, Text its content); the stand-in keeps the loot and multiplier it names ("money:n",
-        /// "multiplier:n", "strike") and ends the game at the strike-out count or after 12 picks.</summary>
+        /// IsMuted A tile, Text its content, from the scene's tile table); the stand-in keeps the loot and multiplier it
+        /// names ("money:n", "jackpot:n" n × the total bet, "multiplier:n", "strike") and ends the game at the strike-out
+        /// count or after 12 picks.</summary>
         static void SlotBonusPick(GameServer g, Session s, SlotPlay p, ChatLine pick)
         {
             if (p.State != SlotTables.BonusGameStart)
@@ -294,7 +302,7 @@ namespace Host.Server
                 SendSlot(s, 16, new InventoryData { Capacity = 1 });
                 return;
             }
-            BonusPickValue(p, pick);
+            NamedEntry tile = BonusPickValue(p, pick);
             p.BonusPicks++;
             bool over = p.BonusStrikes >= SlotTables.BonusStrikeouts || p.BonusPicks >= 12;
             long reward = p.BonusLoot * Math.Max(1, p.BonusMultiplier) * p.BetPerLine;
@@ -308,29 +316,34 @@ namespace Host.Server
                 Capacity = 0, Slots = over ? SlotTables.BonusGameResult : SlotTables.BonusGameStart,
                 Bonuses = SlotLevel(s), Revision = SlotMoney(g, s, p),
             };
-            BonusAnswer(res, p, pick);
+            BonusAnswer(res, p, pick, tile);
             SendSlot(s, 16, res);
             if (over) p.State = SlotTables.Bet;
         }
 
-        // NamedEntry categories of a revealed tile (SlotMachineBonusGame.OnResult): 2 money (× total bet), 4 strike.
-        const int BonusMoney = 2, BonusStrike = 4;
+        // NamedEntry categories of a revealed tile (SlotMachineBonusGame.OnResult): 2 money, 3 multiplier, 4 strike, 5 jackpot.
+        static readonly Dictionary<string, int> BonusKinds = new Dictionary<string, int> { ["money"] = 2, ["multiplier"] = 3, ["strike"] = 4, ["jackpot"] = 5 };
 
-        /// <summary>An A tile (IsMuted) is loot (weight 5); a B tile a strike.</summary>
-        static void BonusPickValue(SlotPlay p, ChatLine pick)
+        /// <summary>The picked tile's category and value: an A tile (IsMuted) as its text names it, a B tile a strike.</summary>
+        static NamedEntry BonusPickValue(SlotPlay p, ChatLine pick)
         {
-            if (pick.IsMuted) { p.BonusLoot += 5L * p.Lines; p.BonusMultiplier = Math.Max(1, p.BonusMultiplier); }
-            else p.BonusStrikes++;
+            string[] t = (pick.IsMuted ? pick.Text ?? "" : "strike").Split(':');
+            var tile = new NamedEntry { Category = BonusKinds.TryGetValue(t[0], out int kind) ? kind : BonusKinds["strike"] };
+            if (t.Length > 1 && int.TryParse(t[1], out int n)) tile.Weight = n;
+            if (tile.Category == BonusKinds["strike"]) p.BonusStrikes++;
+            else if (tile.Category == BonusKinds["multiplier"]) p.BonusMultiplier += tile.Weight;
+            else { p.BonusLoot += (long)tile.Weight * p.Lines; p.BonusMultiplier = Math.Max(1, p.BonusMultiplier); }
+            return tile;
         }
 
         /// <summary>Encumbrance the picked index, Entries the tiles up to it (the picked one's category and weight), Keys
         /// the stage, Refreshed/Sorting/Filter the loot, multiplier and strikes so far (Slots: BG = BonusGameStart, BG_FINAL = BonusGameResult).</summary>
-        static void BonusAnswer(InventoryData res, SlotPlay p, ChatLine pick)
+        static void BonusAnswer(InventoryData res, SlotPlay p, ChatLine pick, NamedEntry tile)
         {
             res.Encumbrance = Math.Max(0, pick.Channel);
             res.Entries = new List<NamedEntry>();
             for (int i = 0; i <= res.Encumbrance; i++)
-                res.Entries.Add(new NamedEntry { Category = pick.IsMuted ? BonusMoney : BonusStrike, Weight = pick.IsMuted ? 5 : 0 });
+                res.Entries.Add(new NamedEntry { Category = tile.Category, Weight = tile.Weight });
             res.Keys = p.BonusStage;
             res.Refreshed = p.BonusLoot * p.BetPerLine;
             res.Sorting = p.BonusMultiplier;

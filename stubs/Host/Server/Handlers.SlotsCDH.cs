@@ -49,10 +49,11 @@ namespace Host.Server
         /// <summary>Collection symbols (the bars) and what each pays a free spin (multiple of the bet).</summary>
         public static readonly Dictionary<int, int> Collection = new Dictionary<int, int> { [3] = 2, [4] = 3, [5] = 5 };
 
-        /// <summary>3 strips of 24: a symbol, then none (7), in turn; every kind on each reel. Free spins: no scatter, more bars.</summary>
+        /// <summary>3 strips of 24: a symbol, then none (7), in turn; every kind on each reel, weighted as a machine's: 5 of
+        /// the 12 symbols scatters (0-0-0 one spin in about 110), 2 cherries. Free spins: no scatter, more bars.</summary>
         public static List<IntListGroup> Reels(bool free)
         {
-            int[] kinds = free ? new[] { 1, 2, 3, 4, 5, 6, 3, 4, 5, 3, 4, 5 } : new[] { 0, 1, 2, 3, 4, 5, 6, 6, 5, 4, 3, 6 };
+            int[] kinds = free ? new[] { 1, 2, 3, 4, 5, 6, 3, 4, 5, 3, 4, 5 } : new[] { 0, 6, 3, 0, 4, 6, 0, 5, 1, 0, 2, 0 };
             var table = new IntListGroup();
             for (int reel = 0; reel < 3; reel++)
             {
@@ -251,12 +252,20 @@ namespace Host.Server
             return pay[2];
         }
 
-        /// <summary>A paid spin takes the bet; a combination with free spins starts them. Each free spin is added to the list
-        /// (the last one is sent unpriced: the client prices it) and paid at once; the last one ends them.</summary>
+        /// <summary>A paid spin takes the bet (a spin without the money or out of the betting state is refused); a combination
+        /// with free spins starts them. Each free spin is added to the list (the last one is sent unpriced: the client
+        /// prices it) and paid at once; the last one ends them.</summary>
         static void SlotSpinC00(GameServer g, Session s, SlotPlayC00 p)
         {
             bool free = p.State == SlotTablesAB.FreeSpinStart || p.State == SlotTablesAB.FreeSpin;
-            if (!free && (p.State != SlotTablesAB.Betting || Money(s) < p.BetPerLine)) return;
+            if (!free && (p.State != SlotTablesAB.Betting || Money(s) < p.BetPerLine))
+            {
+                // Refused: nothing taken, the state kept; the reels stop on a line of none (7), which pays nothing.
+                var none = new ReelSpin();
+                PriceC00(none, Enumerable.Range(0, 3).Select(reel => SlotTablesC00.Reels(false)[0][reel].IndexOf(7)).ToList(), false, p.BetPerLine);
+                SendSlot(s, 14, new PaylineState { Start = Money(s), End = Money(s), Step = p.State, Spin = none, Spins = new List<ReelSpinExtended>() });
+                return;
+            }
             if (!free) PayAB(g, s, -p.BetPerLine);
             long started = Money(s);
             List<int> stops = SlotStops(3, 24);
