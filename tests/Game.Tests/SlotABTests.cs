@@ -287,7 +287,7 @@ namespace Game.Tests
             Assert.Equal(1, l.LineMadeCount());
             Assert.Equal((2, 5, 3), (l.ResultRank[0].line, l.ResultRank[0].card, l.ResultRank[0].count));
             Assert.True(l.IsMadeScatter());
-            Assert.Equal(5, l.RewardScatter());
+            Assert.Equal(5, l.PayTable[10].rewards[l.ScatterCount(5) - 1]);
             Assert.Equal((2 + 5) * 100, l.RewardLine(100));
             Assert.Equal(0, l.RewardBonusShot());
         }

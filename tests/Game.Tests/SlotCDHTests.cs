@@ -303,7 +303,7 @@ namespace Game.Tests
             var line = Assert.Single(l.ResultRank, r => r.rank == D00Logic.Rank.Line);
             Assert.Equal((1, 4, 4, true, 2L * 5), (line.line, line.card, line.count, line.wild, line.reward));
             Assert.True(l.IsMadeScatter());
-            Assert.Equal(3, l.RewardScatter());
+            Assert.Equal(3, l.PayTable[10].rewards[l.ScatterCount(5) - 1]);
             Assert.Equal(10 * 100, l.RewardLine(100));
         }
 

@@ -152,9 +152,20 @@ namespace SlotMachine.Common
 		}
 
 		/// <summary>
+		/// The machine of the logic (a SlotMachineTypeBase), if one is running.
+		/// </summary>
+		static ISlotMachineType Machine
+		{
+			get { return SlotMachineBase.Instance as ISlotMachineType; }
+		}
+
+		/// <summary>
 		/// Whether the machine is in one of its free-spin states.
 		/// </summary>
-		protected abstract bool IsFreeSpin { get; }
+		protected virtual bool IsFreeSpin
+		{
+			get { return Machine != null && Machine.InFreeSpin; }
+		}
 
 		protected virtual int WildKind
 		{
@@ -334,7 +345,10 @@ namespace SlotMachine.Common
 		/// <summary>
 		/// Pay lines of the machine's reel player.
 		/// </summary>
-		public abstract int LineCount { get; }
+		public virtual int LineCount
+		{
+			get { return Machine.LineCount; }
+		}
 
 		public int[,] LineRule
 		{
@@ -575,11 +589,12 @@ namespace SlotMachine.Common
 		}
 
 		/// <summary>
-		/// Free spins won by the scatters of the last result (the scatter row of the pay table).
+		/// Picks of a bonus shot (B00, D00): the bonus row of the pay table for the bonus symbols
+		/// of the last result.
 		/// </summary>
-		public int RewardScatter()
+		public long RewardBonusShot()
 		{
-			return Pay(ScatterKind, ScatterCount(ReelCount));
+			return Pay(BonusKind, BonusCount(ReelCount));
 		}
 
 		/// <summary>

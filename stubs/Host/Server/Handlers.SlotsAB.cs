@@ -114,6 +114,14 @@ namespace Host.Server
             foreach (uint tag in new uint[] { 5, 9, 11, 13, 16 }) SlotTag(g, tag);
         }
 
+        /// <summary>Free spins won by the scatters in view: the scatter row of the pay table.</summary>
+        static int ScatterSpins<TLogic>(TLogic l) where TLogic : SlotMachineLogicBase<TLogic>
+        {
+            int[] row = l.PayTable[SlotTablesAB.Scatter].rewards;
+            int n = l.ScatterCount(l.ReelCount);
+            return n > 0 && n <= row.Length ? row[n - 1] : 0;
+        }
+
         static void SlotFrameAB<TLogic>(GameServer g, Session s, Room r, uint tag, MemoryStream body) where TLogic : SlotMachineLogicBase<TLogic>, new()
         {
             SlotPlayAB<TLogic> p;
@@ -192,7 +200,7 @@ namespace Host.Server
             if (p.Logic.IsMadeScatter())
             {
                 if (!free) p.FreeLoot = 0;
-                p.FreeSpins += p.Logic.RewardScatter();
+                p.FreeSpins += ScatterSpins(p.Logic);
                 p.State = SlotTablesAB.FreeSpinStart;
             }
             else if (free) p.State = p.FreeSpins > 0 ? SlotTablesAB.FreeSpin : SlotTablesAB.FreeSpinResult;

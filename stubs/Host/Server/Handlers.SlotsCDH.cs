@@ -148,7 +148,7 @@ namespace Host.Server
             List<int> stops = SlotStops(5, 32);
             p.Logic.UpdateResultTable(0, stops, p.Lines);
             PayAB(g, s, p.Logic.RewardLine(p.BetPerLine));
-            int won = p.Logic.IsMadeScatter() ? p.Logic.RewardScatter() : 0;
+            int won = p.Logic.IsMadeScatter() ? ScatterSpins(p.Logic) : 0;
             if (free) p.FreeSpins--;
             if (won > 0) { p.FreeSpins += won; p.State = SlotTablesAB.FreeSpinStart; }
             else if (free) p.State = p.FreeSpins > 0 ? SlotTablesAB.FreeSpin : SlotTablesAB.FreeSpinResult;

@@ -5,27 +5,12 @@ namespace SlotMachine.TYPE.A00
 
 	/// <summary>
 	/// Tables and spin evaluation of the A00 machines: those of SlotMachineLogicBase, the same for
-	/// A00, B00, D00 and H00; here, what ties the logic to the A00 machine;
+	/// A00, B00, D00 and H00;
 	/// its bonus game's stage count and starting multiple are its own.
 	/// </summary>
 	[AddComponentMenu("GALVELIO/SLOTMACHINE/TYPE.A00/SlotMachineLogic")]
 	public class SlotMachineLogic : SlotMachineLogicBase<SlotMachineLogic>
 	{
-		SlotMachine Machine
-		{
-			get { return SlotMachineBase.Instance as SlotMachine; }
-		}
-
-		public override int LineCount
-		{
-			get { return Machine.ReelPlayer.Lines.Length; }
-		}
-
-		protected override bool IsFreeSpin
-		{
-			get { return Machine != null && Machine.FreeSpinState(Machine.State); }
-		}
-
 #region Result
 		[SerializeField]
 		int bonusGameStageCount = 5;

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace SlotMachine.TYPE.A00
 {
 	[AddComponentMenu("GALVELIO/SLOTMACHINE/TYPE.A00/SlotMachineLogoController")]
-	public class SlotMachineLogoController : MonoBehaviour
+	public class SlotMachineLogoController : MonoBehaviour, global::SlotMachine.Common.ISlotLogo
 	{
 		public enum PlayAutomatically
 		{

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace SlotMachine.TYPE.A00
 {
 	[AddComponentMenu("GALVELIO/SLOTMACHINE/TYPE.A00/SlotMachinePayTable")]
-	public class SlotMachinePayTable : PopupBase<SlotMachinePayTable>
+	public class SlotMachinePayTable : PopupBase<SlotMachinePayTable>, global::SlotMachine.Common.ISlotPayTable
 	{
 		#region inspector members
 		[SerializeField] UILabel[]		rewardCards	= null;

@@ -6,7 +6,7 @@ using UnityEngine;
 namespace SlotMachine.TYPE.A00
 {
 	[AddComponentMenu("GALVELIO/SLOTMACHINE/TYPE.A00/SlotMachineReelPlayer")]
-	public class SlotMachineReelPlayer : MonoBehaviour
+	public class SlotMachineReelPlayer : MonoBehaviour, global::SlotMachine.Common.ISlotReelPlayer<SlotMachineCard, SlotMachineLine>
 	{
 		[SerializeField]
 		private SlotMachineReel[] reels;

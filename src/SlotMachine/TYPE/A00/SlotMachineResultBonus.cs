@@ -4,7 +4,7 @@ using UnityEngine;
 namespace SlotMachine.TYPE.A00
 {
 	[AddComponentMenu("GALVELIO/SLOTMACHINE/TYPE.A00/SlotMachineResultBonus")]
-	public class SlotMachineResultBonus : MonoBehaviour
+	public class SlotMachineResultBonus : MonoBehaviour, global::SlotMachine.Common.ISlotResultBonus
 	{
 		/// <summary>
 		/// Sets whether the bonus game replaces the reels before or after the close animation.

@@ -4,7 +4,7 @@ using UnityEngine;
 namespace SlotMachine.TYPE.A00
 {
 	[AddComponentMenu("GALVELIO/SLOTMACHINE/TYPE.A00/SlotMachineResultScatter")]
-	public class SlotMachineResultScatter : MonoBehaviour
+	public class SlotMachineResultScatter : MonoBehaviour, global::SlotMachine.Common.ISlotResultScatter
 	{
 		[SerializeField]
 		private UISpriteText spriteText;

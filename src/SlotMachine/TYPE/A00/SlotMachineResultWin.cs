@@ -5,7 +5,7 @@ using System.Collections;
 namespace SlotMachine.TYPE.A00 {
 
     [AddComponentMenu("GALVELIO/SLOTMACHINE/TYPE.A00/SlotMachineResultWin")]
-    public class SlotMachineResultWin : MonoBehaviour
+    public class SlotMachineResultWin : MonoBehaviour, global::SlotMachine.Common.ISlotResultWin
     {
         [SerializeField]
         private UIMoneyText rewardText;

@@ -1,10 +1,7 @@
 using System.IO;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 using App.Models;
-using DataPool;
-using CONNECTION;
 using SlotMachine.Common;
 
 namespace SlotMachine.TYPE.B00
@@ -15,8 +12,7 @@ namespace SlotMachine.TYPE.B00
 	/// the ReelPlayer calls OnResult, which plays line wins, free spins or the bonus round.
 	/// New spins and bet changes are accepted only in BackgroundMusic GestureThree (betting).
 	///
-	/// Answers (group GameCaroIIMessage; the code fixes none of them, so they were chosen here
-	/// like the G00 ones, see SlotMachineTypeBase.SlotMessageID):
+	/// Answers (group GameCaroIIMessage, tags as G00's, see SlotMachineTypeBase.SlotMessageID):
 	///   13 betting/reset answer, SessionData: UserId error (0 = ok), ServerId state, LoginTime
 	///      money, Platform bet per line, Locale lines, SessionLength max lines, Features bet
 	///      table, Timings win levels (Amount = multiple of the total bet, Ticks = least reward;
@@ -40,19 +36,10 @@ namespace SlotMachine.TYPE.B00
 	/// game, OnPaused 14 bonus/special game result.
 	/// </summary>
 	[AddComponentMenu("GALVELIO/SLOTMACHINE/TYPE.B00/SlotMachine")]
-	public class SlotMachine : SlotMachineTypeBase<BackgroundMusic, SlotMachineLogic>
+	public class SlotMachine : SlotMachineTypeBase<BackgroundMusic, SlotMachineLogic, SlotMachineReelPlayer, SlotMachineResultWin, SlotMachineResultScatter, SlotMachineResultBonus, SlotMachinePayTable, SlotMachineLogoController, Transform, SlotMachineCard, SlotMachineLine>
 	{
 #region Editor Variables
-		[SerializeField] SlotMachineReelPlayer reelPlayer;
 		[SerializeField] Transform uiSpin;
-		[SerializeField] Transform uiFreeSpin;
-		[SerializeField] SlotMachineResultWin resultWin;
-		[SerializeField] SlotMachineResultWin resultWinTicker;
-		[SerializeField] SlotMachineResultScatter resultScatter;
-		[SerializeField] SlotMachineResultScatter resultScatterTicker;
-		[SerializeField] SlotMachineResultBonus resultBonus;
-		[SerializeField] SlotMachinePayTable payTablePopup;
-		[SerializeField] SlotMachineLogoController logoController;
 		[SerializeField] SlotMachineBonusGame bonusGame;
 		[SerializeField] SlotMachineSpecialGame specialGame;
 		[SerializeField] SlotMachineBonusShot bonusShot;
@@ -82,17 +69,10 @@ namespace SlotMachine.TYPE.B00
 		[SerializeField] AudioClip[] specialGameChangeSound;
 #endregion
 
+		static readonly Reply.ReplyKind[] requests = { Reply.ReplyKind.ResetReq, Reply.ReplyKind.SpinReq, Reply.ReplyKind.BettingNtf };
+
 #region Properties
-		SlotMachineGRC Server { get { return SlotMachineGRC.Instance; } }
-
-		public SlotMachineReelPlayer ReelPlayer { get { return reelPlayer; } }
 		public Transform UISpin { get { return uiSpin; } }
-		public Transform UIFreeSpin { get { return uiFreeSpin; } }
-		public SlotMachineResultWin ResultWin { get { return resultWin; } }
-		public SlotMachineResultScatter ResultScatter { get { return resultScatter; } }
-		public SlotMachineResultBonus ResultBonus { get { return resultBonus; } }
-		public SlotMachinePayTable PayTablePopup { get { return payTablePopup; } }
-
 		public AudioClip FeverMadeSound { get { return feverMadeSound; } }
 		public AudioClip FeverWheelSound { get { return feverWheelSound; } }
 		public SlotMachineBonusGame BonusGame { get { return bonusGame; } }
@@ -129,88 +109,25 @@ namespace SlotMachine.TYPE.B00
 		public AudioClip[] ComboSound { get { return comboSound; } }
 		public AudioClip[] SpecialGameChangeSound { get { return specialGameChangeSound; } }
 
-		public override bool IsEnableSpin
-		{
-			get { return State == BackgroundMusic.GestureThree && !ReelPlayer.IsPlayReels(); }
-		}
+		protected override GroupId MessageGroup { get { return GroupId.SlotGame; } }
 #endregion
 
-#region State
-		protected override BackgroundMusic BettingState { get { return BackgroundMusic.GestureThree; } }
-
-		public override bool FreeSpinState(BackgroundMusic value)
+		protected override void Send(int request, params long[] value)
 		{
-			return value == BackgroundMusic.GestureFive || value == BackgroundMusic.GestureSix || value == BackgroundMusic.GestureSeven;
-		}
-#endregion
-
-#region Unity
-		protected override void Start()
-		{
-			base.Start();
-			State = BackgroundMusic.GestureOne;
-			if (loadingPopup != null && NCSLink.Instance.IsConnected())
-			{
-				PopupTools.ShowLoading(false);
-				CommonTools.PlayAnimation(loadingPopup, "Loading");
-			}
-			if (PayTablePopup != null) PayTablePopup.Reset();
-		}
-#endregion
-
-#region Room
-		/// <summary>
-		/// A fresh seat asks for the machine's tables; the answer (RESPONSE_BETTING) starts it.
-		/// </summary>
-		public override void PlayerSitdown(ExtendedProfile playerInfo, bool isOnJoin)
-		{
-			base.PlayerSitdown(playerInfo, isOnJoin);
-			if (isOnJoin == false)
-			{
-				State = BackgroundMusic.GestureOne;
-				Server.SendToGRC(GroupId.SlotGame, Reply.ReplyKind.ResetReq);
-			}
-		}
-
-		public override void Reset()
-		{
-			base.Reset();
-			StopCoroutine("OnResultProcess");
-			if (ResultWin != null) ResultWin.Reset();
-			if (resultWinTicker != null) resultWinTicker.Reset();
-			if (ResultScatter != null) ResultScatter.Reset();
-			if (ResultBonus != null) ResultBonus.Reset();
-			if (ReelPlayer != null) ReelPlayer.Reset();
-			if (State == BackgroundMusic.GestureThree || State == BackgroundMusic.GestureFour)
-			{
-				if (BonusGame != null) BonusGame.Reset();
-				if (SpecialGame != null) SpecialGame.Reset();
-				if (bonusShot != null) bonusShot.Reset();
-			}
+			SlotMachineGRC.Instance.SendToGRC(MessageGroup, requests[request], value);
 		}
 
 		/// <summary>
-		/// First entry plays the reel intro; a machine with a last result redraws it.
+		/// The bonus rounds are reset only between spins.
 		/// </summary>
-		protected override void Startup()
+		protected override void ResetBonus()
 		{
-			base.Startup();
-			ReelPlayer.UpdateRandom();
-			if (Logic.ResultTable != null)
-			{
-				ReelPlayer.UpdateResult();
-				ReelPlayer.Show();
-			}
-			else
-			{
-				StartCoroutine(ReelPlayer.ShowIntro());
-			}
-			if (loadingPopup != null) CommonTools.PlayAnimation(loadingPopup, "Loading.End");
-			PlayBGM(reelBGM);
+			if (State != BackgroundMusic.GestureThree && State != BackgroundMusic.GestureFour) return;
+			if (BonusGame != null) BonusGame.Reset();
+			if (SpecialGame != null) SpecialGame.Reset();
+			if (bonusShot != null) bonusShot.Reset();
 		}
-#endregion
 
-#region Sound
 		/// <summary>
 		/// Music by state: special game, bonus shot and bonus game have their own tracks.
 		/// </summary>
@@ -224,233 +141,82 @@ namespace SlotMachine.TYPE.B00
 				default: PlayBGM(reelBGM); break;
 			}
 		}
-#endregion
-
-#region Plays
-		/// <summary>
-		/// Starts the reels and asks the server for the spin; refused while a spin runs.
-		/// </summary>
-		public override bool PlaySpin()
-		{
-			if (State != BackgroundMusic.GestureThree && !FreeSpinState(State)) return false;
-			if (ReelPlayer.IsPlayReels()) return false;
-			Reset();
-			ReelPlayer.PlaySpin();
-			State = BackgroundMusic.GestureOne;
-			Server.SendToGRC(GroupId.SlotGame, Reply.ReplyKind.SpinReq);
-			return true;
-		}
-
-		protected override void SendBettingNtf()
-		{
-			Server.SendToGRC(GroupId.SlotGame, Reply.ReplyKind.BettingNtf, BetMoneyPerLine, BetLineCount);
-		}
-
-		protected override void ShowPayLine()
-		{
-			ReelPlayer.ShowPayLine(true);
-		}
-
-		void OnClickPayTable()
-		{
-			if (PayTablePopup != null) PayTablePopup.Visible(true);
-		}
-
-		void ShowFeverLogo(bool show)
-		{
-			if (logoController == null) return;
-			if (show) logoController.PlayFever(); else logoController.PlayDefault();
-		}
-#endregion
 
 #region Results
 		/// <summary>
-		/// Called when the reels have stopped (and again when a bonus round ends): plays what
-		/// the state set by the last answer asks for.
+		/// The bonus symbols of the spin light their icons.
 		/// </summary>
-		public void OnResult(bool playMode)
+		protected override IEnumerator OnLineResult()
 		{
-			StartCoroutine("OnResultProcess", playMode);
-		}
-
-		IEnumerator OnResultProcess(bool playMode)
-		{
-			if (lineResultPending)
-			{
-				// Line wins of the spin just stopped (once; a bonus round ending calls again).
-				lineResultPending = false;
-				long reward = Logic.RewardLine(BetMoneyPerLine);
-				if (reward > 0)
-				{
-					if (lineMadeSound != null) SoundSystem.Instance.PlaySound(lineMadeSound);
-					float lightTime = ReelPlayer.ActivatePayLine(ReelPlayer.FindVisibleCards());
-					yield return StartCoroutine(OnResultWin(lightTime, reward));
-				}
-				if (bonusGameIcon != null && Logic.IsMadeBonus())
-				{
-					yield return new WaitForSeconds(bonusGameIcon.IconOn(NumberOfBonusSymbols));
-					// Five of the six icons lit: the next bonus round is the special game.
-					if (bonusGameIcon.IsNextSpecialGame == false && NumberOfBonusSymbols >= 5) bonusGameIcon.ActiveSpecialEffect();
-				}
-			}
-
-			if (State == BackgroundMusic.GestureFive)
-			{
-				ShowFeverLogo(true);
-				PlayBGM(freeSpinBGM);
-				yield return StartCoroutine(ResultScatter.PlayResult(FreeSpinCount));
-				if (UIFreeSpin != null) UIFreeSpin.gameObject.SetActive(true);
-				if (resultScatterTicker != null) resultScatterTicker.PlayTicker(FreeSpinCount);
-				PlaySpin();
-			}
-			else if (State == BackgroundMusic.GestureSix)
-			{
-				if (resultScatterTicker != null) resultScatterTicker.PlayTicker(FreeSpinCount);
-				yield return new WaitForSeconds(1f);
-				PlaySpin();
-			}
-			else if (State == BackgroundMusic.BONUS_SHOT)
-			{
-				// The bonus shot takes over; it calls OnResult again after its last pick.
-				if (UISpin != null) UISpin.gameObject.SetActive(false);
-				bonusShot.PlayGame();
-			}
-			else if (State == BackgroundMusic.Ch1_BonusGame || State == BackgroundMusic.BGM_SPECIAL)
-			{
-				// The bonus or special game takes over; it calls OnResult again when over.
-				yield return StartCoroutine(ResultBonus.PlayResult(true));
-			}
-			else
-			{
-				// Spin, free-spin end or bonus end: back to betting.
-				if (State == BackgroundMusic.GestureSeven || FreeSpinState(StatePrev))
-				{
-					ShowFeverLogo(false);
-					if (UIFreeSpin != null) UIFreeSpin.gameObject.SetActive(false);
-					if (resultScatterTicker != null) resultScatterTicker.Reset();
-				}
-				if (State == BackgroundMusic.OnPaused)
-				{
-					// Back from the bonus or special game to the reels.
-					isRunSpecialGame = false;
-					if (bonusGameIcon != null) bonusGameIcon.Reset();
-					yield return StartCoroutine(ResultBonus.PlayResult(false));
-				}
-				if (bonusShot != null && bonusShot.gameObject.activeSelf)
-				{
-					bonusShot.Reset();
-					if (UISpin != null) UISpin.gameObject.SetActive(true);
-				}
-				OnDelayResultWin();
-				PlayBGM(reelBGM);
-				State = BackgroundMusic.GestureThree;
-			}
+			if (bonusGameIcon == null || !Logic.IsMadeBonus()) yield break;
+			yield return new WaitForSeconds(bonusGameIcon.IconOn(NumberOfBonusSymbols));
+			// Five of the six icons lit: the next bonus round is the special game.
+			if (bonusGameIcon.IsNextSpecialGame == false && NumberOfBonusSymbols >= 5) bonusGameIcon.ActiveSpecialEffect();
 		}
 
 		/// <summary>
-		/// Big, super and mega wins play the win animation; smaller wins only the ticker. In a
-		/// tournament the reward adds to the score instead.
+		/// The bonus shot, bonus game or special game takes over; each calls OnResult again when over.
 		/// </summary>
-		IEnumerator OnResultWin(float delay, long reward)
+		protected override IEnumerator PlayBonus()
 		{
-			if (SlotMachineCommon.IsTournament())
+			if (State == BackgroundMusic.BONUS_SHOT) return PlayBonusShot();
+			if (State == BackgroundMusic.Ch1_BonusGame || State == BackgroundMusic.BGM_SPECIAL) return ResultBonus.PlayResult(true);
+			return null;
+		}
+
+		IEnumerator PlayBonusShot()
+		{
+			if (UISpin != null) UISpin.gameObject.SetActive(false);
+			bonusShot.PlayGame();
+			yield break;
+		}
+
+		protected override IEnumerator EndBonus()
+		{
+			if (State == BackgroundMusic.OnPaused)
 			{
-				TOURNAMENT.TNMTDataPool.Instance.Score += reward;
-				yield return new WaitForSeconds(delay);
-				yield break;
+				// Back from the bonus or special game to the reels.
+				isRunSpecialGame = false;
+				if (bonusGameIcon != null) bonusGameIcon.Reset();
+				yield return StartCoroutine(ResultBonus.PlayResult(false));
 			}
-			if (Logic.IsMegaWin(TotalBetMoney, reward))
+			if (bonusShot != null && bonusShot.gameObject.activeSelf)
 			{
-				yield return StartCoroutine(ResultWin.PlayResult("RESULT.Win.Mega", reward, 0));
+				bonusShot.Reset();
+				if (UISpin != null) UISpin.gameObject.SetActive(true);
 			}
-			else if (Logic.IsSuperWin(TotalBetMoney, reward))
-			{
-				yield return StartCoroutine(ResultWin.PlayResult("RESULT.Win.Super", reward, 0));
-			}
-			else if (Logic.IsBigWin(TotalBetMoney, reward))
-			{
-				yield return StartCoroutine(ResultWin.PlayResult("RESULT.Win.Big", reward, 0));
-			}
-			if (resultWinTicker != null) resultWinTicker.PlayTicker("RESULT.Win.Ticker", reward);
-			yield return new WaitForSeconds(delay);
 		}
 #endregion
 
 #region Receives
-		public override void OnRcvMsg(GroupId groupID, uint tagID, MemoryStream stream)
+		protected override void OnRcvGameMsg(SlotMessageID tagID, MemoryStream stream)
 		{
-			if (groupID != GroupId.SlotGame)
+			if (tagID == SlotMessageID.RESPONSE_SPIN)
 			{
-				base.OnRcvMsg(groupID, tagID, stream);
-				return;
+				BattleState spin = OnRcvSpinBattle(stream);
+				if (spin == null) return;
+				numberOfBonusSymbols = (int)spin.TurnLimit;
+				isRunSpecialGame = State == BackgroundMusic.BGM_SPECIAL;
 			}
-			switch ((SlotMessageID)tagID)
+			else if (tagID == SlotMessageID.RESPONSE_BONUS_SHOT)
 			{
-				case SlotMessageID.RESPONSE_BETTING: OnRcvBettingAns(stream); break;
-				case SlotMessageID.RESPONSE_SPIN: OnRcvSpinAns(stream); break;
-				case SlotMessageID.RESPONSE_BONUS_SHOT: OnRcvBonusShotAns(stream); break;
-				case SlotMessageID.RESPONSE_BONUS_GAME: OnRcvBonusGameAns(stream); break;
-				case SlotMessageID.RESPONSE_SPECIAL_CUTTING: OnRcvSpecialGameAns(stream, false); break;
-				case SlotMessageID.RESPONSE_SPECIAL_FINISH: OnRcvSpecialGameAns(stream, true); break;
+				BonusState res = new BonusState();
+				res.__ndbc1b4c900ffe48d575b5da5(stream);
+				if (OnBonusAnswer(res.Stage, res.Round, res.Reels, res.Prize, res.Pot))
+					StartCoroutine(bonusShot.OnResult(res.CurrentPick, res.Picks, res.Index));
+			}
+			else if (tagID >= SlotMessageID.RESPONSE_BONUS_GAME)
+			{
+				// A finished wave of the bonus game (or its end, state OnPaused); the special game's
+				// cutting reward, then its finish multiple and total reward.
+				InventoryData res = new InventoryData();
+				res.__ndbc1b4c900ffe48d575b5da5(stream);
+				if (!OnBonusAnswer(res.Capacity, res.Slots, res.Bonuses, res.Revision, res.Revision - DataPool.MyInfo.Instance.PokerMoney)) return;
+				if (tagID == SlotMessageID.RESPONSE_BONUS_GAME) StartCoroutine(BonusGame.OnResult(res.Encumbrance, res.Refreshed));
+				else if (tagID == SlotMessageID.RESPONSE_SPECIAL_FINISH) StartCoroutine(SpecialGame.OnResult(res.Refreshed, res.Encumbrance));
+				else StartCoroutine(SpecialGame.OnCuttingResult(res.Refreshed));
 			}
 		}
-
-		void OnRcvSpinAns(MemoryStream stream)
-		{
-			BattleState res = new BattleState();
-			res.__ndbc1b4c900ffe48d575b5da5(stream);
-			if (res.Round != 0) return;
-
-			State = (BackgroundMusic)res.Attackers;
-			FreeSpinCount = res.Damage;
-			FreeSpinMultiplier = res.Healing;
-			FreeSpinAccLoot = res.ElapsedTime;
-			numberOfBonusSymbols = (int)res.TurnLimit;
-			isRunSpecialGame = State == BackgroundMusic.BGM_SPECIAL;
-			// The grid must be set before the reels stop on it.
-			Logic.UpdateResultTable(res.Defenders, res.Moves, BetLineCount);
-			lineResultPending = true;
-			UpdateDelayResultWin(res.Effects, res.Ended, res.Ended - res.Started);
-			ReelPlayer.OnPlaySpin();
-		}
-
-		void OnRcvBonusShotAns(MemoryStream stream)
-		{
-			BonusState res = new BonusState();
-			res.__ndbc1b4c900ffe48d575b5da5(stream);
-			if (res.Stage != 0) return;
-			State = (BackgroundMusic)res.Round;
-			UpdateDelayResultWin(res.Reels, res.Prize, res.Pot);
-			StartCoroutine(bonusShot.OnResult(res.CurrentPick, res.Picks, res.Index));
-		}
-
-		/// <summary>
-		/// A finished wave of the bonus game (or its end, state OnPaused).
-		/// </summary>
-		void OnRcvBonusGameAns(MemoryStream stream)
-		{
-			InventoryData res = new InventoryData();
-			res.__ndbc1b4c900ffe48d575b5da5(stream);
-			if (res.Capacity != 0) return;
-			State = (BackgroundMusic)res.Slots;
-			UpdateDelayResultWin(res.Bonuses, res.Revision, res.Revision - MyInfo.Instance.PokerMoney);
-			StartCoroutine(BonusGame.OnResult(res.Encumbrance, res.Refreshed));
-		}
-
-		/// <summary>
-		/// The cutting stage's reward, then the finish stage's multiple and the total reward.
-		/// </summary>
-		void OnRcvSpecialGameAns(MemoryStream stream, bool finish)
-		{
-			InventoryData res = new InventoryData();
-			res.__ndbc1b4c900ffe48d575b5da5(stream);
-			if (res.Capacity != 0) return;
-			State = (BackgroundMusic)res.Slots;
-			UpdateDelayResultWin(res.Bonuses, res.Revision, res.Revision - MyInfo.Instance.PokerMoney);
-			if (finish) StartCoroutine(SpecialGame.OnResult(res.Refreshed, res.Encumbrance));
-			else StartCoroutine(SpecialGame.OnCuttingResult(res.Refreshed));
-		}
-
 #endregion
 	}
 }

@@ -5,38 +5,12 @@ namespace SlotMachine.TYPE.B00
 
 	/// <summary>
 	/// Tables and spin evaluation of the B00 machines: those of SlotMachineLogicBase, the same for
-	/// A00, B00, D00 and H00; here, what ties the logic to the B00 machine;
-	/// its bonus shot's picks and the bonus and special game settings are its own.
+	/// A00, B00, D00 and H00;
+	/// the bonus and special game settings are its own.
 	/// </summary>
 	[AddComponentMenu("GALVELIO/SLOTMACHINE/TYPE.B00/SlotMachineLogic")]
 	public class SlotMachineLogic : SlotMachineLogicBase<SlotMachineLogic>
 	{
-		SlotMachine Machine
-		{
-			get { return SlotMachineBase.Instance as SlotMachine; }
-		}
-
-		public override int LineCount
-		{
-			get { return Machine.ReelPlayer.Lines.Length; }
-		}
-
-		protected override bool IsFreeSpin
-		{
-			get { return Machine != null && Machine.FreeSpinState(Machine.State); }
-		}
-
-#region Result
-		/// <summary>
-		/// Picks of the bonus shot: the bonus row of the pay table for the bonus symbols of the
-		/// last result.
-		/// </summary>
-		public long RewardBonusShot()
-		{
-			return Pay((int)CardKind.Bonus, BonusCount(ReelCount));
-		}
-#endregion
-
 #region Bonus and special game settings
 		/// <summary>
 		/// Bonus (slicing) game: starting multiple by collected bonus symbols (1..), and per combo

@@ -6,7 +6,7 @@ namespace SlotMachine.TYPE.B00
     /// Plays the logo clip chosen by playAutomatically once on Start; with no Animation assigned
     /// nothing plays.
     /// </summary>
-    public class SlotMachineLogoController : MonoBehaviour
+    public class SlotMachineLogoController : MonoBehaviour, global::SlotMachine.Common.ISlotLogo
     {
         public enum PlayAutomatically
         {

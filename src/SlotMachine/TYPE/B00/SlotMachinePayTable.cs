@@ -7,7 +7,7 @@ namespace SlotMachine.TYPE.B00
     /// current maximum bet line count.
     /// </summary>
     [AddComponentMenu("GALVELIO/SLOTMACHINE/TYPE.B00/SlotMachinePayTable")]
-    public class SlotMachinePayTable : PopupBase<SlotMachinePayTable>
+    public class SlotMachinePayTable : PopupBase<SlotMachinePayTable>, global::SlotMachine.Common.ISlotPayTable
     {
         [SerializeField]
         private UILabel[] rewardCards = null;

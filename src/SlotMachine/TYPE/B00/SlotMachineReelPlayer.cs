@@ -10,7 +10,7 @@ namespace SlotMachine.TYPE.B00
     /// Drives all reels, pay lines and fever effects; it counts reel stops to know when the whole
     /// spin has finished.
     /// </summary>
-    public class SlotMachineReelPlayer : MonoBehaviour
+    public class SlotMachineReelPlayer : MonoBehaviour, global::SlotMachine.Common.ISlotReelPlayer<SlotMachineCard, SlotMachineLine>
     {
         [SerializeField]
         private SlotMachineReel[] reels = null;

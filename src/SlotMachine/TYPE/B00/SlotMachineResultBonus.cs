@@ -4,7 +4,7 @@ using SlotMachine.Common;
 
 namespace SlotMachine.TYPE.B00
 {
-	public class SlotMachineResultBonus : MonoBehaviour {
+	public class SlotMachineResultBonus : MonoBehaviour, global::SlotMachine.Common.ISlotResultBonus {
 		
 		public enum GameLaunchingMode : int {
 			AfterOpen, 

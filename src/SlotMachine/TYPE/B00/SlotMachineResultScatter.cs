@@ -4,7 +4,7 @@ using SlotMachine.Common;
 
 namespace SlotMachine.TYPE.B00
 {
-	public class SlotMachineResultScatter : MonoBehaviour {
+	public class SlotMachineResultScatter : MonoBehaviour, global::SlotMachine.Common.ISlotResultScatter {
 		[SerializeField] private UISpriteText spriteText;
 		[SerializeField] private UIButton startButton;
 		[SerializeField] private Animation showingFx;

@@ -4,7 +4,7 @@ using SlotMachine.Common;
 
 namespace SlotMachine.TYPE.B00
 {
-	public class SlotMachineResultWin : MonoBehaviour {
+	public class SlotMachineResultWin : MonoBehaviour, global::SlotMachine.Common.ISlotResultWin {
 		[SerializeField] private UIMoneySpriteText rewardSpriteText;
 		[SerializeField] private Animation showingFx;
 

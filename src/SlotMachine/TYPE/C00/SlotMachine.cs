@@ -1,11 +1,8 @@
 using System.IO;
 using System.Linq;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 using App.Models;
-using DataPool;
-using CONNECTION;
 using SlotMachine.Common;
 
 namespace SlotMachine.TYPE.C00
@@ -16,8 +13,7 @@ namespace SlotMachine.TYPE.C00
 	/// (PayoutLine, PayoutCollection). A winning rule with free spins starts the collection-symbol
 	/// bonus: the free spins run with the bonus reels, whose collected symbols pay extra.
 	///
-	/// Answers (group 17; the code fixes none of them, so they were chosen here like the G00
-	/// ones, see SlotMessageID):
+	/// Answers (group 17, tags as G00's, see SlotMessageID):
 	///   12 pay table, IntListGroup: one list per winning combination, the ReelCount symbol
 	///      kinds in ascending order followed by [rule, multiplier, free spins].
 	///   13 betting/reset answer, GameState2: Round error (0 = ok), Phase state, Timestamp money,
@@ -33,7 +29,7 @@ namespace SlotMachine.TYPE.C00
 	/// FreeSpinResult 7).
 	/// </summary>
 	[AddComponentMenu("GALVELIO/SLOTMACHINE/TYPE.C00/SlotMachine")]
-	public class SlotMachine : SlotMachineBase
+	public class SlotMachine : SlotMachineTypeBase<GameCue>
 	{
 		public enum SlotMessageID : uint
 		{
@@ -42,8 +38,12 @@ namespace SlotMachine.TYPE.C00
 			RESPONSE_SPIN = 14,
 		}
 
+		/// <summary>
+		/// The GRC's tags of the reset, betting and spin requests.
+		/// </summary>
+		static readonly ReelSet.SymbolKind ResetReq = (ReelSet.SymbolKind)1, BettingNtf = (ReelSet.SymbolKind)3, SpinReq = (ReelSet.SymbolKind)4;
+
 #region Editor Variables
-		[SerializeField] Animation loadingPopup;
 		[SerializeField] SlotMachineReelPlayer reelPlayer;
 		[SerializeField] SlotMachineBonusGame bonusGame;
 		[SerializeField] SlotMachineResultWin resultWin;
@@ -52,22 +52,10 @@ namespace SlotMachine.TYPE.C00
 		[SerializeField] SlotMachineResultScatter resultScatter;
 		[SerializeField] SlotMachinePayTablePopup payTablePopup;
 
-		[SerializeField] GameObject betMoneyPlusButton;
-		[SerializeField] GameObject betMoneyMinusButton;
-		[SerializeField] UILabel betMoneyLabel;
-		[SerializeField] UILabel[] totalBetMoneyLabels;
-		[SerializeField] GameObject spinButton;
-
 		[SerializeField] float spinSoundDelay = 0f;
-		[SerializeField] AudioClip reelBGM;
-		[SerializeField] AudioClip freeSpinBGM;
-		[SerializeField] AudioClip introSound;
-		[SerializeField] AudioClip spinSound;
-		[SerializeField] AudioClip spinStopSound;
 		[SerializeField] AudioClip scatterSymbolSound;
 		[SerializeField] AudioClip[] feverMadeSound;
 		[SerializeField] AudioClip feverWheelSound;
-		[SerializeField] AudioClip scatterFreeSpinIntroSound;
 		[SerializeField] AudioClip leverUpSound;
 		[SerializeField] AudioClip leverDownSound;
 		[SerializeField] AudioClip leverEnableSpinSound;
@@ -79,11 +67,6 @@ namespace SlotMachine.TYPE.C00
 		[SerializeField] AudioClip collectSymbolFeverWheelSound;
 #endregion
 
-		int betMoneyPerLine = 0;
-		int betLineCount = 1;
-		GameCue state;
-		GameCue statePrev;
-		AudioSource bgmPlayer = null;
 		long playerMoney = -1;
 
 #region Properties
@@ -95,13 +78,9 @@ namespace SlotMachine.TYPE.C00
 		public SlotMachineResultWin ResultScatterWinTicker { get { return resultScatterWinTicker; } }
 
 		public float SpinSoundDelay { get { return spinSoundDelay; } }
-		public AudioClip IntroSound { get { return introSound; } }
-		public AudioClip SpinSound { get { return spinSound; } }
-		public AudioClip SpinStopSound { get { return spinStopSound; } }
 		public AudioClip ScatterSymbolSound { get { return scatterSymbolSound; } }
 		public AudioClip[] FeverMadeSound { get { return feverMadeSound; } }
 		public AudioClip FeverWheelSound { get { return feverWheelSound; } }
-		public AudioClip ScatterFreeSpinIntroSound { get { return scatterFreeSpinIntroSound; } }
 		public AudioClip LeverUpSound { get { return leverUpSound; } }
 		public AudioClip LeverDownSound { get { return leverDownSound; } }
 		public AudioClip LeverEnableSpinSound { get { return leverEnableSpinSound; } }
@@ -112,48 +91,9 @@ namespace SlotMachine.TYPE.C00
 		public AudioClip CollectSymbolMoneySound { get { return collectSymbolMoneySound; } }
 		public AudioClip CollectSymbolFeverWheelSound { get { return collectSymbolFeverWheelSound; } }
 
-		public int BetMoneyPerLine
-		{
-			get { return betMoneyPerLine; }
-			set
-			{
-				betMoneyPerLine = value;
-				if (betMoneyLabel != null) betMoneyLabel.text = CommonTools.MoneyFormat(betMoneyPerLine, MoneyCurrency.None, MoneyType.Normal, true, false);
-				string total = CommonTools.MoneyFormat(TotalBetMoney, MoneyCurrency.None, MoneyType.Normal, true, false);
-				for (int i = 0; totalBetMoneyLabels != null && i < totalBetMoneyLabels.Length; i++)
-				{
-					if (totalBetMoneyLabels[i] != null) totalBetMoneyLabels[i].text = total;
-				}
-			}
-		}
-
-		public int TotalBetMoney
-		{
-			get { return BetMoneyPerLine * betLineCount; }
-		}
-
-		public bool IsEnableSpin
+		public override bool IsEnableSpin
 		{
 			get { return State == GameCue.SMA00S_Betting && !ReelPlayer.IsPlayReels(); }
-		}
-
-		public bool IsEnableChangeBet
-		{
-			get { return State == GameCue.SMA00S_Betting && !SlotMachineCommon.IsTournament(); }
-		}
-
-		public GameCue State
-		{
-			get { return state; }
-			set
-			{
-				statePrev = state;
-				state = value;
-				bool bet = IsEnableChangeBet;
-				SlotMachineTools.EnableButton(betMoneyPlusButton, bet);
-				SlotMachineTools.EnableButton(betMoneyMinusButton, bet);
-				SlotMachineTools.EnableButton(spinButton, state == GameCue.SMA00S_Betting);
-			}
 		}
 
 		/// <summary>
@@ -161,40 +101,15 @@ namespace SlotMachine.TYPE.C00
 		/// </summary>
 		public bool IsFreeSpinState()
 		{
-			return State == GameCue.SMA00S_FreeSpinStart || State == GameCue.SMA00S_FreeSpin || State == GameCue.SMA00S_FreeSpinResult;
+			return FreeSpinState(State);
 		}
 #endregion
 
 #region Unity and room
-		protected override void Awake()
-		{
-			if (SlotMachineBase.instance == null) SlotMachineBase.instance = this;
-			SoundSystem.Instance.State = SoundSystem.StageState.Casino;
-			base.Awake();
-		}
-
 		protected override void Start()
 		{
 			base.Start();
-			State = GameCue.SMA00S_Wait;
-			if (loadingPopup != null && NCSLink.Instance.IsConnected())
-			{
-				PopupTools.ShowLoading(false);
-				CommonTools.PlayAnimation(loadingPopup, "Loading");
-			}
 			if (payTablePopup != null) payTablePopup.Reset();
-		}
-
-		protected override void OnDestroy()
-		{
-			if (SlotMachineBase.instance == this) PlayBGM(null);
-			base.OnDestroy();
-		}
-
-		protected override void Update()
-		{
-			if (Input.GetKeyUp(KeyCode.Space)) OnClickSpin();
-			base.Update();
 		}
 
 		public override void PlayerSitdown(ExtendedProfile playerInfo, bool isOnJoin)
@@ -203,23 +118,7 @@ namespace SlotMachine.TYPE.C00
 			if (isOnJoin == false)
 			{
 				State = GameCue.SMA00S_Wait;
-				Server.SendToGRC((GroupId)17, (ReelSet.SymbolKind)1);
-			}
-		}
-
-		public override void PlayDefaultBGM()
-		{
-			PlayBGM(reelBGM);
-		}
-
-		protected override void LoadMenu(MenuInitialize menuInit)
-		{
-			base.LoadMenu(menuInit);
-			GameObject buyChipsButton = CommonTools.LoadResourceClone<SlotMachineBuyChips>("Prefabs/SlotMachine.BuyChips.Button", menuInit.AnchorMenuTopRight);
-			if (buyChipsButton != null)
-			{
-				buyChips = buyChipsButton.GetComponent<SlotMachineBuyChips>();
-				buyChipsButton.transform.localPosition = new Vector3(-195f, 0f, 0f);
+				Server.SendToGRC(GroupId.ReelPlayer, ResetReq);
 			}
 		}
 
@@ -235,64 +134,36 @@ namespace SlotMachine.TYPE.C00
 
 		protected override void Startup()
 		{
-			base.Startup();
 			ReelPlayer.UpdateRandom();
 			StartCoroutine(ReelPlayer.ShowIntro());
-			if (loadingPopup != null) CommonTools.PlayAnimation(loadingPopup, "Loading.End");
-			PlayBGM(reelBGM);
-		}
-
-		void PlayBGM(AudioClip clip)
-		{
-			if (bgmPlayer != null && SoundSystem.IsActive) SoundSystem.Instance.StopBGM(bgmPlayer);
-			bgmPlayer = clip != null ? SoundSystem.Instance.PlayBGM(clip, 0f, true, true, 1f) : null;
+			base.Startup();
 		}
 #endregion
 
 #region Plays
-		bool PlaySpin()
+		/// <summary>
+		/// Spin button, space key and lever, and each free spin: a spin from betting waits for its
+		/// answer; a free spin keeps its state.
+		/// </summary>
+		public override bool PlaySpin()
 		{
 			if (State != GameCue.SMA00S_Betting && !IsFreeSpinState()) return false;
 			if (ReelPlayer.IsPlayReels()) return false;
 			Reset();
 			ReelPlayer.PlaySpin();
-			Server.SendToGRC((GroupId)17, (ReelSet.SymbolKind)4);
+			if (State == GameCue.SMA00S_Betting) State = GameCue.SMA00S_Wait;
+			Server.SendToGRC(GroupId.ReelPlayer, SpinReq);
 			return true;
 		}
 
-		/// <summary>
-		/// Spin button, space key and lever. The stake is checked against the chips (tournament
-		/// credit in a tournament) and taken locally once the spin has started.
-		/// </summary>
-		public bool OnClickSpin()
+		protected override void SendBettingNtf()
 		{
-			if (!IsEnableSpin) return false;
-			if (SlotMachineCommon.IsTournament())
-			{
-				if (SlotMachineCommon.GameMoney < TotalBetMoney) return false;
-			}
-			else if (BuyChips.NotEnoughMoney(TotalBetMoney))
-			{
-				return false;
-			}
-			if (!PlaySpin()) return false;
-			State = GameCue.SMA00S_Wait;
-			SlotMachineCommon.GameMoney = SlotMachineCommon.GameMoney - TotalBetMoney;
-			return true;
+			Server.SendToGRC(GroupId.ReelPlayer, BettingNtf, BetMoneyPerLine, BetLineCount);
 		}
 
-		void OnClickBetMoneyPlus()
+		protected override int StepBetMoneyPerLine(int betMoney, bool up)
 		{
-			if (!IsEnableChangeBet) return;
-			BetMoneyPerLine = Logic.NextBetMoneyPerLine(BetMoneyPerLine);
-			Server.SendToGRC((GroupId)17, (ReelSet.SymbolKind)3, BetMoneyPerLine, betLineCount);
-		}
-
-		void OnClickBetMoneyMinus()
-		{
-			if (!IsEnableChangeBet) return;
-			BetMoneyPerLine = Logic.PrevBetMoneyPerLine(BetMoneyPerLine);
-			Server.SendToGRC((GroupId)17, (ReelSet.SymbolKind)3, BetMoneyPerLine, betLineCount);
+			return up ? Logic.NextBetMoneyPerLine(betMoney) : Logic.PrevBetMoneyPerLine(betMoney);
 		}
 
 		void OnClickPayTable()
@@ -383,7 +254,7 @@ namespace SlotMachine.TYPE.C00
 #region Receives
 		public override void OnRcvMsg(GroupId groupID, uint tagID, MemoryStream stream)
 		{
-			if (groupID != (GroupId)17)
+			if (groupID != GroupId.ReelPlayer)
 			{
 				base.OnRcvMsg(groupID, tagID, stream);
 				return;
@@ -403,7 +274,7 @@ namespace SlotMachine.TYPE.C00
 			Logic.winningCombinationPayout.Clear();
 			foreach (IntList entry in res)
 			{
-				List<int> values = entry.ToList();
+				System.Collections.Generic.List<int> values = entry.ToList();
 				if (values.Count < Logic.ReelCount + 3) continue;
 				Logic.winningCombinationPayout.Add(values.GetRange(0, Logic.ReelCount), values.GetRange(Logic.ReelCount, 3));
 			}
@@ -416,7 +287,7 @@ namespace SlotMachine.TYPE.C00
 			if (res.Round != 0) return;
 
 			bool first = Logic.BetMoneyTable == null || Logic.BetMoneyTable.Count == 0;
-			MyInfo.Instance.PokerMoney = res.Timestamp;
+			DataPool.MyInfo.Instance.PokerMoney = res.Timestamp;
 			Logic.MaxBetLineCount = res.Stage;
 			Logic.BetMoneyTable = res.Codes;
 			Logic.WinLevelTable = res.Entries;
@@ -426,6 +297,7 @@ namespace SlotMachine.TYPE.C00
 			Logic.CollectionSymbolPayout = res.Lookup;
 			Logic.DisplayPayTable = res.Marks;
 			BetMoneyPerLine = res.Turn;
+			BetLineCount = 1;
 			State = (GameCue)res.Phase;
 			if (first)
 			{

@@ -8,7 +8,7 @@ using SlotMachine.Common;
 
 namespace SlotMachine.TYPE.D00 {
 	[AddComponentMenu("GALVELIO/SLOTMACHINE/TYPE.D00/SlotMachineLogoController")]
-	public class SlotMachineLogoController : MonoBehaviour {
+	public class SlotMachineLogoController : MonoBehaviour, global::SlotMachine.Common.ISlotLogo {
 		[SerializeField] private Animation logo;
 		[SerializeField] private PlayAutomatically playAutomatically = PlayAutomatically.Default;
 

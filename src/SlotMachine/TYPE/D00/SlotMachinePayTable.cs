@@ -7,7 +7,7 @@ using SlotMachine.Common;
 
 namespace SlotMachine.TYPE.D00 {
 	[AddComponentMenu("GALVELIO/SLOTMACHINE/TYPE.D00/SlotMachinePayTable")]
-	public class SlotMachinePayTable : PopupBase<SlotMachinePayTable> {
+	public class SlotMachinePayTable : PopupBase<SlotMachinePayTable>, global::SlotMachine.Common.ISlotPayTable {
 		[SerializeField] private UILabel[] rewardCards;
 		[SerializeField] private UILabel rewardScatter;
 		[SerializeField] private GameObject[] winLines;

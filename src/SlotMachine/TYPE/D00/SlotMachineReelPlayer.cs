@@ -4,7 +4,7 @@ using System.Collections;
 namespace SlotMachine.TYPE.D00
 {
 	[AddComponentMenu("GALVELIO/SLOTMACHINE/TYPE.D00/SlotMachineReelPlayer")]
-	public class SlotMachineReelPlayer : MonoBehaviour
+	public class SlotMachineReelPlayer : MonoBehaviour, global::SlotMachine.Common.ISlotReelPlayer<SlotMachineCard, SlotMachineLine>
 	{
 		[SerializeField]
 		private SlotMachineReel[] reels;

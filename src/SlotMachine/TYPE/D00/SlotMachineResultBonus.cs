@@ -11,7 +11,7 @@ namespace SlotMachine.TYPE.D00
 	/// SlotMachineResultBonus
 	/// </summary>
 	[AddComponentMenu("GALVELIO/SLOTMACHINE/TYPE.D00/SlotMachineResultBonus")]
-	public class SlotMachineResultBonus : MonoBehaviour
+	public class SlotMachineResultBonus : MonoBehaviour, global::SlotMachine.Common.ISlotResultBonus
 	{
 		/// <summary>
 		/// bonus game launching mode.

@@ -9,7 +9,7 @@ namespace SlotMachine.TYPE.D00
 	/// SlotMachineResultScatter
 	/// </summary>
 	[AddComponentMenu("GALVELIO/SLOTMACHINE/TYPE.D00/SlotMachineResultScatter")]
-	public class SlotMachineResultScatter : MonoBehaviour
+	public class SlotMachineResultScatter : MonoBehaviour, global::SlotMachine.Common.ISlotResultScatter
 	{
 		[SerializeField]
 		private UISpriteText	spriteText;

@@ -8,7 +8,7 @@ namespace SlotMachine.TYPE.D00
 	/// 슬롯머신 획득 이펙트
 	/// </summary>
 	[AddComponentMenu("GALVELIO/SLOTMACHINE/TYPE.D00/SlotMachineResultWin")]
-	public class SlotMachineResultWin : MonoBehaviour
+	public class SlotMachineResultWin : MonoBehaviour, global::SlotMachine.Common.ISlotResultWin
 	{
 		[SerializeField]
 		private UIMoneyText			rewardText			= null;

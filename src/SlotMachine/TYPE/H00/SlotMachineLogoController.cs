@@ -6,7 +6,7 @@ namespace SlotMachine.TYPE.H00 {
     /// PlayFever.
     /// </summary>
     [AddComponentMenu("GALVELIO/SLOTMACHINE/TYPE.H00/SlotMachineLogoController")]
-    public class SlotMachineLogoController : MonoBehaviour {
+    public class SlotMachineLogoController : MonoBehaviour, global::SlotMachine.Common.ISlotLogo {
         public enum PlayAutomatically {
             None,
             Default,

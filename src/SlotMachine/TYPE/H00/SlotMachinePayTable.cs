@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace SlotMachine.TYPE.H00 {
 	[AddComponentMenu ("GALVELIO/SLOTMACHINE/TYPE.H00/SlotMachinePayTable")]
-	public class SlotMachinePayTable : PopupBase<SlotMachinePayTable> {
+	public class SlotMachinePayTable : PopupBase<SlotMachinePayTable>, global::SlotMachine.Common.ISlotPayTable {
 		[SerializeField]
 		private UILabel[] rewardCards;
 		[SerializeField]

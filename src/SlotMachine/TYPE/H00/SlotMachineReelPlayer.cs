@@ -10,7 +10,7 @@ namespace SlotMachine.TYPE.H00 {
 	/// @brief	슬롯머신용 SlotMachineReel(Monobehaviour) 관리자.
 	/// </summary>
 	[AddComponentMenu("GALVELIO/SLOTMACHINE/TYPE.H00/SlotMachineReelPlayer")]
-	public class SlotMachineReelPlayer : MonoBehaviour {
+	public class SlotMachineReelPlayer : MonoBehaviour, global::SlotMachine.Common.ISlotReelPlayer<SlotMachineCard, SlotMachineLine> {
 
 		[SerializeField]			
 		SlotMachineReel[]			reels;

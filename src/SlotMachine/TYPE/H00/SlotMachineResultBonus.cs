@@ -7,7 +7,7 @@ namespace SlotMachine.TYPE.H00 {
 	/// @brief	GALVELIO/SLOTMACHINE/TYPE.H00/SlotMachineResultBonus
 	/// </summary>
 	[AddComponentMenu("GALVELIO/SLOTMACHINE/TYPE.H00/SlotMachineResultBonus")]
-	public class SlotMachineResultBonus : MonoBehaviour {
+	public class SlotMachineResultBonus : MonoBehaviour, global::SlotMachine.Common.ISlotResultBonus {
 		public enum GameLaunchingMode {
 			AfterOpen,
 			AfterClose

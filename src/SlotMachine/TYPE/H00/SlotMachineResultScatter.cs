@@ -7,7 +7,7 @@ namespace SlotMachine.TYPE.H00 {
 	/// @brief	GALVELIO/SLOTMACHINE/TYPE.H00/SlotMachineResultScatter
 	/// </summary>
 	[AddComponentMenu("GALVELIO/SLOTMACHINE/TYPE.H00/SlotMachineResultScatter")]
-	public class SlotMachineResultScatter : MonoBehaviour {
+	public class SlotMachineResultScatter : MonoBehaviour, global::SlotMachine.Common.ISlotResultScatter {
 		[SerializeField]
 		UISpriteText	spriteText;
 

@@ -5,7 +5,7 @@ using DrareVo.Common;
 namespace SlotMachine.TYPE.H00
 {
 	[AddComponentMenu("GALVELIO/SLOTMACHINE/TYPE.H00/SlotMachineResultWin")]
-	public class SlotMachineResultWin : MonoBehaviour
+	public class SlotMachineResultWin : MonoBehaviour, global::SlotMachine.Common.ISlotResultWin
 	{
         [SerializeField]
         UIMoneyText rewardText;
