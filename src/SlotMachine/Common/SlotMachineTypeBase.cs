@@ -18,6 +18,11 @@ namespace SlotMachine.Common
 	{
 		protected const int Wait = 1, Betting = 3, FreeSpinStart = 5, FreeSpin = 6, FreeSpinResult = 7;
 
+		/// <summary>
+		/// The machine's requests, in the order of its request table: reset, spin, bet.
+		/// </summary>
+		protected const int ResetReq = 0, SpinReq = 1, BettingNtf = 2;
+
 #region Editor Variables
 		[SerializeField] protected Animation loadingPopup;
 		[SerializeField] GameObject betMoneyPlusButton;
@@ -140,6 +145,11 @@ namespace SlotMachine.Common
 			int number = System.Convert.ToInt32(value);
 			return number >= FreeSpinStart && number <= FreeSpinResult;
 		}
+
+		public bool InFreeSpin
+		{
+			get { return FreeSpinState(State); }
+		}
 #endregion
 
 #region Unity
@@ -192,6 +202,19 @@ namespace SlotMachine.Common
 			{
 				buyChips = buyChipsButton.GetComponent<SlotMachineBuyChips>();
 				buyChipsButton.transform.localPosition = new Vector3(-195f, 0f, 0f);
+			}
+		}
+
+		/// <summary>
+		/// A fresh seat asks for the machine's tables; the answer (RESPONSE_BETTING) starts it.
+		/// </summary>
+		public override void PlayerSitdown(ExtendedProfile playerInfo, bool isOnJoin)
+		{
+			base.PlayerSitdown(playerInfo, isOnJoin);
+			if (isOnJoin == false)
+			{
+				State = Cue(Wait);
+				Send(ResetReq);
 			}
 		}
 
@@ -250,9 +273,29 @@ namespace SlotMachine.Common
 		}
 
 		/// <summary>
+		/// Sends the request (ResetReq, SpinReq, BettingNtf) in the machine's group (all of them
+		/// GameCaroIIMessage, by the type's own name of it).
+		/// </summary>
+		protected abstract void Send(int request, params long[] value);
+
+		/// <summary>
+		/// The frames of the machine's group (GameCaroIIMessage); the others go to the room.
+		/// </summary>
+		public override void OnRcvMsg(GroupId groupID, uint tagID, MemoryStream stream)
+		{
+			if (groupID == GroupId.GameCaroIIMessage) OnRcvSlotMsg(tagID, stream);
+			else base.OnRcvMsg(groupID, tagID, stream);
+		}
+
+		protected abstract void OnRcvSlotMsg(uint tagID, MemoryStream stream);
+
+		/// <summary>
 		/// Tells the server the bet per line and the line count.
 		/// </summary>
-		protected abstract void SendBettingNtf();
+		protected void SendBettingNtf()
+		{
+			Send(BettingNtf, BetMoneyPerLine, BetLineCount);
+		}
 
 		/// <summary>
 		/// The next (up) or previous bet per line of the machine's bet table.
@@ -322,11 +365,6 @@ namespace SlotMachine.Common
 			RESPONSE_SPECIAL_FINISH = 18,
 		}
 
-		/// <summary>
-		/// The machine's requests, in the order of its request table: reset, spin, bet.
-		/// </summary>
-		protected const int ResetReq = 0, SpinReq = 1, BettingNtf = 2;
-
 #region Editor Variables
 		[SerializeField] TReels reelPlayer;
 		[SerializeField] TUI uiFreeSpin;
@@ -382,15 +420,6 @@ namespace SlotMachine.Common
 			get { return ReelPlayer.Lines.Length; }
 		}
 
-		public bool InFreeSpin
-		{
-			get { return FreeSpinState(State); }
-		}
-
-		/// <summary>
-		/// The group of the machine's frames.
-		/// </summary>
-		protected abstract GroupId MessageGroup { get; }
 #endregion
 
 #region Unity and room
@@ -398,19 +427,6 @@ namespace SlotMachine.Common
 		{
 			base.Start();
 			if (PayTablePopup != null) PayTablePopup.Reset();
-		}
-
-		/// <summary>
-		/// A fresh seat asks for the machine's tables; the answer (RESPONSE_BETTING) starts it.
-		/// </summary>
-		public override void PlayerSitdown(ExtendedProfile playerInfo, bool isOnJoin)
-		{
-			base.PlayerSitdown(playerInfo, isOnJoin);
-			if (isOnJoin == false)
-			{
-				State = Cue(Wait);
-				Send(ResetReq);
-			}
 		}
 
 		public override void Reset()
@@ -451,11 +467,6 @@ namespace SlotMachine.Common
 #endregion
 
 #region Plays
-		/// <summary>
-		/// Sends the request (ResetReq, SpinReq, BettingNtf) in the machine's group.
-		/// </summary>
-		protected abstract void Send(int request, params long[] value);
-
 		public override bool PlaySpin()
 		{
 			if (!Is(Betting) && !FreeSpinState(State)) return false;
@@ -465,11 +476,6 @@ namespace SlotMachine.Common
 			State = Cue(Wait);
 			Send(SpinReq);
 			return true;
-		}
-
-		protected override void SendBettingNtf()
-		{
-			Send(BettingNtf, BetMoneyPerLine, BetLineCount);
 		}
 
 		protected override int StepBetMoneyPerLine(int betMoney, bool up)
@@ -660,21 +666,26 @@ namespace SlotMachine.Common
 #endregion
 
 #region Receives
-		public override void OnRcvMsg(GroupId groupID, uint tagID, MemoryStream stream)
+		protected override void OnRcvSlotMsg(uint tagID, MemoryStream stream)
 		{
-			if (groupID != MessageGroup)
-			{
-				base.OnRcvMsg(groupID, tagID, stream);
-				return;
-			}
 			if (tagID == (uint)SlotMessageID.RESPONSE_BETTING) OnRcvBettingAns(stream);
-			else OnRcvGameMsg((SlotMessageID)tagID, stream);
+			else if (tagID == (uint)SlotMessageID.RESPONSE_SPIN) OnRcvSpinAns(stream);
+			else OnRcvBonusAns((SlotMessageID)tagID, stream);
 		}
 
 		/// <summary>
-		/// The type's other answers (spin, bonus rounds).
+		/// The spin answer; as A00, B00 and H00 send it (OnRcvSpinBattle) unless the type reads
+		/// its own.
 		/// </summary>
-		protected abstract void OnRcvGameMsg(SlotMessageID tagID, MemoryStream stream);
+		protected virtual void OnRcvSpinAns(MemoryStream stream)
+		{
+			OnRcvSpinBattle(stream);
+		}
+
+		/// <summary>
+		/// The answers of the type's bonus rounds.
+		/// </summary>
+		protected abstract void OnRcvBonusAns(SlotMessageID tagID, MemoryStream stream);
 
 		void OnRcvBettingAns(MemoryStream stream)
 		{

@@ -41,8 +41,6 @@ namespace SlotMachine.TYPE.A00
 		[SerializeField] AudioClip bonusGameLoseSound;
 #endregion
 
-		static readonly Envelope.EnvelopeKind[] requests = { Envelope.EnvelopeKind.ReelPlayerResetReq, Envelope.EnvelopeKind.ReelPlayerSpinReq, Envelope.EnvelopeKind.ReelPlayerBettingNtf };
-
 #region Properties
 		public SlotMachineUI UISpin { get { return uiSpin; } }
 		public AudioClip[] FeverMadeSound { get { return feverMadeSound; } }
@@ -52,18 +50,7 @@ namespace SlotMachine.TYPE.A00
 		public AudioClip BonusGameWinSound { get { return bonusGameWinSound; } }
 		public AudioClip BonusGameLoseSound { get { return bonusGameLoseSound; } }
 
-		protected override GroupId MessageGroup { get { return GroupId.ReelPlayer; } }
 #endregion
-
-		protected override void Send(int request, params long[] value)
-		{
-			SlotMachineGRC.Instance.SendToGRC(MessageGroup, requests[request], value);
-		}
-
-		protected override void ResetBonus()
-		{
-			if (BonusGame != null) BonusGame.Reset();
-		}
 
 		/// <summary>
 		/// Music by state: the bonus game's own track, or the reel track on reset.
@@ -87,12 +74,18 @@ namespace SlotMachine.TYPE.A00
 			if (State == GameCue.SMA00S_BonusGameResult) yield return StartCoroutine(ResultBonus.PlayResult(false));
 		}
 
+		protected override void ResetBonus() { if (BonusGame != null) BonusGame.Reset(); }
+
 #region Receives
-		protected override void OnRcvGameMsg(SlotMessageID tagID, MemoryStream stream)
+		static readonly Envelope.EnvelopeKind[] requests = { Envelope.EnvelopeKind.ReelPlayerResetReq, Envelope.EnvelopeKind.ReelPlayerSpinReq, Envelope.EnvelopeKind.ReelPlayerBettingNtf };
+		protected override void Send(int request, params long[] value) { SlotMachineGRC.Instance.SendToGRC(GroupId.ReelPlayer, requests[request], value); }
+
+		/// <summary>
+		/// A bonus-game pick: the stage shows the items, and the bonus game moves on or ends.
+		/// </summary>
+		protected override void OnRcvBonusAns(SlotMessageID tagID, MemoryStream stream)
 		{
-			if (tagID == SlotMessageID.RESPONSE_SPIN) OnRcvSpinBattle(stream);
 			if (tagID != SlotMessageID.RESPONSE_BONUS_GAME) return;
-			// A bonus-game pick: the stage shows the items, and the bonus game moves on or ends.
 			Layout2 res = new Layout2();
 			res.__ndbc1b4c900ffe48d575b5da5(stream);
 			if (OnBonusAnswer(res.Width, res.Height, res.Extras, res.Phase, res.Phase - DataPool.MyInfo.Instance.PokerMoney))

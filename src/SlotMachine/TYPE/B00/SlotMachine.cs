@@ -69,8 +69,6 @@ namespace SlotMachine.TYPE.B00
 		[SerializeField] AudioClip[] specialGameChangeSound;
 #endregion
 
-		static readonly Reply.ReplyKind[] requests = { Reply.ReplyKind.ResetReq, Reply.ReplyKind.SpinReq, Reply.ReplyKind.BettingNtf };
-
 #region Properties
 		public Transform UISpin { get { return uiSpin; } }
 		public AudioClip FeverMadeSound { get { return feverMadeSound; } }
@@ -109,13 +107,7 @@ namespace SlotMachine.TYPE.B00
 		public AudioClip[] ComboSound { get { return comboSound; } }
 		public AudioClip[] SpecialGameChangeSound { get { return specialGameChangeSound; } }
 
-		protected override GroupId MessageGroup { get { return GroupId.SlotGame; } }
 #endregion
-
-		protected override void Send(int request, params long[] value)
-		{
-			SlotMachineGRC.Instance.SendToGRC(MessageGroup, requests[request], value);
-		}
 
 		/// <summary>
 		/// The bonus rounds are reset only between spins.
@@ -189,33 +181,35 @@ namespace SlotMachine.TYPE.B00
 #endregion
 
 #region Receives
-		protected override void OnRcvGameMsg(SlotMessageID tagID, MemoryStream stream)
+		static readonly Reply.ReplyKind[] requests = { Reply.ReplyKind.ResetReq, Reply.ReplyKind.SpinReq, Reply.ReplyKind.BettingNtf };
+		protected override void Send(int request, params long[] value) { SlotMachineGRC.Instance.SendToGRC(GroupId.SlotGame, requests[request], value); }
+
+		protected override void OnRcvSpinAns(MemoryStream stream)
 		{
-			if (tagID == SlotMessageID.RESPONSE_SPIN)
-			{
-				BattleState spin = OnRcvSpinBattle(stream);
-				if (spin == null) return;
-				numberOfBonusSymbols = (int)spin.TurnLimit;
-				isRunSpecialGame = State == BackgroundMusic.BGM_SPECIAL;
-			}
-			else if (tagID == SlotMessageID.RESPONSE_BONUS_SHOT)
+			BattleState spin = OnRcvSpinBattle(stream);
+			if (spin == null) return;
+			numberOfBonusSymbols = (int)spin.TurnLimit;
+			isRunSpecialGame = State == BackgroundMusic.BGM_SPECIAL;
+		}
+
+		protected override void OnRcvBonusAns(SlotMessageID tagID, MemoryStream stream)
+		{
+			if (tagID == SlotMessageID.RESPONSE_BONUS_SHOT)
 			{
 				BonusState res = new BonusState();
 				res.__ndbc1b4c900ffe48d575b5da5(stream);
 				if (OnBonusAnswer(res.Stage, res.Round, res.Reels, res.Prize, res.Pot))
 					StartCoroutine(bonusShot.OnResult(res.CurrentPick, res.Picks, res.Index));
+				return;
 			}
-			else if (tagID >= SlotMessageID.RESPONSE_BONUS_GAME)
-			{
-				// A finished wave of the bonus game (or its end, state OnPaused); the special game's
-				// cutting reward, then its finish multiple and total reward.
-				InventoryData res = new InventoryData();
-				res.__ndbc1b4c900ffe48d575b5da5(stream);
-				if (!OnBonusAnswer(res.Capacity, res.Slots, res.Bonuses, res.Revision, res.Revision - DataPool.MyInfo.Instance.PokerMoney)) return;
-				if (tagID == SlotMessageID.RESPONSE_BONUS_GAME) StartCoroutine(BonusGame.OnResult(res.Encumbrance, res.Refreshed));
-				else if (tagID == SlotMessageID.RESPONSE_SPECIAL_FINISH) StartCoroutine(SpecialGame.OnResult(res.Refreshed, res.Encumbrance));
-				else StartCoroutine(SpecialGame.OnCuttingResult(res.Refreshed));
-			}
+			// A finished wave of the bonus game (or its end, state OnPaused); the special game's
+			// cutting reward, then its finish multiple and total reward.
+			InventoryData answer = new InventoryData();
+			answer.__ndbc1b4c900ffe48d575b5da5(stream);
+			if (!OnBonusAnswer(answer.Capacity, answer.Slots, answer.Bonuses, answer.Revision, answer.Revision - DataPool.MyInfo.Instance.PokerMoney)) return;
+			if (tagID == SlotMessageID.RESPONSE_BONUS_GAME) StartCoroutine(BonusGame.OnResult(answer.Encumbrance, answer.Refreshed));
+			else if (tagID == SlotMessageID.RESPONSE_SPECIAL_FINISH) StartCoroutine(SpecialGame.OnResult(answer.Refreshed, answer.Encumbrance));
+			else StartCoroutine(SpecialGame.OnCuttingResult(answer.Refreshed));
 		}
 #endregion
 	}

@@ -39,9 +39,10 @@ namespace SlotMachine.TYPE.C00
 		}
 
 		/// <summary>
-		/// The GRC's tags of the reset, betting and spin requests.
+		/// The GRC's tags of the reset, spin and betting requests.
 		/// </summary>
-		static readonly ReelSet.SymbolKind ResetReq = (ReelSet.SymbolKind)1, BettingNtf = (ReelSet.SymbolKind)3, SpinReq = (ReelSet.SymbolKind)4;
+		static readonly ReelSet.SymbolKind[] requests = { (ReelSet.SymbolKind)1, (ReelSet.SymbolKind)4, (ReelSet.SymbolKind)3 };
+		protected override void Send(int request, params long[] value) { SlotMachineGRC.Instance.SendToGRC(GroupId.ReelPlayer, requests[request], value); }
 
 #region Editor Variables
 		[SerializeField] SlotMachineReelPlayer reelPlayer;
@@ -71,7 +72,6 @@ namespace SlotMachine.TYPE.C00
 
 #region Properties
 		SlotMachineLogic Logic { get { return SlotMachineLogic.Instance; } }
-		SlotMachineGRC Server { get { return SlotMachineGRC.Instance; } }
 
 		public SlotMachineReelPlayer ReelPlayer { get { return reelPlayer; } }
 		public SlotMachineBonusGame BonusGame { get { return bonusGame; } }
@@ -101,7 +101,7 @@ namespace SlotMachine.TYPE.C00
 		/// </summary>
 		public bool IsFreeSpinState()
 		{
-			return FreeSpinState(State);
+			return InFreeSpin;
 		}
 #endregion
 
@@ -110,16 +110,6 @@ namespace SlotMachine.TYPE.C00
 		{
 			base.Start();
 			if (payTablePopup != null) payTablePopup.Reset();
-		}
-
-		public override void PlayerSitdown(ExtendedProfile playerInfo, bool isOnJoin)
-		{
-			base.PlayerSitdown(playerInfo, isOnJoin);
-			if (isOnJoin == false)
-			{
-				State = GameCue.SMA00S_Wait;
-				Server.SendToGRC(GroupId.ReelPlayer, ResetReq);
-			}
 		}
 
 		public override void Reset()
@@ -152,13 +142,8 @@ namespace SlotMachine.TYPE.C00
 			Reset();
 			ReelPlayer.PlaySpin();
 			if (State == GameCue.SMA00S_Betting) State = GameCue.SMA00S_Wait;
-			Server.SendToGRC(GroupId.ReelPlayer, SpinReq);
+			Send(SpinReq);
 			return true;
-		}
-
-		protected override void SendBettingNtf()
-		{
-			Server.SendToGRC(GroupId.ReelPlayer, BettingNtf, BetMoneyPerLine, BetLineCount);
 		}
 
 		protected override int StepBetMoneyPerLine(int betMoney, bool up)
@@ -252,13 +237,8 @@ namespace SlotMachine.TYPE.C00
 #endregion
 
 #region Receives
-		public override void OnRcvMsg(GroupId groupID, uint tagID, MemoryStream stream)
+		protected override void OnRcvSlotMsg(uint tagID, MemoryStream stream)
 		{
-			if (groupID != GroupId.ReelPlayer)
-			{
-				base.OnRcvMsg(groupID, tagID, stream);
-				return;
-			}
 			switch ((SlotMessageID)tagID)
 			{
 				case SlotMessageID.RESPONSE_PAYTABLE: OnRcvPayTable(stream); break;

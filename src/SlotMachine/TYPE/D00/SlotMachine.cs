@@ -46,6 +46,7 @@ namespace SlotMachine.TYPE.D00
 #endregion
 
 		static readonly SymbolSet.OutcomeKind[] requests = { SymbolSet.OutcomeKind.INIT_BET_NTF, SymbolSet.OutcomeKind.SPIN_REQ, SymbolSet.OutcomeKind.BETTING_NTF };
+		protected override void Send(int request, params long[] value) { SlotMachineGRC.Instance.SendToGRC(GroupId.SLO_01_NOMAL, requests[request], value); }
 
 #region Properties
 		public AudioClip[] FeverMadeSound { get { return feverMadeSound; } }
@@ -60,18 +61,7 @@ namespace SlotMachine.TYPE.D00
 		public AudioClip TimerHideSound { get { return timerHideSound; } }
 		public AudioClip TimerTickSound { get { return timerTickSound; } }
 
-		protected override GroupId MessageGroup { get { return GroupId.SLO_01_NOMAL; } }
 #endregion
-
-		protected override void Send(int request, params long[] value)
-		{
-			SlotMachineGRC.Instance.SendToGRC(MessageGroup, requests[request], value);
-		}
-
-		protected override void ResetBonus()
-		{
-			if (BonusShot != null) BonusShot.Reset();
-		}
 
 		/// <summary>
 		/// Plays the machine music named by the sound asset.
@@ -84,27 +74,29 @@ namespace SlotMachine.TYPE.D00
 			}
 		}
 
+		protected override void ResetBonus() { if (BonusShot != null) BonusShot.Reset(); }
+
 #region Receives
-		protected override void OnRcvGameMsg(SlotMessageID tagID, MemoryStream stream)
+		protected override void OnRcvSpinAns(MemoryStream stream)
 		{
-			if (tagID == SlotMessageID.RESPONSE_SPIN)
-			{
-				SpinContext spin = new SpinContext();
-				spin.__ndbc1b4c900ffe48d575b5da5(stream);
-				zalderen.SlotMachineD00_SpinOutcome outcome = spin.LastOutcome;
-				if (outcome.matrix.Count == 0) return;
-				FreeSpinCount = outcome.freeRemaining;
-				FreeSpinMultiplier = outcome.freeAccMultiple;
-				// The grid must be set before the reels stop on it.
-				Logic.UpdateResultTable(outcome.matrix, BetLineCount);
-				StopReelsOnResult(spin.Row, spin.Grid, spin.Seed, spin.Seed - SlotMachineCommon.GameMoney);
-			}
-			else if (tagID == SlotMessageID.RESPONSE_BONUS_SHOT)
-			{
-				RoundState res = new RoundState();
-				res.__ndbc1b4c900ffe48d575b5da5(stream);
-				if (OnBonusAnswer(res.Lane, res.Slot, res.Board, res.Jackpot, res.Progress)) StartCoroutine(BonusShot.OnResult(res.Item, res.Items, res.Cost));
-			}
+			SpinContext spin = new SpinContext();
+			spin.__ndbc1b4c900ffe48d575b5da5(stream);
+			zalderen.SlotMachineD00_SpinOutcome outcome = spin.LastOutcome;
+			if (outcome.matrix.Count == 0) return;
+			FreeSpinCount = outcome.freeRemaining;
+			FreeSpinMultiplier = outcome.freeAccMultiple;
+			// The grid must be set before the reels stop on it.
+			Logic.UpdateResultTable(outcome.matrix, BetLineCount);
+			StopReelsOnResult(spin.Row, spin.Grid, spin.Seed, spin.Seed - SlotMachineCommon.GameMoney);
+		}
+
+		protected override void OnRcvBonusAns(SlotMessageID tagID, MemoryStream stream)
+		{
+			if (tagID != SlotMessageID.RESPONSE_BONUS_SHOT) return;
+			RoundState res = new RoundState();
+			res.__ndbc1b4c900ffe48d575b5da5(stream);
+			if (OnBonusAnswer(res.Lane, res.Slot, res.Board, res.Jackpot, res.Progress))
+				StartCoroutine(BonusShot.OnResult(res.Item, res.Items, res.Cost));
 		}
 #endregion
 	}

@@ -35,29 +35,19 @@ namespace SlotMachine.TYPE.H00
 		[SerializeField] AudioClip feverWheelSound;
 		[SerializeField] AudioClip bonusShotIntroSound;
 
-		static readonly SymbolSet.OutcomeKind[] requests = { SymbolSet.OutcomeKind.RESET_REQ, SymbolSet.OutcomeKind.SPIN_REQ, SymbolSet.OutcomeKind.ROOM_BETTING_REQ };
-
 		public AudioClip[] FeverMadeSound { get { return feverMadeSound; } }
 		public AudioClip FeverWheelSound { get { return feverWheelSound; } }
 		public SlotMachineBonusShot BonusShot { get { return bonusShot; } }
 		public GameObject AmbientSoundObject { get { return ambientSoundObject; } }
 		public AudioClip BonusShotIntroSound { get { return bonusShotIntroSound; } }
-		protected override GroupId MessageGroup { get { return GroupId.EPG_SLOT; } }
 
-		protected override void Send(int request, params long[] value)
-		{
-			SlotMachineGRC.Instance.SendToGRC(MessageGroup, requests[request], value);
-		}
+		protected override void ResetBonus() { if (BonusShot != null) BonusShot.Reset(); }
 
-		protected override void ResetBonus()
-		{
-			if (BonusShot != null) BonusShot.Reset();
-		}
+		static readonly SymbolSet.OutcomeKind[] requests = { SymbolSet.OutcomeKind.RESET_REQ, SymbolSet.OutcomeKind.SPIN_REQ, SymbolSet.OutcomeKind.ROOM_BETTING_REQ };
+		protected override void Send(int request, params long[] value) { SlotMachineGRC.Instance.SendToGRC(GroupId.EPG_SLOT, requests[request], value); }
 
-		protected override void OnRcvGameMsg(SlotMessageID tagID, MemoryStream stream)
+		protected override void OnRcvBonusAns(SlotMessageID tagID, MemoryStream stream)
 		{
-			if (tagID == SlotMessageID.RESPONSE_SPIN) OnRcvSpinBattle(stream);
-			if (tagID != SlotMessageID.RESPONSE_BONUS_SHOT) return;
 			RoundState res = new RoundState();
 			res.__ndbc1b4c900ffe48d575b5da5(stream);
 			if (OnBonusAnswer(res.Lane, res.Slot, res.Board, res.Jackpot, res.Progress)) StartCoroutine(BonusShot.OnResult(res.Item, res.Cost));
