@@ -71,8 +71,7 @@ public class LeagueListSubItem : MonoBehaviour {
 		{
 			Dictionary<string, object> result = pair.Value as Dictionary<string, object>;
 			// The answer carries the team itself ("_id", "name", "gameName"), as SportsBookMyBet reads it.
-			Dictionary<string, object> team = result["team"] as Dictionary<string, object>;
-			string teamId = team != null ? team["_id"] as string : result["team"] as string;
+			string teamId = (result["team"] as Dictionary<string, object>)["_id"] as string;
 			
 			if(!teaminfo.TeamId.Equals(teamId))
 			{

@@ -21,7 +21,7 @@ public class VideopokerResultDouble : MonoBehaviour {
     public float Result(VideopokerLogic.RankDouble rank) {
         gameObject.SetActive(true);
 
-        // Any rank other than Lose, High, Low or Swing falls through and only activates this
+        // Any rank other than Lost, High, Low or Swing falls through and only activates this
         // object.
         if (rank == VideopokerLogic.RankDouble.Lost) {
             resultText.text = "You lost";

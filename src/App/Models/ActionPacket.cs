@@ -12,7 +12,7 @@ namespace App.Models
 		/// <summary>
 		/// The kind becomes the message id, so for example Variant3 is sent as id 3.
 		/// </summary>
-		public ActionPacket(ActionKind kind, IBinaryPacket payload = null) : base((uint)kind, payload)
+		public ActionPacket(ActionKind kind, IBinaryPacket payload) : base((uint)kind, payload)
 		{
 		}
 

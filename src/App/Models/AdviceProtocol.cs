@@ -10,7 +10,7 @@ public class AdviceProtocol : NetMessage
 	/// Sends the code as its unsigned value, so a code's position in AdviceMessageCode is what goes
 	/// on the wire.
 	/// </summary>
-	public  AdviceProtocol(AdviceProtocol.AdviceMessageCode innerValue, IBinaryPacket value = null) : base((uint) innerValue, value)
+	public  AdviceProtocol(AdviceProtocol.AdviceMessageCode innerValue, IBinaryPacket value) : base((uint) innerValue, value)
 	{
 	}
 	public enum AdviceMessageCode : int

@@ -6,7 +6,7 @@ namespace App.Models
     public class AlertMessage: NetMessage
     {
         public AlertMessage() { }
-        public AlertMessage(AlertLevel level, IBinaryPacket body = null) : base((uint)level, body) { }
+        public AlertMessage(AlertLevel level, IBinaryPacket body) : base((uint)level, body) { }
 
         /// <summary>
         /// The position of each member fixes its number; keep the order.

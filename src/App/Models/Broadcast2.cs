@@ -51,7 +51,7 @@ namespace App.Models
 		/// <summary>
 		/// Passes the opcode as a uint id together with the payload to the base message.
 		/// </summary>
-		public Broadcast2(Broadcast2.OpCode a, IBinaryPacket b = null) : base((uint)a, b)
+		public Broadcast2(Broadcast2.OpCode a, IBinaryPacket b) : base((uint)a, b)
 		{
 		}
 	}

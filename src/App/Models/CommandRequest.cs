@@ -13,7 +13,7 @@ namespace App.Models
     /// The enum value is cast to uint, so each CommandId member's number is exactly what goes on
     /// the wire.
     /// </summary>
-    public CommandRequest(CommandRequest.CommandId id, IBinaryPacket body = null) : base((uint) id, body)  
+    public CommandRequest(CommandRequest.CommandId id, IBinaryPacket body) : base((uint) id, body)  
     {
     }
     /// <summary>

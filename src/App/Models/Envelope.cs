@@ -47,7 +47,7 @@ namespace App.Models
         /// <summary>
         /// The kind becomes its unsigned integer value; for example, Stage3 becomes 3.
         /// </summary>
-        public Envelope(Envelope.EnvelopeKind kind, IBinaryPacket body = null)
+        public Envelope(Envelope.EnvelopeKind kind, IBinaryPacket body)
             : base((uint)(int)kind, body)
         {}
     }

@@ -12,7 +12,7 @@ namespace App.Models{
         /// The enum value is cast to uint, so the code sent is exactly the number the enum
         /// declares.
         /// </summary>
-        public EventMessage(EventMessage.EventKind kind, IBinaryPacket payload = null)
+        public EventMessage(EventMessage.EventKind kind, IBinaryPacket payload)
         : base(((uint)kind), payload)
         {}
         #region type: EventKind

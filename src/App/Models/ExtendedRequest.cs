@@ -9,7 +9,7 @@ namespace App.Models
     public ExtendedRequest()
     {
     }
-    public ExtendedRequest(ExtendedRequest.ExtendedKind id, IBinaryPacket body = null) : base((uint) id, body)  
+    public ExtendedRequest(ExtendedRequest.ExtendedKind id, IBinaryPacket body) : base((uint) id, body)  
     {
     }
     /// <summary>

@@ -19,7 +19,7 @@ namespace App.Models
 		/// The kind is cast to uint and passed to the base message as its id, so enum values must
 		/// stay stable.
 		/// </summary>
-		public Notification(Notification.NotificationKind a, IBinaryPacket b = null) : base((uint)a, b)
+		public Notification(Notification.NotificationKind a, IBinaryPacket b) : base((uint)a, b)
 		{
 		}
 	}

@@ -7,7 +7,7 @@ namespace App.Models
     public class NotificationMessage: NetMessage
     {
         public NotificationMessage() { }
-        public NotificationMessage(NotificationKind kind, IBinaryPacket body = null) : base((uint)kind, body) { }
+        public NotificationMessage(NotificationKind kind, IBinaryPacket body) : base((uint)kind, body) { }
 
         public enum NotificationKind
         {

@@ -11,7 +11,7 @@ namespace App.Models{
         /// <summary>
         /// The enum is cast to uint before it reaches the base message.
         /// </summary>
-        public NotifyMessage(NotifyMessage.NotifyKind kind, IBinaryPacket payload = null)
+        public NotifyMessage(NotifyMessage.NotifyKind kind, IBinaryPacket payload)
         : base(((uint)kind), payload)
         {}
         #region type: NotifyKind

@@ -24,7 +24,7 @@ namespace App.Models
       /// <summary>
       /// The enum value is passed to the base as its uint kind.
       /// </summary>
-      public ReelSet(ReelSet.SymbolKind kind, IBinaryPacket packet = null) : base((uint)kind, packet)
+      public ReelSet(ReelSet.SymbolKind kind, IBinaryPacket packet) : base((uint)kind, packet)
       {
       }
    }

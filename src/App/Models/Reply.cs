@@ -46,7 +46,6 @@ namespace App.Models
             Mode16 = Mode15 + 1,
 
             Mode17 = Mode16 + 1,
-            DEFAULT = 0,
             ResetReq = 1,
             BettingNtf = 3,
             SpinReq = 4,
@@ -61,7 +60,7 @@ namespace App.Models
         /// <summary>
         /// The kind becomes its unsigned integer value; for example, Mode17 becomes 17.
         /// </summary>
-        public Reply(Reply.ReplyKind kind, IBinaryPacket body = null)
+        public Reply(Reply.ReplyKind kind, IBinaryPacket body)
             : base((uint)(int)kind, body)
         {}
     }

@@ -11,7 +11,7 @@ namespace App.Models{
         /// <summary>
         /// The enum is cast to uint, so its declared number is what the base message stores.
         /// </summary>
-        public RequestMessage(RequestMessage.RequestKind kind, IBinaryPacket payload = null)
+        public RequestMessage(RequestMessage.RequestKind kind, IBinaryPacket payload)
         : base(((uint)kind), payload)
         {}
         #region type: RequestKind

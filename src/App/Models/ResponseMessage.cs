@@ -11,7 +11,7 @@ namespace App.Models{
         /// <summary>
         /// The code is cast to uint before it reaches the base message.
         /// </summary>
-        public ResponseMessage(ResponseMessage.ResponseCode kind, IBinaryPacket payload = null)
+        public ResponseMessage(ResponseMessage.ResponseCode kind, IBinaryPacket payload)
         : base(((uint)kind), payload)
         {}
         #region type: ResponseCode

@@ -8,7 +8,7 @@ namespace App.Models
     public SecondaryRequest()
     {
     }
-    public SecondaryRequest(SecondaryRequest.SecondaryKind id, IBinaryPacket body = null) : base((uint) id, body)  
+    public SecondaryRequest(SecondaryRequest.SecondaryKind id, IBinaryPacket body) : base((uint) id, body)  
     {
     }
     /// <summary>

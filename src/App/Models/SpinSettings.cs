@@ -11,7 +11,7 @@ namespace App.Models
         {
         }
 
-        public SpinSettings(SpinSettings.SpinTier _varType, IBinaryPacket _vobj = null) : base((uint)_varType, _vobj)
+        public SpinSettings(SpinSettings.SpinTier _varType, IBinaryPacket _vobj) : base((uint)_varType, _vobj)
         {
         }
 

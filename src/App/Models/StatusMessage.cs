@@ -7,7 +7,7 @@ namespace App.Models
     public class StatusMessage: NetMessage
     {
         public StatusMessage() { }
-        public StatusMessage(StatusCode code, IBinaryPacket body = null) : base((uint)code, body) { }
+        public StatusMessage(StatusCode code, IBinaryPacket body) : base((uint)code, body) { }
 
         /// <summary>
         /// Reordering or inserting members changes the numbers already in use.

@@ -31,7 +31,6 @@ namespace App.Models
          ROOM_BETTING_REQ = 3,
          SPIN_REQ = 4,
          BONUS_SHOT_REQ = 5,
-         BonusShot = BONUS_SHOT_REQ,
          BETTING_NTF = 20,
          BONUS_KEEP_SHOT_REQ = 21,
          GAME_OVER_NTF = 22,
@@ -56,7 +55,7 @@ namespace App.Models
       /// The enum value is passed to the base as its uint kind, so renumbering members changes what
       /// is sent.
       /// </summary>
-      public SymbolSet(SymbolSet.OutcomeKind kind, IBinaryPacket packet = null) : base((uint)kind, packet)
+      public SymbolSet(SymbolSet.OutcomeKind kind, IBinaryPacket packet) : base((uint)kind, packet)
       {
       }
    }

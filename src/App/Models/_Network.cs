@@ -1127,7 +1127,7 @@ namespace App.Models
         /// but a negative int cast to Selection would wrap to a large unsigned value. For example,
         /// -1 becomes 4294967295.
         /// </summary>
-        public SelectorRecord(SelectorRecord.Selection selection, IBinaryPacket packet = null) : base((uint)selection, packet)
+        public SelectorRecord(SelectorRecord.Selection selection, IBinaryPacket packet) : base((uint)selection, packet)
         {
         }
 

@@ -1349,7 +1349,7 @@ public class Alert : NetMessage {
     /// The kind is passed to NetMessage as a uint. Keep the numbers stable and add new kinds at the
     /// end.
     /// </summary>
-    public Alert(AlertKind a, IBinaryPacket b = null) : base((uint) a, b) {
+    public Alert(AlertKind a, IBinaryPacket b) : base((uint) a, b) {
     }
 }
 

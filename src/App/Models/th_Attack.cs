@@ -89,7 +89,7 @@ namespace App.Models
 		/// The enum is cast to uint, so Slot0 is sent as 0 and Slot15 as 15. Reordering or
 		/// inserting members changes the numbers on the wire.
 		/// </summary>
-		public SlotEntry2(SlotEntry2.SlotKind kind, IBinaryPacket packet = null) : base((uint)kind, packet)
+		public SlotEntry2(SlotEntry2.SlotKind kind, IBinaryPacket packet) : base((uint)kind, packet)
 		{
 		}
 
@@ -1479,7 +1479,7 @@ namespace App.Models
 		{
 		}
 
-		public StateEntry(StateEntry.StateCode kind, IBinaryPacket packet = null) : base((uint)kind, packet)
+		public StateEntry(StateEntry.StateCode kind, IBinaryPacket packet) : base((uint)kind, packet)
 		{
 		}
 
@@ -2008,7 +2008,7 @@ namespace App.Models
 		{
 		}
 
-		public ChannelEntry(ChannelEntry.ChannelCode kind, IBinaryPacket packet = null) : base((uint)kind, packet)
+		public ChannelEntry(ChannelEntry.ChannelCode kind, IBinaryPacket packet) : base((uint)kind, packet)
 		{
 		}
 
@@ -2031,7 +2031,7 @@ namespace App.Models
 		{
 		}
 
-		public LayerEntry(LayerEntry.LayerCode kind, IBinaryPacket packet = null) : base((uint)kind, packet)
+		public LayerEntry(LayerEntry.LayerCode kind, IBinaryPacket packet) : base((uint)kind, packet)
 		{
 		}
 
