@@ -95,10 +95,6 @@ public abstract class GameMain : GameWnd
 		NmZalderenMonoSingleton<GameModule>.Instance.OnGameMainObjectStarted(this);
 	}
 
-	protected override void Update()
-	{
-		base.Update();
-	}
 	#endregion
 
 	#region Menu

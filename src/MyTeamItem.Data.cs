@@ -2,6 +2,7 @@ using UnityEngine;
 
 public partial class MyTeamItem
 {
+	/// <summary>The engine builds the component through this one (the other takes a team).</summary>
 	public MyTeamItem()
 	{
 	}

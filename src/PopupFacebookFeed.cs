@@ -14,11 +14,6 @@ public class PopupFacebookFeed : PopupBase<PopupFacebookFeed>
 
 	PublishFacebook.Index index = PublishFacebook.Index.NONE;
 
-	public PublishFacebook.Index Index
-	{
-		get { return index; }
-	}
-
 	public void Initialize(PublishFacebook.Index index, long reward)
 	{
 		this.index = index;

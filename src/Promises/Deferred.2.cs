@@ -4,21 +4,20 @@ using System.Collections.Generic;
 namespace Promises
 {
 	/// <summary>
-	/// The resolving side of a Promise&lt;T&gt;: Resolve or Reject settles it once, runs the matching
-	/// callbacks with the value, and callbacks added later run at once.
+	/// The resolving side of a Promise&lt;T&gt;: Resolve settles it once, runs the Done and Always
+	/// callbacks with the value, and callbacks added later run at once. Nothing rejects it.
 	/// </summary>
 	public class Deferred<T> : Promise<T>
 	{
 		private List<Callback> callbacks = new List<Callback>();
 		private bool isResolved = false;
-		private bool isRejected = false;
 		private T value;
 
 		public Deferred() { }
 
-		public bool IsRejected { get { return isRejected; } }
+		public bool IsRejected { get { return false; } }
 		public bool IsResolved { get { return isResolved; } }
-		public bool IsFulfilled { get { return isResolved || isRejected; } }
+		public bool IsFulfilled { get { return isResolved; } }
 
 		public Promise<T> Promise()
 		{
@@ -27,22 +26,11 @@ namespace Promises
 
 		public Deferred<T> Resolve(T arg)
 		{
-			return Settle(arg, Callback.Condition.Success);
-		}
-
-		public Deferred<T> Reject(T arg)
-		{
-			return Settle(arg, Callback.Condition.Fail);
-		}
-
-		private Deferred<T> Settle(T arg, Callback.Condition cond)
-		{
 			if (IsFulfilled)
 				return this;
 
 			value = arg;
-			isResolved = cond == Callback.Condition.Success;
-			isRejected = cond == Callback.Condition.Fail;
+			isResolved = true;
 
 			List<Callback> list = callbacks;
 			callbacks = new List<Callback>();
@@ -53,10 +41,7 @@ namespace Promises
 
 		private void Run(Callback cb)
 		{
-			bool match = cb.Cond == Callback.Condition.Always
-				|| (cb.Cond == Callback.Condition.Success && isResolved)
-				|| (cb.Cond == Callback.Condition.Fail && isRejected);
-			if (!match)
+			if (cb.Cond == Callback.Condition.Fail)
 				return;
 
 			if (cb.IsReturnValue)

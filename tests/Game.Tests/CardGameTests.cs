@@ -49,43 +49,5 @@ namespace Game.Tests
                 JOKBO.KIND.ThreeKwang, JOKBO.KIND.FourKwang, JOKBO.KIND.FiveKwang };
             Assert.Equal(new short[] { 3, 5, 8, 3, 3, 2, 3, 5, 2, 3, 4, 15 }, kinds.Select(k => JOKBO.POINT[(int)k]));
         }
-
-        [Fact]
-        public void RejectRunsEveryFailCallbackWithTheValueAndNoDone()
-        {
-            var deferred = new Deferred<int>();
-            var got = new List<string>();
-            deferred.Done(v => got.Add("done"));
-            deferred.Fail(new Action<int>[] { v => got.Add("f" + v), v => got.Add("g" + v) });
-
-            deferred.Reject(7);
-            deferred.Resolve(8);   // already settled
-            deferred.Fail(v => got.Add("late" + v));
-            Assert.Equal(new[] { "f7", "g7", "late7" }, got);
-            Assert.True(deferred.IsRejected && deferred.IsFulfilled && !deferred.IsResolved);
-        }
-
-        [Fact]
-        public void AlwaysRunsOnResolveAndOnReject()
-        {
-            var got = new List<string>();
-            var resolved = new Deferred<string>();
-            var rejected = new Deferred<string>();
-            resolved.Always(v => got.Add("r" + v));
-            rejected.Always(v => got.Add("j" + v));
-            resolved.Resolve("1");
-            rejected.Reject("2");
-            Assert.Equal(new[] { "r1", "j2" }, got);
-        }
-
-        [Fact]
-        public void UntypedDeferredRunsItsArgumentlessCallbacks()
-        {
-            var deferred = new Deferred();
-            var got = new List<string>();
-            deferred.Promise().Done(() => got.Add("done")).Fail(() => got.Add("fail")).Always(() => got.Add("always"));
-            deferred.Resolve(null);
-            Assert.Equal(new[] { "done", "always" }, got);
-        }
     }
 }

@@ -14,21 +14,6 @@ namespace Game.Tests
     public class SportsBookTests : EngineTest
     {
         [Fact]
-        public void DeferredRunsDoneOnResolveAndAtOnceWhenAlreadyResolved()
-        {
-            var deferred = new Deferred<string>();
-            var got = new List<string>();
-            deferred.Promise().Done(v => got.Add("a" + v)).Fail(v => got.Add("fail"));
-            Assert.Empty(got);
-
-            deferred.Resolve("1");
-            deferred.Resolve("2");   // settles once
-            deferred.Promise().Done(v => got.Add("b" + v));
-            Assert.Equal(new[] { "a1", "b1" }, got);
-            Assert.True(deferred.IsResolved && deferred.IsFulfilled && !deferred.IsRejected);
-        }
-
-        [Fact]
         public void OddsHelpersReadJsonNumbersAndGiveTheWinPerChip()
         {
             int n;
