@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Sprite text that shows money: setting Money counts from the shown amount to the value in
-/// UpdateCount frames; BaseMoney shows a value at once.
+/// UpdateCount frames, as UIMoneyText counts; BaseMoney shows a value at once.
 /// </summary>
 [AddComponentMenu("GALVELIO/NGUI Extension/Money Sprite Text")]
 public class UIMoneySpriteText : UISpriteText
@@ -47,8 +47,7 @@ public class UIMoneySpriteText : UISpriteText
 		set
 		{
 			money = value;
-			step = (money - shownMoney) / Mathf.Max(1, updateCount);
-			if (step == 0) step = money > shownMoney ? 1 : -1;
+			step = UIMoneyText.Step(shownMoney, money, updateCount);
 			isPlaying = (money != shownMoney);
 			ShowMoney();
 		}
@@ -71,12 +70,7 @@ public class UIMoneySpriteText : UISpriteText
 
 		if (!isPlaying) return;
 
-		shownMoney += step;
-		if ((step > 0 && shownMoney >= money) || (step < 0 && shownMoney <= money))
-		{
-			shownMoney = money;
-			isPlaying = false;
-		}
+		isPlaying = UIMoneyText.Advance(ref shownMoney, money, step);
 		ShowMoney();
 	}
 

@@ -33,9 +33,7 @@ public class UIMoneyText : MonoBehaviour
 		set
 		{
 			money = value;
-			// At least one unit a frame, so a small gap still ends.
-			step = (money - shownMoney) / Mathf.Max(1, updateCount);
-			if (step == 0) step = money > shownMoney ? 1 : -1;
+			step = Step(shownMoney, money, updateCount);
 			isPlaying = (money != shownMoney);
 			UpdateLabel();
 		}
@@ -61,14 +59,27 @@ public class UIMoneyText : MonoBehaviour
 	{
 		if (!isPlaying) return;
 
-		shownMoney += step;
-		// The last step is clamped, since the gap is seldom a multiple of the step.
-		if ((step > 0 && shownMoney >= money) || (step < 0 && shownMoney <= money))
-		{
-			shownMoney = money;
-			isPlaying = false;
-		}
+		isPlaying = Advance(ref shownMoney, money, step);
 		UpdateLabel();
+	}
+
+	/// <summary>A frame's step of a count over count frames: at least one unit, so a small gap still ends.</summary>
+	public static long Step(long shown, long money, int count)
+	{
+		long step = (money - shown) / Mathf.Max(1, count);
+		return step != 0 ? step : money > shown ? 1 : -1;
+	}
+
+	/// <summary>
+	/// Moves shown one step towards money; false once it is there. The last step is clamped, since
+	/// the gap is seldom a multiple of the step.
+	/// </summary>
+	public static bool Advance(ref long shown, long money, long step)
+	{
+		shown += step;
+		if ((step > 0 && shown < money) || (step < 0 && shown > money)) return true;
+		shown = money;
+		return false;
 	}
 
 	/// <summary>Stops the count and clears the label.</summary>

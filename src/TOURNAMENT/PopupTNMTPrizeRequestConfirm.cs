@@ -7,7 +7,7 @@ namespace TOURNAMENT
     /// Asks before a board prize is claimed; OK sends GetMoney for the row's tournament, whose
     /// answer the board handles (PopupTNMTBoard.OnGetMoney).
     /// </summary>
-    public class PopupTNMTPrizeRequestConfirm : MonoBehaviour
+    public class PopupTNMTPrizeRequestConfirm : PopupBase<PopupTNMTPrizeRequestConfirm>
     {
         [SerializeField] private UILabel prize;
 
@@ -22,23 +22,13 @@ namespace TOURNAMENT
             if (prize != null && boardItem.BoardItemInfo != null)
                 prize.text = CommonTools.MoneyFormat(boardItem.BoardItemInfo.Reward, MoneyType.Normal);
 
-            gameObject.SetActive(true);
+            Visible(true);
         }
 
-        private void OnEnable()
-        {
-            PopupTools.Register(gameObject);
-        }
-
-        private void OnDisable()
-        {
-            PopupTools.Unregister(gameObject);
-        }
-
-        public void OnClose()
+        public override void OnClose()
         {
             boardItem = null;
-            gameObject.SetActive(false);
+            base.OnClose();
         }
 
         public void OnClickOK()

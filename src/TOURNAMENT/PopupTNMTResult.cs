@@ -9,7 +9,7 @@ namespace TOURNAMENT
     /// the score made and the tournament's prize. Closing it leaves the room for the tournament
     /// lobby; the lobby button leaves for the main lobby (TNMTDataPool.ReturnToLobby).
     /// </summary>
-    public class PopupTNMTResult : MonoBehaviour
+    public class PopupTNMTResult : PopupBase<PopupTNMTResult>
     {
         [SerializeField] private UILabel score;
         [SerializeField] private UILabel prizeMoney;
@@ -24,24 +24,14 @@ namespace TOURNAMENT
                 prizeMoney.text = CommonTools.MoneyFormat(data.PrizeMoney, MoneyType.Normal);
         }
 
-        public void Visible(bool show)
+        /// <summary>A room holds two of them, so neither takes the popup's single instance.</summary>
+        protected override void Awake()
         {
-            gameObject.SetActive(show);
         }
 
-        private void OnEnable()
+        public override void OnClose()
         {
-            PopupTools.Register(gameObject);
-        }
-
-        private void OnDisable()
-        {
-            PopupTools.Unregister(gameObject);
-        }
-
-        public void OnClose()
-        {
-            Visible(false);
+            base.OnClose();
             ExitGame();
         }
 

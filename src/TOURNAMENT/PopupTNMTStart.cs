@@ -7,7 +7,7 @@ namespace TOURNAMENT
     /// Shown when a tournament room starts (TNMTGameMain.Startup): the credit to play with, the
     /// time limit and the prize, from the room's join info. Closing it starts the play.
     /// </summary>
-    public class PopupTNMTStart : MonoBehaviour
+    public class PopupTNMTStart : PopupBase<PopupTNMTStart>
     {
         [SerializeField] private UILabel startCredit;
         [SerializeField] private UILabel remainTime;
@@ -23,26 +23,6 @@ namespace TOURNAMENT
                 remainTime.text = TNMTTimer.TimeString(data.RemainTime);
             if (prizeMoney != null)
                 prizeMoney.text = CommonTools.MoneyFormat(data.PrizeMoney, MoneyType.Normal);
-        }
-
-        public void Visible(bool show)
-        {
-            gameObject.SetActive(show);
-        }
-
-        private void OnEnable()
-        {
-            PopupTools.Register(gameObject);
-        }
-
-        private void OnDisable()
-        {
-            PopupTools.Unregister(gameObject);
-        }
-
-        public void OnClose()
-        {
-            Visible(false);
         }
 
         public void OnClickStart()
