@@ -6,7 +6,7 @@ using UnityEngine;
 
 /// <summary>
 /// The environment the app runs in, read once from Resources/GalvelioEnvironment (a JSON text
-/// asset). The game-server stand-in reads the same file for its ports.
+/// asset).
 /// </summary>
 public class GalvelioEnvironment : ZalbeZa<GalvelioEnvironment>
 {

@@ -112,8 +112,7 @@ public sealed class SequenceLobby : NmZalderenMonoSingleton<SequenceLobby>, INmC
 	}
 
 	/// <summary>
-	/// The slot tournament lobby (TOURNAMENT.TNMTLobbyMain) is a scene of its own; its name is not
-	/// in the code, the scene table calls it "TournamentLobby".
+	/// The slot tournament lobby (TOURNAMENT.TNMTLobbyMain) is a scene of its own, "TournamentLobby".
 	/// </summary>
 	public void LoadTournamentLobby()
 	{

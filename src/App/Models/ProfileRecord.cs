@@ -718,8 +718,7 @@ namespace App.Models
 			set { this.isDraft = value; }
 		}
 
-		// Read by TNMTGameMain.Startup (set: no tournament start popup or timer); which field it
-		// stands for is inferred: the only unread flag left.
+		// Read by TNMTGameMain.Startup (set: no tournament start popup or timer); the draft flag.
 		[NotOnWire] public bool nng { get { return IsDraft; } set { IsDraft = value; } }
 		
 		/// <summary>
