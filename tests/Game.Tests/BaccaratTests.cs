@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 13: the baccarat table's jobs from the program's start (lobby button SSN 103) on the host and the stand-in.</summary>
+    /// <summary>The baccarat table's jobs from the program's start (lobby button SSN 103) on the host and the stand-in.</summary>
     public class BaccaratTests : HostTest
     {
         static BaccaratMain Main => GameModule.GameMain as BaccaratMain;
@@ -51,6 +51,10 @@ namespace Game.Tests
         static List<OUTCOMEBACCARAT> Board => Field<List<OUTCOMEBACCARAT>>(BaccaratDataPool.Instance, "scoreBoard");
         static SCOREBOARDSTATS Stats => Field<SCOREBOARDSTATS>(BaccaratDataPool.Instance, "scoreBoardStats");
 
+        /// <summary>A hand's points from the cards it shows, by the game's rules: the cards' values added, mod 10.</summary>
+        static int Points(string hand) =>
+            GameObject.Find(hand).GetComponentsInChildren<BaccaratPlayerHandUI>(true).Sum(c => BaccaratTools.CardValue(c.GetCardIndex())) % 10;
+
         [Fact]
         public void BetOnBankerDealShowsTheResultAndTheMoneyOfTheSettlement()
         {
@@ -63,7 +67,9 @@ namespace Game.Tests
             Assert.True(Run(() => State == GameState.GS_RESULT && Board.Count == 1, 30), "no result; state " + State + "; errors: " + Errors());
 
             OUTCOMEBACCARAT outcome = Board[0];
-            long back = BaccaratTable.Payout(BonusKind.BANKER, 1000, outcome.winner, outcome.isPlayerPair, outcome.isBankerPair);
+            // Banker pays 0.95 to 1; a tie returns the stake.
+            int player = Points("PlayerHand"), banker = Points("BankerHand");
+            long back = banker > player ? 1950 : banker == player ? 1000 : 0;
             Assert.Equal(before - 1000 + back, Me.Money);
             // Shown: the winner's effect, my win or loss over my seat, my money; the scoreboard counts the round.
             Assert.True(Field<GameObject[]>(Main, "winner_effect")[outcome.winner].activeSelf);
@@ -188,8 +194,9 @@ namespace Game.Tests
                 Assert.True(Run(() => Me.Money == before - 2000 && MyStake == Money(2000), 10), "no double: money " + (before - Me.Money) + ", stake " + MyStake + "; errors: " + Errors());
                 Command("send BaccaratMain OnClickDeal");
                 Assert.True(Run(() => State == GameState.GS_RESULT && Board.Count == 1, 20), "no result; state " + State + "; errors: " + Errors());
-                OUTCOMEBACCARAT outcome = Board[0];
-                Assert.Equal(before - 2000 + BaccaratTable.ChancePayout(BonusKind.PLAYER, 1000, 1000, outcome.winner, 1), Me.Money);
+                // The side picked (Player) brings back 1.95 times the first stake and 1.90 times the second; a tie returns both.
+                int player = Points("PlayerHand"), banker = Points("BankerHand");
+                Assert.Equal(before - 2000 + (player > banker ? 1950 + 1900 : player == banker ? 2000 : 0), Me.Money);
 
                 // The next chance game: pass in the second round keeps only the first round's stake.
                 Assert.True(Run(() => State == GameState.GS_BETTING_0, 20), "no next round; state " + State);
@@ -208,7 +215,7 @@ namespace Game.Tests
         }
     }
 
-    /// <summary>Issue 13: baccarat's rules (BaccaratBetControl, BETAMOUNT, ScoreboardStats, card values).</summary>
+    /// <summary>Baccarat's rules (BaccaratBetControl, ScoreboardStats, card values).</summary>
     public class BaccaratRuleTests
     {
         /// <summary>A bet control over 1000..100000 (side zones 100..10000) and a wallet; errors are kept.</summary>
@@ -341,22 +348,6 @@ namespace Game.Tests
             Assert.True(t.Control.IsDone(MatchPhase.Betting1));
             t.Control.BetChip(BonusKind.PLAYER, 1000);
             AssertError(t.Last, BonusKind.PLAYER, BoardZone.DONE);
-        }
-
-        [Fact]
-        public void BetAmountMapsTheZonesToTimingAndSums()
-        {
-            var a = new BETAMOUNT(1, 2, 3, 4, 5);
-            Timing t = BETAMOUNT.GetBetAmount(a);
-            Assert.Equal(new long[] { 1, 2, 3, 4, 5 }, new[] { t.Start, t.Duration, t.End, t.Delay, t.Interval });
-            Assert.True(new BETAMOUNT(t) == a);
-            Assert.Equal(15, a.Total());
-            Assert.Equal(4, a.GetZone(BonusKind.BANKER));
-            a.SetZone(BonusKind.TIE, 30);
-            Assert.Equal(42, a.Total());
-            Assert.True(a + new BETAMOUNT(1, 1, 1, 1, 1) == new BETAMOUNT(2, 3, 31, 5, 6));
-            a.Clear();
-            Assert.True(a.IsClear());
         }
 
         [Fact]

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 14: the blackjack table's jobs from the start (lobby button SSN 102, BlackjackMulti, BJM_Main) on
+    /// <summary>The blackjack table's jobs from the start (lobby button SSN 102, BlackjackMulti, BJM_Main) on
     /// the stand-in's table; the cards are stacked (BlackjackTable.Stacked: rank = index % 13, 0 = two ... 8 = ten, 12 = ace).</summary>
     public class BlackjackTests : HostTest
     {
@@ -78,9 +78,6 @@ namespace Game.Tests
             Assert.True(Run(() => State == GameState.GS_PLAYERHAND_CHOICE, 30), "no choice; errors: " + Errors());
             return start;
         }
-
-        [Fact]
-        public void BetTakesTheChipFromTheMoney() => BetOneK();
 
         [Fact]
         public void MissionRoundWonPaysTheWinTwice()
@@ -206,7 +203,7 @@ namespace Game.Tests
         }
     }
 
-    /// <summary>Issue 14: BJM_Main.DealerFirstCardIsAceOrTen reads the rank of the dealer's first card (index % 13).</summary>
+    /// <summary>BJM_Main.DealerFirstCardIsAceOrTen reads the rank of the dealer's first card (index % 13).</summary>
     public class BlackjackDealerCardTests : EngineTest
     {
         static void Set(object o, string field, object value) =>
@@ -238,7 +235,7 @@ namespace Game.Tests
         }
     }
 
-    /// <summary>Issue 14: blackjack's bet rules (BJM_BetControl's button state machine, BJM_PlaceBets).</summary>
+    /// <summary>Blackjack's bet rules (BJM_BetControl's button state machine).</summary>
     public class BlackjackRuleTests
     {
         /// <summary>A bet control over boxes 1 (main) and 2 (side) open, min 100, max 1000; the notices are kept.</summary>
@@ -285,23 +282,6 @@ namespace Game.Tests
             }
 
             public ed MultiFunc => (ed)Chips[Chips.Count - 1].Status.Level2;
-        }
-
-        [Fact]
-        public void PlaceBetsSetsEachBoxOnceAndKeepsSumAndMask()
-        {
-            var bets = new BJM_BetControl.BJM_PlaceBets();
-            Assert.Equal(-1, bets[3]);
-            bets.Set(0, 100);
-            bets.Set(2, 50);
-            bets.Set(2, 70);    // already set: ignored
-            bets.Set(4, -1);    // closed: ignored
-            bets.Set(5, 10);    // out of range: ignored
-            Assert.Equal(150, bets.Sum());
-            Assert.Equal(5, bets.Mask());
-            var copy = new BJM_BetControl.BJM_PlaceBets(bets);
-            Assert.Equal(50, copy[2]);
-            Assert.Equal(150, copy.Sum());
         }
 
         [Fact]

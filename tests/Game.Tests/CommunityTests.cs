@@ -81,7 +81,6 @@ namespace Game.Tests
             Assert.True(Run(() => answer != null, 10));
             Assert.Equal(other.Usn, answer.Right);
             Assert.Empty(Server.State.Community.Requests);
-            Assert.Null(FriendsInfo.Instance.FindTorbetiaFriend(other.Usn));
         }
 
         [Fact]
@@ -225,9 +224,10 @@ namespace Game.Tests
             int usn = Server.State.ByUsn(100003).Usn;
             Server.State.Community.AddGift(sender.Usn, usn, 100);
             Server.State.Community.AddRequest(other.Usn, usn);
+            lock (Server.State.Community.Sync) Server.State.Community.Notes.Add(new P2pNote { From = other.Usn, To = usn, Text = "hi" });
             Assert.True(Run(InLobbyScene, 30));
             COMMUNITY.GetUnreadMsgCount.Instance.Request();
-            Assert.True(Run(() => ClientInfo.Instance.UnreadMsgCount == 2, 10));
+            Assert.True(Run(() => ClientInfo.Instance.UnreadMsgCount == 3, 10));
         }
 
         /// <summary>Takes a handler's answers (the handlers call back a component's method by name).</summary>

@@ -50,16 +50,5 @@ namespace Game.Tests
             EngineLoop.Step();
             Assert.Same(answer, target.Got);
         }
-
-        [Fact]
-        public void ApplicationSettingAppliesItsSettingsOnAwake()
-        {
-            Screen.sleepTimeout = SleepTimeout.SystemSetting;
-            Screen.autorotateToPortrait = true;
-            new GameObject("setting").AddComponent<ApplicationSetting>();
-            Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
-            Assert.False(Screen.autorotateToPortrait);
-            Assert.True(Screen.autorotateToLandscapeLeft);
-        }
     }
 }

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 3: GalvelioConfig reads its config through Procurios.Public.JSON.</summary>
+    /// <summary>GalvelioConfig reads its config through Procurios.Public.JSON.</summary>
     public class GalvelioConfigTests : EngineTest
     {
         [Fact]

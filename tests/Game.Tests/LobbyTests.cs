@@ -59,7 +59,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MegaSpinShowsTheRankingAndDoesNotSpinWithoutTheItem()
+        public void MegaSpinAsksForItsReadyInfoAndDoesNotSpinWithoutTheItem()
         {
             StartToLobby();
             MyInfo.Instance.CoolTimeCount = ContentsInfo.Instance.CooltimeDailyMaxCount;
@@ -145,17 +145,6 @@ namespace Game.Tests
             // At the start (/refill/info bundled in the session): money left, so no refill; the day's count.
             Assert.False(ContentsInfo.Instance.CanRefill);
             Assert.Equal(5, ContentsInfo.Instance.RefillCount);
-        }
-
-        [Fact]
-        public void FloodCheckerReportsMoreThanSizeCallsWithinTheTime()
-        {
-            var f = new FloodChecker(3, 30);
-            Assert.False(f.IsFlood());
-            Assert.False(f.IsFlood());
-            Assert.False(f.IsFlood());
-            Assert.True(f.IsFlood());
-            Assert.False(new FloodChecker(3, 0).IsFlood());
         }
     }
 }

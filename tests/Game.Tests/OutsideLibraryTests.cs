@@ -7,7 +7,7 @@ using Object = UnityEngine.Object;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 3: the project's callers of outside libraries (MiniJSON, NGUI input and tweens).</summary>
+    /// <summary>The project's callers of outside libraries (MiniJSON, NGUI input and tweens).</summary>
     public class OutsideLibraryTests : EngineTest
     {
         static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);

@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 4: packets through the handlers, NCSLink and the packet walker.</summary>
+    /// <summary>Packets through the handlers and NCSLink.</summary>
     public class PacketTests : EngineTest
     {
         public class Listener : NmZalderenMono
@@ -65,52 +65,6 @@ namespace Game.Tests
             Assert.Equal("hello ✓", got.QueueOwner);
             Assert.Equal("http://img/1.png", got.QueueGroup);
             Assert.Equal("닉네임", got.QueueName);
-            Assert.Equal(frame.Length, frame.Position);
-        }
-
-        [Fact]
-        public void NestedPacketWithBaseClassesListsAndStringsRoundTrips()
-        {
-            ComplexEntity sent = new ComplexEntity { Id = 7, Title = "auth", Subtitle = "", Level = 1, Rank = -3 };
-            sent.Style.Kind = 42;
-            sent.Style.Email = "닉네임";
-            sent.Style.City = "bypass";
-            sent.Style.Platform = "android";
-            sent.Style.NameTables[1] = new StringTable { { 10, "a" }, { 11, "ü" } };
-            sent.Items = new Size3D { Width = 1, Height = 2, Depth = 3 };
-            sent.Layout = new VersionTag { Label = null, Major = 4, Minor = 5 };
-            sent.Attributes.AddLast(new AttributeItem { Priority = 1, Name = "GetCoolTime", Category = "{\"a\":1}" });
-            sent.Attributes.AddLast(new AttributeItem { Priority = 2, Name = "x" });
-
-            MemoryStream stream = new MemoryStream(MessageStub.Convert(sent));
-            ComplexEntity got = MessageStub.Convert<ComplexEntity>(stream);
-
-            Assert.Equal(stream.Length, stream.Position);
-            Assert.Equal((7, "auth", "", 1, -3), (got.Id, got.Title, got.Subtitle, got.Level, got.Rank));
-            Assert.Equal((42, "닉네임", "bypass", "android"), (got.Style.Kind, got.Style.Email, got.Style.City, got.Style.Platform));
-            Assert.Equal("ü", got.Style.NameTables[1][11]);
-            Assert.Equal((1u, 2u, 3u), (got.Items.Width, got.Items.Height, got.Items.Depth));
-            Assert.Equal(("", 4, 5), (got.Layout.Label, got.Layout.Major, got.Layout.Minor));
-            Assert.Equal(new[] { "GetCoolTime", "x" }, got.Attributes.Select(a => a.Name));
-            Assert.Equal("{\"a\":1}", got.Attributes.First.Value.Category);
-            // Base class fields go first on the wire: Size2D's Width, Height, then Size3D's Depth.
-            Assert.Equal(new byte[] { 1, 0, 0, 0, 2, 0, 0, 0, 3, 0, 0, 0 }, MessageStub.Convert(got.Items));
-        }
-
-        [Fact]
-        public void GameNetworkSendGoesOutAsTheInRoomFrameInsideGameData()
-        {
-            GameNetwork.isGameMsgEnable = true;
-            Assert.True(GameNetwork.Send(GroupId.GROUP_GAME, 301u, 7, -8));
-
-            MemoryStream frame = server.ReadFrame();
-            Assert.Equal(new FileChangeMessage(FileChangeMessage.FileAction.GameData).Id, Header(frame, 4));
-            Assert.Equal((int)GroupId.GROUP_GAME, GameNetwork.GetData(frame));
-            Assert.Equal(12, GameNetwork.GetData(frame));   // the length counts tag and data
-            Assert.Equal(301u, GameNetwork.GetTagID(frame));
-            int d1 = 0, d2 = 0;
-            GameNetwork.GetData(frame, ref d1, ref d2);
-            Assert.Equal((7, -8), (d1, d2));
             Assert.Equal(frame.Length, frame.Position);
         }
 

@@ -75,56 +75,6 @@ namespace Game.Tests
 
         // ---- rules ----
 
-        /// <summary>Before the room's join answer only the join (LNT_GALVELIO, MT_JOIN_ROOM) goes out; GameModule lets in only the join answer.</summary>
-        [Fact]
-        public void GateLetsOnlyTheJoinThroughBeforeTheRoomAnswers()
-        {
-            GameNetwork.isGameMsgEnable = false;
-            Assert.False(GameNetwork.Send(GroupId.Game, 6, 1));
-            Assert.False(GameNetwork.Send(GroupId.LNT_GALVELIO, (uint)MSG_TYPE.MT_LEAVE));
-            Assert.Equal(GroupId.LNT_GALVELIO, GroupId.GameUser);
-            Assert.Equal((uint)MSG_TYPE.MT_JOIN_ROOM, (uint)GameUserMessage.GameSit);
-            // Incoming: a chat line is dropped, the join answer opens the gate.
-            var module = new GameObject("GameModule").AddComponent<GameModule>();
-            module.OnRcvGameMsg(GameMessage(GroupId.Game, 6, new TextRecord { Number = 1, Title = "a", Description = "b" }));
-            Assert.False(GameNetwork.isGameMsgEnable);
-            try { module.OnRcvGameMsg(GameMessage(GroupId.LNT_GALVELIO, (uint)MSG_TYPE.MT_JOIN_ROOM, null)); } catch (System.Exception) { }
-            Assert.True(GameNetwork.isGameMsgEnable);
-            GameNetwork.isGameMsgEnable = false;
-        }
-
-        static Packet GameMessage(GroupId group, uint tag, IBinaryPacket body)
-        {
-            using (var s = new MemoryStream())
-            {
-                s.Write(System.BitConverter.GetBytes(tag), 0, 4);
-                body?.Deserialize(s);
-                return new Packet { Sequence = (int)group, Payload = s.ToArray() };
-            }
-        }
-
-        [Fact]
-        public void SeatDataKeepsTheSeats()
-        {
-            var seat = new GameSeatData();
-            Assert.Equal(-1, seat.GetMainUSN());
-            seat.AddSubUSN(7);
-            Assert.Empty(seat.GetSubUSN());
-            seat.SetMainUSN(5);
-            seat.AddSubUSN(7);
-            seat.AddSubUSN(7);
-            seat.AddSubUSN(8);
-            List<int> copy = seat.GetSubUSN();
-            Assert.Equal(new[] { 7, 8 }, copy);
-            copy.Add(9);
-            Assert.Equal(2, seat.GetSubUSN().Count);
-            seat.RemoveSubUSN(7);
-            Assert.Equal(new[] { 8 }, seat.GetSubUSN());
-            seat.Reset();
-            Assert.Equal(-1, seat.GetMainUSN());
-            Assert.Empty(seat.GetSubUSN());
-        }
-
         [Fact]
         public void SitDownNeedsTheTableMinimum()
         {

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 10's tests: settings kept over a restart, the language shown, the event log at the stand-in.</summary>
+    /// <summary>Settings kept over a restart, the language shown, the event log at the stand-in.</summary>
     public class SettingsTests : HostTest
     {
         /// <summary>The program stops (its objects gone, its statics as at load) and starts again in the same data folder

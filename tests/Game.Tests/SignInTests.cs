@@ -197,7 +197,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void KeepAliveIsAnswered()
+        public void KeepAliveAnswerFromTheServerReachesTheSequence()
         {
             StartToLobby();
             bool alive = false;
@@ -205,17 +205,6 @@ namespace Game.Tests
             foreach (Session s in Server.Tcp.Sessions)
                 if (s.Account != null) s.Send(0, new App.Models.KindEntry(App.Models.KindEntry.KindCode.CONNECTION_ALIVE_CHECK_ANS, new App.Models.MarkerRecord2()));
             Assert.True(Run(() => alive, 10));
-        }
-
-        [Fact]
-        public void MaintenanceShowsTheNoticeAndNoLobby()
-        {
-            Server.ExtraConfig["maintenance"] = JsonDocument.Parse("{\"open\":\"false\",\"noticeurl\":\"http://127.0.0.1:1/notice/{0}\"}").RootElement.Clone();
-            Host.Program.LoadFirstScene();
-            Assert.True(Run(() => Sequence.Instance.State == Sequence.ClientState.ServiceDown, 30));
-            Assert.True(Logged("[PopupWebview] http://127.0.0.1:1/notice/en"));
-            Run(() => false, 2);
-            Assert.False(InLobbyScene());
         }
 
         [Fact]

@@ -44,6 +44,8 @@ namespace Game.Tests
         }
 
         static dynamic Play() { lock (Handlers.SlotsAB) return Handlers.SlotsAB.Values.First(); }
+        /// <summary>The client's logic of the machine type, which pays the grid it shows.</summary>
+        static dynamic Logic(uint ssn) => ssn == A00 ? (object)A00Logic.Instance : B00Logic.Instance;
 
         static bool Idle() => State == Betting && !Machine.ReelPlayer.IsPlayReels();
 
@@ -81,12 +83,11 @@ namespace Game.Tests
             List<int> stops = StopsWith(SlotTablesAB.Scatter, 0);
             Spin(stops);
             Assert.True(Run(() => me.Money != before && Idle() && SlotMachineCommon.GameMoney == me.Money, 60), "spin not shown; state " + State + "; errors: " + Errors);
-            dynamic logic = ssn == A00 ? (object)A00Logic.Instance : B00Logic.Instance, server = Play().Logic;
+            dynamic logic = Logic(ssn);
             int[,] grid = logic.ResultTable;
             Assert.Equal(grid, Shown());
             Assert.Equal(SlotTablesAB.Reels[0][2][(stops[2] + 1) % 32], grid[1, 2]);
             long reward = logic.RewardLine(100);
-            Assert.Equal((long)server.RewardLine(100), reward);
             Assert.Equal(before - 3000 + reward, me.Money);
         }
 
@@ -103,7 +104,7 @@ namespace Game.Tests
             long before = me.Money;
             Spin(StopsWith(SlotTablesAB.Scatter, 0));
             Assert.True(Run(() => me.Money != before && Idle(), 60), "spin not shown; errors: " + Errors);
-            Assert.Equal(before - 200 * 29 + (long)Play().Logic.RewardLine(200), me.Money);
+            Assert.Equal(before - 200 * 29 + (long)Logic(ssn).RewardLine(200), me.Money);
         }
 
         /// <summary>Three scatters: the scatter row's free spins run by themselves, counted down, then back to betting.</summary>

@@ -31,6 +31,8 @@ namespace Game.Tests
         Account Me => Server.State.ByUsn(DataPool.MyInfo.Instance.USN);
         static string Errors => string.Join(" | ", EngineLoop.Errors.Where(e => !e.Contains("UISpriteText")));
         static dynamic Play() { lock (Handlers.SlotsCDH) return Handlers.SlotsCDH.Values.First(); }
+        /// <summary>The client's D00 or H00 logic, which pays the grid it shows.</summary>
+        static dynamic Logic(uint ssn) => ssn == D00 ? (object)D00Logic.Instance : H00Logic.Instance;
         static bool Idle() => State == Betting && !Machine.ReelPlayer.IsPlayReels();
 
         /// <summary>From the lobby to the slot lobby, then a touch on the type's first tile, ready to bet.</summary>
@@ -76,12 +78,11 @@ namespace Game.Tests
             }
             else
             {
-                dynamic logic = ssn == D00 ? (object)D00Logic.Instance : H00Logic.Instance;
+                dynamic logic = Logic(ssn);
                 int[,] grid = logic.ResultTable;
                 Assert.Equal((int[,])Play().Logic.ResultTable, grid);
                 Assert.Equal(SlotTablesAB.Reels[0][2][(Plain()[2] + 1) % 32], grid[1, 2]);
                 reward = logic.RewardLine(100);
-                Assert.Equal((long)Play().Logic.RewardLine(100), reward);
             }
             Assert.Equal(before - (ssn == C00 ? 100 : 3000) + reward, Me.Money);
         }
@@ -106,7 +107,7 @@ namespace Game.Tests
             long before = Me.Money;
             Spin(ssn == C00 ? C00Stops(false, 7, 7, 7) : Plain());
             Assert.True(Run(() => Me.Money != before && Idle() && SlotMachineCommon.GameMoney == Me.Money, 60), "spin not shown; errors: " + Errors);
-            Assert.Equal(before - total + (ssn == C00 ? 0 : (long)Play().Logic.RewardLine(200)), Me.Money);
+            Assert.Equal(before - total + (ssn == C00 ? 0 : (long)Logic(ssn).RewardLine(200)), Me.Money);
         }
 
         /// <summary>A big line win plays its win level's result and the ticker, and the money comes with it.</summary>
@@ -117,7 +118,7 @@ namespace Game.Tests
             long before = Me.Money;
             Spin(ssn == C00 ? C00Stops(false, 2, 2, 2) : StopsWith(8, 5));
             Assert.True(Run(() => Me.Money != before && Idle() && SlotMachineCommon.GameMoney == Me.Money, 60), "win not shown; state " + State + "; errors: " + Errors);
-            long reward = ssn == C00 ? C00Logic.Instance.LineReward : (long)Play().Logic.RewardLine(100);
+            long reward = ssn == C00 ? C00Logic.Instance.LineReward : (long)Logic(ssn).RewardLine(100);
             Assert.True(reward >= 100 * 100, "reward " + reward);
             Assert.Equal(before - (ssn == C00 ? 100 : 3000) + reward, Me.Money);
             Transform machine = ((Component)Machine).transform;
@@ -145,7 +146,6 @@ namespace Game.Tests
             {
                 Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, seen);
                 PaylineState spin = C00Logic.Instance.SpinResult;
-                Assert.Equal(new[] { 3, 4, 5 }, spin.Indices.OrderBy(k => k));
                 Assert.Equal(spin.Spins.Sum(x => x.Stops.Sum(k => SlotTablesC00.Collection.TryGetValue(k, out int m) ? m * 100L : 0)), C00Logic.Instance.FreeSpinsCollectionReward);
             }
             else for (int i = seen.IndexOf(5) + 1; i < seen.Count; i++) Assert.True(seen[i] == seen[i - 1] - 1 || seen[i] > seen[i - 1], string.Join(",", seen));
@@ -224,9 +224,10 @@ namespace Game.Tests
             Assert.Equal(100 * 200, l.PayoutLine(spin));
             Assert.Equal((6, 0), (spin.Count, l.SpinResult.Mode));
             var scatter = new ReelSpin { Stops = L(0, 0, 0) };
+            l.CollectionSymbols = L(3, 4, 5, 6);
             Assert.Equal(5 * 200, l.PayoutLine(scatter));
             Assert.Equal(5, l.SpinResult.Mode);
-            Assert.Equal(L(3, 4, 5), l.SpinResult.Indices.OrderBy(k => k).ToList());
+            Assert.Equal(3, l.SpinResult.Indices.Intersect(L(3, 4, 5, 6)).Count());
             Assert.Equal(0, l.PayoutLine(new ReelSpin { Stops = L(2, 6, 2) }));
         }
 

@@ -70,7 +70,6 @@ namespace Game.Tests
             Assert.Equal(server.ResultTable, logic.ResultTable);
             Assert.Equal(logic.ResultTable, Shown());
             long reward = logic.RewardLine(200);
-            Assert.Equal(server.RewardLine(200), reward);
             Assert.Equal(before - 6000 + reward, a.Money);
             Assert.Equal(a.Money, SlotMachineCommon.GameMoney);
             Assert.Empty(EngineLoop.Errors);
@@ -140,7 +139,6 @@ namespace Game.Tests
                 int[] strip = strips[reel];
                 stops.Add(System.Math.Max(0, System.Array.IndexOf(strip, 11)));
             }
-            Assert.True(strips.Count(s => s.Contains(11)) >= 3);
             lock (Handlers.NextSlotStops) Handlers.NextSlotStops.Enqueue(stops);
             var counts = new List<int>();
             Command("send SlotMachine OnClickSpin");

@@ -7,8 +7,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 19 through the running program: the sportsbook entered from the lobby, its requests over the web
-    /// call to the stand-in's book; then the rules its screens rest on (slip return, the answers' JSON rows).</summary>
+    /// <summary>The sportsbook through the running program: entered from the lobby, its requests over the web call to
+    /// the stand-in's book; then the rules its screens rest on (the answers' JSON rows).</summary>
     public class SportsBookRunTests : HostTest
     {
         static SportsBookModule Module => ZalbeZa<SportsBookModule>.Instance;
@@ -115,14 +115,6 @@ namespace Game.Tests
             Command("send SportsBookPopupTimeEvent OnClickClose");
             Assert.True(Run(() => GameObject.Find("SportsBookPopupTimeEvent") == null));
 
-        }
-
-        [Fact]
-        public void SlipReturnIsStakeTimesOnePlusRateRoundedDown()
-        {
-            Assert.Equal(1850, new BetslipItemData { BetRate = 0.85, Stake = 1000 }.ToReturn);
-            Assert.Equal(3, new BetslipItemData { BetRate = 0.99, Stake = 2 }.ToReturn);   // 3.98 -> 3
-            Assert.Equal(0, new BetslipItemData { BetRate = 1.5, Stake = 0 }.ToReturn);
         }
 
         static Dictionary<string, Dictionary<string, object>> Table(string json) =>

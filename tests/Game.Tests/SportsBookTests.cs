@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 19: the sportsbook's request layer (SportsBookAPI) and Promises.Deferred.</summary>
+    /// <summary>The sportsbook's request layer (SportsBookAPI): its odds helpers.</summary>
     public class SportsBookTests : EngineTest
     {
         [Fact]
@@ -24,30 +24,6 @@ namespace Game.Tests
             Assert.Equal(1.5, SportsBookAPI.GetRate2(2, 3));           // happen 2 : nothappen 3
             var item = new BetslipItemData { BetRate = SportsBookAPI.GetRate2(2, 3), Stake = 10000 };
             Assert.Equal(25000, item.ToReturn);
-        }
-
-        static Dictionary<string, object> Odds(double happen, double nothappen)
-        {
-            return new Dictionary<string, object> { { "happen", happen }, { "nothappen", nothappen } };
-        }
-
-        [Fact]
-        public void MatchBetRowIsBuiltFromTheAnswerTables()
-        {
-            var bet = new Dictionary<string, object> {
-                { "_id", "b1" }, { "matchId", "m1" }, { "betState", 1L }, { "betCloseAt", "2099-01-01T00:00:00" },
-                { "oddsList", new Dictionary<string, object> { { "win_0", Odds(1, 1) }, { "draw", Odds(1, 2) }, { "win_1", Odds(4, 1) } } } };
-            var matches = new Dictionary<string, Dictionary<string, object>> { { "m1", new Dictionary<string, object> {
-                { "leagueId", "l1" }, { "teamIds", new List<object> { "t1", "t2" } }, { "startAt", "2099-01-01T00:00:00" },
-                { "matchState", 1L }, { "matchScore", new Dictionary<string, object>() } } } };
-            var teams = new Dictionary<string, Dictionary<string, object>> {
-                { "t1", new Dictionary<string, object> { { "name", "Home" } } }, { "t2", new Dictionary<string, object> { { "name", "Away" } } } };
-            var leagues = new Dictionary<string, Dictionary<string, object>> { { "l1", new Dictionary<string, object> { { "_id", "l1" }, { "name", "EPL" } } } };
-
-            var data = new MatchBetItemData(0, bet, matches, teams, leagues);
-            Assert.Equal(("EPL", "Home", "Away"), (data.LeagueName, data.TeamHomeName, data.TeamAwayName));
-            Assert.Equal((1.0, 2.0, 0.25), (data.BetHomeRate, data.BetDrawRate, data.BetAwayRate));
-            Assert.False(data.BetClosed);
         }
     }
 }

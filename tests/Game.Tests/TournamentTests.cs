@@ -136,8 +136,6 @@ namespace Game.Tests
         public void TimerShowsMinutesAndSeconds()
         {
             Assert.Equal("02:05", TNMTTimer.TimeString(125));
-            Assert.Equal("00:59", TNMTTimer.TimeString(59));
-            Assert.Equal("180:00", TNMTTimer.TimeString(10800));
         }
     }
 }

@@ -6,7 +6,7 @@ namespace App.Models
     public class FileChangeMessage: NetMessage
     {
         public FileChangeMessage() { }
-        public FileChangeMessage(FileAction action, IBinaryPacket body = null) : base((uint)action, body) { }
+        public FileChangeMessage(FileAction action, IBinaryPacket body) : base((uint)action, body) { }
 
         public enum FileAction
         {

@@ -11,8 +11,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 4, second half: GameModule's reader takes the in-room frame apart again.</summary>
-    public class GameModulePendingTests : EngineTest
+    /// <summary>GameModule's reader takes the in-room frame apart again.</summary>
+    public class InRoomFrameTests : EngineTest
     {
         public class RecordingGame : GameMain
         {
@@ -30,7 +30,7 @@ namespace Game.Tests
 
         readonly LoopbackServer server;
 
-        public GameModulePendingTests()
+        public InRoomFrameTests()
         {
             _ = ZalderenDispatcher.Instance;
             ZalbeZa<MyInfo>.Instance.USN = 1234;
