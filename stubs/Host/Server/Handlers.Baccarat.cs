@@ -1,4 +1,4 @@
-// Stands in for the baccarat table (SSN 103, BaccaratMain; protocol: /tmp/tools/cards-protocol.md). Each player
+// Stands in for the baccarat table (SSN 103, BaccaratMain). Each player
 // gets a table of his own that plays the round the client expects: start, shuffle, betting round one, deal, the
 // hidden cards, [the chance game and betting round two], the cards opened one by one, the result, clearing. The
 // bets are judged by the client's own BaccaratBetControl (its answers: error, amount, button states); the cards

@@ -1,4 +1,4 @@
-// Stands in for the multi-seat blackjack table (SSN 102, BJM_Main; protocol: /tmp/tools/cards-protocol.md). Each
+// Stands in for the multi-seat blackjack table (SSN 102, BJM_Main). Each
 // player gets a table of his own, which starts a round once he has sat down: start, [shuffle], betting, deal,
 // [insurance when the dealer shows an ace / the dealer's peek at a ten], each hand of his boxes in turn (next hand,
 // [second card after a split], choice: hit, stand, double down, split; hand done), the dealer's hand (hole card,

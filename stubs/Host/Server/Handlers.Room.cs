@@ -6,7 +6,7 @@
 // The common group (GroupId.LNT_GALVELIO) is served here: MT_JOIN_ROOM (the Document answer: the room's rules,
 // the player's profile and seat, the chips of each category), buy-in info, sit down, stand up, leave (MT_LEAVE,
 // then the client's LeaveRoom), the join/exit notices to the others; and of the room's game group (GroupId.Game):
-// chat (tag 6) and emoticons (tag 8) to everyone in the room, refill (tag 7).
+// chat (tag 6) and emoticons (tag 8) to everyone in the room.
 // A game adds its own messages with GameMessages[(group, tag)] and its room values with RoomRules / Seats.
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,7 @@
 // tables (bet table, win levels, reel tables, pay table); a spin (tag 4) with tag 14 BattleState: a reel table, a
 // random stop per reel and the money that the same tables pay. The pay is worked out by the client's own
 // SlotMachine.TYPE.G00.SlotMachineLogic, so the client and the stand-in agree. A bonus pick (tag 6) is confirmed
-// with tag 16 InventoryData. Tables: /tmp/tools/slots-protocol.md.
+// with tag 16 InventoryData.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,6 +1,6 @@
 // Stands in for the slot tournaments' server side (TCP service 10, TOURNAMENT/* handlers: the client sends
 // NotificationMessage.<kind>, the server answers ActionPacket.<kind>) and the tournament group (eTnmt) of a tournament
-// room. Protocol: /tmp/tools/slots-protocol.md. Each channel runs one tournament at a time: entering its room pays the
+// room. Each channel runs one tournament at a time: entering its room pays the
 // entry fee (once a tournament) and gives the start credit; the G00 spins are bet from the credit and their wins are
 // the score (pushed to the entrants as UpdatePlayersNtf); credit below the least bet ends the player's play (eTnmt tag
 // 3 NOCREDIT), the time limit ends the tournament (tag 3 TIMEOVER to those still playing). The ranking is by score
