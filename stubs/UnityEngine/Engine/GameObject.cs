@@ -105,23 +105,11 @@ namespace UnityEngine
             if (!EngineLoop.Deliver(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
         }
-        public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void BroadcastMessage(string methodName, object parameter) => BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-        public void BroadcastMessage(string methodName, SendMessageOptions options) => BroadcastMessage(methodName, null, options);
         public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
         {
             bool any = false;
             foreach (GameObject g in EngineLoop.Subtree(this)) if (g.activeInHierarchy) any |= EngineLoop.Deliver(g, methodName, parameter);
             if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
-        public void SendMessageUpwards(string methodName) => SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessageUpwards(string methodName, object value) => SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver);
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) => SendMessageUpwards(methodName, null, options);
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-        {
-            bool any = false;
-            for (Transform t = transform; t != null; t = t.parentT) any |= EngineLoop.Deliver(t.gameObject, methodName, value);
-            if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
         }
 
         /// <summary>Active object by name, or by path "a/b" (a leading '/' anchors at a root), like Unity.</summary>
@@ -140,17 +128,10 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject FindGameObjectWithTag(string tag)
         {
             foreach (GameObject g in EngineLoop.objects) if (!g.destroyed && g.tagName == tag && g.activeInHierarchy) return g;
             return null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var l = new List<GameObject>();
-            foreach (GameObject g in EngineLoop.objects) if (!g.destroyed && g.tagName == tag && g.activeInHierarchy) l.Add(g);
-            return l.ToArray();
         }
     }
 
@@ -186,14 +167,7 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
         public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName, options);
         public void SendMessage(string methodName, object value, SendMessageOptions options) => go.SendMessage(methodName, value, options);
-        public void BroadcastMessage(string methodName) => go.BroadcastMessage(methodName);
-        public void BroadcastMessage(string methodName, object parameter) => go.BroadcastMessage(methodName, parameter);
-        public void BroadcastMessage(string methodName, SendMessageOptions options) => go.BroadcastMessage(methodName, options);
         public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) => go.BroadcastMessage(methodName, parameter, options);
-        public void SendMessageUpwards(string methodName) => go.SendMessageUpwards(methodName);
-        public void SendMessageUpwards(string methodName, object value) => go.SendMessageUpwards(methodName, value);
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) => go.SendMessageUpwards(methodName, options);
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) => go.SendMessageUpwards(methodName, value, options);
     }
 
     public class Behaviour : Component

@@ -35,7 +35,6 @@ namespace UnityEngine
         public bool IsInvoking() => EngineLoop.IsInvoking(this, null);
         public bool IsInvoking(string methodName) => EngineLoop.IsInvoking(this, methodName);
 
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class YieldInstruction { }
@@ -72,7 +71,6 @@ namespace UnityEngine
         volatile bool finished;
         public bool isDone { get => finished; internal set => finished = value; }
         public float progress => finished ? 1f : 0f;
-        public bool allowSceneActivation { get; set; } = true;
         public int priority { get; set; }
     }
 }

@@ -14,20 +14,16 @@ namespace UnityEngine
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup => unscaledTime;
-        public static float timeSinceLevelLoad => time - levelLoadTime;
-        public static float fixedDeltaTime => EngineLoop.FrameTime;
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
-        static float levelLoadTime;
 
-        internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = levelLoadTime = 0; frameCount = 0; timeScale = 1f; }
+        internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = 0; frameCount = 0; timeScale = 1f; }
         internal static void Advance(float dt)
         {
             frameCount++;
             unscaledDeltaTime = dt; unscaledTime += dt;
             deltaTime = dt * timeScale; time += deltaTime;
         }
-        internal static void LevelLoaded() => levelLoadTime = time;
     }
 
     public sealed class Application
@@ -35,13 +31,8 @@ namespace UnityEngine
         static string dataPath = Path.Combine(Path.GetTempPath(), "unity-standin-data");
         public static RuntimePlatform platform => RuntimePlatform.WindowsPlayer;
         public static bool isPlaying => true;
-        public static bool isEditor => false;
-        public static bool isMobilePlatform => false;
         public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
-        public static string version => "1.0";
         public static string persistentDataPath => dataPath;
-        public static string temporaryCachePath => Path.Combine(dataPath, "cache");
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
         public static SystemLanguage systemLanguage => SystemLanguage.English;
         public static void Quit() { EngineLoop.QuitRequested = true; Debug.Log("Application.Quit"); }
@@ -51,7 +42,6 @@ namespace UnityEngine
 
     public sealed class Debug
     {
-        public static bool isDebugBuild => true;
         static void Write(string line, bool error)
         {
             if (error) lock (EngineLoop.Errors) EngineLoop.Errors.Add(line);
@@ -59,13 +49,10 @@ namespace UnityEngine
         }
         public static void Log(object message) => Write(message?.ToString() ?? "Null", false);
         public static void Log(object message, Object context) => Log(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Write("Warning: " + message, false);
         public static void LogWarning(object message, Object context) => LogWarning(message);
-        public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
         public static void LogError(object message) => Write("Error: " + message, true);
         public static void LogError(object message, Object context) => LogError(message);
-        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
         public static void LogException(Exception exception) => Write("Exception: " + exception, true);
         public static void LogException(Exception exception, Object context) => LogException(exception);
         public static void Assert(bool condition) { if (!condition) Write("Assertion failed", true); }
@@ -90,7 +77,6 @@ namespace UnityEngine
             return null;
         }
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { isDone = true };
-        public static void UnloadAsset(Object assetToUnload) { }
     }
 
     /// <summary>Kept in PlayerPrefs.json under Application.persistentDataPath; every change is written at once.</summary>
@@ -114,17 +100,13 @@ namespace UnityEngine
         static void Set(string key, Action<Store> a) { lock (gate) { Store s = S; s.ints.Remove(key); s.floats.Remove(key); s.strings.Remove(key); a(s); Save(); } }
 
         public static void SetInt(string key, int value) => Set(key, s => s.ints[key] = value);
-        public static void SetFloat(string key, float value) => Set(key, s => s.floats[key] = value);
         public static void SetString(string key, string value) => Set(key, s => s.strings[key] = value ?? "");
         public static int GetInt(string key) => GetInt(key, 0);
         public static int GetInt(string key, int defaultValue) { lock (gate) return S.ints.TryGetValue(key, out int v) ? v : defaultValue; }
-        public static float GetFloat(string key) => GetFloat(key, 0f);
-        public static float GetFloat(string key, float defaultValue) { lock (gate) return S.floats.TryGetValue(key, out float v) ? v : defaultValue; }
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) { lock (gate) return S.strings.TryGetValue(key, out string v) ? v : defaultValue; }
         public static bool HasKey(string key) { lock (gate) return S.ints.ContainsKey(key) || S.floats.ContainsKey(key) || S.strings.ContainsKey(key); }
         public static void DeleteKey(string key) => Set(key, s => { });
-        public static void DeleteAll() { lock (gate) { store = new Store(); Save(); } }
         public static void Save()
         {
             lock (gate)
@@ -143,11 +125,8 @@ namespace UnityEngine.SceneManagement
         internal Scene(string name, int buildIndex) { this.name = name; this.buildIndex = buildIndex; }
         public string name { get; }
         public int buildIndex { get; }
-        public bool isLoaded => buildIndex >= 0;
         public bool IsValid() => buildIndex >= 0;
     }
-
-    public enum LoadSceneMode { Single, Additive }
 
     public sealed class SceneManager
     {
@@ -156,7 +135,6 @@ namespace UnityEngine.SceneManagement
         static int pending = -1;
         static List<AsyncOperation> waiting = new List<AsyncOperation>();
 
-        public static int sceneCountInBuildSettings => scenes.Count;
         public static Scene GetActiveScene() => active;
 
         /// <summary>Adds a scene to the table: each root component on its own GameObject named after the type.</summary>
@@ -169,7 +147,6 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(string sceneName) => LoadSceneAsync(sceneName);
         public static void LoadScene(int sceneBuildIndex) => LoadSceneAsync(sceneBuildIndex);
-        public static void LoadScene(string sceneName, LoadSceneMode mode) => LoadSceneAsync(sceneName);
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             int i = scenes.FindIndex(s => s.Key == sceneName);
@@ -198,7 +175,6 @@ namespace UnityEngine.SceneManagement
             foreach (GameObject g in EngineLoop.objects.ToArray())
                 if (!g.destroyed && g.transform.parentT == null && !g.keepOnLoad) EngineLoop.DestroyNow(g);
             active = new Scene(scenes[index].Key, index);
-            Time.LevelLoaded();
             EngineLoop.BeginDefer();
             try { scenes[index].Value(); }
             catch (Exception e) { Debug.LogException(e); }

@@ -44,8 +44,6 @@ namespace UnityEngine
             return new Vector3(Div(v.x, scale.x), Div(v.y, scale.y), Div(v.z, scale.z));
         }
         public Vector3 InverseTransformPoint(float x, float y, float z) => InverseTransformPoint(new Vector3(x, y, z));
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
         static float Div(float a, float b) => b == 0 ? 0 : a / b;
 
         public Matrix4x4 localToWorldMatrix
@@ -55,9 +53,7 @@ namespace UnityEngine
         public Matrix4x4 worldToLocalMatrix => localToWorldMatrix.inverse;
 
         public void Translate(Vector3 translation) => position += rotation * translation;
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
         public void Rotate(Vector3 eulerAngles) => rot = rot * Quaternion.Euler(eulerAngles);
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 
         public Transform parent { get => parentT; set => SetParent(value, true); }
         public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
@@ -84,8 +80,6 @@ namespace UnityEngine
             }
             if (gameObject.activeInHierarchy != was) EngineLoop.ActiveChanged(gameObject, !was);
         }
-        public void DetachChildren() { foreach (Transform c in new List<Transform>(children)) c.SetParent(null); }
-        public int GetSiblingIndex() => parentT == null ? 0 : parentT.children.IndexOf(this);
         public void SetSiblingIndex(int index)
         {
             if (parentT == null) return;
@@ -93,7 +87,6 @@ namespace UnityEngine
             parentT.children.Insert(System.Math.Clamp(index, 0, parentT.children.Count), this);
         }
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
 
         /// <summary>Child by name, or by path "a/b"; inactive children included.</summary>
         public Transform Find(string name)

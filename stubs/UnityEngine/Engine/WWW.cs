@@ -26,10 +26,8 @@ namespace UnityEngine
         public string url { get; private set; }
         public bool isDone => done;
         public float progress => done ? 1f : 0f;
-        public float uploadProgress => done ? 1f : 0f;
         public string error => err;
         public byte[] bytes => data;
-        public int bytesDownloaded => data.Length;
         public string text => data.Length >= 3 && data[0] == 0xEF && data[1] == 0xBB && data[2] == 0xBF
             ? Encoding.UTF8.GetString(data, 3, data.Length - 3) : Encoding.UTF8.GetString(data);
         public Dictionary<string, string> responseHeaders { get; } = new Dictionary<string, string>();

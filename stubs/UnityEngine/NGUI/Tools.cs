@@ -186,7 +186,6 @@ public class ByteReader
     public ByteReader(byte[] bytes) { reader = new StringReader(bytes != null ? Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF') : ""); }
     public ByteReader(TextAsset asset) : this(asset != null ? asset.bytes : null) { }
 
-    public bool canRead => reader.Peek() >= 0;
     public string ReadLine() => reader.ReadLine();
 
     public Dictionary<string, string> ReadDictionary()

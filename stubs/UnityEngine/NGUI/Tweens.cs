@@ -34,7 +34,6 @@ public class UITweener : MonoBehaviour
         }
     }
 
-    public float tweenFactor => mFactor;
     public Direction direction => amountPerDelta < 0f ? Direction.Reverse : Direction.Forward;
 
     public void AddOnFinished(EventDelegate.Callback callback) { if (callback != null) mFinished.Add(callback); }

@@ -34,7 +34,6 @@ namespace UnityEngine
         public static void Touch() => touchFrame = Time.frameCount + 1;
         static int touchFrame = -1;
         public static bool GetMouseButtonDown(int button) => button == 0 && Time.frameCount == touchFrame;
-        public static bool GetMouseButtonUp(int button) => false;
         public static Vector3 mousePosition { get; set; }
         public static int touchCount => 0;
         public static string inputString => "";
@@ -55,9 +54,6 @@ namespace UnityEngine
     {
         public static int width { get; private set; } = 1280;
         public static int height { get; private set; } = 720;
-        public static bool fullScreen { get; set; }
-        public static float dpi => 96f;
-        public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; fullScreen = fullscreen; }
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
         public static bool autorotateToPortrait { get; set; }
         public static bool autorotateToPortraitUpsideDown { get; set; }
@@ -108,7 +104,6 @@ namespace UnityEngine
         public string text { get; set; }
         public bool active { get; set; } = true;
         public bool done { get; set; }
-        public bool wasCanceled { get; set; }
     }
 
     public class GUI

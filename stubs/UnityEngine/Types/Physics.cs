@@ -43,7 +43,6 @@ namespace UnityEngine
         public float gravityScale { get; set; } = 1f;
         public bool isKinematic { get; set; }
         public Vector2 velocity { get; set; }
-        public float angularVelocity { get; set; }
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) { }
         public void AddTorque(float torque) { }
     }

@@ -7,10 +7,8 @@ using System.Text;
 namespace UnityEngine
 {
     public enum TextureWrapMode { Repeat = 0, Clamp = 1, Mirror = 2, MirrorOnce = 3 }
-    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
     public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12, BGRA32 = 14 }
     public enum FontStyle { Normal = 0, Bold = 1, Italic = 2, BoldAndItalic = 3 }
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
 
     /// <summary>A camera maps the screen (Screen.width x Screen.height) onto its view; all cameras are treated
     /// as orthographic with half-height orthographicSize, centred on the camera's transform.</summary>
@@ -18,23 +16,15 @@ namespace UnityEngine
     {
         public static Camera[] allCameras =>
             Array.FindAll(FindObjectsOfType<Camera>(), c => c.enabled && c.gameObject.activeInHierarchy);
-        public static int allCamerasCount => allCameras.Length;
         public static Camera main
         {
             get { foreach (var c in allCameras) if (c.gameObject.tag == "MainCamera") return c; return null; }
         }
-        public static Camera current => null;
 
-        public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 1f;
-        public float fieldOfView { get; set; } = 60f;
         public float nearClipPlane { get; set; } = -2f;
-        public float farClipPlane { get; set; } = 2f;
         public float depth { get; set; }
         public int cullingMask { get; set; } = -1;
-        public int eventMask { get; set; } = -1;
-        public Color backgroundColor { get; set; } = Color.black;
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Depth;
         public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
         public Rect pixelRect
         {
@@ -67,7 +57,6 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public Material material { get; set; }
-        public Material sharedMaterial { get => material; set => material = value; }
     }
 
     public class TrailRenderer : Renderer
@@ -79,7 +68,6 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
-        public bool isStopped => !isPlaying;
         public void Play() { isPlaying = true; }
         public void Play(bool withChildren) { isPlaying = true; }
         public void Stop() { isPlaying = false; }
@@ -118,7 +106,6 @@ namespace UnityEngine
         public virtual int width { get; set; }
         public virtual int height { get; set; }
         public TextureWrapMode wrapMode { get; set; }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
     }
 
     /// <summary>Keeps its pixels (mip level 0 only). Encoding gives a binary PPM (P6), whose size tracks the pixel count.</summary>
@@ -155,7 +142,6 @@ namespace UnityEngine
             y = wrapMode == TextureWrapMode.Repeat ? ((y % h) + h) % h : Mathf.Clamp(y, 0, h - 1);
             return pixels[y * w + x];
         }
-        public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < w && y < h) pixels[y * w + x] = c; }
         public Color GetPixelBilinear(float u, float v)
         {
             float fx = u * w - 0.5f, fy = v * h - 0.5f;
@@ -182,7 +168,6 @@ namespace UnityEngine
                 }
             return o;
         }
-        public byte[] EncodeToPNG() => EncodeToJPG();
     }
 
     public class Font : Object
