@@ -1123,7 +1123,6 @@ namespace SlotMachine
                     }
 
                     yield return StartCoroutine(OnResultWin(0f, FreeSpinReward, playmode));
-                    PlayResultWinTicker("RESULT.Win.Big.Ticker", FreeSpinReward, playmode);
 
                     State = BgmTrack.BetAnswer;
                     OnDelayResultWin();
@@ -1188,7 +1187,6 @@ namespace SlotMachine
                         yield return StartCoroutine(TransitionBonus.PlaySummary(BonusGame.AccumulatedLoot, BonusGame.AccumulatedMultiplier, BonusGame.Jackpot));
 
                         yield return StartCoroutine(OnResultWin(0f, BonusGame.Reward, playmode));
-                        PlayResultWinTicker("RESULT.Win.Big.Ticker", BonusGame.Reward, playmode);
 
                         State = BgmTrack.BetAnswer;
                         OnDelayResultWin();

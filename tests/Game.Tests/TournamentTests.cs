@@ -78,6 +78,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void FreeSpinWinsCountOnceInTheLiveScore()
+        {
+            EnterTournament();
+            int[][] strips = ((List<TagListGroup>)SlotTables.Reels)[0].Select(s => s.ToArray()).ToArray();
+            lock (Handlers.NextSlotStops) Handlers.NextSlotStops.Enqueue(strips.Select(s => Math.Max(0, Array.IndexOf(s, 11))).ToList());
+            Command("send SlotMachine OnClickSpin");
+            Entrant me = Handlers.Tournaments.Single().Entrants.Single();
+            Assert.True(Run(() => Machine.FreeSpinCount > 0, 60));
+            Assert.True(Run(() => Machine.FreeSpinCount == 0 && Machine.State == BgmTrack.BetAnswer && Machine.DelayResultWin == null, 170), "free spins not run; errors: " + Errors);
+            Assert.False(Run(() => TNMTDataPool.Instance.Score != me.Score, 5), TNMTDataPool.Instance.Score + " against " + me.Score);
+        }
+
+        [Fact]
         public void TheResultPopsAtTimeOutAndClosingItGoesBackToTheTournamentLobby()
         {
             Handlers.TournamentSeconds = 4;
