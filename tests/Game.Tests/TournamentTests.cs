@@ -23,6 +23,7 @@ namespace Game.Tests
             foreach (TournamentChannel c in Handlers.TournamentChannels) c.Current = null;
             lock (Handlers.Slots) Handlers.Slots.Clear();
             Handlers.TournamentSeconds = 180;
+            Handlers.TournamentChannels[0].Credit = 100000;
         }
 
         /// <summary>From the lobby to the tournament lobby, then into the first channel's room, ready to spin.</summary>
@@ -88,6 +89,23 @@ namespace Game.Tests
             Assert.True(Run(() => Machine.FreeSpinCount > 0, 60));
             Assert.True(Run(() => Machine.FreeSpinCount == 0 && Machine.State == BgmTrack.BetAnswer && Machine.DelayResultWin == null, 170), "free spins not run; errors: " + Errors);
             Assert.False(Run(() => TNMTDataPool.Instance.Score != me.Score, 5), TNMTDataPool.Instance.Score + " against " + me.Score);
+        }
+
+        [Fact]
+        public void PlayEndsWhenTheCreditIsBelowTheRoomsBet()
+        {
+            Handlers.TournamentChannels[0].Credit = 4000;
+            EnterTournament();
+            SlotPlay play;
+            lock (Handlers.Slots) play = Handlers.Slots.Values.Single();
+            var rnd = new System.Random(3);
+            List<int> stops;
+            do play.Logic.UpdateResultTable(0, stops = Enumerable.Range(0, 5).Select(_ => rnd.Next(32)).ToList(), play.Lines);
+            while (play.Logic.RewardLine(play.BetPerLine) > 0 || play.Logic.IsMadeScatter() || play.Logic.IsMadeBonus());
+            lock (Handlers.NextSlotStops) Handlers.NextSlotStops.Enqueue(stops);
+            Command("send SlotMachine OnClickSpin");
+            Assert.True(Run(() => GameObject.Find("popupTNMTResult") != null), "no result; errors: " + Errors);
+            Assert.Equal(EnTnResult.NOCREDIT, Handlers.Tournaments.Single().Entrants.Single().Result);
         }
 
         [Fact]

@@ -2,7 +2,7 @@
 // NotificationMessage.<kind>, the server answers ActionPacket.<kind>) and the tournament group (eTnmt) of a tournament
 // room. Protocol: /tmp/tools/slots-protocol.md. Each channel runs one tournament at a time: entering its room pays the
 // entry fee (once a tournament) and gives the start credit; the G00 spins are bet from the credit and their wins are
-// the score (pushed to the entrants as UpdatePlayersNtf); credit below the least bet ends the player's play (eTnmt tag
+// the score (pushed to the entrants as UpdatePlayersNtf); credit below the room's bet ends the player's play (eTnmt tag
 // 3 NOCREDIT), the time limit ends the tournament (tag 3 TIMEOVER to those still playing). The ranking is by score
 // (the earlier entrant first on a tie); the first place wins the channel's prize, collected once from the board.
 using System;
@@ -189,13 +189,14 @@ namespace Host.Server
             if (added)
                 foreach (Entrant other in Others(t, e))
                     other.Session.Send(10, new ActionPacket(ActionPacket.ActionKind.AddPlayerNtf, new DelayedAction { Delay = t.Id, Action = Record(e) }));
+            SlotPlay play = null;
             lock (Slots)
-                Slots[s] = new SlotPlay
+                Slots[s] = play = new SlotPlay
                 {
                     Ssn = (int)r.Ssn, Category = (int)r.Category,
                     GetCredit = () => e.Credit,
                     SetCredit = v => e.Credit = v,
-                    OnWin = win => Scored(t, e, win),
+                    OnWin = win => Scored(t, e, win, (long)play.BetPerLine * play.Lines),
                 };
             SlotJoined(s, r);
         }
@@ -203,14 +204,14 @@ namespace Host.Server
         static Entrant[] Others(Tournament t, Entrant e) { lock (Tournaments) return t.Entrants.Where(x => x != e && x.Session != null).ToArray(); }
 
         /// <summary>After each spin's pay: the score goes up by the win and the others hear of it; credit under the
-        /// least bet ends the player's play.</summary>
-        static void Scored(Tournament t, Entrant e, long win)
+        /// room's bet ends the player's play.</summary>
+        static void Scored(Tournament t, Entrant e, long win, long bet)
         {
             if (t.Over) return;
             e.Score += win;
             var update = new Schedule3 { Period = t.Id, Actions = new LinkedList<TagRecord2>(new[] { Record(e) }) };
             foreach (Entrant other in Others(t, e)) other.Session.Send(10, new ActionPacket(ActionPacket.ActionKind.UpdatePlayersNtf, update));
-            if (e.Credit < SlotTables.Bets[0] && e.Result == EnTnResult.NONE) Finish(e, EnTnResult.NOCREDIT);
+            if (e.Credit < bet && e.Result == EnTnResult.NONE) Finish(e, EnTnResult.NOCREDIT);
         }
 
         static void Finish(Entrant e, EnTnResult result)
