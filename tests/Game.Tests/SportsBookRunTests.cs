@@ -118,6 +118,14 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheScoreNoticeNamesTheServedUpdatePeriod()
+        {
+            EnterSportsBook();
+            Command("send SportsBookMainMenu OnClickGame Soccer");
+            Assert.True(Run(() => Object.FindObjectOfType<MatchBetList>().GetComponentsInChildren<UILabel>().Any(l => l.text == "Score information udpated every 5mins!")));
+        }
+
+        [Fact]
         public void SlipReturnIsStakeTimesOnePlusRateRoundedDown()
         {
             Assert.Equal(1850, new BetslipItemData { BetRate = 0.85, Stake = 1000 }.ToReturn);

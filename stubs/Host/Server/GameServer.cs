@@ -4,6 +4,7 @@
 // (Resources/GalvelioEnvironment.json: MembershipUrl for HTTP, GameServerHost/GameServerPort for TCP).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.Text.Json;
 
@@ -57,13 +58,15 @@ namespace Host.Server
         /// <summary>The config that sign-in hands out and the session answer repeats (its Caption replaces the
         /// client's config): the game server's address, the contents server and the sportsbook API's base (its calls
         /// are web calls under the contents server). Flattened by the client into lower-case keys (gameserver.address,
-        /// gameserver.port, membership.contentsserver, membership.sportsbook_baseurl).</summary>
+        /// gameserver.port, membership.contentsserver, membership.sportsbook_baseurl) and how often the sportsbook's scores are
+        /// updated (sportsbook.updateinfo.<sport>).</summary>
         public Dictionary<string, object> Config()
         {
             var config = new Dictionary<string, object>
             {
                 ["gameServer"] = new Dictionary<string, object> { ["address"] = GameServerHost, ["port"] = GameServerPort },
                 ["membership"] = new Dictionary<string, object> { ["contentsserver"] = ContentsServer, ["sportsbook_baseurl"] = ContentsServer + "/sportsbook/" },
+                ["sportsbook"] = new Dictionary<string, object> { ["UpdateInfo"] = new[] { "Soccer", "Football", "Basketball", "Baseball", "IceHockey" }.ToDictionary(k => k, k => "5mins") },
             };
             foreach (var kv in ExtraConfig) config[kv.Key] = kv.Value;
             return config;
