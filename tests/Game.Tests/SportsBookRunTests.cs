@@ -126,6 +126,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnUntickedBoxLeavesTheSlip()
+        {
+            EnterSportsBook();
+            Command("send SportsBookMainMenu OnClickGame Soccer");
+            Assert.True(Run(() => Object.FindObjectOfType<MatchBetList>().GetComponentsInChildren<UILabel>().Any(l => l.text == "Leeds Whites")));
+            Command("send MatchBetItem_005/Low/State.00/Checkbox_Home/Checkbox OnClick");
+            Assert.True(Run(() => (Module.GetData("BetSlipItems") as Dictionary<string, BetslipItemData>)?.Count == 1));
+            Command("send MatchBetItem_005/Low/State.00/Checkbox_Home/Checkbox OnClick");
+            Assert.True(Run(() => ((Dictionary<string, BetslipItemData>)Module.GetData("BetSlipItems")).Count == 0));
+        }
+
+        [Fact]
         public void SlipReturnIsStakeTimesOnePlusRateRoundedDown()
         {
             Assert.Equal(1850, new BetslipItemData { BetRate = 0.85, Stake = 1000 }.ToReturn);

@@ -175,7 +175,8 @@ public class UICheckbox : MonoBehaviour
     public GameObject eventReceiver;
     public string functionName = "OnActivate";
     public bool startsChecked;
-    public Transform radioButtonRoot;
+    // Empty unless a group is set: a scene leaves it so, so the scene fill gives it no blank child.
+    [System.NonSerialized] public Transform radioButtonRoot;
     public bool optionCanBeNone;
     public OnStateChange onStateChange;
 
