@@ -147,6 +147,7 @@ public partial class MatchBetList
 				grid.gameObject.SetActive(false);
 			}
 		}
+		reloading = true;
 
 		UIDraggablePanel slider = GetComponentInChildren<UIDraggablePanel>();
 		if (slider)

@@ -319,6 +319,8 @@ public static class SportsBookAPI
 				game = gameName ?? string.Empty;
 
 			Module.SetData("MatchBetList_ActiveGame", game);
+			// A sport's list replaces the live one: its cache would replay over this list when the list is shown again.
+			Module.RemoveDataEx("MatchBetLiveNowItems");
 			Module.SetData("MatchBetItems" + game, ToMatchBetItems(result));
 		});
 	}

@@ -138,6 +138,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ClosingTheSlipKeepsTheMatchList()
+        {
+            EnterSportsBook();
+            Command("send SportsBookMainMenu OnClickGame Soccer");
+            var list = Object.FindObjectOfType<MatchBetList>();
+            Assert.True(Run(() => list.GetComponentsInChildren<UILabel>().Any(l => l.text == "Leeds Whites")));
+            Command("send SportsBookUI ShowBetslip");
+            Command("send SportsBookBetSlip OnClickClose");
+            Assert.True(Run(() => list.GetComponentsInChildren<MatchBetItem>().Length == 6, 5) && !Run(() => list.GetComponentsInChildren<MatchBetItem>().Length != 6, 3),
+                list.GetComponentsInChildren<MatchBetItem>().Length + "; errors: " + string.Join(" | ", EngineLoop.Errors));
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
         public void SlipReturnIsStakeTimesOnePlusRateRoundedDown()
         {
             Assert.Equal(1850, new BetslipItemData { BetRate = 0.85, Stake = 1000 }.ToReturn);
