@@ -20,16 +20,15 @@ public partial class SportsBookMyBet
 	}
 
 	/// <summary>
-	/// Removes every row from the list; the next delivery builds it from scratch.
+	/// Removes my teams' rows from the list that they share with my bets' rows (those stay, with their count).
 	/// </summary>
 	private void ClearData()
 	{
 		UIGrid targetGrid = GetComponentInChildren<UIGrid>();
 		if (targetGrid != null)
 		{
-			for (int i = targetGrid.transform.childCount - 1; i >= 0; i--)
-				Destroy(targetGrid.transform.GetChild(i).gameObject);
+			foreach (MyTeamItem row in targetGrid.GetComponentsInChildren<MyTeamItem>(true))
+				Destroy(row.gameObject);
 		}
-		reloading = true;
 	}
 }

@@ -190,7 +190,8 @@ public partial class SportsBookMyBet : SportsBookPopup {
     private void OnDataWatchMyTeamItems(object data)
     {
         Dictionary<string, TeamInfoData> dataItems = data as Dictionary<string, TeamInfoData>;
-        
+        MyTeams = new Dictionary<string, TeamInfoData>(dataItems);
+
         if (dataItems.Count > 0)
         {
             if (MyTeamEmpty) { MyTeamEmpty.gameObject.SetActive(false); }
@@ -554,8 +555,7 @@ public partial class SportsBookMyBet : SportsBookPopup {
     }
 
     /// <summary>
-    /// Removes only the grid child; MyTeams keeps the entry, so the displayed count is not lowered
-    /// here.
+    /// Removes the grid child and its MyTeams entry, and shows the lowered count.
     /// </summary>
     IEnumerator DeleteDataMyTeam(string myteamitemid)
     {
@@ -570,6 +570,8 @@ public partial class SportsBookMyBet : SportsBookPopup {
             // the item being removed.
             GameObject.Destroy(itemtransform.gameObject);
         }
+        MyTeams.Remove(myteamitemid);
+        UpdateTotalMyTeam(MyTeams);
 
         targetGrid.Reposition();
         yield return new WaitForEndOfFrame();

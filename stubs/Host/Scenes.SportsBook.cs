@@ -22,6 +22,7 @@ namespace Host
                         Child(null, "UnityEngine.Animation").Named("ani").With(Child(null, "UILabel").Named("Label")))),
                     Child("sportsBookBetSlip", "SportsBookBetSlip"),
                     Child("sportsBookMyBet", "SportsBookMyBet").With(
+                        Child("TopMenu", "UnityEngine.Animation").Named("TopMenu"),   // its title slides up as my bets closes
                         Child("TabMenuGroup").With(Tab("Tab1"), Tab("Tab2")),
                         Child(null, "UIGrid").Named("Grid")),
                     Child("popupTeamDetails", "SportsBookPopupTeamDetails").With(

@@ -152,6 +152,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void MyTeamsCountFollowsRemovalsAndMyBetsCloses()
+        {
+            EnterSportsBook();
+            Command("send SportsBookUI ShowPopupLeagueList true");
+            Assert.True(Run(() => Object.FindObjectsOfType<LeagueListSubItem>().Length > 1));
+            Command("send League_001/Teams/Team_000/Checkmark OnClick");
+            Command("send League_001/Teams/Team_001/Checkmark OnClick");
+            Command("send SportsBookUI ShowMybet");
+            Command("send Tab2 OnClick");
+            UILabel count = null;
+            Assert.True(Run(() => (count = GameObject.Find("MyTeamLabelCountNum")?.GetComponent<UILabel>())?.text == "2" && Object.FindObjectsOfType<MyTeamItem>().Length == 2));
+            Command("send League_001/Teams/Team_000/Checkmark OnClick");
+            Assert.True(Run(() => count.text == "1" && Object.FindObjectsOfType<MyTeamItem>().Length == 1), count.text);
+            Command("send SportsBookMyBet OnClickMyTeamDeleteAll");
+            Assert.True(Run(() => count.text == "0" && Object.FindObjectsOfType<MyTeamItem>().Length == 0), count.text);
+            Command("send SportsBookMyBet OnClickClose");
+            Assert.True(Run(() => GameObject.Find("SportsBookMyBet") == null && Object.FindObjectOfType<MatchBetList>() != null));
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
         public void SlipReturnIsStakeTimesOnePlusRateRoundedDown()
         {
             Assert.Equal(1850, new BetslipItemData { BetRate = 0.85, Stake = 1000 }.ToReturn);
