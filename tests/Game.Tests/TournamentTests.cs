@@ -112,6 +112,7 @@ namespace Game.Tests
         public void TheResultPopsAtTimeOutAndClosingItGoesBackToTheTournamentLobby()
         {
             Handlers.TournamentSeconds = 4;
+            long jackpot = Handlers.TournamentJackpot;
             EnterTournament();
             Assert.True(Run(() => GameObject.Find("popupTNMTTimeOutResult") != null, 30), "no time-out result; errors: " + Errors);
             Assert.True(TNMTGameMain.IsTimeOut);
@@ -120,6 +121,8 @@ namespace Game.Tests
             Command("send popupTNMTTimeOutResult OnClose");
             Assert.True(Run(() => SceneManager.GetActiveScene().name == "TournamentLobby" && GameObject.Find("TNMTChannelItem(Clone)") != null),
                 "tournament lobby not reached: " + SceneManager.GetActiveScene().name + "; errors: " + Errors);
+            // The entry fee fed the jackpot that the lobby shows.
+            Assert.True(Run(() => TNMTDataPool.Instance.JackpotMoney == jackpot + Handlers.TournamentChannels[0].Fee));
         }
 
         [Fact]

@@ -50,6 +50,7 @@ namespace Host.Server
     {
         /// <summary>A tournament's time limit (tests shorten it).</summary>
         public static int TournamentSeconds = 120;
+        /// <summary>The jackpot that the lobby shows, fed by the entry fees.</summary>
         public static long TournamentJackpot = 12345678;
         public static readonly List<TournamentChannel> TournamentChannels = new List<TournamentChannel>
         {
@@ -153,7 +154,7 @@ namespace Host.Server
         };
 
         /// <summary>A tournament room joined: the channel's running tournament (a new one if none), the entry fee paid on
-        /// the first entry, the join info (eTnmt tag 1) before the seat, then the G00 machine on the entrant's credit.</summary>
+        /// the first entry (into the jackpot), the join info (eTnmt tag 1) before the seat, then the G00 machine on the entrant's credit.</summary>
         static void TournamentJoined(GameServer g, Session s, Room r)
         {
             TournamentChannel c = TournamentChannels.FirstOrDefault(x => x.Category == r.Category) ?? TournamentChannels[0];
@@ -177,6 +178,7 @@ namespace Host.Server
                     t.Entrants.Add(e);
                     added = true;
                     if (s.Account != null) g.State.Change(s.Account, a => a.Money -= c.Fee);
+                    TournamentJackpot += c.Fee;
                 }
                 e.Session = s;
             }
