@@ -8,9 +8,10 @@ namespace TOURNAMENT
     /// <summary>
     /// The player's tournament collection in the lobby: the count the lobby info sends
     /// (TNMTDataPool.SetCollection) and the payment table (count -> rate) sent with it. The rate
-    /// shown is that of the largest count the player has reached.
+    /// shown is that of the largest count the player has reached. Its button collects the bonus
+    /// (GetCollectionBonus), paid once per rate reached.
     /// </summary>
-    public class TNMTCollection : MonoBehaviour
+    public class TNMTCollection : DrareVo.Network.NmZalderenMono
     {
         [SerializeField] private UILabel countLabel;
         [SerializeField] private UILabel rateLabel;
@@ -21,12 +22,32 @@ namespace TOURNAMENT
         private void Awake()
         {
             ZalbeZa<TNMTDataPool>.Instance.onCollection += OnCollection;
+            ZalbeZa<GetCollectionBonus>.Instance.AddAnswerCallback(this, "OnGetCollectionBonus");
         }
 
         private void OnDestroy()
         {
             if (ZalbeZa<TNMTDataPool>.IsActive)
                 ZalbeZa<TNMTDataPool>.Instance.onCollection -= OnCollection;
+            if (ZalbeZa<GetCollectionBonus>.IsActive)
+                ZalbeZa<GetCollectionBonus>.Instance.RemoveAnswerCallback(this, "OnGetCollectionBonus");
+        }
+
+        public void OnClickCollect()
+        {
+            ZalbeZa<GetCollectionBonus>.Instance.Request();
+        }
+
+        /// <summary>Hits 0: Span is the bonus paid into the money; else Hits is the ResultCode shown.</summary>
+        private void OnGetCollectionBonus(object message)
+        {
+            App.Models.CounterRecord2 ack = message as App.Models.CounterRecord2;
+            if (ack == null)
+                return;
+            if (ack.Hits == 0)
+                ZalbeZa<DataPool.MyInfo>.Instance.PokerMoney += ack.Span;
+            else
+                TNMTLobbyMain.ShowErrorMessagePopup(SettingSystem.Instance.Localize("SlotTNMT." + (App.Models.ResultCode)ack.Hits));
         }
 
         public void Visible(bool show)

@@ -22,6 +22,7 @@ namespace Game.Tests
             lock (Handlers.Tournaments) Handlers.Tournaments.Clear();
             foreach (TournamentChannel c in Handlers.TournamentChannels) c.Current = null;
             lock (Handlers.Slots) Handlers.Slots.Clear();
+            lock (Handlers.CollectionPaid) Handlers.CollectionPaid.Clear();
             Handlers.TournamentSeconds = 180;
             Handlers.TournamentChannels[0].Credit = 100000;
         }
@@ -123,6 +124,23 @@ namespace Game.Tests
                 "tournament lobby not reached: " + SceneManager.GetActiveScene().name + "; errors: " + Errors);
             // The entry fee fed the jackpot that the lobby shows.
             Assert.True(Run(() => TNMTDataPool.Instance.JackpotMoney == jackpot + Handlers.TournamentChannels[0].Fee));
+        }
+
+        [Fact]
+        public void TheCollectionCountsTheEndedTournamentAndItsBonusIsCollectedOnce()
+        {
+            Handlers.TournamentSeconds = 3;
+            EnterTournament();
+            Assert.True(Run(() => GameObject.Find("popupTNMTTimeOutResult") != null, 30), "no time-out result; errors: " + Errors);
+            Command("send popupTNMTTimeOutResult OnClose");
+            Assert.True(Run(() => Label("collection/countLabel")?.text == "1" && Label("collection/rateLabel")?.text == "X 1.1"), "collection not shown; errors: " + Errors);
+            Account account = Server.State.ByUsn(DataPool.MyInfo.Instance.USN);
+            long before = account.Money, bonus = (long)(1.1 * Handlers.CollectionBonus);
+            Command("send collection OnClickCollect");
+            Assert.True(Run(() => DataPool.MyInfo.Instance.PokerMoney == before + bonus), "bonus not paid; errors: " + Errors);
+            Command("send collection OnClickCollect");
+            Assert.True(Run(() => GameObject.Find("popupErrorMessage") != null));
+            Assert.Equal(before + bonus, account.Money);
         }
 
         [Fact]

@@ -44,6 +44,7 @@ namespace App.Models
             Add<ActionPacket, ScoreTable>(ActionPacket.ActionKind.TNMTLobbyInfo);
             Add<ActionPacket, RecordList>(ActionPacket.ActionKind.GetBoard);
             Add<ActionPacket, CounterRecord2>(ActionPacket.ActionKind.GetMoney);
+            Add<ActionPacket, CounterRecord2>(ActionPacket.ActionKind.GetCollectionBonus);
             Add<ActionPacket, GroupRecord2>(ActionPacket.ActionKind.GetBoardDetail);
             Add<ActionPacket, Usage>(ActionPacket.ActionKind.GetJackpotMoney);
             Add<ActionPacket, Workflow>(ActionPacket.ActionKind.PlayersList);

@@ -4,7 +4,8 @@
 // entry fee (once a tournament) and gives the start credit; the G00 spins are bet from the credit and their wins are
 // the score (pushed to the entrants as UpdatePlayersNtf); credit below the room's bet ends the player's play (eTnmt tag
 // 3 NOCREDIT), the time limit ends the tournament (tag 3 TIMEOVER to those still playing). The ranking is by score
-// (the earlier entrant first on a tie); the first place wins the channel's prize, collected once from the board.
+// (the earlier entrant first on a tie); the first place wins the channel's prize, collected once from the board. The
+// entry fees feed the jackpot; the collection counts each player's ended tournaments, its bonus paid once per rate reached.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -58,22 +59,42 @@ namespace Host.Server
             new TournamentChannel { Code = 2, Category = 2, Fee = 50000000, Credit = 1000000, Prize = 5000000 },
         };
         public static readonly List<Tournament> Tournaments = new List<Tournament>();
+        /// <summary>The collection: its rate by the count of ended tournaments, and the rates' bonuses paid by player.</summary>
+        public static readonly Dictionary<int, double> CollectionRates = new Dictionary<int, double> { [1] = 1.1, [5] = 1.2, [10] = 1.3 };
+        public const long CollectionBonus = 100000;
+        public static readonly Dictionary<int, HashSet<int>> CollectionPaid = new Dictionary<int, HashSet<int>>();
         static long lastTournamentId;
 
         static void RegisterTournament(GameServer g)
         {
             OnJoined[(uint)zalderen.GALVELIOGameSSN.NGSSN_TOURNAMENT_G00] = (s, r) => TournamentJoined(g, s, r);
 
-            // The lobby: channels (Code, Comment prefix, Offset fee), the collection table, jackpot, collection count, unread board count.
+            // The lobby: channels (Code, Comment prefix, Offset fee), the collection table, jackpot, collection count (the
+            // player's ended tournaments), unread board count.
             g.Tcp.On(10, NotificationMessage.NotificationKind.TNMTLobbyInfo, req =>
             {
                 var table = new ScoreTable
                 {
                     Rows = new LinkedList<DetailRecord>(TournamentChannels.Select(c => new DetailRecord { Code = c.Code, Comment = c.Prefix, Offset = c.Fee })),
-                    Weights = new Dictionary<int, double> { [5] = 1.1, [10] = 1.2 },
-                    Total = TournamentJackpot, Height = 0, Width = Board(req.Session.Usn).Count(b => !b.E.Collected && Prize(b.T, b.E) > 0),
+                    Weights = CollectionRates,
+                    Total = TournamentJackpot, Height = Board(req.Session.Usn).Count, Width = Board(req.Session.Usn).Count(b => !b.E.Collected && Prize(b.T, b.E) > 0),
                 };
                 req.Reply(new ActionPacket(ActionPacket.ActionKind.TNMTLobbyInfo, table));
+            });
+            // The collection bonus: rate × CollectionBonus for each rate reached and not yet paid.
+            g.Tcp.On(10, NotificationMessage.NotificationKind.GetCollectionBonus, req =>
+            {
+                int count = Board(req.Session.Usn).Count;
+                var ans = new CounterRecord2 { Ticks = count };
+                lock (CollectionPaid)
+                {
+                    if (!CollectionPaid.TryGetValue(req.Session.Usn, out HashSet<int> paid)) CollectionPaid[req.Session.Usn] = paid = new HashSet<int>();
+                    foreach (var rate in CollectionRates)
+                        if (rate.Key <= count && paid.Add(rate.Key)) ans.Span += (long)(rate.Value * CollectionBonus);
+                }
+                if (ans.Span == 0) ans.Hits = (int)(CollectionRates.Keys.Min() <= count ? ResultCode.TNM_ERR_GETMONEY_ALREADY : ResultCode.TNM_ERR_GETMONEY_INVALIDSTATE);
+                else if (req.Session.Account != null) g.State.Change(req.Session.Account, a => a.Money += ans.Span);
+                req.Reply(new ActionPacket(ActionPacket.ActionKind.GetCollectionBonus, ans));
             });
             g.Tcp.On(10, NotificationMessage.NotificationKind.GetJackpotMoney, req =>
                 req.Reply(new ActionPacket(ActionPacket.ActionKind.GetJackpotMoney, new Usage { Bytes = TournamentJackpot })));
