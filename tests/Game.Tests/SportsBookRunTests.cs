@@ -63,6 +63,34 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ABetOnAMatchThatEndsIsSettledAndPaidByItsOdds()
+        {
+            EnterSportsBook();
+            Command("send SportsBookMainMenu OnClickGame Soccer");
+            Assert.True(Run(() => Object.FindObjectOfType<MatchBetList>().GetComponentsInChildren<UILabel>().Any(l => l.text == "Leeds Whites")));
+            // The last row's match (bet7) ends 1-1 in the book: the draw at 10 : 25 returns the stake × 3.5.
+            Command("send MatchBetItem_005/Low/State.00/Checkbox_Drow/Checkbox OnClick");
+            Assert.True(Run(() => (Module.GetData("BetSlipItems") as Dictionary<string, BetslipItemData>)?.Count == 1));
+            Host.Server.Account account = Server.State.ByUsn(MyInfo.Instance.USN);
+            long before = account.Money, stake = (long)SportsBookUtil.BetSlipStakeInit;
+            Command("send SportsBookUI ShowBetslip");
+            Command("send SportsBookBetSlip OnClickPlaceBetNow");
+            Assert.True(Run(() => GameObject.Find("SportsBookPopupBetComplete") != null));
+            Command("send SportsBookBetSlip OnClickPlaceBetNowConfirm");
+            Assert.True(Run(() => account.Money == before - stake), "bet not placed; errors: " + string.Join(" | ", EngineLoop.Errors));
+            try
+            {
+                Host.Server.SportsBookStandIn.ClockRate = 1e7;   // the book's weeks pass
+                Command("send SportsBookUI ShowMybet");
+                long paid = (long)(stake * 3.5);
+                Assert.True(Run(() => Object.FindObjectsOfType<UILabel>().Any(l => l.name == "Label_Money" && l.text == "+" + paid.ToString("N0") + " (" + (paid - stake).ToString("N0") + " profit)")),
+                    "errors: " + string.Join(" | ", EngineLoop.Errors));
+                Assert.Equal(before - stake + paid, account.Money);
+            }
+            finally { Host.Server.SportsBookStandIn.ClockRate = 1; }
+        }
+
+        [Fact]
         public void ChoosingSoccerAndALeagueListsTheirMatches()
         {
             EnterSportsBook();

@@ -159,7 +159,8 @@ namespace Host.Server
             s.Send(0, new KindEntry(KindEntry.KindCode.ServerShutdown, new ScoreRecord2 { Score = (int)service }));
 
         /// <summary>server-config.json in the data folder: more config sections for the stand-in to hand out, e.g.
-        /// {"appinfo":{"minreq_version":"2.0.0","installurl":"..."}} or {"maintenance":{"open":"false","noticeurl":"..."}}.</summary>
+        /// {"appinfo":{"minreq_version":"2.0.0","installurl":"..."}} or {"maintenance":{"open":"false","noticeurl":"..."}};
+        /// "standin" sets the stand-in's own switches.</summary>
         public static void ReadServerConfig(GameServer g, string dataFolder)
         {
             string file = dataFolder == null ? null : Path.Combine(dataFolder, "server-config.json");
@@ -168,6 +169,8 @@ namespace Host.Server
                 foreach (JsonProperty p in doc.RootElement.EnumerateObject())
                     if (p.Name != "standin") g.ExtraConfig[p.Name] = p.Value.Clone();
                     else if (p.Value.TryGetProperty("expire_next_session", out JsonElement x) && x.ValueKind == JsonValueKind.True) ExpireNextSession = true;
+            using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file)))
+                if (doc.RootElement.TryGetProperty("standin", out JsonElement s) && s.TryGetProperty("sportsbook_clock", out JsonElement rate)) SportsBookStandIn.ClockRate = rate.GetDouble();
             GameServer.Log("config from " + file + ": " + string.Join(", ", g.ExtraConfig.Keys));
         }
 

@@ -4,7 +4,9 @@
 // "result": {"body": <payload>}} (without "result" the client's callback waits forever).
 // The book (a few leagues per sport, their teams, matches with scores and bets with odds) is made when the server
 // starts; each player has a bet slip, placed bets and teams. Placing takes the chips from the account and answers
-// the chips left ("asset"). Nothing settles on its own: placed bets stay in progress.
+// the chips left ("asset"). The matches run on the book's clock (ClockRate × the machine's, from the book's opening):
+// live from the kick-off (betting closed) for MatchLength, then over with the score the book holds; each call first
+// settles the bets on the matches that ended: a won bet pays the stake × (1 + its odds' rate) into the account.
 // Record shapes (the client's data classes read them): bet {_id, matchId, betType 0 (home/draw/away) | 1 (no draw),
 // betState, betCloseAt, oddsList {win_0|draw|win_1: {happen, nothappen}}}; match {leagueId, teamIds [home, away],
 // startAt, matchState, matchProgressStr?, matchScore {scores?, winner?}}; team {_id, name, gameName}; league {_id,
@@ -30,6 +32,13 @@ namespace Host.Server
     {
         /// <summary>Placed bets a player may make a day (the client's over-bet popup says 10).</summary>
         public const int DailyLimit = 10;
+        public static readonly TimeSpan MatchLength = TimeSpan.FromHours(2);
+        /// <summary>How fast the book's clock runs (server-config.json {"standin":{"sportsbook_clock":n}}; tests raise it).</summary>
+        public static double ClockRate = 1;
+        readonly DateTime opened = DateTime.Now;
+        DateTime Now => opened.AddTicks((long)((DateTime.Now - opened).Ticks * ClockRate));
+        /// <summary>The score each match ends with.</summary>
+        readonly Dictionary<string, long[]> finals = new Dictionary<string, long[]>();
 
         class Player
         {
@@ -104,6 +113,7 @@ namespace Host.Server
             };
             if (progress != null) match["matchProgressStr"] = progress;
             Matches[matchId] = match;
+            finals[matchId] = scores ?? new long[] { n % 3 + (!draw && n % 3 == n % 2 ? 1 : 0), n % 2 };
             // Odds vary with the match number: home 10 : (8..14), draw 10 : 25 (none without a draw), away 10 : (18..12).
             var odds = new Dictionary<string, object>
             {
@@ -129,13 +139,53 @@ namespace Host.Server
             args ??= new Dictionary<string, object>();
             string method = Str(args, "method");
             object payload;
-            lock (sync) payload = Answer(session, method, args);
+            lock (sync)
+            {
+                Advance();
+                payload = Answer(session, method, args);
+            }
             if (payload == null) GameServer.Log("sportsbook: no method " + method + " (answered {})");
             return new Dictionary<string, object>
             {
                 ["_callno"] = callno, ["success"] = true,
                 ["result"] = new Dictionary<string, object> { ["body"] = payload ?? new Dictionary<string, object>() },
             };
+        }
+
+        /// <summary>The matches at the book's time: live since the kick-off (the minute played), over after MatchLength with
+        /// the score held, and the placed bets on those over settled.</summary>
+        void Advance()
+        {
+            DateTime now = Now;
+            foreach (var kv in Matches.Where(m => Convert.ToInt32(m.Value["matchState"]) < 8))
+            {
+                var m = kv.Value;
+                DateTime start = DateTime.Parse((string)m["startAt"]);
+                if (now < start) continue;
+                BetsOffered["bet" + kv.Key.Substring(5)]["betState"] = 9;
+                long[] final = finals[kv.Key];
+                var score = new Dictionary<string, object> { ["scores"] = final.Cast<object>().ToList() };
+                m["matchScore"] = score;
+                if (now < start + MatchLength) { m["matchState"] = 3; m["matchProgressStr"] = Math.Min(90, (int)(now - start).TotalMinutes) + "'"; continue; }
+                m["matchState"] = 8;
+                m.Remove("matchProgressStr");
+                score["winner"] = final[0] == final[1] ? -1L : final[0] > final[1] ? 0L : 1L;
+            }
+            foreach (var p in players)
+                foreach (var mybet in p.Value.Bets.Values.Where(b => Convert.ToInt64(b["mybetState"]) == 0))
+                {
+                    var match = Matches[(string)BetsOffered[(string)mybet["betId"]]["matchId"]];
+                    if (Convert.ToInt32(match["matchState"]) < 8) continue;
+                    mybet["mybetState"] = 10L;
+                    string pick = (string)mybet["betPayName"];
+                    long winner = Convert.ToInt64(((Dictionary<string, object>)match["matchScore"])["winner"]);
+                    if (pick != (winner == -1 ? "draw" : "win_" + winner)) continue;
+                    var odds = (Dictionary<string, object>)((Dictionary<string, object>)mybet["oddsList"])[pick];
+                    long paid = (long)(Convert.ToInt64(mybet["assetValue"]) * (1 + SportsBookAPI.GetRate2(Convert.ToDouble(odds["happen"]), Convert.ToDouble(odds["nothappen"]))));
+                    mybet["returnAssetValue"] = paid;
+                    Account account = state.ByUsn(p.Key);
+                    if (account != null) state.Change(account, a => a.Money += paid);
+                }
         }
 
         Player PlayerOf(Session s)
@@ -170,7 +220,7 @@ namespace Host.Server
                 }
                 case "GetSportsBookLiveNowMatchBets":
                 {
-                    var bets = BetsOffered.Where(kv => IsLive(Matches[(string)kv.Value["matchId"]])).ToDictionary(kv => kv.Key, kv => kv.Value);
+                    var bets = BetsOffered.Where(kv => Convert.ToInt32(Matches[(string)kv.Value["matchId"]]["matchState"]) == 3).ToDictionary(kv => kv.Key, kv => kv.Value);
                     var answer = Tables(bets.Values);
                     answer["bets"] = bets;
                     return answer;
@@ -355,9 +405,6 @@ namespace Host.Server
         }
 
         static bool HasTeam(Dictionary<string, object> match, string teamId) => teamId != null && ((List<object>)match["teamIds"]).Contains(teamId);
-
-        static bool IsLive(Dictionary<string, object> match) =>
-            DateTime.Parse((string)match["startAt"]) <= DateTime.Now && Convert.ToInt32(match["matchState"]) < 8;
 
         static string Str(Dictionary<string, object> a, string key) => a.TryGetValue(key, out object v) ? v as string : null;
 
