@@ -63,6 +63,34 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ABetOnAMatchThatEndsIsSettledAndPaidByItsOdds()
+        {
+            EnterSportsBook();
+            Command("send SportsBookMainMenu OnClickGame Soccer");
+            Assert.True(Run(() => Object.FindObjectOfType<MatchBetList>().GetComponentsInChildren<UILabel>().Any(l => l.text == "Leeds Whites")));
+            // The last row's match (bet7) ends 1-1 in the book: the draw at 10 : 25 returns the stake × 3.5.
+            Command("send MatchBetItem_005/Low/State.00/Checkbox_Drow/Checkbox OnClick");
+            Assert.True(Run(() => (Module.GetData("BetSlipItems") as Dictionary<string, BetslipItemData>)?.Count == 1));
+            Host.Server.Account account = Server.State.ByUsn(MyInfo.Instance.USN);
+            long before = account.Money, stake = (long)SportsBookUtil.BetSlipStakeInit;
+            Command("send SportsBookUI ShowBetslip");
+            Command("send SportsBookBetSlip OnClickPlaceBetNow");
+            Assert.True(Run(() => GameObject.Find("SportsBookPopupBetComplete") != null));
+            Command("send SportsBookBetSlip OnClickPlaceBetNowConfirm");
+            Assert.True(Run(() => account.Money == before - stake), "bet not placed; errors: " + string.Join(" | ", EngineLoop.Errors));
+            try
+            {
+                Host.Server.SportsBookStandIn.ClockRate = 1e7;   // the book's weeks pass
+                Command("send SportsBookUI ShowMybet");
+                long paid = (long)(stake * 3.5);
+                Assert.True(Run(() => Object.FindObjectsOfType<UILabel>().Any(l => l.name == "Label_Money" && l.text == "+" + paid.ToString("N0") + " (" + (paid - stake).ToString("N0") + " profit)")),
+                    "errors: " + string.Join(" | ", EngineLoop.Errors));
+                Assert.Equal(before - stake + paid, account.Money);
+            }
+            finally { Host.Server.SportsBookStandIn.ClockRate = 1; }
+        }
+
+        [Fact]
         public void ChoosingSoccerAndALeagueListsTheirMatches()
         {
             EnterSportsBook();
@@ -115,6 +143,61 @@ namespace Game.Tests
             Command("send SportsBookPopupTimeEvent OnClickClose");
             Assert.True(Run(() => GameObject.Find("SportsBookPopupTimeEvent") == null));
 
+        }
+
+        [Fact]
+        public void TheScoreNoticeNamesTheServedUpdatePeriod()
+        {
+            EnterSportsBook();
+            Command("send SportsBookMainMenu OnClickGame Soccer");
+            Assert.True(Run(() => Object.FindObjectOfType<MatchBetList>().GetComponentsInChildren<UILabel>().Any(l => l.text == "Score information udpated every 5mins!")));
+        }
+
+        [Fact]
+        public void AnUntickedBoxLeavesTheSlip()
+        {
+            EnterSportsBook();
+            Command("send SportsBookMainMenu OnClickGame Soccer");
+            Assert.True(Run(() => Object.FindObjectOfType<MatchBetList>().GetComponentsInChildren<UILabel>().Any(l => l.text == "Leeds Whites")));
+            Command("send MatchBetItem_005/Low/State.00/Checkbox_Home/Checkbox OnClick");
+            Assert.True(Run(() => (Module.GetData("BetSlipItems") as Dictionary<string, BetslipItemData>)?.Count == 1));
+            Command("send MatchBetItem_005/Low/State.00/Checkbox_Home/Checkbox OnClick");
+            Assert.True(Run(() => ((Dictionary<string, BetslipItemData>)Module.GetData("BetSlipItems")).Count == 0));
+        }
+
+        [Fact]
+        public void ClosingTheSlipKeepsTheMatchList()
+        {
+            EnterSportsBook();
+            Command("send SportsBookMainMenu OnClickGame Soccer");
+            var list = Object.FindObjectOfType<MatchBetList>();
+            Assert.True(Run(() => list.GetComponentsInChildren<UILabel>().Any(l => l.text == "Leeds Whites")));
+            Command("send SportsBookUI ShowBetslip");
+            Command("send SportsBookBetSlip OnClickClose");
+            Assert.True(Run(() => list.GetComponentsInChildren<MatchBetItem>().Length == 6, 5) && !Run(() => list.GetComponentsInChildren<MatchBetItem>().Length != 6, 3),
+                list.GetComponentsInChildren<MatchBetItem>().Length + "; errors: " + string.Join(" | ", EngineLoop.Errors));
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
+        public void MyTeamsCountFollowsRemovalsAndMyBetsCloses()
+        {
+            EnterSportsBook();
+            Command("send SportsBookUI ShowPopupLeagueList true");
+            Assert.True(Run(() => Object.FindObjectsOfType<LeagueListSubItem>().Length > 1));
+            Command("send League_001/Teams/Team_000/Checkmark OnClick");
+            Command("send League_001/Teams/Team_001/Checkmark OnClick");
+            Command("send SportsBookUI ShowMybet");
+            Command("send Tab2 OnClick");
+            UILabel count = null;
+            Assert.True(Run(() => (count = GameObject.Find("MyTeamLabelCountNum")?.GetComponent<UILabel>())?.text == "2" && Object.FindObjectsOfType<MyTeamItem>().Length == 2));
+            Command("send League_001/Teams/Team_000/Checkmark OnClick");
+            Assert.True(Run(() => count.text == "1" && Object.FindObjectsOfType<MyTeamItem>().Length == 1), count.text);
+            Command("send SportsBookMyBet OnClickMyTeamDeleteAll");
+            Assert.True(Run(() => count.text == "0" && Object.FindObjectsOfType<MyTeamItem>().Length == 0), count.text);
+            Command("send SportsBookMyBet OnClickClose");
+            Assert.True(Run(() => GameObject.Find("SportsBookMyBet") == null && Object.FindObjectOfType<MatchBetList>() != null));
+            Assert.Empty(EngineLoop.Errors);
         }
 
         static Dictionary<string, Dictionary<string, object>> Table(string json) =>

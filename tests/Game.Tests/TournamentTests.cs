@@ -22,7 +22,9 @@ namespace Game.Tests
             lock (Handlers.Tournaments) Handlers.Tournaments.Clear();
             foreach (TournamentChannel c in Handlers.TournamentChannels) c.Current = null;
             lock (Handlers.Slots) Handlers.Slots.Clear();
+            lock (Handlers.CollectionPaid) Handlers.CollectionPaid.Clear();
             Handlers.TournamentSeconds = 180;
+            Handlers.TournamentChannels[0].Credit = 100000;
         }
 
         /// <summary>From the lobby to the tournament lobby, then into the first channel's room, ready to spin.</summary>
@@ -78,9 +80,40 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void FreeSpinWinsCountOnceInTheLiveScore()
+        {
+            EnterTournament();
+            int[][] strips = ((List<TagListGroup>)SlotTables.Reels)[0].Select(s => s.ToArray()).ToArray();
+            lock (Handlers.NextSlotStops) Handlers.NextSlotStops.Enqueue(strips.Select(s => Math.Max(0, Array.IndexOf(s, 11))).ToList());
+            Command("send SlotMachine OnClickSpin");
+            Entrant me = Handlers.Tournaments.Single().Entrants.Single();
+            Assert.True(Run(() => Machine.FreeSpinCount > 0, 60));
+            Assert.True(Run(() => Machine.FreeSpinCount == 0 && Machine.State == BgmTrack.BetAnswer && Machine.DelayResultWin == null, 170), "free spins not run; errors: " + Errors);
+            Assert.False(Run(() => TNMTDataPool.Instance.Score != me.Score, 5), TNMTDataPool.Instance.Score + " against " + me.Score);
+        }
+
+        [Fact]
+        public void PlayEndsWhenTheCreditIsBelowTheRoomsBet()
+        {
+            Handlers.TournamentChannels[0].Credit = 4000;
+            EnterTournament();
+            SlotPlay play;
+            lock (Handlers.Slots) play = Handlers.Slots.Values.Single();
+            var rnd = new System.Random(3);
+            List<int> stops;
+            do play.Logic.UpdateResultTable(0, stops = Enumerable.Range(0, 5).Select(_ => rnd.Next(32)).ToList(), play.Lines);
+            while (play.Logic.RewardLine(play.BetPerLine) > 0 || play.Logic.IsMadeScatter() || play.Logic.IsMadeBonus());
+            lock (Handlers.NextSlotStops) Handlers.NextSlotStops.Enqueue(stops);
+            Command("send SlotMachine OnClickSpin");
+            Assert.True(Run(() => GameObject.Find("popupTNMTResult") != null), "no result; errors: " + Errors);
+            Assert.Equal(EnTnResult.NOCREDIT, Handlers.Tournaments.Single().Entrants.Single().Result);
+        }
+
+        [Fact]
         public void TheResultPopsAtTimeOutAndClosingItGoesBackToTheTournamentLobby()
         {
             Handlers.TournamentSeconds = 4;
+            long jackpot = Handlers.TournamentJackpot;
             EnterTournament();
             Assert.True(Run(() => GameObject.Find("popupTNMTTimeOutResult") != null, 30), "no time-out result; errors: " + Errors);
             Assert.True(TNMTGameMain.IsTimeOut);
@@ -89,6 +122,25 @@ namespace Game.Tests
             Command("send popupTNMTTimeOutResult OnClose");
             Assert.True(Run(() => SceneManager.GetActiveScene().name == "TournamentLobby" && GameObject.Find("TNMTChannelItem(Clone)") != null),
                 "tournament lobby not reached: " + SceneManager.GetActiveScene().name + "; errors: " + Errors);
+            // The entry fee fed the jackpot that the lobby shows.
+            Assert.True(Run(() => TNMTDataPool.Instance.JackpotMoney == jackpot + Handlers.TournamentChannels[0].Fee));
+        }
+
+        [Fact]
+        public void TheCollectionCountsTheEndedTournamentAndItsBonusIsCollectedOnce()
+        {
+            Handlers.TournamentSeconds = 3;
+            EnterTournament();
+            Assert.True(Run(() => GameObject.Find("popupTNMTTimeOutResult") != null, 30), "no time-out result; errors: " + Errors);
+            Command("send popupTNMTTimeOutResult OnClose");
+            Assert.True(Run(() => Label("collection/countLabel")?.text == "1" && Label("collection/rateLabel")?.text == "X 1.1"), "collection not shown; errors: " + Errors);
+            Account account = Server.State.ByUsn(DataPool.MyInfo.Instance.USN);
+            long before = account.Money, bonus = (long)(1.1 * Handlers.CollectionBonus);
+            Command("send collection OnClickCollect");
+            Assert.True(Run(() => DataPool.MyInfo.Instance.PokerMoney == before + bonus), "bonus not paid; errors: " + Errors);
+            Command("send collection OnClickCollect");
+            Assert.True(Run(() => GameObject.Find("popupErrorMessage") != null));
+            Assert.Equal(before + bonus, account.Money);
         }
 
         [Fact]

@@ -2,9 +2,10 @@
 // NotificationMessage.<kind>, the server answers ActionPacket.<kind>) and the tournament group (eTnmt) of a tournament
 // room. Each channel runs one tournament at a time: entering its room pays the
 // entry fee (once a tournament) and gives the start credit; the G00 spins are bet from the credit and their wins are
-// the score (pushed to the entrants as UpdatePlayersNtf); credit below the least bet ends the player's play (eTnmt tag
+// the score (pushed to the entrants as UpdatePlayersNtf); credit below the room's bet ends the player's play (eTnmt tag
 // 3 NOCREDIT), the time limit ends the tournament (tag 3 TIMEOVER to those still playing). The ranking is by score
-// (the earlier entrant first on a tie); the first place wins the channel's prize, collected once from the board.
+// (the earlier entrant first on a tie); the first place wins the channel's prize, collected once from the board. The
+// entry fees feed the jackpot; the collection counts each player's ended tournaments, its bonus paid once per rate reached.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -50,6 +51,7 @@ namespace Host.Server
     {
         /// <summary>A tournament's time limit (tests shorten it).</summary>
         public static int TournamentSeconds = 120;
+        /// <summary>The jackpot that the lobby shows, fed by the entry fees.</summary>
         public static long TournamentJackpot = 12345678;
         public static readonly List<TournamentChannel> TournamentChannels = new List<TournamentChannel>
         {
@@ -57,22 +59,42 @@ namespace Host.Server
             new TournamentChannel { Code = 2, Category = 2, Fee = 50000000, Credit = 1000000, Prize = 5000000 },
         };
         public static readonly List<Tournament> Tournaments = new List<Tournament>();
+        /// <summary>The collection: its rate by the count of ended tournaments, and the rates' bonuses paid by player.</summary>
+        public static readonly Dictionary<int, double> CollectionRates = new Dictionary<int, double> { [1] = 1.1, [5] = 1.2, [10] = 1.3 };
+        public const long CollectionBonus = 100000;
+        public static readonly Dictionary<int, HashSet<int>> CollectionPaid = new Dictionary<int, HashSet<int>>();
         static long lastTournamentId;
 
         static void RegisterTournament(GameServer g)
         {
             OnJoined[(uint)zalderen.GALVELIOGameSSN.NGSSN_TOURNAMENT_G00] = (s, r) => TournamentJoined(g, s, r);
 
-            // The lobby: channels (Code, Comment prefix, Offset fee), the collection table, jackpot, collection count, unread board count.
+            // The lobby: channels (Code, Comment prefix, Offset fee), the collection table, jackpot, collection count (the
+            // player's ended tournaments), unread board count.
             g.Tcp.On(10, NotificationMessage.NotificationKind.TNMTLobbyInfo, req =>
             {
                 var table = new ScoreTable
                 {
                     Rows = new LinkedList<DetailRecord>(TournamentChannels.Select(c => new DetailRecord { Code = c.Code, Comment = c.Prefix, Offset = c.Fee })),
-                    Weights = new Dictionary<int, double> { [5] = 1.1, [10] = 1.2 },
-                    Total = TournamentJackpot, Height = 0, Width = Board(req.Session.Usn).Count(b => !b.E.Collected && Prize(b.T, b.E) > 0),
+                    Weights = CollectionRates,
+                    Total = TournamentJackpot, Height = Board(req.Session.Usn).Count, Width = Board(req.Session.Usn).Count(b => !b.E.Collected && Prize(b.T, b.E) > 0),
                 };
                 req.Reply(new ActionPacket(ActionPacket.ActionKind.TNMTLobbyInfo, table));
+            });
+            // The collection bonus: rate × CollectionBonus for each rate reached and not yet paid.
+            g.Tcp.On(10, NotificationMessage.NotificationKind.GetCollectionBonus, req =>
+            {
+                int count = Board(req.Session.Usn).Count;
+                var ans = new CounterRecord2 { Ticks = count };
+                lock (CollectionPaid)
+                {
+                    if (!CollectionPaid.TryGetValue(req.Session.Usn, out HashSet<int> paid)) CollectionPaid[req.Session.Usn] = paid = new HashSet<int>();
+                    foreach (var rate in CollectionRates)
+                        if (rate.Key <= count && paid.Add(rate.Key)) ans.Span += (long)(rate.Value * CollectionBonus);
+                }
+                if (ans.Span == 0) ans.Hits = (int)(CollectionRates.Keys.Min() <= count ? ResultCode.TNM_ERR_GETMONEY_ALREADY : ResultCode.TNM_ERR_GETMONEY_INVALIDSTATE);
+                else if (req.Session.Account != null) g.State.Change(req.Session.Account, a => a.Money += ans.Span);
+                req.Reply(new ActionPacket(ActionPacket.ActionKind.GetCollectionBonus, ans));
             });
             g.Tcp.On(10, NotificationMessage.NotificationKind.GetJackpotMoney, req =>
                 req.Reply(new ActionPacket(ActionPacket.ActionKind.GetJackpotMoney, new Usage { Bytes = TournamentJackpot })));
@@ -153,7 +175,7 @@ namespace Host.Server
         };
 
         /// <summary>A tournament room joined: the channel's running tournament (a new one if none), the entry fee paid on
-        /// the first entry, the join info (eTnmt tag 1) before the seat, then the G00 machine on the entrant's credit.</summary>
+        /// the first entry (into the jackpot), the join info (eTnmt tag 1) before the seat, then the G00 machine on the entrant's credit.</summary>
         static void TournamentJoined(GameServer g, Session s, Room r)
         {
             TournamentChannel c = TournamentChannels.FirstOrDefault(x => x.Category == r.Category) ?? TournamentChannels[0];
@@ -177,6 +199,7 @@ namespace Host.Server
                     t.Entrants.Add(e);
                     added = true;
                     if (s.Account != null) g.State.Change(s.Account, a => a.Money -= c.Fee);
+                    TournamentJackpot += c.Fee;
                 }
                 e.Session = s;
             }
@@ -189,13 +212,14 @@ namespace Host.Server
             if (added)
                 foreach (Entrant other in Others(t, e))
                     other.Session.Send(10, new ActionPacket(ActionPacket.ActionKind.AddPlayerNtf, new DelayedAction { Delay = t.Id, Action = Record(e) }));
+            SlotPlay play = null;
             lock (Slots)
-                Slots[s] = new SlotPlay
+                Slots[s] = play = new SlotPlay
                 {
                     Ssn = (int)r.Ssn, Category = (int)r.Category,
                     GetCredit = () => e.Credit,
                     SetCredit = v => e.Credit = v,
-                    OnWin = win => Scored(t, e, win),
+                    OnWin = win => Scored(t, e, win, (long)play.BetPerLine * play.Lines),
                 };
             SlotJoined(s, r);
         }
@@ -203,14 +227,14 @@ namespace Host.Server
         static Entrant[] Others(Tournament t, Entrant e) { lock (Tournaments) return t.Entrants.Where(x => x != e && x.Session != null).ToArray(); }
 
         /// <summary>After each spin's pay: the score goes up by the win and the others hear of it; credit under the
-        /// least bet ends the player's play.</summary>
-        static void Scored(Tournament t, Entrant e, long win)
+        /// room's bet ends the player's play.</summary>
+        static void Scored(Tournament t, Entrant e, long win, long bet)
         {
             if (t.Over) return;
             e.Score += win;
             var update = new Schedule3 { Period = t.Id, Actions = new LinkedList<TagRecord2>(new[] { Record(e) }) };
             foreach (Entrant other in Others(t, e)) other.Session.Send(10, new ActionPacket(ActionPacket.ActionKind.UpdatePlayersNtf, update));
-            if (e.Credit < SlotTables.Bets[0] && e.Result == EnTnResult.NONE) Finish(e, EnTnResult.NOCREDIT);
+            if (e.Credit < bet && e.Result == EnTnResult.NONE) Finish(e, EnTnResult.NOCREDIT);
         }
 
         static void Finish(Entrant e, EnTnResult result)
