@@ -62,7 +62,7 @@ public class Login : MonoBehaviour
 
 	private void OnJoinLobby(object message)
 	{
-		Coroutine value = base.StartCoroutine(NmZalderenMonoSingleton<Sequence>.Instance.LoadLobby());
+		Coroutine value = NmZalderenMonoSingleton<Sequence>.Instance.StartCoroutine(NmZalderenMonoSingleton<Sequence>.Instance.LoadLobby());
 	}
 
 	private void Start()

@@ -46,6 +46,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SignInAfterLogoutReachesTheLobbyAgain()
+        {
+            StartToLoginScreen();
+            Command("type SignUp/email me@example.com");
+            Command("type SignUp/password secret12");
+            Command("type SignUp/confirmPassword secret12");
+            Command("send SignUp OnClickComplete");
+            Assert.True(Run(InLobbyScene), "first lobby not reached");
+            Command("send Sequence Logout");
+            Assert.True(Run(OnLoginScreen));
+            Run(() => false, 1);
+            Command("send Login OnClickSSLogin");
+            Run(() => false, 1);
+            Command("type TorbetiaLogin/email me@example.com");
+            Command("type TorbetiaLogin/password secret12");
+            Command("send TorbetiaLogin OnClickLogin");
+            Assert.True(Run(InLobbyScene), "second lobby not reached");
+        }
+
+        [Fact]
         public void WrongPasswordAndUnknownEmailShowTheirErrors()
         {
             Server.State.NewMember("me@example.com", "secret12");
