@@ -20,6 +20,9 @@ public class LobbyUI : MonoBehaviour
 	[SerializeField]
 	GameObject spinGameChipAni = null;
 
+	[SerializeField]
+	GameObject upgradeButton = null;
+
 	AudioSource bgmPlayer = null;
 
 	public static LobbyUI Instance
@@ -72,6 +75,7 @@ public class LobbyUI : MonoBehaviour
 		Debug.Log("[LobbyUI] lobby");
 		PopupTools.ShowLoading(false);
 		PlayBGM();
+		CommonTools.SetActive(upgradeButton, MembershipManager.Instance.CanShowUpgradeButton());
 	}
 
 	/// <summary>A lobby popup may open while the lobby screen is up and the daily bonus is not.</summary>
@@ -94,6 +98,14 @@ public class LobbyUI : MonoBehaviour
 	void OnClickShop()
 	{
 		PopupTools.CreateShopPopup(PopupTools.Layer.NORMAL);
+	}
+
+	/// <summary>The guest's upgrade button: the sign-up screen makes this account an e-mail account (usn and money kept).</summary>
+	void OnClickUpgrade()
+	{
+		LoginStatus.migrateTorbetia = true;
+		Sequence.Instance.State = Sequence.ClientState.MigrationTorbetia;
+		CommonTools.LoadScene("Login");
 	}
 
 	public void PlayBGM()

@@ -112,9 +112,9 @@ namespace Game.Tests
         {
             StartToLobby();
             int usn = MyInfo.Instance.USN;
-            // The guest's upgrade opens the sign-up view with LoginStatus.migrateTorbetia (its opener is a lobby popup).
-            LoginStatus.migrateTorbetia = true;
-            CommonTools.LoadScene("Login");
+            long money = MyInfo.Instance.PokerMoney;
+            Assert.True(HostConsoleFind("upgradeButton").activeInHierarchy);
+            Command("send LobbyUI OnClickUpgrade");
             Assert.True(Run(OnLoginScreen));
             Command("type SignUp/email up@example.com");
             Command("type SignUp/password secret12");
@@ -123,6 +123,8 @@ namespace Game.Tests
             Assert.True(Run(() => InLobbyScene() && MyInfo.Instance.UserType == "S"), "upgraded lobby not reached");
             Assert.Equal(usn, MyInfo.Instance.USN);
             Assert.Equal(usn, Server.State.ByEmail("up@example.com").Usn);
+            Assert.Equal(money, MyInfo.Instance.PokerMoney);
+            Assert.Null(Object.FindObjectOfType<PopupDisconnected>());
         }
 
         [Fact]
