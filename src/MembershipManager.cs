@@ -1548,6 +1548,8 @@ public class MembershipManager : NmZalderenMonoSingleton<MembershipManager>, Dra
 		{
 			FB.Logout();
 		}
+		Sequence.Instance.State = Sequence.ClientState.Authorized;
+		Sequence.Instance.OnAuthorize(true);
 	}
 
 	public void OnFacebookLoginForMigration()

@@ -163,6 +163,8 @@ namespace Game.Tests
             Assert.True(InLobbyScene());
             Assert.False(NmZalderenMonoSingletonMembership().doingMigrateToFacebook);
             Assert.Empty(EngineLoop.Errors);
+            // The link dropped for the Facebook sign-in comes back: the lobby works again.
+            Assert.True(Run(() => Sequence.Instance.State == Sequence.ClientState.LobbyIn && Server.Tcp.Sessions.Any(s => s.InLobby && s.Connected), 10));
         }
 
         static MembershipManager NmZalderenMonoSingletonMembership() => DrareVo.Network.NmZalderenMonoSingleton<MembershipManager>.Instance;
