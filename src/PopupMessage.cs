@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// A message with one button. The text goes to the log when it is set. The button (OnClickOK)
+/// A message with one button. The text shows on its label (and goes to the log) when it is set. The button (OnClickOK)
 /// closes the popup and then runs the close callback; a time above 0 closes it by itself after
 /// that many seconds.
 /// </summary>
@@ -10,6 +10,9 @@ public class PopupMessage : MonoBehaviour
 {
 	/// <summary>Kept and hidden on close; popups made by PopupTools are destroyed instead.</summary>
 	public bool cachedPopup = true;
+
+	[SerializeField]
+	protected UILabel label = null;
 
 	protected string message = string.Empty;
 	protected string buttonText = string.Empty;
@@ -26,6 +29,11 @@ public class PopupMessage : MonoBehaviour
 		this.buttonText = buttonText;
 		this.onClose = onClose;
 		Debug.Log("[" + GetType().Name + "] " + message + (string.IsNullOrEmpty(buttonText) ? string.Empty : " [" + buttonText + "]"));
+		if (label == null)
+		{
+			label = NGUITools.AddWidget<UILabel>(gameObject);
+		}
+		label.text = message;
 
 		CancelInvoke("OnClose");
 		if (time > 0f)

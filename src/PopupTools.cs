@@ -20,8 +20,8 @@ public static class PopupTools
 	}
 
 	/// <summary>
-	/// The loading indicator. With a timeout above 0 and a callback, the callback runs when the
-	/// indicator is still shown after that many seconds.
+	/// The loading indicator (the object PopupLoading, active while shown). With a timeout above 0 and a callback,
+	/// the callback runs when the indicator is still shown after that many seconds.
 	/// </summary>
 	public class LoadingIndicator : MonoBehaviour
 	{
@@ -30,11 +30,8 @@ public static class PopupTools
 
 		public void Show(bool show, float timeout, Action onTimeout)
 		{
-			if (Showing != show)
-			{
-				Debug.Log("[PopupTools] loading " + (show ? "on" : "off"));
-			}
 			Showing = show;
+			gameObject.SetActive(show);
 			this.onTimeout = onTimeout;
 			CancelInvoke("TimeOut");
 			if (show && timeout > 0f && onTimeout != null)
@@ -202,10 +199,9 @@ public static class PopupTools
 		return popup;
 	}
 
-	/// <summary>Opens the web page in the (kept) web view popup; the address goes to the log.</summary>
+	/// <summary>Opens the web page in the (kept) web view popup.</summary>
 	public static PopupWebview CreateWebPopup(Vector3 position, string url, int width, int height, Action<string> onClickLink)
 	{
-		Debug.Log("[PopupWebview] " + url);
 		PopupWebview popup = Kept<PopupWebview>();
 		popup.transform.localPosition = position;
 		popup.Visible(true);

@@ -99,7 +99,7 @@ namespace Game.Tests
             tile.SendMessage("OnClick");
             // Off Android the store plug-in is absent: the purchase waits (loading on) and nothing is paid.
             Run(() => false, 1);
-            Assert.True(Logged("[PopupTools] loading on"));
+            Assert.NotNull(GameObject.Find("PopupLoading"));
             // The store's answer, given by this test: the purchase failed -> the code's failure popup.
             InAppBuy.Instance.OnPurchaseFail("unpaid");
             Assert.True(Logged("[PopupMessage] " + Text("Popup.Buy.PurchaseFail")));
@@ -128,7 +128,7 @@ namespace Game.Tests
             lock (log) log.Clear();
             Tile(ContentsInfo.Instance.ShopInfoData.saleList["1"]).SendMessage("OnClick");
             Assert.True(Logged("[PopupMessage] " + string.Format(Text("Popup.Shop.ExceedChipsPurchase"), CommonTools.MoneyFormat(ContentsInfo.Instance.LimitMoney))));
-            Assert.False(Logged("[PopupTools] loading on"));
+            Assert.Null(GameObject.Find("PopupLoading"));
         }
 
         [Fact]

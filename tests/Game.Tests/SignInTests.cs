@@ -237,7 +237,7 @@ namespace Game.Tests
             Server.ExtraConfig["maintenance"] = JsonDocument.Parse("{\"open\":\"false\",\"noticeurl\":\"http://127.0.0.1:1/notice/{0}\"}").RootElement.Clone();
             Host.Program.LoadFirstScene();
             Assert.True(Run(() => Sequence.Instance.State == Sequence.ClientState.ServiceDown, 30));
-            Assert.True(Logged("[PopupWebview] http://127.0.0.1:1/notice/en"));
+            Assert.Equal("http://127.0.0.1:1/notice/en", PopupWebview.Instance.webView.url);
             Run(() => false, 2);
             Assert.False(InLobbyScene());
         }
