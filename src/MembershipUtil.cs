@@ -40,6 +40,7 @@ public static class MembershipUtil
 	/// <summary>
 	/// Like WebRequest; a successful reply's "config" object is taken into GalvelioConfig (ssn 0)
 	/// before the callback runs, so the game server's address is known when the session starts.
+	/// A config that fails its checks (an update required) ends it there: the callback is not called.
 	/// </summary>
 	public static IEnumerator WebRequestReceivingConfig(string path, WWWForm form, Action<bool, string, string> callback)
 	{
@@ -48,9 +49,9 @@ public static class MembershipUtil
 			if (success)
 			{
 				Hashtable reply = JSON.JsonDecode(text) as Hashtable;
-				if (reply != null && reply["config"] != null)
+				if (reply != null && reply["config"] != null && !ZalbeZa<GalvelioConfig>.Instance.ParseJsonConfig(0, reply["config"]))
 				{
-					ZalbeZa<GalvelioConfig>.Instance.ParseJsonConfig(0, reply["config"]);
+					return;
 				}
 			}
 			if (callback != null)

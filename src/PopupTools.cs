@@ -6,7 +6,7 @@ using App.Models;
 /// <summary>
 /// Makes the popups, keeps the list of open ones for the back button, and shows the loading
 /// indicator. A popup is a new object named after its class (PopupMessage, PopupConfirm, ...),
-/// placed at a layer position; it is destroyed when it closes.
+/// placed at a layer position under the persistent UI root; it is destroyed when it closes.
 /// </summary>
 public static class PopupTools
 {
@@ -102,6 +102,8 @@ public static class PopupTools
 	static T Create<T>(Vector3 position) where T : Component
 	{
 		GameObject obj = new GameObject(typeof(T).Name);
+		// On the persistent UI root, so that a scene load does not take the popup away.
+		obj.transform.SetParent(SettingSystem.Instance.transform, false);
 		obj.transform.localPosition = position;
 		return obj.AddComponent<T>();
 	}

@@ -248,6 +248,8 @@ namespace Game.Tests
             Server.ExtraConfig["appinfo"] = JsonDocument.Parse("{\"minreq_version\":\"9.0.0\"}").RootElement.Clone();
             Host.Program.LoadFirstScene();
             Assert.True(Run(() => Logged("A new version is available"), 30));
+            Run(() => false, 3);   // the sign-in stops at the popup: no lobby comes
+            Assert.False(InLobbyScene());
         }
 
         // ---- the rules ----
