@@ -18,6 +18,8 @@ public class PopupMessage : MonoBehaviour
 	protected string buttonText = string.Empty;
 	protected Action onClose;
 
+	public string Message { get { return message; } }
+
 	public void SetMessage(string message, float time, Action onClose)
 	{
 		SetMessage(message, time, string.Empty, onClose);

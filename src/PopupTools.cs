@@ -108,8 +108,16 @@ public static class PopupTools
 		return obj.AddComponent<T>();
 	}
 
+	/// <summary>A popup of that class with the same text already shown is given back, not stacked again.</summary>
 	static T CreateMessage<T>(Vector3 position, string message, float time, string buttonText, Action onClose) where T : PopupMessage
 	{
+		foreach (T shown in UnityEngine.Object.FindObjectsOfType<T>())
+		{
+			if (shown.GetType() == typeof(T) && shown.Message == message)
+			{
+				return shown;
+			}
+		}
 		T popup = Create<T>(position);
 		popup.cachedPopup = false;
 		popup.SetMessage(message, time, buttonText, onClose);
@@ -126,8 +134,14 @@ public static class PopupTools
 		return CreateMessage<PopupMessage>(Layer.TOP, message, time, buttonText, onClose);
 	}
 
+	/// <summary>One popup per lost link: the one already shown is given back.</summary>
 	public static PopupDisconnected CreateDisconnectedPopup(Vector3 position)
 	{
+		PopupDisconnected shown = UnityEngine.Object.FindObjectOfType<PopupDisconnected>();
+		if (shown != null)
+		{
+			return shown;
+		}
 		PopupDisconnected popup = Create<PopupDisconnected>(position);
 		popup.cachedPopup = false;
 		popup.Show();

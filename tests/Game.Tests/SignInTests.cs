@@ -197,6 +197,8 @@ namespace Game.Tests
             foreach (Session s in Server.Tcp.Sessions)
                 s.Send(0, new App.Models.KindEntry(App.Models.KindEntry.KindCode.CONNECTION_DISCONNECT_NTF, new App.Models.RankRecord { Rank = (int)App.Models.ResultCode.CON_ERR_CONNECT_DUPLICATE }));
             Assert.True(Run(() => Sequence.Instance.State == Sequence.ClientState.SessionDuplicateClose, 10));
+            Run(() => false, 3);   // the link reports its close twice: one popup
+            Assert.Single(Object.FindObjectsOfType<PopupMessage>());
         }
 
         [Fact]
@@ -218,6 +220,17 @@ namespace Game.Tests
             foreach (Session s in Server.Tcp.Sessions)
                 if (s.Account != null) Handlers.NoticeShutdown(s, App.Models.ServiceId.LevelOne);
             Assert.True(Run(() => shutdown && Object.FindObjectOfType<PopupDisconnected>() != null, 10), "no disconnected popup");
+        }
+
+        [Fact]
+        public void IdleTimeOutInAGameShowsOneDisconnectedPopup()
+        {
+            StartToLobby();
+            Sequence.Instance.SetLastUserActionDuration(10);
+            Command("send VideoPoker MatchedRoom");
+            Assert.True(Run(() => Object.FindObjectOfType<PopupDisconnected>() != null, 60), "no disconnected popup");
+            Run(() => false, 5);
+            Assert.Single(Object.FindObjectsOfType<PopupDisconnected>());
         }
 
         [Fact]
