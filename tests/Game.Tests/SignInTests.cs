@@ -204,9 +204,8 @@ namespace Game.Tests
         [Fact]
         public void DisconnectNoticeShowsTheDisconnectedPopup()
         {
+            Handlers.DisconnectAfter = 3;   // server-config.json {"standin":{"disconnect_after":3}}
             StartToLobby();
-            foreach (Session s in Server.Tcp.Sessions)
-                if (s.Account != null) Handlers.NoticeDisconnect(s, App.Models.ResultCode.CON_ERR_SOCKET_CLOSE_SERVER);
             Assert.True(Run(() => Object.FindObjectOfType<PopupDisconnected>() != null, 10), "no disconnected popup");
             Assert.Equal(Sequence.ClientState.ConnectFail, Sequence.Instance.State);
         }
@@ -214,11 +213,10 @@ namespace Game.Tests
         [Fact]
         public void ShutdownNoticeClosesTheSessionWithTheDisconnectedPopup()
         {
+            Handlers.ShutdownAfter = 3;
             StartToLobby();
             bool shutdown = false;
             Sequence.Instance.Callback.AddCallback("OnServerShutdown", _ => shutdown = true);
-            foreach (Session s in Server.Tcp.Sessions)
-                if (s.Account != null) Handlers.NoticeShutdown(s, App.Models.ServiceId.LevelOne);
             Assert.True(Run(() => shutdown && Object.FindObjectOfType<PopupDisconnected>() != null, 10), "no disconnected popup");
         }
 

@@ -145,7 +145,29 @@ namespace Host.Server
             foreach (Session old in g.Tcp.Sessions)
                 if (old.Usn == a.Usn && old.Connected && old.Account != null)
                     NoticeDisconnect(old, ResultCode.CON_ERR_CONNECT_DUPLICATE);
+            ScheduleNotices(g);
             return ResultCode.CON_ERR_CONNECT_SUCCESS;
+        }
+
+        /// <summary>Seconds after the first sign-in of the run at which the signed-in sessions get the disconnect notice
+        /// and the shutdown notice (server-config.json: {"standin":{"disconnect_after":20,"shutdown_after":60}}); 0: none.</summary>
+        public static double DisconnectAfter, ShutdownAfter;
+
+        static void ScheduleNotices(GameServer g)
+        {
+            Notice(g, DisconnectAfter, "disconnect", s => NoticeDisconnect(s, ResultCode.CON_ERR_SOCKET_CLOSE_SERVER));
+            Notice(g, ShutdownAfter, "shutdown", s => NoticeShutdown(s, ServiceId.LevelOne));
+            DisconnectAfter = ShutdownAfter = 0;
+        }
+
+        static void Notice(GameServer g, double seconds, string name, Action<Session> send)
+        {
+            if (seconds > 0)
+                System.Threading.Tasks.Task.Delay(TimeSpan.FromSeconds(seconds)).ContinueWith(_ =>
+                {
+                    foreach (Session s in g.Tcp.Sessions)
+                        if (s.Account != null && s.Connected) { GameServer.Log(name + " notice to usn " + s.Usn); send(s); }
+                });
         }
 
         /// <summary>The server's disconnect notice to a session (CONNECTION.Disconnect): its reason, e.g.
@@ -167,7 +189,12 @@ namespace Host.Server
             using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file)))
                 foreach (JsonProperty p in doc.RootElement.EnumerateObject())
                     if (p.Name != "standin") g.ExtraConfig[p.Name] = p.Value.Clone();
-                    else if (p.Value.TryGetProperty("expire_next_session", out JsonElement x) && x.ValueKind == JsonValueKind.True) ExpireNextSession = true;
+                    else
+                    {
+                        if (p.Value.TryGetProperty("expire_next_session", out JsonElement x) && x.ValueKind == JsonValueKind.True) ExpireNextSession = true;
+                        if (p.Value.TryGetProperty("disconnect_after", out x)) DisconnectAfter = x.GetDouble();
+                        if (p.Value.TryGetProperty("shutdown_after", out x)) ShutdownAfter = x.GetDouble();
+                    }
             GameServer.Log("config from " + file + ": " + string.Join(", ", g.ExtraConfig.Keys));
         }
 
