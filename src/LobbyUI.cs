@@ -15,13 +15,13 @@ public class LobbyUI : MonoBehaviour
 	GameObject tutorGuide = null;
 
 	[SerializeField]
+	GameObject upgradeButton = null;
+
+	[SerializeField]
 	GameObject fbConnectEffect = null;
 
 	[SerializeField]
 	GameObject spinGameChipAni = null;
-
-	[SerializeField]
-	GameObject upgradeButton = null;
 
 	AudioSource bgmPlayer = null;
 
@@ -94,18 +94,18 @@ public class LobbyUI : MonoBehaviour
 		}
 	}
 
-	/// <summary>The lobby's shop button (ShopButton only tracks the click).</summary>
-	void OnClickShop()
-	{
-		PopupTools.CreateShopPopup(PopupTools.Layer.NORMAL);
-	}
-
 	/// <summary>The guest's upgrade button: the sign-up screen makes this account an e-mail account (usn and money kept).</summary>
 	void OnClickUpgrade()
 	{
 		LoginStatus.migrateTorbetia = true;
 		Sequence.Instance.State = Sequence.ClientState.MigrationTorbetia;
 		CommonTools.LoadScene("Login");
+	}
+
+	/// <summary>The lobby's shop button (ShopButton only tracks the click).</summary>
+	void OnClickShop()
+	{
+		PopupTools.CreateShopPopup(PopupTools.Layer.NORMAL);
 	}
 
 	public void PlayBGM()
