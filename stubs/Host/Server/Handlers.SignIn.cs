@@ -187,14 +187,15 @@ namespace Host.Server
             string file = dataFolder == null ? null : Path.Combine(dataFolder, "server-config.json");
             if (file == null || !File.Exists(file)) return;
             using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file)))
+                if (doc.RootElement.TryGetProperty("standin", out JsonElement own))
+                {
+                    if (own.TryGetProperty("disconnect_after", out JsonElement after)) DisconnectAfter = after.GetDouble();
+                    if (own.TryGetProperty("shutdown_after", out after)) ShutdownAfter = after.GetDouble();
+                }
+            using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file)))
                 foreach (JsonProperty p in doc.RootElement.EnumerateObject())
                     if (p.Name != "standin") g.ExtraConfig[p.Name] = p.Value.Clone();
-                    else
-                    {
-                        if (p.Value.TryGetProperty("expire_next_session", out JsonElement x) && x.ValueKind == JsonValueKind.True) ExpireNextSession = true;
-                        if (p.Value.TryGetProperty("disconnect_after", out x)) DisconnectAfter = x.GetDouble();
-                        if (p.Value.TryGetProperty("shutdown_after", out x)) ShutdownAfter = x.GetDouble();
-                    }
+                    else if (p.Value.TryGetProperty("expire_next_session", out JsonElement x) && x.ValueKind == JsonValueKind.True) ExpireNextSession = true;
             GameServer.Log("config from " + file + ": " + string.Join(", ", g.ExtraConfig.Keys));
         }
 
