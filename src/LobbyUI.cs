@@ -15,6 +15,9 @@ public class LobbyUI : MonoBehaviour
 	GameObject tutorGuide = null;
 
 	[SerializeField]
+	GameObject upgradeButton = null;
+
+	[SerializeField]
 	GameObject fbConnectEffect = null;
 
 	[SerializeField]
@@ -88,6 +91,7 @@ public class LobbyUI : MonoBehaviour
 		Debug.Log("[LobbyUI] lobby");
 		PopupTools.ShowLoading(false);
 		PlayBGM();
+		CommonTools.SetActive(upgradeButton, MembershipManager.Instance.CanShowUpgradeButton());
 	}
 
 	/// <summary>A lobby popup may open while the lobby screen is up and the daily bonus is not.</summary>
@@ -104,6 +108,14 @@ public class LobbyUI : MonoBehaviour
 			MembershipMigrationInfo.HaveUpgradePopup = false;
 			PopupTools.CreateMessagePopup(SettingSystem.Instance.Localize("Popup.Upgrade.Reward"), 5f);
 		}
+	}
+
+	/// <summary>The guest's upgrade button: the sign-up screen makes this account an e-mail account (usn and money kept).</summary>
+	void OnClickUpgrade()
+	{
+		LoginStatus.migrateTorbetia = true;
+		Sequence.Instance.State = Sequence.ClientState.MigrationTorbetia;
+		CommonTools.LoadScene("Login");
 	}
 
 	/// <summary>The lobby's shop button (ShopButton only tracks the click).</summary>

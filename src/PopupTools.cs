@@ -6,7 +6,7 @@ using App.Models;
 /// <summary>
 /// Makes the popups, keeps the list of open ones for the back button, and shows the loading
 /// indicator. A popup is a new object named after its class (PopupMessage, PopupConfirm, ...),
-/// placed at a layer position; it is destroyed when it closes.
+/// placed at a layer position under the persistent UI root; it is destroyed when it closes.
 /// </summary>
 public static class PopupTools
 {
@@ -20,8 +20,8 @@ public static class PopupTools
 	}
 
 	/// <summary>
-	/// The loading indicator. With a timeout above 0 and a callback, the callback runs when the
-	/// indicator is still shown after that many seconds.
+	/// The loading indicator (the object PopupLoading, active while shown). With a timeout above 0 and a callback,
+	/// the callback runs when the indicator is still shown after that many seconds.
 	/// </summary>
 	public class LoadingIndicator : MonoBehaviour
 	{
@@ -30,11 +30,8 @@ public static class PopupTools
 
 		public void Show(bool show, float timeout, Action onTimeout)
 		{
-			if (Showing != show)
-			{
-				Debug.Log("[PopupTools] loading " + (show ? "on" : "off"));
-			}
 			Showing = show;
+			gameObject.SetActive(show);
 			this.onTimeout = onTimeout;
 			CancelInvoke("TimeOut");
 			if (show && timeout > 0f && onTimeout != null)
@@ -105,12 +102,22 @@ public static class PopupTools
 	static T Create<T>(Vector3 position) where T : Component
 	{
 		GameObject obj = new GameObject(typeof(T).Name);
+		// On the persistent UI root, so that a scene load does not take the popup away.
+		obj.transform.SetParent(SettingSystem.Instance.transform, false);
 		obj.transform.localPosition = position;
 		return obj.AddComponent<T>();
 	}
 
+	/// <summary>A popup of that class with the same text already shown is given back, not stacked again.</summary>
 	static T CreateMessage<T>(Vector3 position, string message, float time, string buttonText, Action onClose) where T : PopupMessage
 	{
+		foreach (T shown in UnityEngine.Object.FindObjectsOfType<T>())
+		{
+			if (shown.GetType() == typeof(T) && shown.Message == message)
+			{
+				return shown;
+			}
+		}
 		T popup = Create<T>(position);
 		popup.cachedPopup = false;
 		popup.SetMessage(message, time, buttonText, onClose);
@@ -127,8 +134,14 @@ public static class PopupTools
 		return CreateMessage<PopupMessage>(Layer.TOP, message, time, buttonText, onClose);
 	}
 
+	/// <summary>One popup per lost link: the one already shown is given back.</summary>
 	public static PopupDisconnected CreateDisconnectedPopup(Vector3 position)
 	{
+		PopupDisconnected shown = UnityEngine.Object.FindObjectOfType<PopupDisconnected>();
+		if (shown != null)
+		{
+			return shown;
+		}
 		PopupDisconnected popup = Create<PopupDisconnected>(position);
 		popup.cachedPopup = false;
 		popup.Show();
@@ -203,10 +216,9 @@ public static class PopupTools
 		return popup;
 	}
 
-	/// <summary>Opens the web page in the (kept) web view popup; the address goes to the log.</summary>
+	/// <summary>Opens the web page in the (kept) web view popup.</summary>
 	public static PopupWebview CreateWebPopup(Vector3 position, string url, int width, int height, Action<string> onClickLink)
 	{
-		Debug.Log("[PopupWebview] " + url);
 		PopupWebview popup = Kept<PopupWebview>();
 		popup.transform.localPosition = position;
 		popup.Visible(true);

@@ -88,7 +88,7 @@ namespace Game.Tests
                 lock (log) log.Clear();
                 Command("send 1 OnClick");
                 Assert.True(Run(() => Logged("[PopupMessage] " + Text("Popup.Buy.PurchaseFail")), 5));
-                Assert.True(Logged("[PopupTools] loading on") && Logged("[PopupTools] loading off"));
+                Assert.True(Run(() => GameObject.Find("PopupLoading") == null, 5));
             }
             // A receipt given by this test goes to the billing service, which does not verify it.
             InAppBuy.Instance.RequestPurchaseReward("{\"mOriginalJson\":\"{}\",\"mSignature\":\"none\"}");
@@ -116,7 +116,7 @@ namespace Game.Tests
             lock (log) log.Clear();
             Command("send 1 OnClick");
             Assert.True(Logged("[PopupMessage] " + string.Format(Text("Popup.Shop.ExceedChipsPurchase"), CommonTools.MoneyFormat(ContentsInfo.Instance.LimitMoney))));
-            Assert.False(Logged("[PopupTools] loading on"));
+            Assert.Null(GameObject.Find("PopupLoading"));
         }
 
         [Fact]

@@ -46,6 +46,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SignInAfterLogoutReachesTheLobbyAgain()
+        {
+            StartToLoginScreen();
+            Command("type SignUp/email me@example.com");
+            Command("type SignUp/password secret12");
+            Command("type SignUp/confirmPassword secret12");
+            Command("send SignUp OnClickComplete");
+            Assert.True(Run(InLobbyScene), "first lobby not reached");
+            Command("send Sequence Logout");
+            Assert.True(Run(OnLoginScreen));
+            Run(() => false, 1);
+            Command("send Login OnClickSSLogin");
+            Run(() => false, 1);
+            Command("type TorbetiaLogin/email me@example.com");
+            Command("type TorbetiaLogin/password secret12");
+            Command("send TorbetiaLogin OnClickLogin");
+            Assert.True(Run(InLobbyScene), "second lobby not reached");
+        }
+
+        [Fact]
         public void WrongPasswordAndUnknownEmailShowTheirErrors()
         {
             Server.State.NewMember("me@example.com", "secret12");
@@ -92,9 +112,9 @@ namespace Game.Tests
         {
             StartToLobby();
             int usn = MyInfo.Instance.USN;
-            // The guest's upgrade opens the sign-up view with LoginStatus.migrateTorbetia (its opener is a lobby popup).
-            LoginStatus.migrateTorbetia = true;
-            CommonTools.LoadScene("Login");
+            long money = MyInfo.Instance.PokerMoney;
+            Assert.True(HostConsoleFind("upgradeButton").activeInHierarchy);
+            Command("send LobbyUI OnClickUpgrade");
             Assert.True(Run(OnLoginScreen));
             Command("type SignUp/email up@example.com");
             Command("type SignUp/password secret12");
@@ -103,6 +123,8 @@ namespace Game.Tests
             Assert.True(Run(() => InLobbyScene() && MyInfo.Instance.UserType == "S"), "upgraded lobby not reached");
             Assert.Equal(usn, MyInfo.Instance.USN);
             Assert.Equal(usn, Server.State.ByEmail("up@example.com").Usn);
+            Assert.Equal(money, MyInfo.Instance.PokerMoney);
+            Assert.Null(Object.FindObjectOfType<PopupDisconnected>());
         }
 
         [Fact]
@@ -141,6 +163,8 @@ namespace Game.Tests
             Assert.True(InLobbyScene());
             Assert.False(NmZalderenMonoSingletonMembership().doingMigrateToFacebook);
             Assert.Empty(EngineLoop.Errors);
+            // The link dropped for the Facebook sign-in comes back: the lobby works again.
+            Assert.True(Run(() => Sequence.Instance.State == Sequence.ClientState.LobbyIn && Server.Tcp.Sessions.Any(s => s.InLobby && s.Connected), 10));
         }
 
         static MembershipManager NmZalderenMonoSingletonMembership() => DrareVo.Network.NmZalderenMonoSingleton<MembershipManager>.Instance;
@@ -173,14 +197,15 @@ namespace Game.Tests
             foreach (Session s in Server.Tcp.Sessions)
                 s.Send(0, new App.Models.KindEntry(App.Models.KindEntry.KindCode.CONNECTION_DISCONNECT_NTF, new App.Models.RankRecord { Rank = (int)App.Models.ResultCode.CON_ERR_CONNECT_DUPLICATE }));
             Assert.True(Run(() => Sequence.Instance.State == Sequence.ClientState.SessionDuplicateClose, 10));
+            Run(() => false, 3);   // the link reports its close twice: one popup
+            Assert.Single(Object.FindObjectsOfType<PopupMessage>());
         }
 
         [Fact]
         public void DisconnectNoticeShowsTheDisconnectedPopup()
         {
+            Handlers.DisconnectAfter = 3;   // server-config.json {"standin":{"disconnect_after":3}}
             StartToLobby();
-            foreach (Session s in Server.Tcp.Sessions)
-                if (s.Account != null) Handlers.NoticeDisconnect(s, App.Models.ResultCode.CON_ERR_SOCKET_CLOSE_SERVER);
             Assert.True(Run(() => Object.FindObjectOfType<PopupDisconnected>() != null, 10), "no disconnected popup");
             Assert.Equal(Sequence.ClientState.ConnectFail, Sequence.Instance.State);
         }
@@ -188,12 +213,22 @@ namespace Game.Tests
         [Fact]
         public void ShutdownNoticeClosesTheSessionWithTheDisconnectedPopup()
         {
+            Handlers.ShutdownAfter = 3;
             StartToLobby();
             bool shutdown = false;
             Sequence.Instance.Callback.AddCallback("OnServerShutdown", _ => shutdown = true);
-            foreach (Session s in Server.Tcp.Sessions)
-                if (s.Account != null) Handlers.NoticeShutdown(s, App.Models.ServiceId.LevelOne);
             Assert.True(Run(() => shutdown && Object.FindObjectOfType<PopupDisconnected>() != null, 10), "no disconnected popup");
+        }
+
+        [Fact]
+        public void IdleTimeOutInAGameShowsOneDisconnectedPopup()
+        {
+            StartToLobby();
+            Sequence.Instance.SetLastUserActionDuration(10);
+            Command("send VideoPoker MatchedRoom");
+            Assert.True(Run(() => Object.FindObjectOfType<PopupDisconnected>() != null, 60), "no disconnected popup");
+            Run(() => false, 5);
+            Assert.Single(Object.FindObjectsOfType<PopupDisconnected>());
         }
 
         [Fact]
@@ -213,6 +248,8 @@ namespace Game.Tests
             Server.ExtraConfig["appinfo"] = JsonDocument.Parse("{\"minreq_version\":\"9.0.0\"}").RootElement.Clone();
             Host.Program.LoadFirstScene();
             Assert.True(Run(() => Logged("A new version is available"), 30));
+            Run(() => false, 3);   // the sign-in stops at the popup: no lobby comes
+            Assert.False(InLobbyScene());
         }
 
         // ---- the rules ----
