@@ -89,6 +89,8 @@ namespace Game.Tests
                 Command("send 1 OnClick");
                 Assert.True(Run(() => Logged("[PopupMessage] " + Text("Popup.Buy.PurchaseFail")), 5));
                 Assert.True(Run(() => GameObject.Find("PopupLoading") == null, 5));
+                Command("send PopupMessage OnClickOK");
+                Assert.True(Run(() => GameObject.Find("PopupMessage") == null, 5));
             }
             // A receipt given by this test goes to the billing service, which does not verify it.
             InAppBuy.Instance.RequestPurchaseReward("{\"mOriginalJson\":\"{}\",\"mSignature\":\"none\"}");
