@@ -16,6 +16,18 @@ public class ContentsInfo : ZalbeZa<ContentsInfo>
 
 	public int CooltimeDailyMaxCount = 10;
 
+	/// <summary>Takes the ceiling and the cool-time rules from the server's config ("contents" section) where it
+	/// names them.</summary>
+	public void ReadConfig()
+	{
+		GalvelioConfig config = ZalbeZa<GalvelioConfig>.Instance;
+		long limit;
+		if (long.TryParse(config.GetGameConfig("contents.limitmoney"), out limit))
+			LimitMoney = limit;
+		CooltimeBonusTime = config.GetGameConfig("contents.cooltime_minutes", CooltimeBonusTime);
+		CooltimeDailyMaxCount = config.GetGameConfig("contents.cooltime_dailymax", CooltimeDailyMaxCount);
+	}
+
 	public Dictionary<string, object> BonusInfo;
 	public Dictionary<string, object> CoolTimeBonusInfo;
 	public Dictionary<string, object> CoolTimeRewardInfo;

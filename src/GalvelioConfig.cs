@@ -103,6 +103,7 @@ public partial class GalvelioConfig : ZalbeZa<GalvelioConfig>
 				}
 
 				ZalbeZa<MaintenanceInfo>.Instance.ReadMaintenanceFromConfig();
+				ZalbeZa<ContentsInfo>.Instance.ReadConfig();
 
 				return true;
 			}

@@ -108,6 +108,8 @@ public sealed class SequenceLobby : NmZalderenMonoSingleton<SequenceLobby>, INmC
 		}
 		NmZalderenMonoSingleton<Sequence>.Instance.State = Sequence.ClientState.LobbyIn;
 		ZalbeZa<DataPool.MyInfo>.Instance.PokerMoney = ack.Balance;
+		// The account's free-spin state (today's spins, a cool-down running).
+		NmZalderenMonoSingleton<SequenceCommunity>.Instance.RequestCoolTimeBonus();
 		Callback.RaiseCallback("OnJoinLobby", message);
 	}
 

@@ -57,13 +57,14 @@ namespace Host.Server
         /// <summary>The config that sign-in hands out and the session answer repeats (its Caption replaces the
         /// client's config): the game server's address, the contents server and the sportsbook API's base (its calls
         /// are web calls under the contents server). Flattened by the client into lower-case keys (gameserver.address,
-        /// gameserver.port, membership.contentsserver, membership.sportsbook_baseurl).</summary>
+        /// gameserver.port, membership.contentsserver, membership.sportsbook_baseurl); the free spin's rules (contents.*).</summary>
         public Dictionary<string, object> Config()
         {
             var config = new Dictionary<string, object>
             {
                 ["gameServer"] = new Dictionary<string, object> { ["address"] = GameServerHost, ["port"] = GameServerPort },
                 ["membership"] = new Dictionary<string, object> { ["contentsserver"] = ContentsServer, ["sportsbook_baseurl"] = ContentsServer + "/sportsbook/" },
+                ["contents"] = new Dictionary<string, object> { ["cooltime_minutes"] = Handlers.CoolTimeMinutes, ["cooltime_dailymax"] = Handlers.CoolTimesADay },
             };
             foreach (var kv in ExtraConfig) config[kv.Key] = kv.Value;
             return config;

@@ -1,10 +1,12 @@
 // Stands in for the lobby's contents web calls (service 9, read by SequenceContents): the daily bonus (/bonus/report,
-// with the wheel's reward), the cool-time free spin (/bonus/cooltime), the mega spin (/item/spin_again/ready and /use:
+// with the wheel's reward), the cool-time free spin (/bonus/cooltime, and its state at lobby entry), the mega spin (/item/spin_again/ready and /use:
 // the item is a purchase, so nobody has it), the refill when broke (/refill/dorefill, with COMMUNITY.RefreshMoney),
 // the free-chip missions (/money/report) and the level mission (/money/applylevelmission). Each answer comes from the
 // session's account (money, the day the bonus was last taken, level, today's spins and refills) and changes it.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Text.Json;
 using App.Models;
 
 namespace Host.Server
@@ -18,6 +20,9 @@ namespace Host.Server
         /// <summary>Chips that a refill gives; the refills a day.</summary>
         public const long RefillMoney = 50000;
         public const int RefillsADay = 5;
+        /// <summary>Minutes between two free spins and free spins a day (the config's "contents" section tells the client;
+        /// server-config.json may name others).</summary>
+        public const int CoolTimeMinutes = 1, CoolTimesADay = 10;
         /// <summary>Picks the wheel's slot (tests set it to know the slot).</summary>
         public static Func<int> WheelSlot = () => Random.Shared.Next(WheelTable.Length);
 
@@ -52,11 +57,14 @@ namespace Host.Server
                 };
             };
 
-            // SequenceContents.OnGetCoolTimeBonusInfo: one free spin, credited; the count and time of today's spins.
+            // SequenceContents.OnGetCoolTimeBonusInfo: one free spin, credited; the count and time of today's spins. A spin
+            // before the interval or past the day's maximum is refused (no reward in the answer).
             WebCalls["/bonus/cooltime"] = (s, body) =>
             {
                 Account a = s.Account;
                 if (a == null) return new Dictionary<string, object>();
+                if (CoolingDown(g, a) || SpinsToday(a) >= ContentsRule(g, "cooltime_dailymax", CoolTimesADay))
+                    return new Dictionary<string, object> { ["msg"] = "the next free spin is not due" };
                 long reward = WheelTable[WheelSlot()];
                 string now = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
                 state.Change(a, x =>
@@ -73,6 +81,15 @@ namespace Host.Server
                     ["cmoney"] = a.Money,
                 };
             };
+
+            // SequenceCommunity.OnCoolTimeBonus at lobby entry: today's spins while a cool-down runs or the day's spins are
+            // used up (the client counts down from now); a spin that is due has no cool-down to report (CMS_ERR).
+            g.Tcp.On(8, SlotPacket.SlotKind.COM_REQ_COOLTIME_BONUS, req =>
+            {
+                Account a = req.Session.Account;
+                bool waits = a != null && (CoolingDown(g, a) || SpinsToday(a) >= ContentsRule(g, "cooltime_dailymax", CoolTimesADay));
+                req.Reply(new Command(Command.CommandKind.COM_ANS_COOLTIME_BONUS, new Point { X = (int)(waits ? ResultCode.CMS_OK : ResultCode.CMS_ERR), Y = SpinsToday(a) }));
+            });
 
             // SequenceContents.OnGetMegaSpinReadyInfo: the mega spin item is bought in the shop; no purchase is ever
             // verified here, so nobody has it. The ranking is empty.
@@ -109,6 +126,15 @@ namespace Host.Server
             // After a refill the client asks for its money again; nothing reads the answer.
             g.Tcp.On(8, SlotPacket.SlotKind.REFRESH_MONEY_REQ, req => ReplyBlank(req, new Command(Command.CommandKind.REFRESH_MONEY_ANS)));
         }
+
+        static int SpinsToday(Account a) => a != null && a.CoolTimeDate.StartsWith(Today()) ? a.CoolTimeCount : 0;
+
+        static bool CoolingDown(GameServer g, Account a) => a.CoolTimeDate.StartsWith(Today()) &&
+            DateTime.UtcNow < DateTime.Parse(a.CoolTimeDate, CultureInfo.InvariantCulture).AddMinutes(ContentsRule(g, "cooltime_minutes", CoolTimeMinutes));
+
+        /// <summary>A free-spin rule of the config's "contents" section (server-config.json's, where it gives one).</summary>
+        static int ContentsRule(GameServer g, string key, int fallback) =>
+            g.Config()["contents"] is JsonElement e && e.TryGetProperty(key, out JsonElement v) && v.TryGetInt32(out int n) ? n : fallback;
 
         static int TargetLevel(Account a) => (a.MissionLevel / 5 + 1) * 5;
 

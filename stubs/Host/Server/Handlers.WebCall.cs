@@ -29,7 +29,7 @@ namespace Host.Server
             {
                 ["can_refill"] = s.Account != null && s.Account.Money <= 0 && RefillsUsed(s.Account) < RefillsADay ? "YES" : "NO",
                 ["refill_cnt"] = RefillsADay - RefillsUsed(s.Account),
-                ["last_refill_date"] = Now(),
+                ["last_refill_date"] = s.Account?.RefillDate ?? "",
                 ["server_date"] = Now(),
             },
             // /bonus/report and the other lobby calls: Handlers.Lobby.cs; the purchase check: Handlers.Shop.cs.
