@@ -83,6 +83,8 @@ public class LobbyMain : MonoBehaviour
 		Sequence.Instance.ShowDailyBonus = false;
 		lobbyUI.SetActive(true);
 		dailyBonus.SetActive(false);
+		// The popups that the day's bonus left waiting.
+		LobbyUI.Instance.CheckLobbyContinuousPopup();
 	}
 
 	void OnLevelWasLoaded( int level ) {

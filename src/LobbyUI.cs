@@ -1,3 +1,4 @@
+using DrareVo.Common;
 using UnityEngine;
 
 /// <summary>
@@ -80,7 +81,10 @@ public class LobbyUI : MonoBehaviour
 		return gameObject.activeInHierarchy && !Sequence.Instance.ShowDailyBonus;
 	}
 
-	/// <summary>Shows the upgrade reward popup that a finished account upgrade left waiting.</summary>
+	/// <summary>Shows the upgrade reward popup that a finished account upgrade left waiting; then, one at a time (each
+	/// offer's close asks again), the popups that the day's bonus left waiting ("false"; "true" once shown): the
+	/// first-purchase offer (ShowNBUPopup; the special offer for shop class 2) and the event page (config eventpopup,
+	/// while its time is open).</summary>
 	public void CheckLobbyContinuousPopup()
 	{
 		if (MembershipMigrationInfo.HaveUpgradePopup && CanShowPopup())
@@ -88,6 +92,37 @@ public class LobbyUI : MonoBehaviour
 			MembershipMigrationInfo.HaveUpgradePopup = false;
 			PopupTools.CreateMessagePopup(SettingSystem.Instance.Localize("Popup.Upgrade.Reward"), 5f);
 		}
+		if (!CanShowPopup())
+			return;
+		if (TakeWaiting("ShowNBUPopup"))
+		{
+			ShopInfo shop = ContentsInfo.Instance.ShopInfoData;
+			if (shop != null && shop.userClassInfo.userClass == "2")
+				ShowPopup<PopupSpecialOffer>();
+			else
+				ShowPopup<PopupFirstPurchase>();
+		}
+		else if (SequenceContents.Instance.CheckOpenEventPopup() && TakeWaiting(ZalbeZa<GalvelioConfig>.Instance.GetGameConfig("eventpopup.name")))
+		{
+			PopupTools.CreateWebPopup(PopupTools.Layer.NORMAL, ZalbeZa<GalvelioConfig>.Instance.GetGameConfig("eventpopup.url"), Screen.width, Screen.height, link => PopupWebview.Instance.OnClickClose(null));
+		}
+	}
+
+	/// <summary>True once for a popup that the user's key holds as waiting ("false"), which it marks shown.</summary>
+	static bool TakeWaiting(string name)
+	{
+		string key = CommonTools.GetStringConcatUSN(name);
+		if (PlayerPrefs.GetString(key) != "false")
+			return false;
+		PlayerPrefs.SetString(key, "true");
+		return true;
+	}
+
+	static void ShowPopup<T>() where T : DrareVo.Network.NmZalderenMono
+	{
+		if (!PopupBase<T>.IsActive)
+			CommonTools.LoadResourceClone("Popups/" + typeof(T).Name, null);
+		PopupBase<T>.Show();
 	}
 
 	/// <summary>The lobby's shop button (ShopButton only tracks the click).</summary>

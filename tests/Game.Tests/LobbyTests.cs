@@ -110,6 +110,39 @@ namespace Game.Tests
             Assert.False(ContentsInfo.Instance.LevelMissionInfoData2.canApply);
         }
 
+        /// <summary>A new day's session: the day's bonus (the wheel), claimed; the lobby's popups follow.</summary>
+        void ClaimTheDaysBonus()
+        {
+            Server.State.Change(Me, a => a.BonusDate = DateTime.UtcNow.AddDays(-1).ToString("yyyy-MM-dd"));
+            SequenceContents.Instance.GetBonusInfo();
+            Assert.True(Run(() => Shown<DailyBonusPopup>("DailyBonus") != null, 20));
+            Command("send dailyBonusPopup OnClickClaim");
+        }
+
+        [Fact]
+        public void TheFirstPurchaseOfferFollowsTheDaysBonusOnce()
+        {
+            StartToLobby();
+            ClaimTheDaysBonus();
+            Assert.True(Run(() => PopupFirstPurchase.IsVisible && PopupFirstPurchase.Instance.GetComponentsInChildren<UILabel>().Any(l => l.text == "$0.99"), 5));
+            Command("send PopupFirstPurchase(Clone) OnClose");
+            LobbyUI.Instance.CheckLobbyContinuousPopup();
+            Assert.False(PopupFirstPurchase.IsVisible);
+        }
+
+        [Fact]
+        public void TheEventPageShowsOnceWhileTheEventIsOpen()
+        {
+            Server.ExtraConfig["eventpopup"] = new Dictionary<string, object> { ["name"] = "Winter", ["start"] = DateTime.Now.AddDays(-1).ToString("s"),
+                ["end"] = DateTime.Now.AddDays(1).ToString("s"), ["url"] = Server.MembershipUrl + "event/winter" };
+            StartToLobby();
+            PlayerPrefs.SetString(CommonTools.GetStringConcatUSN("ShowNBUPopup"), "true");   // the offer was seen
+            ClaimTheDaysBonus();
+            Assert.True(Run(() => PopupWebview.IsVisible, 5));
+            Assert.Equal(Server.MembershipUrl + "event/winter", PopupWebview.Instance.webView.url);
+            Assert.Equal("true", PlayerPrefs.GetString(CommonTools.GetStringConcatUSN("Winter")));
+        }
+
         // ---- rules ----
 
         [Fact]

@@ -91,6 +91,9 @@ namespace Host.Server
                 req.Reply(new Command(Command.CommandKind.COM_ANS_COOLTIME_BONUS, new Point { X = (int)(waits ? ResultCode.CMS_OK : ResultCode.CMS_ERR), Y = SpinsToday(a) }));
             });
 
+            // An event page (config eventpopup.url = <MembershipUrl>event/<name>) for the lobby's event popup; its link closes it.
+            g.Http.Routes["event/*"] = form => "<html><body><p>Today's event</p><a href=\"uniwebview://close\">Close</a></body></html>";
+
             // SequenceContents.OnGetMegaSpinReadyInfo: the mega spin item is bought in the shop; no purchase is ever
             // verified here, so nobody has it. The ranking is empty.
             WebCalls["/item/spin_again/ready"] = (s, body) => new Dictionary<string, object> { ["is_have"] = "false", ["ranking"] = new List<object>() };
