@@ -125,6 +125,12 @@ public class LobbyUI : MonoBehaviour
 		PopupBase<T>.Show();
 	}
 
+	/// <summary>The lobby's "Earn Free Chips" button.</summary>
+	void OnClickEarnFreeChips()
+	{
+		PopupTools.CreateFreeChipPopup(PopupTools.Layer.NORMAL);
+	}
+
 	/// <summary>The lobby's shop button (ShopButton only tracks the click).</summary>
 	void OnClickShop()
 	{

@@ -110,6 +110,21 @@ namespace Game.Tests
             Assert.False(ContentsInfo.Instance.LevelMissionInfoData2.canApply);
         }
 
+        [Fact]
+        public void TheAllGamesMissionPaysOnceEveryGameWasPlayed()
+        {
+            StartToLobby();
+            Server.State.Change(Me, a => a.Played.AddRange(Handlers.TourGames));
+            long before = Me.Money;
+            Command("send LobbyUI OnClickEarnFreeChips");
+            Assert.True(Run(() => UnityEngine.Object.FindObjectsOfType<UILabel>().Any(l => l.name == "count" && l.text == "4/4") && ContentsInfo.Instance.AllGamePlayInfoData.canApply, 10));
+            Command("send RewardMissionItemPlayGame OnClick");
+            Assert.True(Run(() => Me.Money == before + Handlers.TourReward, 10));
+            Command("send RewardMissionItemPlayGame OnClick");
+            Run(() => false, 1);
+            Assert.Equal(before + Handlers.TourReward, Me.Money);
+        }
+
         /// <summary>A new day's session: the day's bonus (the wheel), claimed; the lobby's popups follow.</summary>
         void ClaimTheDaysBonus()
         {

@@ -1,11 +1,13 @@
 // Stands in for the lobby's contents web calls (service 9, read by SequenceContents): the daily bonus (/bonus/report,
 // with the wheel's reward), the cool-time free spin (/bonus/cooltime, and its state at lobby entry), the mega spin (/item/spin_again/ready and /use:
 // the item is a purchase, so nobody has it), the refill when broke (/refill/dorefill, with COMMUNITY.RefreshMoney),
-// the free-chip missions (/money/report) and the level mission (/money/applylevelmission). Each answer comes from the
+// the free-chip missions (/money/report), the level mission (/money/applylevelmission) and the all-games mission
+// (/money/apply_all_game_play). Each answer comes from the
 // session's account (money, the day the bonus was last taken, level, today's spins and refills) and changes it.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Text.Json;
 using App.Models;
 
@@ -115,6 +117,7 @@ namespace Host.Server
             WebCalls["/money/report"] = (s, body) => new Dictionary<string, object>
             {
                 ["level_mission"] = LevelMission(s.Account),
+                ["all_game_play"] = Tour(s.Account),
                 ["fb_like_able"] = "YES",
                 ["invite_able"] = "YES",
             };
@@ -126,8 +129,40 @@ namespace Host.Server
                 return new Dictionary<string, object> { ["level_mission"] = LevelMission(a), ["cmoney"] = a?.Money ?? 0 };
             };
 
+            // RewardMissionItemPlayGame: the all-games mission's reward, credited once every game of the tour was played.
+            WebCalls["/money/apply_all_game_play"] = (s, body) =>
+            {
+                Account a = s.Account;
+                if (a != null && (string)Tour(a)["can_apply"] == "YES") state.Change(a, x => { x.Money += TourReward; x.TourPaid = true; });
+                return new Dictionary<string, object> { ["all_game_play"] = Tour(a), ["cmoney"] = a?.Money ?? 0 };
+            };
+
             // After a refill the client asks for its money again; nothing reads the answer.
             g.Tcp.On(8, SlotPacket.SlotKind.REFRESH_MONEY_REQ, req => ReplyBlank(req, new Command(Command.CommandKind.REFRESH_MONEY_ANS)));
+        }
+
+        /// <summary>The games of the all-games mission (a slot machine counts as the slot lobby) and its reward.</summary>
+        public static readonly int[] TourGames = { (int)zalderen.GALVELIOGameSSN.NGSSN_VIDEOPOKER, (int)zalderen.GALVELIOGameSSN.NGSSN_BACCARAT,
+            (int)zalderen.GALVELIOGameSSN.NGSSN_BLACKJACK_MULTI, (int)zalderen.GALVELIOGameSSN.NGSSN_SLOTMACHINE_LOBBY };
+        public const long TourReward = 100000;
+
+        /// <summary>Records a game whose room the session's account joined.</summary>
+        static void Played(GameServer g, Session s, uint ssn)
+        {
+            int game = ssn >= (uint)zalderen.GALVELIOGameSSN.NGSSN_SLOTMACHINE_A00 && ssn < 600 ? (int)zalderen.GALVELIOGameSSN.NGSSN_SLOTMACHINE_LOBBY : (int)ssn;
+            if (s.Account != null && !s.Account.Played.Contains(game)) g.State.Change(s.Account, x => x.Played.Add(game));
+        }
+
+        static Dictionary<string, object> Tour(Account a)
+        {
+            var played = TourGames.Where(x => a != null && a.Played.Contains(x)).ToList();
+            return new Dictionary<string, object>
+            {
+                ["can_apply"] = a != null && !a.TourPaid && played.Count == TourGames.Length ? "YES" : "NO",
+                ["reward"] = TourReward,
+                ["play_ssn"] = played,
+                ["not_play_ssn"] = TourGames.Except(played).ToList(),
+            };
         }
 
         static int SpinsToday(Account a) => a != null && a.CoolTimeDate.StartsWith(Today()) ? a.CoolTimeCount : 0;

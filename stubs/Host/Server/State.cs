@@ -30,6 +30,10 @@ namespace Host.Server
         public int RefillCount { get; set; }
         public string RefillDate { get; set; } = "";
         public int MissionLevel { get; set; }
+        /// <summary>The games (SSN; a slot machine as the slot lobby's) whose rooms the account joined, and whether the
+        /// all-games mission was paid (Handlers.Lobby.cs).</summary>
+        public List<int> Played { get; set; } = new List<int>();
+        public bool TourPaid { get; set; }
         /// <summary>When the account was made (UTC): its first day is the shop's starter-pack day (Handlers.WebCall.cs).</summary>
         public string Created { get; set; } = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
     }
