@@ -125,6 +125,19 @@ namespace Game.Tests
             Assert.Equal(before + Handlers.TourReward, Me.Money);
         }
 
+        [Fact]
+        public void TheTablesJackpotShowsThePotThatStakesFeed()
+        {
+            StartToLobby();
+            long pot = Handlers.JackpotPot;
+            Func<string> shown = () => UnityEngine.Object.FindObjectOfType<PokerJackpotMoney>()?.MoneyLabel.text;
+            Command("send VideoPoker MatchedRoom");
+            Assert.True(Run(() => shown() == pot.ToString("#,0") && UnityEngine.Object.FindObjectOfType<Videopoker>().State == App.Models.VideopokerState.VPS_Reset, 20));
+            Command("send VideopokerGameMain OnClickChip Chip_1K");
+            Command("send VideopokerGameMain OnClickDeal dealButton");
+            Assert.True(Run(() => shown() == (pot + 10).ToString("#,0"), 10));
+        }
+
         /// <summary>A new day's session: the day's bonus (the wheel), claimed; the lobby's popups follow.</summary>
         void ClaimTheDaysBonus()
         {

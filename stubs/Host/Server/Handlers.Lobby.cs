@@ -2,7 +2,7 @@
 // with the wheel's reward), the cool-time free spin (/bonus/cooltime, and its state at lobby entry), the mega spin (/item/spin_again/ready and /use:
 // the item is a purchase, so nobody has it), the refill when broke (/refill/dorefill, with COMMUNITY.RefreshMoney),
 // the free-chip missions (/money/report), the level mission (/money/applylevelmission) and the all-games mission
-// (/money/apply_all_game_play). Each answer comes from the
+// (/money/apply_all_game_play); the jackpot pot that stakes feed and the rooms show. Each answer comes from the
 // session's account (money, the day the bonus was last taken, level, today's spins and refills) and changes it.
 using System;
 using System.Collections.Generic;
@@ -163,6 +163,19 @@ namespace Host.Server
                 ["play_ssn"] = played,
                 ["not_play_ssn"] = TourGames.Except(played).ToList(),
             };
+        }
+
+        /// <summary>The jackpot pot that the rooms show (the join answer's Timestamp); each stake adds a hundredth.</summary>
+        public static long JackpotPot = 10000000;
+
+        /// <summary>Feeds the pot from a stake and tells the stake's room the new total (MT_NTF_UPDATE_JACKPOT_TOTAL_MONEY).</summary>
+        static void FeedJackpot(Session s, long stake)
+        {
+            long pot = System.Threading.Interlocked.Add(ref JackpotPot, stake / 100);
+            Room r = RoomOf(s);
+            if (r != null)
+                foreach (Session x in Everyone(r))
+                    SendGame(x, GroupId.LNT_GALVELIO, (uint)MSG_TYPE.MT_NTF_UPDATE_JACKPOT_TOTAL_MONEY, new TimeoutSetting { TimeoutTicks = pot }.Deserialize);
         }
 
         static int SpinsToday(Account a) => a != null && a.CoolTimeDate.StartsWith(Today()) ? a.CoolTimeCount : 0;

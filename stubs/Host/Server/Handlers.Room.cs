@@ -232,6 +232,7 @@ namespace Host.Server
                     Info = new DocumentInfo { Transform = r.Id, Metadata = rules, Label = "" },
                     Profile = MyProfile(s),
                     Position = seat,
+                    Timestamp = JackpotPot,
                     Generation = s.Usn,
                     Flags2 = JoinState.TryGetValue(r.Ssn, out int state) ? state : (int)GameState.GS_WAIT_CANPLAY,
                     Layer = 0,

@@ -67,6 +67,7 @@ namespace Host.Server
         static void Money(Session s, long delta)
         {
             if (s.Account != null && delta != 0) store.Change(s.Account, a => a.Money += delta);
+            if (delta < 0) FeedJackpot(s, -delta);
         }
 
         static long MoneyOf(Session s) => s.Account?.Money ?? 0;
