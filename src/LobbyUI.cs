@@ -21,6 +21,9 @@ public class LobbyUI : MonoBehaviour
 	[SerializeField]
 	GameObject spinGameChipAni = null;
 
+	[SerializeField]
+	PopupLvMission lvMission = null;
+
 	AudioSource bgmPlayer = null;
 
 	public static LobbyUI Instance
@@ -129,6 +132,19 @@ public class LobbyUI : MonoBehaviour
 	void OnClickEarnFreeChips()
 	{
 		PopupTools.CreateFreeChipPopup(PopupTools.Layer.NORMAL);
+	}
+
+	/// <summary>The lobby's level button: the level mission, shown once the server's free-chip state (its target) is in.</summary>
+	void OnClickLevel()
+	{
+		SequenceContents.Instance.Callback.AddCallback("OnGetFreeChipInfo", OnFreeChipInfo);
+		SequenceContents.Instance.GetFreeChipInfo();
+	}
+
+	void OnFreeChipInfo(object message)
+	{
+		SequenceContents.Instance.Callback.RemoveCallback("OnGetFreeChipInfo", OnFreeChipInfo);
+		CommonTools.SetActive(lvMission, true);
 	}
 
 	/// <summary>The lobby's shop button (ShopButton only tracks the click).</summary>

@@ -24,7 +24,7 @@ namespace Game.Tests
         {
             StartToLobby();
             Account me = Server.State.ByUsn(MyInfo.Instance.USN);
-            Server.State.Change(me, a => { a.CoolTimeCount = 4; a.CoolTimeDate = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss"); });
+            Server.State.Change(me, a => { a.CoolTimeCount = 4; a.CoolTimeDate = DateTime.UtcNow.AddMinutes(-2).ToString("yyyy-MM-dd HH:mm:ss"); });
             MyInfo.Instance.CoolTimeCount = 4;
             ClientInfo.Instance.CoolTime = DateTime.UtcNow.AddMinutes(-2);
             Command("send CoolTimeButton OnClickCoolTimeBonus");

@@ -138,6 +138,25 @@ namespace Game.Tests
             Assert.True(Run(() => shown() == (pot + 10).ToString("#,0"), 10));
         }
 
+        [Fact]
+        public void StakesRaiseTheLevelAndItsMissionPays()
+        {
+            StartToLobby();
+            Command("send VideoPoker MatchedRoom");
+            Assert.True(Run(() => UnityEngine.Object.FindObjectOfType<Videopoker>()?.State == App.Models.VideopokerState.VPS_Reset, 20));
+            for (int i = 0; i < 4; i++) Command("send VideopokerGameMain OnClickChip Chip_10K");   // 40K: four levels
+            Command("send VideopokerGameMain OnClickDeal dealButton");
+            Assert.True(Run(() => UnityEngine.Object.FindObjectOfType<Videopoker>().State == App.Models.VideopokerState.VPS_Hold, 10));
+            Command("send VideopokerGameMain OnClickDraw");
+            Assert.True(Run(() => GameLevelUp.IsVisible && Find("LevelUp2(Clone)/level").GetComponent<UILabel>().text == "5", 10));
+            Assert.Equal(5, Me.Level);
+            long money = Me.Money;
+            PopupTools.CreateFreeChipPopup(PopupTools.Layer.NORMAL);   // PopupShop.OnClickFreeChip
+            Assert.True(Run(() => ContentsInfo.Instance.LevelMissionInfoData2?.canApply == true, 10));
+            Command("send RewardMissionItemLevel OnClick");
+            Assert.True(Run(() => Me.Money == money + 50000 && Me.MissionLevel == 5, 10));
+        }
+
         /// <summary>A new day's session: the day's bonus (the wheel), claimed; the lobby's popups follow.</summary>
         void ClaimTheDaysBonus()
         {

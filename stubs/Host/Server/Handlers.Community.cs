@@ -81,7 +81,7 @@ namespace Host.Server
             // SequenceCommunity.OnGetServerTime: yyyyMMddHHmmss as a number (ClientInfo.SetServerTime).
             [SlotPacket.SlotKind.COM_REQ_SERVER_TIME] = (Command.CommandKind.COM_ANS_SERVER_TIME,
                 (s, p) => ((Timestamp)p).Ticks = TimeNumber(DateTime.Now)),
-            [SlotPacket.SlotKind.COM_REQ_LEVEL_INFO_LST] = (Command.CommandKind.COM_ANS_LEVEL_INFO_LST, (s, p) => { }),
+            [SlotPacket.SlotKind.COM_REQ_LEVEL_INFO_LST] = (Command.CommandKind.COM_ANS_LEVEL_INFO_LST, (s, p) => ((ItemBag)p).Items = LevelTable()),
             [SlotPacket.SlotKind.COM_REQ_CHANNEL_INFO_LST] = (Command.CommandKind.COM_ANS_CHANNEL_INFO_LST, (s, p) => { }),
         };
 

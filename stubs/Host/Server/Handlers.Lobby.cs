@@ -2,7 +2,7 @@
 // with the wheel's reward), the cool-time free spin (/bonus/cooltime, and its state at lobby entry), the mega spin (/item/spin_again/ready and /use:
 // the item is a purchase, so nobody has it), the refill when broke (/refill/dorefill, with COMMUNITY.RefreshMoney),
 // the free-chip missions (/money/report), the level mission (/money/applylevelmission) and the all-games mission
-// (/money/apply_all_game_play); the jackpot pot that stakes feed and the rooms show. Each answer comes from the
+// (/money/apply_all_game_play); the jackpot pot and the levels that stakes feed (the level table, a level-up's chips). Each answer comes from the
 // session's account (money, the day the bonus was last taken, level, today's spins and refills) and changes it.
 using System;
 using System.Collections.Generic;
@@ -167,6 +167,40 @@ namespace Host.Server
 
         /// <summary>The jackpot pot that the rooms show (the join answer's Timestamp); each stake adds a hundredth.</summary>
         public static long JackpotPot = 10000000;
+
+        /// <summary>Points a level takes (the level table, COM_ANS_LEVEL_INFO_LST), chips staked a point, the chips a
+        /// level-up gives a level.</summary>
+        public const int PointsALevel = 100, ChipsAPoint = 100;
+        public const long LevelUpChips = 10000;
+
+        static LinkedList<Range7> LevelTable() => new LinkedList<Range7>(Enumerable.Range(1, 99).Select(l => new Range7 { Start = l, End = PointsALevel }));
+
+        /// <summary>The accounts (usn) whose stakes raised their level since their last round's result.</summary>
+        static readonly HashSet<int> leveledUp = new HashSet<int>();
+
+        /// <summary>The account's level and points (a ProfileRecord's Dimensions); leveled (a round's result): with the
+        /// level-up flag and its chips, once.</summary>
+        static Grid LevelOf(Session s, bool leveled = true)
+        {
+            int level = s.Account?.Level ?? 1;
+            lock (leveledUp) leveled = leveled && leveledUp.Remove(s.Usn);
+            return new Grid { Rows = level, Columns = s.Account?.LevelPoints ?? 0, IsActive = leveled, Duration = leveled ? LevelUpChips * level : 0 };
+        }
+
+        /// <summary>A stake: it feeds the jackpot pot and the account's level (a level-up credits its chips; the round's
+        /// result tells it, LevelOf).</summary>
+        static void Staked(Session s, long stake)
+        {
+            bool up = false;
+            if (s.Account != null)
+                store.Change(s.Account, x =>
+                {
+                    x.LevelPoints += (int)(stake / ChipsAPoint);
+                    for (; x.LevelPoints >= PointsALevel; up = true) { x.LevelPoints -= PointsALevel; x.Level++; x.Money += LevelUpChips * x.Level; }
+                });
+            if (up) lock (leveledUp) leveledUp.Add(s.Usn);
+            FeedJackpot(s, stake);
+        }
 
         /// <summary>Feeds the pot from a stake and tells the stake's room the new total (MT_NTF_UPDATE_JACKPOT_TOTAL_MONEY).</summary>
         static void FeedJackpot(Session s, long stake)

@@ -195,7 +195,7 @@ namespace Host.Server
         /// <summary>The player's own profile (Document.Profile: a ProfileRecord on the wire, not its subclass).</summary>
         static ProfileRecord MyProfile(Session s) => new ProfileRecord
         {
-            Code = s.Usn, Title = Nickname(s), Subtitle = Nickname(s), Amount = s.Account?.Money ?? 0,
+            Code = s.Usn, Title = Nickname(s), Subtitle = Nickname(s), Amount = s.Account?.Money ?? 0, Dimensions = LevelOf(s, false),
             Length = s.Account?.Money ?? 0, Depth = s.Account?.Money ?? 0,
         };
 

@@ -67,7 +67,7 @@ namespace Host.Server
         static void Money(Session s, long delta)
         {
             if (s.Account != null && delta != 0) store.Change(s.Account, a => a.Money += delta);
-            if (delta < 0) FeedJackpot(s, -delta);
+            if (delta < 0) Staked(s, -delta);
         }
 
         static long MoneyOf(Session s) => s.Account?.Money ?? 0;
@@ -154,6 +154,7 @@ namespace Host.Server
                 v.State = VideopokerState.VPS_ResultMain;
                 SendGame(s, VP, (uint)EVMessageKind.VMK_SC_CHANGE_ANS,
                     new SeatList { Seat = 0, Slot = (int)VideopokerState.VPS_ResultMain, Values = drawn }.Deserialize);
+                SendGame(s, VP, (uint)EVMessageKind.VMK_SC_PLAYERINFO_ON_RESULT, new FollowBetWrapper { Status = new ExtendedProfile { Dimensions = LevelOf(s) } }.Deserialize);
             };
             // Double-up try: the left card.
             GameMessages[(VP, 12)] = (s, r, body) =>

@@ -34,6 +34,8 @@ namespace Host.Server
         /// all-games mission was paid (Handlers.Lobby.cs).</summary>
         public List<int> Played { get; set; } = new List<int>();
         public bool TourPaid { get; set; }
+        /// <summary>Points toward the next level (a point a hundred chips staked; Handlers.Lobby.cs).</summary>
+        public int LevelPoints { get; set; }
         /// <summary>When the account was made (UTC): its first day is the shop's starter-pack day (Handlers.WebCall.cs).</summary>
         public string Created { get; set; } = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
     }
