@@ -104,6 +104,7 @@ public partial class GalvelioConfig : ZalbeZa<GalvelioConfig>
 
 				ZalbeZa<MaintenanceInfo>.Instance.ReadMaintenanceFromConfig();
 				ZalbeZa<ContentsInfo>.Instance.ReadConfig();
+				IntroNotice.SaveFromConfig();
 
 				return true;
 			}

@@ -21,6 +21,18 @@ public class IntroNotice : MonoBehaviour
 	[SerializeField]
 	GameObject noticeObj;
 
+	/// <summary>Keeps the server config's intro notice (intronotice.title, contents, image, enddate) for the next
+	/// start's intro; a config without one takes the kept one away.</summary>
+	public static void SaveFromConfig() {
+		var notice = new Dictionary<string, object>();
+		foreach ( string key in new[] { "title", "contents", "image", "enddate" } )
+			notice[key] = DrareVo.Common.ZalbeZa<GalvelioConfig>.Instance.GetGameConfig("intronotice." + key);
+		if ( string.IsNullOrEmpty((string)notice["title"]) )
+			PlayerPrefs.DeleteKey("intronotice");
+		else
+			PlayerPrefs.SetString("intronotice", Json.Serialize(notice));
+	}
+
 	void Awake() {
 		noticeObj.SetActive(false);
 	}

@@ -147,6 +147,13 @@ public class LobbyUI : MonoBehaviour
 		CommonTools.SetActive(lvMission, true);
 	}
 
+	/// <summary>The lobby's notice button: the notices and events, newest first.</summary>
+	void OnClickNotice()
+	{
+		ShowPopup<PopupNotice>();
+		PopupNotice.Instance.Initialize();
+	}
+
 	/// <summary>The lobby's shop button (ShopButton only tracks the click).</summary>
 	void OnClickShop()
 	{

@@ -110,6 +110,8 @@ public sealed class SequenceLobby : NmZalderenMonoSingleton<SequenceLobby>, INmC
 		ZalbeZa<DataPool.MyInfo>.Instance.PokerMoney = ack.Balance;
 		// The account's free-spin state (today's spins, a cool-down running).
 		NmZalderenMonoSingleton<SequenceCommunity>.Instance.RequestCoolTimeBonus();
+		// The lobby's broadcasts (winners' banners).
+		NmZalderenMonoSingleton<SequenceCommunity>.Instance.GetAllBroadcasting();
 		Callback.RaiseCallback("OnJoinLobby", message);
 	}
 

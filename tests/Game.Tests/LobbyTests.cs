@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.Json;
 using DataPool;
 using Host.Server;
 using UnityEngine;
@@ -155,6 +156,19 @@ namespace Game.Tests
             Assert.True(Run(() => ContentsInfo.Instance.LevelMissionInfoData2?.canApply == true, 10));
             Command("send RewardMissionItemLevel OnClick");
             Assert.True(Run(() => Me.Money == money + 50000 && Me.MissionLevel == 5, 10));
+        }
+
+        static bool Showing(string label, string text) => UnityEngine.Object.FindObjectsOfType<UILabel>().Any(l => l.name == label && l.text == text);
+
+        [Fact]
+        public void TheServersBroadcastsAndNoticesAreShown()
+        {
+            Server.ExtraConfig["broadcasts"] = JsonDocument.Parse("[{\"type\":\"BE_VIDEOPOKER_ROYALFLUSH\",\"nickname\":\"Lucky\",\"money\":2500000}]").RootElement.Clone();
+            Server.ExtraConfig["notices"] = JsonDocument.Parse("[{\"code\":\"E\",\"title\":\"Winter event\",\"contents\":\"Double chips\"}]").RootElement.Clone();
+            StartToLobby();
+            Assert.True(Run(() => Showing("nickname", "Lucky") && Showing("rewardMoney", "2.5M"), 10));
+            Command("send LobbyUI OnClickNotice");
+            Assert.True(Run(() => Showing("label", "Winter event") && Showing("noticeType", "Event"), 10));
         }
 
         /// <summary>A new day's session: the day's bonus (the wheel), claimed; the lobby's popups follow.</summary>

@@ -2,7 +2,8 @@
 // with the wheel's reward), the cool-time free spin (/bonus/cooltime, and its state at lobby entry), the mega spin (/item/spin_again/ready and /use:
 // the item is a purchase, so nobody has it), the refill when broke (/refill/dorefill, with COMMUNITY.RefreshMoney),
 // the free-chip missions (/money/report), the level mission (/money/applylevelmission) and the all-games mission
-// (/money/apply_all_game_play); the jackpot pot and the levels that stakes feed (the level table, a level-up's chips). Each answer comes from the
+// (/money/apply_all_game_play); the jackpot pot and the levels that stakes feed (the level table, a level-up's chips);
+// the notices, broadcasts and emergency notice that server-config.json lists. Each answer comes from the
 // session's account (money, the day the bonus was last taken, level, today's spins and refills) and changes it.
 using System;
 using System.Collections.Generic;
@@ -137,6 +138,22 @@ namespace Host.Server
                 return new Dictionary<string, object> { ["all_game_play"] = Tour(a), ["cmoney"] = a?.Money ?? 0 };
             };
 
+            // The notices (PopupNotice) and the lobby's broadcasts that server-config.json lists: "notices": [{"code": "N"|"E",
+            // "title", "contents"}], "broadcasts": [{"type": <GameType>, "nickname", "money"}].
+            g.Tcp.On(8, SlotPacket.SlotKind.NOTICE_REQ, req => req.Reply(new Command(Command.CommandKind.NOTICE_ANS, new Queue2
+            {
+                Tokens = new LinkedList<MeasurementRecord>(Listed(g, "notices").Select((n, i) => new MeasurementRecord
+                    { Slot = i + 1, Code = Text(n, "code"), Owner = Text(n, "title"), Path = Text(n, "contents"), Size = TimeNumber(DateTime.Now), Span = i })),
+            })));
+            g.Tcp.On(8, SlotPacket.SlotKind.COM_REQ_ALL_BROADCAST, req => req.Reply(new Command(Command.CommandKind.COM_ANS_ALL_BROADCAST, new Inbox
+            {
+                Notices = new LinkedList<Layout3>(Listed(g, "broadcasts").Select(b => new Layout3
+                {
+                    Layer = (int)Enum.Parse<GameType>(Text(b, "type")), Stamp = long.TryParse(Text(b, "money"), out long money) ? money : 0,
+                    Pairs = new List<KeyValue> { new KeyValue { Key = Text(b, "nickname"), Value = "" } },
+                })),
+            })));
+
             // After a refill the client asks for its money again; nothing reads the answer.
             g.Tcp.On(8, SlotPacket.SlotKind.REFRESH_MONEY_REQ, req => ReplyBlank(req, new Command(Command.CommandKind.REFRESH_MONEY_ANS)));
         }
@@ -146,12 +163,26 @@ namespace Host.Server
             (int)zalderen.GALVELIOGameSSN.NGSSN_BLACKJACK_MULTI, (int)zalderen.GALVELIOGameSSN.NGSSN_SLOTMACHINE_LOBBY };
         public const long TourReward = 100000;
 
-        /// <summary>Records a game whose room the session's account joined.</summary>
-        static void Played(GameServer g, Session s, uint ssn)
+        /// <summary>A player joined a room: the game is recorded as played and the emergency notice that server-config.json
+        /// lists ("emergency": {"target": "A"|"G"|"S", "ssn", "language"}) is told (COMMUNITY.EmergencyNotice).</summary>
+        static void Joined(GameServer g, Session s, uint ssn)
         {
             int game = ssn >= (uint)zalderen.GALVELIOGameSSN.NGSSN_SLOTMACHINE_A00 && ssn < 600 ? (int)zalderen.GALVELIOGameSSN.NGSSN_SLOTMACHINE_LOBBY : (int)ssn;
             if (s.Account != null && !s.Account.Played.Contains(game)) g.State.Change(s.Account, x => x.Played.Add(game));
+            if (g.ExtraConfig.TryGetValue("emergency", out object v) && v is JsonElement e)
+                s.Send(8, new Command(Command.CommandKind.COM_ANS_NOTIFY_MESSAGE, new Ticket2
+                {
+                    Subject = "T", Body = Text(e, "target"), Status = int.TryParse(Text(e, "ssn"), out int target) ? target : 0,
+                    Priority = int.TryParse(Text(e, "language"), out int language) ? language : 2,
+                }));
         }
+
+        /// <summary>The entries of a list that server-config.json gives (none when it gives none).</summary>
+        static IEnumerable<JsonElement> Listed(GameServer g, string key) =>
+            g.ExtraConfig.TryGetValue(key, out object v) && v is JsonElement e && e.ValueKind == JsonValueKind.Array ? e.EnumerateArray() : Enumerable.Empty<JsonElement>();
+
+        static string Text(JsonElement e, string key) =>
+            e.TryGetProperty(key, out JsonElement v) ? (v.ValueKind == JsonValueKind.String ? v.GetString() : v.ToString()) : "";
 
         static Dictionary<string, object> Tour(Account a)
         {

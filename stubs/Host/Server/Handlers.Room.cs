@@ -249,7 +249,7 @@ namespace Host.Server
                 var note = new Annotation { Label2 = new Attribute { Ordinal = s.Usn, Name = Nickname(s) } };
                 foreach (Session other in Others(r, s)) SendGame(other, GroupId.LNT_GALVELIO, (uint)MSG_TYPE.MT_NTF_ROOMJOIN, note.Deserialize);
                 if (OnJoined.TryGetValue(r.Ssn, out var joined)) joined(s, r);
-                Played(g, s, r.Ssn);
+                Joined(g, s, r.Ssn);
             };
             // GameModule.SendBuyInInfo: echoed (GameDefine.BuyInMoney / BuyInAuto).
             GameMessages[(GroupId.LNT_GALVELIO, (uint)MSG_TYPE.MT_REQ_BUY_INFO)] = (s, r, body) =>
