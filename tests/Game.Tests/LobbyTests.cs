@@ -12,7 +12,7 @@ namespace Game.Tests
     /// <summary>The lobby's jobs through the running program (host scenes and the server stand-in), then their rules.</summary>
     public class LobbyTests : HostTest
     {
-        public LobbyTests() { Handlers.WheelSlot = () => 3; }
+        public LobbyTests() { Handlers.WheelSlot = () => 3; lock (Handlers.NextCards) Handlers.NextCards.Clear(); }
 
         public override void Dispose()
         {
@@ -169,6 +169,21 @@ namespace Game.Tests
             Assert.True(Run(() => Showing("nickname", "Lucky") && Showing("rewardMoney", "2.5M"), 10));
             Command("send LobbyUI OnClickNotice");
             Assert.True(Run(() => Showing("label", "Winter event") && Showing("noticeType", "Event"), 10));
+        }
+
+        [Fact]
+        public void ARoyalFlushIsBroadcastToTheLobby()
+        {
+            StartToLobby();
+            lock (Handlers.NextCards) Handlers.NextCards.AddRange(new[] { 47, 51, 49, 48, 50, 47, 51, 49, 48, 50 });   // dealt, and drawn if not held
+            Command("send VideoPoker MatchedRoom");
+            Assert.True(Run(() => UnityEngine.Object.FindObjectOfType<Videopoker>()?.State == App.Models.VideopokerState.VPS_Reset, 20));
+            Command("send VideopokerGameMain OnClickChip Chip_1K");
+            Command("send VideopokerGameMain OnClickDeal dealButton");
+            Assert.True(Run(() => UnityEngine.Object.FindObjectOfType<Videopoker>().State == App.Models.VideopokerState.VPS_Hold, 10));
+            Command("send VideopokerGameMain OnClickDraw");
+            Assert.True(Run(() => CommunityInfo.Instance.UpdateBroadcastingInfo?.First?.Value.Stamp == 500_000, 10));
+            Assert.Equal(MyInfo.Instance.NickName, CommunityInfo.Instance.UpdateBroadcastingInfo.First.Value.Pairs[0].Key);
         }
 
         /// <summary>A new day's session: the day's bonus (the wheel), claimed; the lobby's popups follow.</summary>

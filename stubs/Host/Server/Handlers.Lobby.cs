@@ -3,7 +3,7 @@
 // the item is a purchase, so nobody has it), the refill when broke (/refill/dorefill, with COMMUNITY.RefreshMoney),
 // the free-chip missions (/money/report), the level mission (/money/applylevelmission) and the all-games mission
 // (/money/apply_all_game_play); the jackpot pot and the levels that stakes feed (the level table, a level-up's chips);
-// the notices, broadcasts and emergency notice that server-config.json lists. Each answer comes from the
+// the notices, broadcasts and emergency notice that server-config.json lists, and the big wins' broadcasts. Each answer comes from the
 // session's account (money, the day the bonus was last taken, level, today's spins and refills) and changes it.
 using System;
 using System.Collections.Generic;
@@ -139,7 +139,7 @@ namespace Host.Server
             };
 
             // The notices (PopupNotice) and the lobby's broadcasts that server-config.json lists: "notices": [{"code": "N"|"E",
-            // "title", "contents"}], "broadcasts": [{"type": <GameType>, "nickname", "money"}].
+            // "title", "contents"}], "broadcasts": [{"type": <GameType>, "nickname", "money"}]; then the big wins (BigWin).
             g.Tcp.On(8, SlotPacket.SlotKind.NOTICE_REQ, req => req.Reply(new Command(Command.CommandKind.NOTICE_ANS, new Queue2
             {
                 Tokens = new LinkedList<MeasurementRecord>(Listed(g, "notices").Select((n, i) => new MeasurementRecord
@@ -151,7 +151,7 @@ namespace Host.Server
                 {
                     Layer = (int)Enum.Parse<GameType>(Text(b, "type")), Stamp = long.TryParse(Text(b, "money"), out long money) ? money : 0,
                     Pairs = new List<KeyValue> { new KeyValue { Key = Text(b, "nickname"), Value = "" } },
-                })),
+                }).Concat(BigWins())),
             })));
 
             // After a refill the client asks for its money again; nothing reads the answer.
@@ -175,6 +175,21 @@ namespace Host.Server
                     Subject = "T", Body = Text(e, "target"), Status = int.TryParse(Text(e, "ssn"), out int target) ? target : 0,
                     Priority = int.TryParse(Text(e, "language"), out int language) ? language : 2,
                 }));
+        }
+
+        /// <summary>The big wins, newest first.</summary>
+        static readonly List<Layout3> bigWins = new List<Layout3>();
+
+        static Layout3[] BigWins() { lock (bigWins) return bigWins.ToArray(); }
+
+        /// <summary>A big win (e.g. a video poker royal flush): kept for the lobby's broadcasts and told to the players
+        /// (COMMUNITY.UpdateBroadcastingNtf).</summary>
+        static void BigWin(GameServer g, Session s, GameType type, long money)
+        {
+            var win = new Layout3 { Layer = (int)type, Stamp = money, Pairs = new List<KeyValue> { new KeyValue { Key = Nickname(s), Ordinal = s.Usn, Value = "" } } };
+            lock (bigWins) bigWins.Insert(0, win);
+            foreach (Session x in g.Tcp.Sessions.Where(x => x.Account != null && x.Connected))
+                x.Send(8, new Command(Command.CommandKind.UPDATE_BROADCASTING_NTF, new Outbox { Notices = new LinkedList<Layout3>(new[] { win }) }));
         }
 
         /// <summary>The entries of a list that server-config.json gives (none when it gives none).</summary>

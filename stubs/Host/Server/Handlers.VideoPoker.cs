@@ -151,6 +151,7 @@ namespace Host.Server
                 v.Seen.AddRange(drawn);
                 v.Drawn = true;
                 v.Lost = v.Rank == VideopokerLogic.Rank.Nothing;
+                if (v.Rank >= VideopokerLogic.Rank.RoyalFlushJoker) BigWin(g, s, Enum.Parse<GameType>("BE_VIDEOPOKER_" + v.Rank.ToString().ToUpper()), v.Reward);
                 v.State = VideopokerState.VPS_ResultMain;
                 SendGame(s, VP, (uint)EVMessageKind.VMK_SC_CHANGE_ANS,
                     new SeatList { Seat = 0, Slot = (int)VideopokerState.VPS_ResultMain, Values = drawn }.Deserialize);
