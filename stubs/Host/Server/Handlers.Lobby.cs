@@ -1,10 +1,11 @@
 // Stands in for the lobby's contents web calls (service 9, read by SequenceContents): the daily bonus (/bonus/report,
-// with the wheel's reward), the cool-time free spin (/bonus/cooltime, and its state at lobby entry), the mega spin (/item/spin_again/ready and /use:
-// the item is a purchase, so nobody has it), the refill when broke (/refill/dorefill, with COMMUNITY.RefreshMoney),
-// the free-chip missions (/money/report), the level mission (/money/applylevelmission) and the all-games mission
-// (/money/apply_all_game_play); the jackpot pot and the levels that stakes feed (the level table, a level-up's chips);
-// the notices, broadcasts and emergency notice that server-config.json lists, and the big wins' broadcasts. Each answer comes from the
-// session's account (money, the day the bonus was last taken, level, today's spins and refills) and changes it.
+// with the wheel's reward), the cool-time free spin (/bonus/cooltime, and its state at lobby entry), the mega spin
+// (/item/spin_again/ready and /use: the item is a purchase, so nobody has it), the refill when broke (/refill/dorefill,
+// with COMMUNITY.RefreshMoney), the free-chip missions (/money/report), the level mission (/money/applylevelmission) and
+// the all-games mission (/money/apply_all_game_play); the jackpot pot and the levels that stakes feed (the level table,
+// a level-up's chips); the notices, broadcasts and emergency notice that server-config.json lists, and the big wins'
+// broadcasts. Each answer comes from the session's account (money, the day the bonus was last taken, level, today's
+// spins and refills) and changes it.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
