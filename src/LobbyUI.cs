@@ -1,3 +1,4 @@
+using DrareVo.Common;
 using UnityEngine;
 
 /// <summary>
@@ -25,6 +26,9 @@ public class LobbyUI : MonoBehaviour
 
 	[SerializeField]
 	UILabel unreadMsgCount = null;
+
+	[SerializeField]
+	PopupLvMission lvMission = null;
 
 	AudioSource bgmPlayer = null;
 
@@ -100,7 +104,10 @@ public class LobbyUI : MonoBehaviour
 		return gameObject.activeInHierarchy && !Sequence.Instance.ShowDailyBonus;
 	}
 
-	/// <summary>Shows the upgrade reward popup that a finished account upgrade left waiting.</summary>
+	/// <summary>Shows the upgrade reward popup that a finished account upgrade left waiting; then, one at a time (each
+	/// offer's close asks again), the popups that the day's bonus left waiting ("false"; "true" once shown): the
+	/// first-purchase offer (ShowNBUPopup; the special offer for shop class 2) and the event page (config eventpopup,
+	/// while its time is open).</summary>
 	public void CheckLobbyContinuousPopup()
 	{
 		if (MembershipMigrationInfo.HaveUpgradePopup && CanShowPopup())
@@ -108,6 +115,63 @@ public class LobbyUI : MonoBehaviour
 			MembershipMigrationInfo.HaveUpgradePopup = false;
 			PopupTools.CreateMessagePopup(SettingSystem.Instance.Localize("Popup.Upgrade.Reward"), 5f);
 		}
+		if (!CanShowPopup())
+			return;
+		if (TakeWaiting("ShowNBUPopup"))
+		{
+			ShopInfo shop = ContentsInfo.Instance.ShopInfoData;
+			if (shop != null && shop.userClassInfo.userClass == "2")
+				ShowPopup<PopupSpecialOffer>();
+			else
+				ShowPopup<PopupFirstPurchase>();
+		}
+		else if (SequenceContents.Instance.CheckOpenEventPopup() && TakeWaiting(ZalbeZa<GalvelioConfig>.Instance.GetGameConfig("eventpopup.name")))
+		{
+			PopupTools.CreateWebPopup(PopupTools.Layer.NORMAL, ZalbeZa<GalvelioConfig>.Instance.GetGameConfig("eventpopup.url"), Screen.width, Screen.height, link => PopupWebview.Instance.OnClickClose(null));
+		}
+	}
+
+	/// <summary>True once for a popup that the user's key holds as waiting ("false"), which it marks shown.</summary>
+	static bool TakeWaiting(string name)
+	{
+		string key = CommonTools.GetStringConcatUSN(name);
+		if (PlayerPrefs.GetString(key) != "false")
+			return false;
+		PlayerPrefs.SetString(key, "true");
+		return true;
+	}
+
+	static void ShowPopup<T>() where T : DrareVo.Network.NmZalderenMono
+	{
+		if (!PopupBase<T>.IsActive)
+			CommonTools.LoadResourceClone("Popups/" + typeof(T).Name, null);
+		PopupBase<T>.Show();
+	}
+
+	/// <summary>The lobby's "Earn Free Chips" button.</summary>
+	void OnClickEarnFreeChips()
+	{
+		PopupTools.CreateFreeChipPopup(PopupTools.Layer.NORMAL);
+	}
+
+	/// <summary>The lobby's level button: the level mission, shown once the server's free-chip state (its target) is in.</summary>
+	void OnClickLevel()
+	{
+		SequenceContents.Instance.Callback.AddCallback("OnGetFreeChipInfo", OnFreeChipInfo);
+		SequenceContents.Instance.GetFreeChipInfo();
+	}
+
+	void OnFreeChipInfo(object message)
+	{
+		SequenceContents.Instance.Callback.RemoveCallback("OnGetFreeChipInfo", OnFreeChipInfo);
+		CommonTools.SetActive(lvMission, true);
+	}
+
+	/// <summary>The lobby's notice button: the notices and events, newest first.</summary>
+	void OnClickNotice()
+	{
+		ShowPopup<PopupNotice>();
+		PopupNotice.Instance.Initialize();
 	}
 
 	/// <summary>The guest's upgrade button: the sign-up screen makes this account an e-mail account (usn and money kept).</summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.Json;
 using DataPool;
 using Host.Server;
 using UnityEngine;
@@ -11,7 +12,7 @@ namespace Game.Tests
     /// <summary>The lobby's jobs through the running program (host scenes and the server stand-in), then their rules.</summary>
     public class LobbyTests : HostTest
     {
-        public LobbyTests() { Handlers.WheelSlot = () => 3; }
+        public LobbyTests() { Handlers.WheelSlot = () => 3; lock (Handlers.NextCards) Handlers.NextCards.Clear(); }
 
         public override void Dispose()
         {
@@ -59,6 +60,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AFreeSpinBeforeTheIntervalIsRefused()
+        {
+            StartToLobby();
+            Command("send CoolTimeButton OnClickCoolTimeBonus");
+            Assert.True(Run(() => MyInfo.Instance.CoolTimeCount == 1 && Shown<DailyBonusWheel>("coolTimeSpinGame") == null, 20));
+            long money = Me.Money;
+            ClientInfo.Instance.CoolTime = DateTime.UtcNow.AddMinutes(-5);   // a client that takes the spin as due
+            Command("send CoolTimeButton OnClickCoolTimeBonus");
+            Run(() => false, 2);
+            Assert.Equal(money, Me.Money);
+            Assert.Equal(1, Me.CoolTimeCount);
+        }
+
+        [Fact]
         public void MegaSpinAsksForItsReadyInfoAndDoesNotSpinWithoutTheItem()
         {
             StartToLobby();
@@ -94,6 +109,114 @@ namespace Game.Tests
             Assert.True(Run(() => ContentsInfo.Instance.LevelMissionInfoData2 != null, 10));
             Assert.Equal(5, ContentsInfo.Instance.LevelMissionInfoData2.targetCount);
             Assert.False(ContentsInfo.Instance.LevelMissionInfoData2.canApply);
+        }
+
+        [Fact]
+        public void TheAllGamesMissionPaysOnceEveryGameWasPlayed()
+        {
+            StartToLobby();
+            Server.State.Change(Me, a => a.Played.AddRange(Handlers.TourGames));
+            long before = Me.Money;
+            Command("send LobbyUI OnClickEarnFreeChips");
+            Assert.True(Run(() => UnityEngine.Object.FindObjectsOfType<UILabel>().Any(l => l.name == "count" && l.text == "4/4") && ContentsInfo.Instance.AllGamePlayInfoData.canApply, 10));
+            Command("send RewardMissionItemPlayGame OnClick");
+            Assert.True(Run(() => Me.Money == before + Handlers.TourReward, 10));
+            Command("send RewardMissionItemPlayGame OnClick");
+            Run(() => false, 1);
+            Assert.Equal(before + Handlers.TourReward, Me.Money);
+        }
+
+        [Fact]
+        public void TheTablesJackpotShowsThePotThatStakesFeed()
+        {
+            StartToLobby();
+            long pot = Handlers.JackpotPot;
+            Func<string> shown = () => UnityEngine.Object.FindObjectOfType<PokerJackpotMoney>()?.MoneyLabel.text;
+            Command("send VideoPoker MatchedRoom");
+            Assert.True(Run(() => shown() == pot.ToString("#,0") && UnityEngine.Object.FindObjectOfType<Videopoker>().State == App.Models.VideopokerState.VPS_Reset, 20));
+            Command("send VideopokerGameMain OnClickChip Chip_1K");
+            Command("send VideopokerGameMain OnClickDeal dealButton");
+            Assert.True(Run(() => shown() == (pot + 10).ToString("#,0"), 10));
+        }
+
+        [Fact]
+        public void StakesRaiseTheLevelAndItsMissionPays()
+        {
+            StartToLobby();
+            Command("send VideoPoker MatchedRoom");
+            Assert.True(Run(() => UnityEngine.Object.FindObjectOfType<Videopoker>()?.State == App.Models.VideopokerState.VPS_Reset, 20));
+            for (int i = 0; i < 4; i++) Command("send VideopokerGameMain OnClickChip Chip_10K");   // 40K: four levels
+            Command("send VideopokerGameMain OnClickDeal dealButton");
+            Assert.True(Run(() => UnityEngine.Object.FindObjectOfType<Videopoker>().State == App.Models.VideopokerState.VPS_Hold, 10));
+            Command("send VideopokerGameMain OnClickDraw");
+            Assert.True(Run(() => GameLevelUp.IsVisible && Find("LevelUp2(Clone)/level").GetComponent<UILabel>().text == "5", 10));
+            Assert.Equal(5, Me.Level);
+            long money = Me.Money;
+            PopupTools.CreateFreeChipPopup(PopupTools.Layer.NORMAL);   // PopupShop.OnClickFreeChip
+            Assert.True(Run(() => ContentsInfo.Instance.LevelMissionInfoData2?.canApply == true, 10));
+            Command("send RewardMissionItemLevel OnClick");
+            Assert.True(Run(() => Me.Money == money + 50000 && Me.MissionLevel == 5, 10));
+        }
+
+        static bool Showing(string label, string text) => UnityEngine.Object.FindObjectsOfType<UILabel>().Any(l => l.name == label && l.text == text);
+
+        [Fact]
+        public void TheServersBroadcastsAndNoticesAreShown()
+        {
+            Server.ExtraConfig["broadcasts"] = JsonDocument.Parse("[{\"type\":\"BE_VIDEOPOKER_ROYALFLUSH\",\"nickname\":\"Lucky\",\"money\":2500000}]").RootElement.Clone();
+            Server.ExtraConfig["notices"] = JsonDocument.Parse("[{\"code\":\"E\",\"title\":\"Winter event\",\"contents\":\"Double chips\"}]").RootElement.Clone();
+            StartToLobby();
+            Assert.True(Run(() => Showing("nickname", "Lucky") && Showing("rewardMoney", "2.5M"), 10));
+            Command("send LobbyUI OnClickNotice");
+            Assert.True(Run(() => Showing("label", "Winter event") && Showing("noticeType", "Event"), 10));
+        }
+
+        [Fact]
+        public void ARoyalFlushIsBroadcastToTheLobby()
+        {
+            StartToLobby();
+            lock (Handlers.NextCards) Handlers.NextCards.AddRange(new[] { 47, 51, 49, 48, 50, 47, 51, 49, 48, 50 });   // dealt, and drawn if not held
+            Command("send VideoPoker MatchedRoom");
+            Assert.True(Run(() => UnityEngine.Object.FindObjectOfType<Videopoker>()?.State == App.Models.VideopokerState.VPS_Reset, 20));
+            Command("send VideopokerGameMain OnClickChip Chip_1K");
+            Command("send VideopokerGameMain OnClickDeal dealButton");
+            Assert.True(Run(() => UnityEngine.Object.FindObjectOfType<Videopoker>().State == App.Models.VideopokerState.VPS_Hold, 10));
+            Command("send VideopokerGameMain OnClickDraw");
+            Assert.True(Run(() => CommunityInfo.Instance.UpdateBroadcastingInfo?.First?.Value.Stamp == 500_000, 10));
+            Assert.Equal(MyInfo.Instance.NickName, CommunityInfo.Instance.UpdateBroadcastingInfo.First.Value.Pairs[0].Key);
+        }
+
+        /// <summary>A new day's session: the day's bonus (the wheel), claimed; the lobby's popups follow.</summary>
+        void ClaimTheDaysBonus()
+        {
+            Server.State.Change(Me, a => a.BonusDate = DateTime.UtcNow.AddDays(-1).ToString("yyyy-MM-dd"));
+            SequenceContents.Instance.GetBonusInfo();
+            Assert.True(Run(() => Shown<DailyBonusPopup>("DailyBonus") != null, 20));
+            Command("send dailyBonusPopup OnClickClaim");
+        }
+
+        [Fact]
+        public void TheFirstPurchaseOfferFollowsTheDaysBonusOnce()
+        {
+            StartToLobby();
+            ClaimTheDaysBonus();
+            Assert.True(Run(() => PopupFirstPurchase.IsVisible && PopupFirstPurchase.Instance.GetComponentsInChildren<UILabel>().Any(l => l.text == "$0.99"), 5));
+            Command("send PopupFirstPurchase(Clone) OnClose");
+            LobbyUI.Instance.CheckLobbyContinuousPopup();
+            Assert.False(PopupFirstPurchase.IsVisible);
+        }
+
+        [Fact]
+        public void TheEventPageShowsOnceWhileTheEventIsOpen()
+        {
+            Server.ExtraConfig["eventpopup"] = new Dictionary<string, object> { ["name"] = "Winter", ["start"] = DateTime.Now.AddDays(-1).ToString("s"),
+                ["end"] = DateTime.Now.AddDays(1).ToString("s"), ["url"] = Server.MembershipUrl + "event/winter" };
+            StartToLobby();
+            PlayerPrefs.SetString(CommonTools.GetStringConcatUSN("ShowNBUPopup"), "true");   // the offer was seen
+            ClaimTheDaysBonus();
+            Assert.True(Run(() => PopupWebview.IsVisible, 5));
+            Assert.Equal(Server.MembershipUrl + "event/winter", PopupWebview.Instance.webView.url);
+            Assert.Equal("true", PlayerPrefs.GetString(CommonTools.GetStringConcatUSN("Winter")));
         }
 
         // ---- rules ----

@@ -59,7 +59,7 @@ namespace Host.Server
         /// client's config): the game server's address, the contents server and the sportsbook API's base (its calls
         /// are web calls under the contents server). Flattened by the client into lower-case keys (gameserver.address,
         /// gameserver.port, membership.contentsserver, membership.sportsbook_baseurl) and how often the sportsbook's scores are
-        /// updated (sportsbook.updateinfo.<sport>).</summary>
+        /// updated (sportsbook.updateinfo.<sport>); the free spin's rules (contents.*).</summary>
         public Dictionary<string, object> Config()
         {
             var config = new Dictionary<string, object>
@@ -67,6 +67,7 @@ namespace Host.Server
                 ["gameServer"] = new Dictionary<string, object> { ["address"] = GameServerHost, ["port"] = GameServerPort },
                 ["membership"] = new Dictionary<string, object> { ["contentsserver"] = ContentsServer, ["sportsbook_baseurl"] = ContentsServer + "/sportsbook/" },
                 ["sportsbook"] = new Dictionary<string, object> { ["UpdateInfo"] = new[] { "Soccer", "Football", "Basketball", "Baseball", "IceHockey" }.ToDictionary(k => k, k => "5mins") },
+                ["contents"] = new Dictionary<string, object> { ["cooltime_minutes"] = Handlers.CoolTimeMinutes, ["cooltime_dailymax"] = Handlers.CoolTimesADay },
             };
             foreach (var kv in ExtraConfig) config[kv.Key] = kv.Value;
             return config;

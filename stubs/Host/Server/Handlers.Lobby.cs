@@ -1,10 +1,16 @@
 // Stands in for the lobby's contents web calls (service 9, read by SequenceContents): the daily bonus (/bonus/report,
-// with the wheel's reward), the cool-time free spin (/bonus/cooltime), the mega spin (/item/spin_again/ready and /use:
-// the item is a purchase, so nobody has it), the refill when broke (/refill/dorefill, with COMMUNITY.RefreshMoney),
-// the free-chip missions (/money/report) and the level mission (/money/applylevelmission). Each answer comes from the
-// session's account (money, the day the bonus was last taken, level, today's spins and refills) and changes it.
+// with the wheel's reward), the cool-time free spin (/bonus/cooltime, and its state at lobby entry), the mega spin
+// (/item/spin_again/ready and /use: the item is a purchase, so nobody has it), the refill when broke (/refill/dorefill,
+// with COMMUNITY.RefreshMoney), the free-chip missions (/money/report), the level mission (/money/applylevelmission) and
+// the all-games mission (/money/apply_all_game_play); the jackpot pot and the levels that stakes feed (the level table,
+// a level-up's chips); the notices, broadcasts and emergency notice that server-config.json lists, and the big wins'
+// broadcasts. Each answer comes from the session's account (money, the day the bonus was last taken, level, today's
+// spins and refills) and changes it.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text.Json;
 using App.Models;
 
 namespace Host.Server
@@ -18,6 +24,9 @@ namespace Host.Server
         /// <summary>Chips that a refill gives; the refills a day.</summary>
         public const long RefillMoney = 50000;
         public const int RefillsADay = 5;
+        /// <summary>Minutes between two free spins and free spins a day (the config's "contents" section tells the client;
+        /// server-config.json may name others).</summary>
+        public const int CoolTimeMinutes = 1, CoolTimesADay = 10;
         /// <summary>Picks the wheel's slot (tests set it to know the slot).</summary>
         public static Func<int> WheelSlot = () => Random.Shared.Next(WheelTable.Length);
 
@@ -52,11 +61,14 @@ namespace Host.Server
                 };
             };
 
-            // SequenceContents.OnGetCoolTimeBonusInfo: one free spin, credited; the count and time of today's spins.
+            // SequenceContents.OnGetCoolTimeBonusInfo: one free spin, credited; the count and time of today's spins. A spin
+            // before the interval or past the day's maximum is refused (no reward in the answer).
             WebCalls["/bonus/cooltime"] = (s, body) =>
             {
                 Account a = s.Account;
                 if (a == null) return new Dictionary<string, object>();
+                if (CoolingDown(g, a) || SpinsToday(a) >= ContentsRule(g, "cooltime_dailymax", CoolTimesADay))
+                    return new Dictionary<string, object> { ["msg"] = "the next free spin is not due" };
                 long reward = WheelTable[WheelSlot()];
                 string now = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
                 state.Change(a, x =>
@@ -73,6 +85,18 @@ namespace Host.Server
                     ["cmoney"] = a.Money,
                 };
             };
+
+            // SequenceCommunity.OnCoolTimeBonus at lobby entry: today's spins while a cool-down runs or the day's spins are
+            // used up (the client counts down from now); a spin that is due has no cool-down to report (CMS_ERR).
+            g.Tcp.On(8, SlotPacket.SlotKind.COM_REQ_COOLTIME_BONUS, req =>
+            {
+                Account a = req.Session.Account;
+                bool waits = a != null && (CoolingDown(g, a) || SpinsToday(a) >= ContentsRule(g, "cooltime_dailymax", CoolTimesADay));
+                req.Reply(new Command(Command.CommandKind.COM_ANS_COOLTIME_BONUS, new Point { X = (int)(waits ? ResultCode.CMS_OK : ResultCode.CMS_ERR), Y = SpinsToday(a) }));
+            });
+
+            // An event page (config eventpopup.url = <MembershipUrl>event/<name>) for the lobby's event popup; its link closes it.
+            g.Http.Routes["event/*"] = form => "<html><body><p>Today's event</p><a href=\"uniwebview://close\">Close</a></body></html>";
 
             // SequenceContents.OnGetMegaSpinReadyInfo: the mega spin item is bought in the shop; no purchase is ever
             // verified here, so nobody has it. The ranking is empty.
@@ -95,6 +119,7 @@ namespace Host.Server
             WebCalls["/money/report"] = (s, body) => new Dictionary<string, object>
             {
                 ["level_mission"] = LevelMission(s.Account),
+                ["all_game_play"] = Tour(s.Account),
                 ["fb_like_able"] = "YES",
                 ["invite_able"] = "YES",
             };
@@ -106,9 +131,142 @@ namespace Host.Server
                 return new Dictionary<string, object> { ["level_mission"] = LevelMission(a), ["cmoney"] = a?.Money ?? 0 };
             };
 
+            // RewardMissionItemPlayGame: the all-games mission's reward, credited once every game of the tour was played.
+            WebCalls["/money/apply_all_game_play"] = (s, body) =>
+            {
+                Account a = s.Account;
+                if (a != null && (string)Tour(a)["can_apply"] == "YES") state.Change(a, x => { x.Money += TourReward; x.TourPaid = true; });
+                return new Dictionary<string, object> { ["all_game_play"] = Tour(a), ["cmoney"] = a?.Money ?? 0 };
+            };
+
+            // The notices (PopupNotice) and the lobby's broadcasts that server-config.json lists: "notices": [{"code": "N"|"E",
+            // "title", "contents"}], "broadcasts": [{"type": <GameType>, "nickname", "money"}]; then the big wins (BigWin).
+            g.Tcp.On(8, SlotPacket.SlotKind.NOTICE_REQ, req => req.Reply(new Command(Command.CommandKind.NOTICE_ANS, new Queue2
+            {
+                Tokens = new LinkedList<MeasurementRecord>(Listed(g, "notices").Select((n, i) => new MeasurementRecord
+                    { Slot = i + 1, Code = Text(n, "code"), Owner = Text(n, "title"), Path = Text(n, "contents"), Size = TimeNumber(DateTime.Now), Span = i })),
+            })));
+            g.Tcp.On(8, SlotPacket.SlotKind.COM_REQ_ALL_BROADCAST, req => req.Reply(new Command(Command.CommandKind.COM_ANS_ALL_BROADCAST, new Inbox
+            {
+                Notices = new LinkedList<Layout3>(Listed(g, "broadcasts").Select(b => new Layout3
+                {
+                    Layer = (int)Enum.Parse<GameType>(Text(b, "type")), Stamp = long.TryParse(Text(b, "money"), out long money) ? money : 0,
+                    Pairs = new List<KeyValue> { new KeyValue { Key = Text(b, "nickname"), Value = "" } },
+                }).Concat(BigWins())),
+            })));
+
             // After a refill the client asks for its money again; nothing reads the answer.
             g.Tcp.On(8, SlotPacket.SlotKind.REFRESH_MONEY_REQ, req => ReplyBlank(req, new Command(Command.CommandKind.REFRESH_MONEY_ANS)));
         }
+
+        /// <summary>The games of the all-games mission (a slot machine counts as the slot lobby) and its reward.</summary>
+        public static readonly int[] TourGames = { (int)zalderen.GALVELIOGameSSN.NGSSN_VIDEOPOKER, (int)zalderen.GALVELIOGameSSN.NGSSN_BACCARAT,
+            (int)zalderen.GALVELIOGameSSN.NGSSN_BLACKJACK_MULTI, (int)zalderen.GALVELIOGameSSN.NGSSN_SLOTMACHINE_LOBBY };
+        public const long TourReward = 100000;
+
+        /// <summary>A player joined a room: the game is recorded as played and the emergency notice that server-config.json
+        /// lists ("emergency": {"target": "A"|"G"|"S", "ssn", "language"}) is told (COMMUNITY.EmergencyNotice).</summary>
+        static void Joined(GameServer g, Session s, uint ssn)
+        {
+            int game = ssn >= (uint)zalderen.GALVELIOGameSSN.NGSSN_SLOTMACHINE_A00 && ssn < 600 ? (int)zalderen.GALVELIOGameSSN.NGSSN_SLOTMACHINE_LOBBY : (int)ssn;
+            if (s.Account != null && !s.Account.Played.Contains(game)) g.State.Change(s.Account, x => x.Played.Add(game));
+            if (g.ExtraConfig.TryGetValue("emergency", out object v) && v is JsonElement e)
+                s.Send(8, new Command(Command.CommandKind.COM_ANS_NOTIFY_MESSAGE, new Ticket2
+                {
+                    Subject = "T", Body = Text(e, "target"), Status = int.TryParse(Text(e, "ssn"), out int target) ? target : 0,
+                    Priority = int.TryParse(Text(e, "language"), out int language) ? language : 2,
+                }));
+        }
+
+        /// <summary>The big wins, newest first.</summary>
+        static readonly List<Layout3> bigWins = new List<Layout3>();
+
+        static Layout3[] BigWins() { lock (bigWins) return bigWins.ToArray(); }
+
+        /// <summary>A big win (e.g. a video poker royal flush): kept for the lobby's broadcasts and told to the players
+        /// (COMMUNITY.UpdateBroadcastingNtf).</summary>
+        static void BigWin(GameServer g, Session s, GameType type, long money)
+        {
+            var win = new Layout3 { Layer = (int)type, Stamp = money, Pairs = new List<KeyValue> { new KeyValue { Key = Nickname(s), Ordinal = s.Usn, Value = "" } } };
+            lock (bigWins) bigWins.Insert(0, win);
+            foreach (Session x in g.Tcp.Sessions.Where(x => x.Account != null && x.Connected))
+                x.Send(8, new Command(Command.CommandKind.UPDATE_BROADCASTING_NTF, new Outbox { Notices = new LinkedList<Layout3>(new[] { win }) }));
+        }
+
+        /// <summary>The entries of a list that server-config.json gives (none when it gives none).</summary>
+        static IEnumerable<JsonElement> Listed(GameServer g, string key) =>
+            g.ExtraConfig.TryGetValue(key, out object v) && v is JsonElement e && e.ValueKind == JsonValueKind.Array ? e.EnumerateArray() : Enumerable.Empty<JsonElement>();
+
+        static string Text(JsonElement e, string key) =>
+            e.TryGetProperty(key, out JsonElement v) ? (v.ValueKind == JsonValueKind.String ? v.GetString() : v.ToString()) : "";
+
+        static Dictionary<string, object> Tour(Account a)
+        {
+            var played = TourGames.Where(x => a != null && a.Played.Contains(x)).ToList();
+            return new Dictionary<string, object>
+            {
+                ["can_apply"] = a != null && !a.TourPaid && played.Count == TourGames.Length ? "YES" : "NO",
+                ["reward"] = TourReward,
+                ["play_ssn"] = played,
+                ["not_play_ssn"] = TourGames.Except(played).ToList(),
+            };
+        }
+
+        /// <summary>The jackpot pot that the rooms show (the join answer's Timestamp); each stake adds a hundredth.</summary>
+        public static long JackpotPot = 10000000;
+
+        /// <summary>Points a level takes (the level table, COM_ANS_LEVEL_INFO_LST), chips staked a point, the chips a
+        /// level-up gives a level.</summary>
+        public const int PointsALevel = 100, ChipsAPoint = 100;
+        public const long LevelUpChips = 10000;
+
+        static LinkedList<Range7> LevelTable() => new LinkedList<Range7>(Enumerable.Range(1, 99).Select(l => new Range7 { Start = l, End = PointsALevel }));
+
+        /// <summary>The accounts (usn) whose stakes raised their level since their last round's result.</summary>
+        static readonly HashSet<int> leveledUp = new HashSet<int>();
+
+        /// <summary>The account's level and points (a ProfileRecord's Dimensions); leveled (a round's result): with the
+        /// level-up flag and its chips, once.</summary>
+        static Grid LevelOf(Session s, bool leveled = true)
+        {
+            int level = s.Account?.Level ?? 1;
+            lock (leveledUp) leveled = leveled && leveledUp.Remove(s.Usn);
+            return new Grid { Rows = level, Columns = s.Account?.LevelPoints ?? 0, IsActive = leveled, Duration = leveled ? LevelUpChips * level : 0 };
+        }
+
+        /// <summary>A stake: it feeds the jackpot pot and the account's level (a level-up credits its chips; the round's
+        /// result tells it, LevelOf).</summary>
+        static void Staked(Session s, long stake)
+        {
+            bool up = false;
+            if (s.Account != null)
+                store.Change(s.Account, x =>
+                {
+                    x.LevelPoints += (int)(stake / ChipsAPoint);
+                    for (; x.LevelPoints >= PointsALevel; up = true) { x.LevelPoints -= PointsALevel; x.Level++; x.Money += LevelUpChips * x.Level; }
+                });
+            if (up) lock (leveledUp) leveledUp.Add(s.Usn);
+            FeedJackpot(s, stake);
+        }
+
+        /// <summary>Feeds the pot from a stake and tells the stake's room the new total (MT_NTF_UPDATE_JACKPOT_TOTAL_MONEY).</summary>
+        static void FeedJackpot(Session s, long stake)
+        {
+            long pot = System.Threading.Interlocked.Add(ref JackpotPot, stake / 100);
+            Room r = RoomOf(s);
+            if (r != null)
+                foreach (Session x in Everyone(r))
+                    SendGame(x, GroupId.LNT_GALVELIO, (uint)MSG_TYPE.MT_NTF_UPDATE_JACKPOT_TOTAL_MONEY, new TimeoutSetting { TimeoutTicks = pot }.Deserialize);
+        }
+
+        static int SpinsToday(Account a) => a != null && a.CoolTimeDate.StartsWith(Today()) ? a.CoolTimeCount : 0;
+
+        static bool CoolingDown(GameServer g, Account a) => a.CoolTimeDate.StartsWith(Today()) &&
+            DateTime.UtcNow < DateTime.Parse(a.CoolTimeDate, CultureInfo.InvariantCulture).AddMinutes(ContentsRule(g, "cooltime_minutes", CoolTimeMinutes));
+
+        /// <summary>A free-spin rule of the config's "contents" section (server-config.json's, where it gives one).</summary>
+        static int ContentsRule(GameServer g, string key, int fallback) =>
+            g.Config()["contents"] is JsonElement e && e.TryGetProperty(key, out JsonElement v) && v.TryGetInt32(out int n) ? n : fallback;
 
         static int TargetLevel(Account a) => (a.MissionLevel / 5 + 1) * 5;
 

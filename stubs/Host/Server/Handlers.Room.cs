@@ -195,7 +195,7 @@ namespace Host.Server
         /// <summary>The player's own profile (Document.Profile: a ProfileRecord on the wire, not its subclass).</summary>
         static ProfileRecord MyProfile(Session s) => new ProfileRecord
         {
-            Code = s.Usn, Title = Nickname(s), Subtitle = Nickname(s), Publisher = community?.Image(s.Usn) ?? "", Amount = s.Account?.Money ?? 0,
+            Code = s.Usn, Title = Nickname(s), Subtitle = Nickname(s), Publisher = community?.Image(s.Usn) ?? "", Amount = s.Account?.Money ?? 0, Dimensions = LevelOf(s, false),
             Length = s.Account?.Money ?? 0, Depth = s.Account?.Money ?? 0,
         };
 
@@ -232,6 +232,7 @@ namespace Host.Server
                     Info = new DocumentInfo { Transform = r.Id, Metadata = rules, Label = "" },
                     Profile = MyProfile(s),
                     Position = seat,
+                    Timestamp = JackpotPot,
                     Generation = s.Usn,
                     Flags2 = JoinState.TryGetValue(r.Ssn, out int state) ? state : (int)GameState.GS_WAIT_CANPLAY,
                     Layer = 0,
@@ -248,6 +249,7 @@ namespace Host.Server
                 var note = new Annotation { Label2 = new Attribute { Ordinal = s.Usn, Name = Nickname(s) } };
                 foreach (Session other in Others(r, s)) SendGame(other, GroupId.LNT_GALVELIO, (uint)MSG_TYPE.MT_NTF_ROOMJOIN, note.Deserialize);
                 if (OnJoined.TryGetValue(r.Ssn, out var joined)) joined(s, r);
+                Joined(g, s, r.Ssn);
             };
             // GameModule.SendBuyInInfo: echoed (GameDefine.BuyInMoney / BuyInAuto).
             GameMessages[(GroupId.LNT_GALVELIO, (uint)MSG_TYPE.MT_REQ_BUY_INFO)] = (s, r, body) =>
