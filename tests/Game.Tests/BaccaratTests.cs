@@ -104,6 +104,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BuyInOfAChosenAmountIsTheSeatsTableMoney()
+        {
+            EnterWatching();
+            Command("send BaccaratMain OnClickBuyIn");
+            Command("send GameBuyInPopup OnSliderChange 0.5");
+            Command("send GameBuyInPopup OnClickOk");
+            Assert.True(Run(() => GameDefine.BuyInMoney > 0, 10), "no buy-in; errors: " + Errors());
+            long buyIn = GameDefine.BuyInMoney;
+            Assert.Equal(100 + (Me.Money - 100) / 2, buyIn, 1.0);
+            Command("send BaccaratMain OnClickSeatDown Seat3");
+            Assert.True(Run(() => GameDefine.IsPlayerMe && MySeat == 3, 10), "not seated; errors: " + Errors());
+            Assert.Equal(buyIn, GameDefine.MyTableMoney);
+            Assert.Equal(Money(buyIn), MyUI.MoneyLabel.text);
+        }
+
+        [Fact]
         public void ChatLineShowsInTheBubbleOverMySeatProfileOpensThenEscapeLeavesToTheLobby()
         {
             EnterSeated();
@@ -126,15 +142,6 @@ namespace Game.Tests
             Command("send Sequence OnKeyUpEscape");
             Assert.True(Run(() => InLobbyScene() && Sequence.Instance.State == Sequence.ClientState.LobbyIn), "not back in the lobby; errors: " + Errors());
             Assert.Null(Handlers.RoomOf(Server.Tcp.Sessions.Single(x => x.Account != null)));
-        }
-
-        [Fact(Skip = "PENDING: following needs another player seated at the table (the stand-in's baccarat tables are one player's each), "
-            + "and no code of the client takes a follow's start from the server: nothing sets FollowBet.status, so the follow and the advice "
-            + "(sent only while following) can't show")]
-        public void FollowBetMirrorsTheFollowedPlayersBet()
-        {
-            // Watching, the follow panel's row of the seated player asks to follow (FollowBet.FollowReq, confirmed),
-            // then that player's bet on Banker is staked for me too.
         }
 
         [Fact]

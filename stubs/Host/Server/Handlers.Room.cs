@@ -35,7 +35,7 @@ namespace Host.Server
         static readonly Dictionary<string, string> DefaultRules = new Dictionary<string, string>
         {
             ["UNITMONEY"] = "100", ["MINBETMONEY"] = "100", ["MAXBETMONEY"] = "100000", ["ENTRYLIMITMONEY"] = "0",
-            ["MINTABLEMONEY"] = "100",
+            ["MINTABLEMONEY"] = "100", ["MAXTABLEMONEY"] = "10000000",
         };
         /// <summary>Seats of a room by SSN (default 5); a one-seat game gets a room of its own.</summary>
         public static readonly Dictionary<uint, int> Seats = new Dictionary<uint, int> { [301] = 1 };
@@ -58,6 +58,8 @@ namespace Host.Server
         static readonly Dictionary<Session, Room> roomOf = new Dictionary<Session, Room>();
         /// <summary>The room a session asked for last (matched or named), until it joins it.</summary>
         static readonly Dictionary<Session, Size3D> pending = new Dictionary<Session, Size3D>();
+        /// <summary>The buy-in a player chose (GameBuyInPopup), and the money he keeps off the table while seated.</summary>
+        static readonly Dictionary<Session, long> buyIns = new Dictionary<Session, long>(), keeps = new Dictionary<Session, long>();
 
         public static Room RoomOf(Session s) { lock (rooms) return roomOf.TryGetValue(s, out Room r) ? r : null; }
 
@@ -172,6 +174,7 @@ namespace Host.Server
                 if (!roomOf.TryGetValue(s, out r)) return;
                 if (OnLeaving.TryGetValue(r.Ssn, out Action<Session, Room> leaving)) leaving(s, r);
                 roomOf.Remove(s);
+                keeps.Remove(s);
                 r.Members.Remove(s);
                 r.GameState.Remove(s);
             }
@@ -185,17 +188,25 @@ namespace Host.Server
 
         static string Nickname(Session s) => s.Account?.Nickname ?? ("User" + s.Usn);
 
-        /// <summary>The player's profile as the room gives it: USN, nickname, money on the table (all of it), seat.</summary>
-        public static ExtendedProfile PlayerProfile(Session s, int seat) => new ExtendedProfile
+        /// <summary>The player's profile as the room gives it: USN, nickname, money on the table (a seated player's
+        /// buy-in at most, the rest kept), seat.</summary>
+        public static ExtendedProfile PlayerProfile(Session s, int seat)
         {
-            Code = s.Usn, Title = Nickname(s), Subtitle = Nickname(s), Amount = s.Account?.Money ?? 0, Alpha = seat,
-            Length = s.Account?.Money ?? 0, Depth = s.Account?.Money ?? 0,
-        };
+            long money = s.Account?.Money ?? 0, keep;
+            lock (rooms) keep = seat >= 0 && keeps.TryGetValue(s, out long k) ? Math.Min(k, money) : 0;
+            return new ExtendedProfile
+            {
+                Code = s.Usn, Title = Nickname(s), Subtitle = Nickname(s), Amount = money - keep, Total = keep, Balance = BuyIn(s), Alpha = seat,
+                Length = money, Depth = money,
+            };
+        }
+
+        static long BuyIn(Session s) { lock (rooms) return buyIns.TryGetValue(s, out long b) ? b : 0; }
 
         /// <summary>The player's own profile (Document.Profile: a ProfileRecord on the wire, not its subclass).</summary>
         static ProfileRecord MyProfile(Session s) => new ProfileRecord
         {
-            Code = s.Usn, Title = Nickname(s), Subtitle = Nickname(s), Amount = s.Account?.Money ?? 0,
+            Code = s.Usn, Title = Nickname(s), Subtitle = Nickname(s), Amount = s.Account?.Money ?? 0, Balance = BuyIn(s),
             Length = s.Account?.Money ?? 0, Depth = s.Account?.Money ?? 0,
         };
 
@@ -249,10 +260,11 @@ namespace Host.Server
                 foreach (Session other in Others(r, s)) SendGame(other, GroupId.LNT_GALVELIO, (uint)MSG_TYPE.MT_NTF_ROOMJOIN, note.Deserialize);
                 if (OnJoined.TryGetValue(r.Ssn, out var joined)) joined(s, r);
             };
-            // GameModule.SendBuyInInfo: echoed (GameDefine.BuyInMoney / BuyInAuto).
+            // GameModule.SendBuyInInfo: kept for the next sit-down and echoed (GameDefine.BuyInMoney / BuyInAuto).
             GameMessages[(GroupId.LNT_GALVELIO, (uint)MSG_TYPE.MT_REQ_BUY_INFO)] = (s, r, body) =>
             {
                 TimedFlag p = MessageStub.Convert<TimedFlag>(body);
+                lock (rooms) buyIns[s] = p.Duration;
                 SendGame(s, GroupId.LNT_GALVELIO, (uint)MSG_TYPE.MT_REQ_BUY_INFO, p.Deserialize);
             };
             // Sit down on the seat asked for (none, -2 = any, or taken: the first free one).
@@ -266,6 +278,8 @@ namespace Host.Server
                     seat = want >= 0 && want < SeatCount(r.Ssn) && !taken.Contains(want) ? want
                         : Enumerable.Range(0, SeatCount(r.Ssn)).Where(i => !taken.Contains(i)).DefaultIfEmpty(-1).First();
                     if (seat >= 0) r.Members[s] = seat;
+                    long buyIn = buyIns.TryGetValue(s, out long b) ? b : 0, money = s.Account?.Money ?? 0;
+                    keeps[s] = buyIn > 0 && money > buyIn ? money - buyIn : 0;
                 }
                 if (seat < 0) { SendGame(s, GroupId.LNT_GALVELIO, (uint)MSG_TYPE.MT_SIT_DOWN_REJECT, Ints((int)ResultCode.GRC_ERR_SITDOWN_ALREADY_SITDOWN)); return; }
                 var sit = new Layout { Primary = PlayerProfile(s, seat), Left = 0, Right = 0, Top = 0 };
