@@ -46,7 +46,12 @@ namespace Game.Tests
             // The chat tab's list (the panel's info tab has a list too, hidden while chatting).
             UITextListEx list = Object.FindObjectOfType<GameChat>().GetComponentsInChildren<UITextListEx>(true).FirstOrDefault(l => l.transform.parent.name == "chatUI");
             Assert.NotNull(list);
-            Assert.True(Run(() => TextOf(list).Contains("hello table"), 10), "chat line not shown: " + TextOf(list));
+            Assert.True(Run(() => TextOf(list).Contains(DataPool.MyInfo.Instance.NickName + ": hello table"), 10), "chat line not shown: " + TextOf(list));
+            // Closed, the panel leaves its notification button, which opens it again.
+            Command("send GameChat OnClickClose");
+            Assert.False(GameChat.IsActive());
+            Command("send GameChatNotification OnClick");
+            Assert.True(GameChat.IsActive());
         }
 
         /// <summary>The list's lines (its paragraphs' text).</summary>
