@@ -120,6 +120,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EmoticonFromMyProfileShowsOverMySeat()
+        {
+            EnterWatching();
+            Command("send BaccaratMain OnClickSeatDown Seat3");
+            Assert.True(Run(() => GameDefine.IsPlayerMe && MySeat == 3, 10), "not seated; errors: " + Errors());
+            Command("send PlayerUI3 OnClickPlayer");
+            UILabel record = Host.HostConsole.Find("GameProfilePopup/recordInRoom").GetComponent<UILabel>();
+            Assert.True(Run(() => record.text == "+0", 5), "room record " + record.text);
+            Command("send GameProfilePopup OnClickEmoticon Happy");
+            Assert.True(Run(() => MyUI.Emoticons[(int)GameDefine.Emoticon.Happy].activeSelf, 10), "no emoticon; errors: " + Errors());
+        }
+
+        [Fact]
         public void ChatLineShowsInTheBubbleOverMySeatProfileOpensThenEscapeLeavesToTheLobby()
         {
             EnterSeated();

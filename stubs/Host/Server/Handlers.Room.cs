@@ -60,6 +60,8 @@ namespace Host.Server
         static readonly Dictionary<Session, Size3D> pending = new Dictionary<Session, Size3D>();
         /// <summary>The buy-in a player chose (GameBuyInPopup), and the money he keeps off the table while seated.</summary>
         static readonly Dictionary<Session, long> buyIns = new Dictionary<Session, long>(), keeps = new Dictionary<Session, long>();
+        /// <summary>A player's money as he entered the room (the room's record: GameProfilePopup shows the change).</summary>
+        static readonly Dictionary<Session, long> entryMoney = new Dictionary<Session, long>();
 
         public static Room RoomOf(Session s) { lock (rooms) return roomOf.TryGetValue(s, out Room r) ? r : null; }
 
@@ -161,6 +163,7 @@ namespace Host.Server
                 int seat = WatchOnEntry.Contains(r.Ssn) ? -1 : Enumerable.Range(0, SeatCount(r.Ssn)).Where(i => !r.Members.ContainsValue(i)).DefaultIfEmpty(-1).First();
                 r.Members[s] = seat;
                 roomOf[s] = r;
+                entryMoney[s] = s.Account?.Money ?? 0;
                 pending.Remove(s);
             }
             s.InLobby = false;
@@ -193,11 +196,12 @@ namespace Host.Server
         public static ExtendedProfile PlayerProfile(Session s, int seat)
         {
             long money = s.Account?.Money ?? 0, keep;
-            lock (rooms) keep = seat >= 0 && keeps.TryGetValue(s, out long k) ? Math.Min(k, money) : 0;
+            long start;
+            lock (rooms) { keep = seat >= 0 && keeps.TryGetValue(s, out long k) ? Math.Min(k, money) : 0; start = entryMoney.TryGetValue(s, out long e) ? e : money; }
             return new ExtendedProfile
             {
                 Code = s.Usn, Title = Nickname(s), Subtitle = Nickname(s), Amount = money - keep, Total = keep, Balance = BuyIn(s), Alpha = seat,
-                Length = money, Depth = money,
+                Length = money, Depth = money, Weight = start,
             };
         }
 
