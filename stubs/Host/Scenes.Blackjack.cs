@@ -39,6 +39,19 @@ namespace Host
                 // The state timer's slider tells the timer when it has run out.
                 var timer = (Component)Object.FindObjectOfType(Scenes.Resolve("BJM_StateTimer"));
                 SlotMachineScenes.SetField(timer.GetComponentInChildren(Scenes.Resolve("UITimeSlider")), "timeOutHandler", timer.gameObject);
+                // The mission's success players, animated (ShowSuccess waits for the first one's clip).
+                Component mission = new GameObject("mission").AddComponent(Scenes.Resolve("BJM_Mission"));
+                mission.transform.SetParent(main.transform, false);
+                SlotMachineScenes.SetField(main, "mission", mission);
+                var winners = (System.Array)mission.GetType().GetField("successPlayers2", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(mission);
+                for (int i = 0; i < winners.Length; i++)
+                {
+                    var p = new GameObject("successPlayer" + i);
+                    p.transform.SetParent(mission.transform, false);
+                    p.SetActive(false);
+                    p.AddComponent<Animation>().clip = SlotMachineScenes.Clip("missionSuccess", 2f);
+                    SlotMachineScenes.SetField(winners.GetValue(i), "player", p);
+                }
             }
         };
     }

@@ -91,6 +91,9 @@ namespace Game.Tests
             Command("send playChoiceButton OnClickChoice BJM_CHOICE_STAND");
             Assert.True(Run(() => Account.Money == before + 2000 && Me.Money == before + 2000, 30), "mission reward not paid; errors: " + Errors());
             Assert.True(Run(() => Main.Dealer.GetComponentInChildren<UILabel>(true)?.text == "Mission complete!", 10), "the dealer did not say it; errors: " + Errors());
+            // The round ends (the success shown) without an error.
+            Assert.True(Run(() => State == GameState.GS_RESULT, 20), "no result; errors: " + Errors());
+            Assert.Empty(EngineLoop.Errors);
         }
 
         [Fact]
