@@ -318,6 +318,8 @@ public class BaccaratBettingZoneButton : UnityEngine.MonoBehaviour {
         }
     }
 
+    void HideBetErrorMaxAnimated() { HideBetErrorMax(); }
+
     public void HoverOver() {
         CommonTools.SetActive(goHover, true);
     }
@@ -397,10 +399,9 @@ public class BaccaratBettingZoneButton : UnityEngine.MonoBehaviour {
                     case 8:
                         HideBetErrorMin();
                         ShowBetErrorMax(needMoney);
-                        // Invoke finds the method by name and calls it with no arguments, so
-                        // withAnimation takes its default of true and the popup hides with the
+                        // Invoke calls only a method without parameters: the popup hides with the
                         // animation after flottingDuration seconds.
-                        Invoke("HideBetErrorMax", flottingDuration);
+                        Invoke("HideBetErrorMaxAnimated", flottingDuration);
                         break;
                     case 0:
                         HideBetErrorMin(false);
