@@ -57,6 +57,9 @@ public abstract class GameMain : GameWnd
 	protected GameDealerPopup dealerPopup;
 	[SerializeField]
 	protected PokerJackpotMoney jackpotMoney;
+	[SerializeField]
+	protected AlertGameInviteInGame inviteAlert;
+	public AlertGameInvite InviteAlert { get { return inviteAlert; } }
 
 	protected List<ExtendedProfile> waiters = new List<ExtendedProfile>();
 	protected int dealerUSN = 0;
@@ -319,13 +322,21 @@ public abstract class GameMain : GameWnd
 	}
 
 	/// <summary>
-	/// Info saved for a player after standing up; a seated player takes it over.
+	/// Info saved for a player after standing up (kept with the watchers); a seated player takes it
+	/// over, and a locked one is back to the seat's lock-up state.
 	/// </summary>
 	public void SetPlayerInfo(ExtendedProfile playerInfo, bool isLocked)
 	{
 		GamePlayer player = FindPlayer(playerInfo.Code);
 		if (player != null)
+		{
 			player.CurrentPlayerInfo = playerInfo;
+			if (isLocked)
+				player.SetState((int)GameUserState.USER_SITLOCKUP);
+			return;
+		}
+		waiters.RemoveAll(x => x.Code == playerInfo.Code);
+		waiters.Add(playerInfo);
 	}
 
 	public virtual void AdjustMyPlayerUIPosition(int myUIPosition)

@@ -20,6 +20,10 @@ public class LobbyUI : MonoBehaviour
 	[SerializeField]
 	GameObject spinGameChipAni = null;
 
+	[SerializeField]
+	AlertGameInvite inviteAlert = null;
+	public AlertGameInvite InviteAlert { get { return inviteAlert; } }
+
 	AudioSource bgmPlayer = null;
 
 	public static LobbyUI Instance

@@ -31,8 +31,23 @@ public class PopupIngameInvite : PopupBaseItemList<PopupIngameInvite, PopupIngam
 		this.seatType = seatType;
 		this.onInvite = onInvite;
 
+		// The first read asks for the friend list; its answer fills the list again.
+		FriendsInfo.Instance.OnAssignTorbetiaFriends -= Fill;
+		FriendsInfo.Instance.OnAssignTorbetiaFriends += Fill;
+		Fill(FriendsInfo.Instance.TorbetiaFriendsData);
+	}
+
+	protected override void OnDestroy()
+	{
+		if (FriendsInfo.IsActive)
+			FriendsInfo.Instance.OnAssignTorbetiaFriends -= Fill;
+		base.OnDestroy();
+	}
+
+	void Fill(Dictionary<int, TorbetiaFriendInfo> friends)
+	{
 		Clear();
-		foreach (KeyValuePair<int, TorbetiaFriendInfo> kv in FriendsInfo.Instance.TorbetiaFriendsData)
+		foreach (KeyValuePair<int, TorbetiaFriendInfo> kv in friends)
 		{
 			PopupIngameInviteItem item = AddItem();
 			if (item == null)

@@ -88,6 +88,7 @@ public sealed class SequenceCommunity : NmZalderenMonoSingleton<SequenceCommunit
 		COMMUNITY.GetAllBroadcasting.Instance.AddAnswerCallback(this, "OnGetAllBroadcasting");
 		COMMUNITY.UpdateBroadcastingNtf.Instance.AddAnswerCallback(this, "OnUpdateBroadcastingNtf");
 		COMMUNITY.UpdateChannelInfoListNtf.Instance.AddAnswerCallback(this, "OnUpdateChannelInfoListNtf");
+		COMMUNITY.GameInviteUserNtf.Instance.AddAnswerCallback(this, "OnGameInviteUserNtf");
 		
 		Sequence ss = Sequence.Instance;
 		ss.Callback.AddCallback("OnStartup", OnStartup);
@@ -937,4 +938,21 @@ public sealed class SequenceCommunity : NmZalderenMonoSingleton<SequenceCommunit
 	}
 	
 	#endregion External Callback
+
+	/// <summary>
+	/// A friend's invitation to his room: the room's invite alert in a game, else the lobby's.
+	/// </summary>
+	private void OnGameInviteUserNtf(object message)
+	{
+		App.Models.JobRecord invite = message as App.Models.JobRecord;
+		AlertGameInvite alert = GameModule.GameMain != null ? GameModule.GameMain.InviteAlert : (LobbyUI.IsActive ? LobbyUI.Instance.InviteAlert : null);
+		if (invite == null || alert == null || invite.Indexes.Count == 0)
+			return;
+
+		App.Models.ContactInfo inviter = new App.Models.ContactInfo();
+		inviter.Kind = invite.Indexes.First.Value;
+		inviter.Email = invite.Title;
+		inviter.Address = invite.Summary;
+		alert.Initialize(inviter, invite.StartTicks, invite.Details, (App.Models.SeatType)invite.Revision);
+	}
 }

@@ -133,6 +133,38 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AboveTheZonesMaximumTheErrorShowsThenHides()
+        {
+            EnterSeated();
+            Command("send BettingChip OnClickChip Chip_100K");
+            // The pair zone takes a tenth of the table's maximum (1M): a second 100K is refused.
+            Command("send BaccaratMain OnClickBettingZone Banker");
+            Command("send BaccaratMain OnClickBettingZone BankerPair");
+            Command("send BaccaratMain OnClickBettingZone BankerPair");
+            var banker = Host.HostConsole.Find("BaccaratBettingZoneRoot/BankerPair").GetComponent<BaccaratBettingZoneButton>();
+            Assert.True(Run(() => Field<GameObject>(banker, "betErrorMax").activeSelf, 10), "no max error; errors: " + Errors());
+            Assert.True(banker.IsInvoking());
+            Assert.True(Run(() => !banker.IsInvoking(), 5));
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
+        public void FriendTickedInTheSeatsInviteIsInvited()
+        {
+            EnterWatching();
+            Account friend = Server.State.NewGuest();
+            Server.State.Change(Me, a => a.Friends.Add(friend.Usn));
+            Command("send BaccaratMain OnClickSeatDown Seat3");
+            Assert.True(Run(() => GameDefine.IsPlayerMe && MySeat == 3, 10), "not seated; errors: " + Errors());
+            Command("send BaccaratMain OnClickSeatDown Seat5");
+            Assert.True(Run(() => GameObject.Find("PopupIngameInviteItem(Clone)") != null, 10), "no friend listed; errors: " + Errors());
+            Assert.Equal(friend.Nickname, GameObject.Find("PopupIngameInviteItem(Clone)").GetComponent<PopupIngameInviteItem>().NickName);
+            Command("send PopupIngameInviteItem(Clone) OnClick");
+            Command("send PopupIngameInvite(Clone) OnClickInvite");
+            Assert.True(Run(() => GameObject.Find("PopupIngameInvite(Clone)") == null, 10), "not invited; errors: " + Errors());
+        }
+
+        [Fact]
         public void ChatLineShowsInTheBubbleOverMySeatProfileOpensThenEscapeLeavesToTheLobby()
         {
             EnterSeated();

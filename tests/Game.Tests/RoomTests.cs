@@ -78,6 +78,22 @@ namespace Game.Tests
             Assert.Null(Handlers.RoomOf(Server.Tcp.Sessions.Single(x => x.Account != null)));
         }
 
+        [Fact]
+        public void InvitationShownInTheLobbyAcceptedJoinsTheRoom()
+        {
+            StartToLobby();
+            // A friend's invitation to a baccarat table (the stand-in's GameInviteUserNtf).
+            Session me = Server.Tcp.Sessions.Single(x => x.Account != null);
+            var invite = new JobRecord { Indexes = new LinkedList<int>(new[] { 100099 }), Title = "Friend", Summary = "", StartTicks = 5000,
+                Details = new Size3D { Width = 103, Height = 1 }, Revision = (int)SeatType.Baccarat };
+            me.Send(8, new App.Models.Command(App.Models.Command.CommandKind.COM_ANS_INVITE_USER_NTF, invite));
+            AlertGameInvite alert = LobbyUI.Instance.InviteAlert;
+            Assert.True(Run(() => alert.gameObject.activeSelf, 10), "no invitation shown; errors: " + string.Join(" | ", EngineLoop.Errors));
+            Command("send AlertGameInvite OnClickAccept");
+            Assert.True(Run(() => GameModule.GameMain is BaccaratMain && GameNetwork.isGameMsgEnable, 30), "not at the table; errors: " + string.Join(" | ", EngineLoop.Errors));
+            Assert.Equal(103u, Handlers.RoomOf(me).Ssn);
+        }
+
         // ---- rules ----
 
         /// <summary>Before the room's join answer only the join (LNT_GALVELIO, MT_JOIN_ROOM) goes out; GameModule lets in only the join answer.</summary>

@@ -73,6 +73,8 @@ namespace App.Models
             Add<Command, Wrapper>(Command.CommandKind.COMMUNITY_ANS_ADDFRIEND);
             Add<Command, Counter3>(Command.CommandKind.COMMUNITY_ANS_ADDMSGCOUNT);
             Add<Command, Badge2>(Command.CommandKind.COMMUNITY_ANS_ADDP2PMESSAGE);
+            // A game invitation: the inviter's GameInviteUser request, its list naming the inviter.
+            Add<Command, JobRecord>(Command.CommandKind.COM_ANS_INVITE_USER_NTF);
             Add<Command, Marker4>(Command.CommandKind.COMMUNITY_ANS_CHANGEPROFILEIMAGE);
             Add<Command, Caption>(Command.CommandKind.COMMUNITY_ANS_CHANGENICKNAME);
             Add<Command, Archive2>(Command.CommandKind.COMMUNITY_ANS_CHANNEL_USER_LIST);

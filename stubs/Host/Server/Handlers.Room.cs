@@ -120,6 +120,16 @@ namespace Host.Server
                 if (GameMessages.TryGetValue(((GroupId)chunk.Length, tag), out var handler)) handler(req.Session, r, body);
                 else GameServer.Log("no game handler for group " + chunk.Length + " tag " + tag + " (ignored)");
             });
+            // GameInviteUser: each invitee online is told (GameInviteUserNtf: the request, its list naming the inviter).
+            g.Tcp.On(8, SlotPacket.SlotKind.COM_REQ_INVITE_USER, req =>
+            {
+                JobRecord p = req.Read<JobRecord>();
+                var invitees = new HashSet<int>(p.Indexes ?? new LinkedList<int>());
+                p.Indexes = new LinkedList<int>(new[] { req.Session.Usn });
+                foreach (Session s in g.Tcp.Sessions.Where(x => x.Account != null && x.Connected && invitees.Contains(x.Usn)))
+                    s.Send(8, new Command(Command.CommandKind.COM_ANS_INVITE_USER_NTF, p));
+                ReplyBlank(req, new Command(Command.CommandKind.COM_ANS_INVITE_USER));
+            });
             RegisterRoomMessages(g);
         }
 
