@@ -69,6 +69,15 @@ namespace Host
                     SlotMachineScenes.SetField(zb[i], "strBetErrorMax", "Max {0}");
                 }
                 Chips();
+                // The chance game's advice: a bubble per zone over each seat (BaccaratChanceGameAdviceRoot).
+                foreach (Component a in Array(Find("BaccaratChanceGameAdviceRoot"), "advicePlayer", "BaccaratAdvicePlayer", 7, i => "AdvicePlayer" + i))
+                    SlotMachineScenes.SetField(a, "bubbleAdvice", Enumerable.Range(0, 5).Select(z =>
+                    {
+                        var b = new GameObject("advice" + zones[z]);
+                        b.transform.SetParent(a.transform, false);
+                        b.SetActive(false);
+                        return b;
+                    }).ToArray());
                 // BaccaratBettingZoneBackgroundRoot.ChangeRound: the five zones' multiplier labels of each round.
                 Component bg = Find("BaccaratBettingZoneBackgroundRoot");
                 foreach (string list in new[] { "listMultiplyRound1", "listMultiplyRound2" })

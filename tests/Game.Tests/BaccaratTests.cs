@@ -8,6 +8,7 @@ using DataPool;
 using Host.Server;
 using UnityEngine;
 using Xunit;
+using Session = Host.Server.Session;
 
 namespace Game.Tests
 {
@@ -162,6 +163,58 @@ namespace Game.Tests
             Command("send PopupIngameInviteItem(Clone) OnClick");
             Command("send PopupIngameInvite(Clone) OnClickInvite");
             Assert.True(Run(() => GameObject.Find("PopupIngameInvite(Clone)") == null, 10), "not invited; errors: " + Errors());
+        }
+
+        /// <summary>A second player at my table, played through the stand-in: his own link (its messages drained),
+        /// in my room, seated.</summary>
+        Session SecondPlayer(int seat)
+        {
+            var link = new System.Net.Sockets.TcpClient(Server.GameServerHost, Server.GameServerPort);
+            new System.Threading.Thread(() => { try { link.GetStream().CopyTo(System.IO.Stream.Null); } catch (System.Exception) { } }) { IsBackground = true }.Start();
+            Session mine = Server.Tcp.Sessions.Single(x => x.Account != null), other = null;
+            Assert.True(Run(() => (other = Server.Tcp.Sessions.FirstOrDefault(x => x.Account == null)) != null, 5));
+            other.Account = Server.State.NewGuest();
+            other.Usn = other.Account.Usn;
+            typeof(Handlers).GetMethod("Enter", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { other, Handlers.RoomOf(mine) });
+            Game(other, GroupId.LNT_GALVELIO, (uint)MSG_TYPE.MT_JOIN_ROOM, null);
+            Game(other, GroupId.LNT_GALVELIO, (uint)MSG_TYPE.MT_SIT_DOWN, Handlers.Ints(seat));
+            return other;
+        }
+
+        /// <summary>A game message from that player's client.</summary>
+        static void Game(Session s, GroupId group, uint tag, System.Action<System.IO.MemoryStream> write)
+        {
+            var body = new System.IO.MemoryStream();
+            write?.Invoke(body);
+            body.Position = 0;
+            Handlers.GameMessages[(group, tag)](s, Handlers.RoomOf(s), body);
+        }
+
+        [Fact]
+        public void AtOneTableEachSeesTheOthersBetAndTheAdviceReachesTheLeader()
+        {
+            BaccaratTable.ChanceGameEvery = 1;
+            try
+            {
+                EnterSeated();
+                Session other = SecondPlayer(5);
+                Assert.True(Run(() => Main.FindPlayerSeatIndex(other.Usn) == 5, 10), "the other player not seated; errors: " + Errors());
+                // His stake shows over his seat; mine is the bigger one, so I lead the chance game.
+                var chip = new ProgressHolder();
+                chip.Progress.Zone = (int)BonusKind.BANKER;
+                chip.Progress.Money = 1000;
+                Game(other, GroupId.Baccarat, 8, chip.Deserialize);
+                Assert.True(Run(() => Field<UILabel>(Main.GetPlayerUI(5), "labelBettingMoney").text == Money(1000), 10), "his bet not shown; errors: " + Errors());
+                Command("send BettingChip OnClickChip Chip_5K");
+                Command("send BaccaratMain OnClickBettingZone Player");
+                Command("send BaccaratMain OnClickDeal");
+                Game(other, GroupId.Baccarat, 9, new Tally { Total = (int)HandStage.Deal }.Deserialize);
+                Assert.True(Run(() => State == GameState.GS_CHANCE_GAME_SELECT_PB, 20), "no chance game; state " + State + "; errors: " + Errors());
+                Assert.Equal(GameDefine.MyUSN, BaccaratDataPool.Instance.chanceGameLeaderUSN);
+                Game(other, GroupId.Baccarat, 19, new Margins { Left = 1, Right = other.Usn, Top = GameDefine.MyUSN, Bottom = (int)BonusKind.BANKER }.Deserialize);
+                Assert.True(Run(() => Host.HostConsole.Find("AdvicePlayer5/adviceBanker(Clone)") != null, 10), "no advice shown; errors: " + Errors());
+            }
+            finally { BaccaratTable.ChanceGameEvery = 3; }
         }
 
         [Fact]

@@ -1,15 +1,18 @@
-// Stands in for the baccarat table (SSN 103, BaccaratMain; protocol: /tmp/tools/cards-protocol.md). Each player
-// gets a table of his own that plays the round the client expects: start, shuffle, betting round one, deal, the
+// Stands in for the baccarat table (SSN 103, BaccaratMain). The players of a room share one table (each with his
+// own bets; each one's bets, seat and the chance game's advice go to the others) that plays the round the client expects: start, shuffle, betting round one, deal, the
 // hidden cards, [the chance game and betting round two], the cards opened one by one, the result, clearing. The
 // bets are judged by the client's own BaccaratBetControl (its answers: error, amount, button states); the cards
 // come from a shuffled eight-deck shoe; totals, the third-card rule and the payouts are the standard ones (Player
 // 1:1, Banker 0.95:1, Tie 8:1, pairs 11:1; a tie returns Player and Banker bets; the chance game: ChancePayout).
 // The room flow (Handlers.Room.cs) starts the table after the join answer and hands it the frames of group
-// Baccarat (7) and the client's NextFlowStateReq; it stops when the player leaves the room. Players enter watching
-// and sit down by the seat buttons; one left short of the minimum bet after a result stands up (code 12).
+// Baccarat (7) and the client's NextFlowStateReq; it stops when the last player has left the room. Players enter
+// watching and sit down by the seat buttons; one left short of the minimum bet after a result stands up (code 12).
+// A betting round closes when every seated player has dealt or passed, or at its time; the chance game's leader is
+// the seated player with the biggest first-round stake.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using App.Models;
 using BACCARAT;
@@ -17,8 +20,31 @@ using Timer = System.Threading.Timer;
 
 namespace Host.Server
 {
-    public class BaccaratTable : IFlowTable
+    public class BaccaratTable
     {
+        /// <summary>A player at the table: his bet control (judged by the client's own BaccaratBetControl) and stakes.</summary>
+        public class Player : IFlowTable
+        {
+            public readonly BaccaratTable Table;
+            public readonly Session S;
+            public readonly BetAmount Prev1 = new BetAmount(), Prev2 = new BetAmount(), Curr1 = new BetAmount(), Curr2 = new BetAmount();
+            public readonly BaccaratBetControl Control = new BaccaratBetControl();
+            public bool Started;
+
+            public Player(BaccaratTable t, Session s)
+            {
+                Table = t;
+                S = s;
+                Control.Init(MinBet, MaxBet, new BETAMOUNT(), Prev1, Prev2, Curr1, Curr2,
+                    () => s.Account.Money, v => t.g.State.Change(s.Account, a => a.Money = v),
+                    e => { Toggle x = BETERROR.GetZALDERENMsg(e); x.Enabled = true; t.SendTo(s, 11, x); },
+                    st => t.SendTo(s, 18, BACCARAT.STATES.GetZALDERENMsg(st)),
+                    r => t.Send(10, r));
+            }
+
+            public void FlowDone(GameState done) => Table.FlowDone(this, done);
+        }
+
         /// <summary>Every how many rounds the chance game runs (0: never).</summary>
         public static int ChanceGameEvery = 3;
         /// <summary>Seconds of a betting round without a deal, pass or stop from the client.</summary>
@@ -29,74 +55,88 @@ namespace Host.Server
 
         readonly object sync = new object();
         readonly GameServer g;
-        readonly Session s;
+        readonly Room room;
+        readonly Dictionary<Session, Player> players = new Dictionary<Session, Player>();
         readonly Random random = new Random();
         readonly List<int> shoe = new List<int>();
         readonly List<Flags> board = new List<Flags>();
         readonly Stats stats = new Stats();
-        readonly BetAmount prev1 = new BetAmount(), prev2 = new BetAmount(), curr1 = new BetAmount(), curr2 = new BetAmount();
-        readonly BaccaratBetControl control = new BaccaratBetControl();
         readonly List<int> playerCards = new List<int>(), bankerCards = new List<int>();
         Timer timer;
         GameState state = GameState.GS_INVALID;
         MatchPhase phase = MatchPhase.BR_DONE;
-        int round, chanceSide;
-        bool chance, stopped, controlStarted;
+        int round, chanceSide, leader;
+        bool chance, stopped = true;
+        DateTime stateEnd;
 
-        readonly Func<int> seat;
-        readonly Func<bool> inRoom;
-        readonly Action standUp;
-        bool Seated => seat() >= 0;
+        readonly Func<Session, int> seat;
+        readonly Action<Session> standUp;
+        bool Seated(Player p) => seat(p.S) >= 0;
+        List<Player> SeatedPlayers => players.Values.Where(Seated).ToList();
         public GameState State { get { lock (sync) return state; } }
 
-        public BaccaratTable(GameServer g, Session s, Func<int> seat, Func<bool> inRoom, Action standUp)
+        public BaccaratTable(GameServer g, Room room, Func<Session, int> seat, Action<Session> standUp)
         {
             this.standUp = standUp;
             this.g = g;
-            this.s = s;
+            this.room = room;
             this.seat = seat;
-            this.inRoom = inRoom;
-            control.Init(MinBet, MaxBet, new BETAMOUNT(), prev1, prev2, curr1, curr2,
-                () => s.Account.Money, v => g.State.Change(s.Account, a => a.Money = v),
-                e => { Toggle t = BETERROR.GetZALDERENMsg(e); t.Enabled = true; Send(11, t); },
-                st => Send(18, BACCARAT.STATES.GetZALDERENMsg(st)),
-                r => Send(10, r));
         }
 
         // ---- sending ----
-        public void Send(uint tag, IBinaryPacket p) => Handlers.SendGame(s, GroupId.Baccarat, tag, p.Deserialize);
+        /// <summary>To everyone at the table.</summary>
+        public void Send(uint tag, IBinaryPacket p) { foreach (Session x in players.Keys.ToList()) SendTo(x, tag, p); }
+        void SendTo(Session x, uint tag, IBinaryPacket p) => Handlers.SendGame(x, GroupId.Baccarat, tag, p.Deserialize);
         void ChangeState(GameState next, int ms = 0)
         {
             state = next;
-            Handlers.SendGame(s, GroupId.Game, 1, new MarginRecord { Top = (int)next, Bottom = ms }.Deserialize);
+            stateEnd = DateTime.UtcNow.AddMilliseconds(ms);
+            foreach (Session x in players.Keys.ToList()) Handlers.SendGame(x, GroupId.Game, 1, new MarginRecord { Top = (int)next, Bottom = ms }.Deserialize);
         }
+        /// <summary>The next step; players who have left the room (or whose link is gone) leave the table first, and the
+        /// table stops when none is left.</summary>
         void After(double seconds, Action step)
         {
             timer?.Dispose();
-            timer = new Timer(_ => { lock (sync) { if (!inRoom()) stopped = true; if (!stopped) step(); } }, null, (int)(seconds * 1000), Timeout.Infinite);
+            timer = new Timer(_ =>
+            {
+                lock (sync)
+                {
+                    Prune();
+                    if (players.Count == 0) stopped = true;
+                    if (!stopped) step();
+                }
+            }, null, (int)(seconds * 1000), Timeout.Infinite);
         }
 
-        /// <summary>The table as it is (after the join answer): bets, scoreboard, chance game; then the rounds run.</summary>
-        public void Start()
+        void Prune() { foreach (Session gone in players.Keys.Where(x => !x.Connected || Handlers.RoomOf(x) != room).ToList()) players.Remove(gone); }
+
+        /// <summary>A player joins (after his join answer): the table as it is, bets, scoreboard, chance game; the first
+        /// one starts the rounds.</summary>
+        public Player Join(Session s)
         {
             lock (sync)
             {
-                Send(1, new WorldState
+                var p = new Player(this, s);
+                players[s] = p;
+                Prune();
+                SendTo(s, 1, new WorldState
                 {
-                    Markers = new List<Marker> { new Marker { X = s.Usn, Timing = BETAMOUNT.GetBetAmount(curr1.amount + curr2.amount) } },
+                    Markers = players.Values.Select(x => new Marker { X = x.S.Usn, Timing = BETAMOUNT.GetBetAmount(x.Curr1.amount + x.Curr2.amount) }).ToList(),
                     Batch = new FlagBatch { Items = new List<Flags>(board), Stats = (Stats)stats.Clone() },
-                    Options = new Option { LeaderUsn = 0, PlayerBanker = 0 },
+                    Options = new Option { LeaderUsn = chance ? leader : 0, PlayerBanker = 0 },
                 });
-                NewRound();
+                if (stopped) { stopped = false; NewRound(); }
+                // A running table: the state that it is in, with the time left.
+                else Handlers.SendGame(s, GroupId.Game, 1, new MarginRecord { Top = (int)state, Bottom = (int)Math.Max(0, (stateEnd - DateTime.UtcNow).TotalMilliseconds) }.Deserialize);
+                return p;
             }
         }
-
-        public void Stop() { lock (sync) { stopped = true; timer?.Dispose(); } }
 
         void NewRound()
         {
             round++;
-            control.GameClear();
+            foreach (Player x in players.Values) x.Control.GameClear();
             playerCards.Clear();
             bankerCards.Clear();
             chance = false;
@@ -122,27 +162,32 @@ namespace Host.Server
             phase = p;
             bool first = p == MatchPhase.BR_FIRST;
             ChangeState(first ? GameState.GS_BETTING_0 : GameState.GS_BETTING_1, (int)(BettingSeconds * 1000));
-            BETAMOUNT rebet = first ? prev1.amount : curr1.amount;
-            Send(7, new SlotList { Entries = new List<SlotEntry> { new SlotEntry { Index = s.Usn, Timing = BETAMOUNT.GetBetAmount(rebet) } } });
-            controlStarted = Seated;
-            if (Seated) control.Start(s.Usn, p);
+            Send(7, new SlotList { Entries = players.Values.Select(x => new SlotEntry { Index = x.S.Usn, Timing = BETAMOUNT.GetBetAmount(first ? x.Prev1.amount : x.Curr1.amount) }).ToList() });
+            foreach (Player x in players.Values)
+            {
+                x.Started = Seated(x);
+                if (x.Started) x.Control.Start(x.S.Usn, p);
+            }
             int r = round;
-            After(BettingSeconds, () => { if (r == round && phase == p) { if (Seated) control.Stop(); CloseBetting(); } });
+            After(BettingSeconds, () => { if (r == round && phase == p) { foreach (Player x in players.Values.Where(x => x.Started && !x.Control.IsDone(p))) x.Control.Stop(); CloseBetting(); } });
         }
 
+        /// <summary>Every player who bets this round has dealt or passed.</summary>
+        bool AllDone() => players.Values.Where(x => x.Started).All(x => x.Control.IsDone(phase));
+
         /// <summary>The player sat down: while a betting round runs, his bets are taken from now on (the zones open).</summary>
-        public void SatDown()
+        public void SatDown(Player x)
         {
             lock (sync)
-                if ((state == GameState.GS_BETTING_0 || state == GameState.GS_BETTING_1) && Seated && !controlStarted)
+                if ((state == GameState.GS_BETTING_0 || state == GameState.GS_BETTING_1) && Seated(x) && !x.Started)
                 {
-                    controlStarted = true;
-                    control.Start(s.Usn, phase);
+                    x.Started = true;
+                    x.Control.Start(x.S.Usn, phase);
                 }
         }
 
-        /// <summary>A frame of group 7 from the client.</summary>
-        public void Frame(uint tag, MemoryStream body)
+        /// <summary>A frame of group 7 from a player's client.</summary>
+        public void Frame(Player x, uint tag, MemoryStream body)
         {
             lock (sync)
             {
@@ -151,31 +196,39 @@ namespace Host.Server
                 {
                     case 8:     // a chip on a zone
                         ProgressHolder bet = MessageStub.Convert<ProgressHolder>(body);
-                        if (betting && Seated) control.BetChip((BonusKind)bet.Progress.Current, bet.Progress.Total);
+                        if (betting && Seated(x) && x.Started) x.Control.BetChip((BonusKind)bet.Progress.Current, bet.Progress.Total);
                         break;
                     case 9:     // pass, reset, deal, rebet, rebet x2, cancel a zone
                         Tally button = MessageStub.Convert<Tally>(body);
-                        if (!betting || !Seated) break;
-                        control.BetButton((HandStage)button.Total);
-                        if (control.IsDone(phase)) CloseBetting();
+                        if (!betting || !Seated(x) || !x.Started) break;
+                        x.Control.BetButton((HandStage)button.Total);
+                        if (AllDone()) CloseBetting();
                         break;
-                    case 4:     // the chance game's pick: 1 Player, 2 Banker
+                    case 4:     // the chance game's pick by its leader: 1 Player, 2 Banker
                         Slot pick = MessageStub.Convert<Slot>(body);
-                        if (state == GameState.GS_CHANCE_GAME_SELECT_PB && (pick.Index == 1 || pick.Index == 2)) Pick(pick.Index);
+                        if (state == GameState.GS_CHANCE_GAME_SELECT_PB && x.S.Usn == leader && (pick.Index == 1 || pick.Index == 2)) Pick(pick.Index);
+                        break;
+                    case 19:    // a seated player's advice to the chance game's leader (Margins: Right the adviser, Top the leader)
+                        Margins advice = MessageStub.Convert<Margins>(body);
+                        if (state == GameState.GS_CHANCE_GAME_SELECT_PB && Seated(x) && players.Keys.FirstOrDefault(k => k.Usn == leader) is Session to)
+                        {
+                            advice.Right = x.S.Usn;
+                            SendTo(to, 20, advice);
+                        }
                         break;
                 }
             }
         }
 
-        /// <summary>NextFlowStateReq: the client is done with a state (betting by pass/deal, the result shown).</summary>
-        public void FlowDone(GameState done)
+        /// <summary>NextFlowStateReq: a client is done with a state (betting by pass/deal, the result shown).</summary>
+        public void FlowDone(Player x, GameState done)
         {
             lock (sync)
             {
                 if (done == state && (state == GameState.GS_BETTING_0 || state == GameState.GS_BETTING_1))
                 {
-                    if (Seated && !control.IsDone(phase)) control.Stop();
-                    CloseBetting();
+                    if (x.Started && !x.Control.IsDone(phase)) x.Control.Stop();
+                    if (AllDone()) CloseBetting();
                 }
                 else if (done == GameState.GS_RESULT && state == GameState.GS_RESULT) Clear();
             }
@@ -198,13 +251,15 @@ namespace Host.Server
             {
                 ChangeState(GameState.GS_DEALCARD_HIDDENS);
                 Send(13, new Ticket { Number = 4 });
-                // The chance game: the leader (the one player here) picks a side, then the second betting round.
-                chance = ChanceGameEvery > 0 && round % ChanceGameEvery == 0 && curr1.amount.Total() > 0;
+                // The chance game: the leader (the biggest first-round stake) picks a side, then the second betting round.
+                Player lead = SeatedPlayers.OrderByDescending(x => x.Curr1.amount.Total()).FirstOrDefault();
+                chance = ChanceGameEvery > 0 && round % ChanceGameEvery == 0 && lead != null && lead.Curr1.amount.Total() > 0;
+                leader = chance ? lead.S.Usn : 0;
                 After(StepSeconds, () =>
                 {
                     if (!chance) { OpenCards(); return; }
                     ChangeState(GameState.GS_CHANCE_GAME_SELECT_PB, (int)(BettingSeconds * 1000));
-                    Send(3, new Handle { Id = s.Usn });
+                    Send(3, new Handle { Id = leader });
                     int r = round;
                     After(BettingSeconds, () => { if (r == round && state == GameState.GS_CHANCE_GAME_SELECT_PB) Pick(1 + random.Next(2)); });
                 });
@@ -267,9 +322,10 @@ namespace Host.Server
             stats.Stamina = so.NumberOfPlayerPairs; stats.Spirit = so.NumberOfBankerPairs;
 
             var section = new Section { Flags = flags, Parts = new List<Bundle>(), Closed = chance };
-            if (Seated)
+            foreach (Player x in SeatedPlayers)
             {
-                BETAMOUNT staked = curr1.amount + curr2.amount;
+                Session s = x.S;
+                BETAMOUNT staked = x.Curr1.amount + x.Curr2.amount;
                 var samples = new List<Sample>();
                 long paid = 0;
                 foreach (BonusKind zone in new[] { BonusKind.PLAYER, BonusKind.PLAYERPAIR, BonusKind.TIE, BonusKind.BANKER, BonusKind.BANKERPAIR })
@@ -277,19 +333,19 @@ namespace Host.Server
                     long bet = staked.GetZone(zone);
                     if (bet <= 0) continue;
                     long won = chance && (zone == BonusKind.PLAYER || zone == BonusKind.BANKER)
-                        ? ChancePayout(zone, curr1.amount.GetZone(zone), curr2.amount.GetZone(zone), winner, chanceSide)
+                        ? ChancePayout(zone, x.Curr1.amount.GetZone(zone), x.Curr2.amount.GetZone(zone), winner, chanceSide)
                         : Payout(zone, bet, winner, pp, bp);
                     paid += won;
                     // The stake lost, the money won (BaccaratPlayerUIRoot shows -Start or End; a returned stake is neither).
                     samples.Add(new Sample { Index = (int)zone, Start = won == 0 ? bet : 0, End = Math.Max(0, won - bet) });
                 }
                 if (paid > 0) g.State.Change(s.Account, a => a.Money += paid);
-                section.Parts.Add(new Bundle { Version = s.Usn, Batch = new SampleBatch { Samples = samples }, Payload = Handlers.PlayerProfile(s, seat()) });
+                section.Parts.Add(new Bundle { Version = s.Usn, Batch = new SampleBatch { Samples = samples }, Payload = Handlers.PlayerProfile(s, seat(s)) });
             }
             ChangeState(GameState.GS_RESULT);
             Send(14, section);
             // A player who can't stake the table's minimum any more stands up.
-            if (Seated && s.Account.Money < MinBet) standUp();
+            foreach (Player x in SeatedPlayers.Where(x => x.S.Account.Money < MinBet)) standUp(x.S);
             if (chance) Send(5, new Badge { Level = 0 });
             int r = round;
             After(15, () => { if (r == round && state == GameState.GS_RESULT) Clear(); });
@@ -326,36 +382,41 @@ namespace Host.Server
         }
     }
 
-    /// <summary>A room game's table that the client's NextFlowStateReq (Game group, tag 2) reaches.</summary>
+    /// <summary>A room game's table (or a player's place at it) that the client's NextFlowStateReq (Game group, tag 2) reaches.</summary>
     public interface IFlowTable { void FlowDone(GameState done); }
 
     public static partial class Handlers
     {
         const uint BaccaratSsn = 103;
+        /// <summary>The baccarat table of each room.</summary>
+        static readonly Dictionary<Room, BaccaratTable> baccaratTables = new Dictionary<Room, BaccaratTable>();
 
         static void RegisterBaccarat(GameServer g)
         {
+            lock (baccaratTables) baccaratTables.Clear();
             Seats[BaccaratSsn] = 7;   // BaccaratMain's PLAYERCOUNT
             // Players enter watching and sit down by the seat buttons (BaccaratMain.OnClickSeatDown, OnClickRandomSit).
             WatchOnEntry.Add(BaccaratSsn);
-            // The table starts once the join answer is out.
+            // The player joins the room's table once his join answer is out.
             OnJoined[BaccaratSsn] = (s, r) =>
             {
-                var t = new BaccaratTable(g, s, () => SeatOf(r, s), () => RoomOf(s) == r && r.GameState.ContainsKey(s), () => StandUp(s, r, 12));
-                lock (r.GameState) r.GameState[s] = t;
-                t.Start();
+                BaccaratTable t;
+                lock (baccaratTables)
+                    if (!baccaratTables.TryGetValue(r, out t)) baccaratTables[r] = t = new BaccaratTable(g, r, x => SeatOf(r, x), x => StandUp(x, r, 12));
+                BaccaratTable.Player p = t.Join(s);
+                lock (r.GameState) r.GameState[s] = p;
             };
             // A sit-down (the room's handler) opens the running betting round to the player.
             var sit = GameMessages[(GroupId.LNT_GALVELIO, (uint)MSG_TYPE.MT_SIT_DOWN)];
             GameMessages[(GroupId.LNT_GALVELIO, (uint)MSG_TYPE.MT_SIT_DOWN)] = (s, r, body) =>
             {
                 sit(s, r, body);
-                if (r.GameState.TryGetValue(s, out object t) && t is BaccaratTable table) table.SatDown();
+                if (r.GameState.TryGetValue(s, out object t) && t is BaccaratTable.Player p) p.Table.SatDown(p);
             };
             foreach (uint tag in new uint[] { 4, 8, 9, 10, 11, 19, 22 })
                 GameMessages[(GroupId.Baccarat, tag)] = (s, r, body) =>
                 {
-                    if (r.GameState.TryGetValue(s, out object t) && t is BaccaratTable table) table.Frame(tag, body);
+                    if (r.GameState.TryGetValue(s, out object t) && t is BaccaratTable.Player p) p.Table.Frame(p, tag, body);
                 };
         }
     }
