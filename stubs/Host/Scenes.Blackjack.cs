@@ -39,6 +39,22 @@ namespace Host
                 // The state timer's slider tells the timer when it has run out.
                 var timer = (Component)Object.FindObjectOfType(Scenes.Resolve("BJM_StateTimer"));
                 SlotMachineScenes.SetField(timer.GetComponentInChildren(Scenes.Resolve("UITimeSlider")), "timeOutHandler", timer.gameObject);
+                // Each player UI's table stuffs (BJM_TableStuff: the stuff, its price label), shown when offered.
+                System.Type stuffType = Scenes.Resolve("BJM_TableStuff");
+                foreach (Component c in ui)
+                {
+                    System.Array stuffs = System.Array.CreateInstance(stuffType, 2);
+                    for (int k = 0; k < 2; k++)
+                    {
+                        var st = new GameObject(System.Enum.GetName(Scenes.Resolve("App.Models.TableStuff"), k));
+                        st.transform.SetParent(c.transform, false);
+                        st.SetActive(false);
+                        Component item = st.AddComponent(stuffType);
+                        SlotMachineScenes.SetField(item, "tableStuffValue", System.Enum.ToObject(Scenes.Resolve("App.Models.TableStuff"), k));
+                        stuffs.SetValue(item, k);
+                    }
+                    SlotMachineScenes.SetField(c, "tableStuffs", stuffs);
+                }
                 // The mission's success players, animated (ShowSuccess waits for the first one's clip).
                 Component mission = new GameObject("mission").AddComponent(Scenes.Resolve("BJM_Mission"));
                 mission.transform.SetParent(main.transform, false);

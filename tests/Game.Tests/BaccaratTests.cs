@@ -165,31 +165,6 @@ namespace Game.Tests
             Assert.True(Run(() => GameObject.Find("PopupIngameInvite(Clone)") == null, 10), "not invited; errors: " + Errors());
         }
 
-        /// <summary>A second player at my table, played through the stand-in: his own link (its messages drained),
-        /// in my room, seated.</summary>
-        Session SecondPlayer(int seat)
-        {
-            var link = new System.Net.Sockets.TcpClient(Server.GameServerHost, Server.GameServerPort);
-            new System.Threading.Thread(() => { try { link.GetStream().CopyTo(System.IO.Stream.Null); } catch (System.Exception) { } }) { IsBackground = true }.Start();
-            Session mine = Server.Tcp.Sessions.Single(x => x.Account != null), other = null;
-            Assert.True(Run(() => (other = Server.Tcp.Sessions.FirstOrDefault(x => x.Account == null)) != null, 5));
-            other.Account = Server.State.NewGuest();
-            other.Usn = other.Account.Usn;
-            typeof(Handlers).GetMethod("Enter", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { other, Handlers.RoomOf(mine) });
-            Game(other, GroupId.LNT_GALVELIO, (uint)MSG_TYPE.MT_JOIN_ROOM, null);
-            Game(other, GroupId.LNT_GALVELIO, (uint)MSG_TYPE.MT_SIT_DOWN, Handlers.Ints(seat));
-            return other;
-        }
-
-        /// <summary>A game message from that player's client.</summary>
-        static void Game(Session s, GroupId group, uint tag, System.Action<System.IO.MemoryStream> write)
-        {
-            var body = new System.IO.MemoryStream();
-            write?.Invoke(body);
-            body.Position = 0;
-            Handlers.GameMessages[(group, tag)](s, Handlers.RoomOf(s), body);
-        }
-
         [Fact]
         public void AtOneTableEachSeesTheOthersBetAndTheAdviceReachesTheLeader()
         {

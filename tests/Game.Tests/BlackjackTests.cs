@@ -122,6 +122,37 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AtOneTableTheOthersAdviceShowsToThePlayerThenATableStuffIsThrown()
+        {
+            // Me at place 0 with 10, 9; the other player at place 2 with 2, 3; the dealer 7 up, jack in the hole.
+            BlackjackTable.Stacked.AddRange(new[] { 8, 0, 5, 7, 1, 21 });
+            Enter();
+            Command("send Place0 OnClickSit");
+            Host.Server.Session other = SecondPlayer(2);
+            Assert.True(Run(() => Me != null && Main.FindPlayer(other.Usn) != null && State == GameState.GS_BETTING_MAIN, 20), "not both at the table betting; errors: " + Errors());
+            long start = Account.Money;
+            Command("send BettingChip OnClickChip Chip_1K");
+            Command("send Place0 OnClickBettingZone");
+            Game(other, GroupId.GROUP_GAME, (uint)ExtendedRequest.ExtendedKind.BJM_TAG_CG_BET, new TierRecord { Tier = 2, Cost = 1000 }.Deserialize);
+            Game(other, GroupId.GROUP_GAME, (uint)ExtendedRequest.ExtendedKind.BJM_TAG_CG_BETDONE, null);
+            Command("send bettingButton OnClickBet");
+            Assert.True(Run(() => State == GameState.GS_PLAYERHAND_CHOICE, 30), "no choice; errors: " + Errors());
+            // The other player's advice shows over his seat to me, whose hand it is.
+            Game(other, GroupId.BJM, (uint)BlackjackPacket.NTF_BJM_ADVICE_CHOICE, new RangeBounds { Min = other.Usn, Max = (int)BlackjackChoice.BJM_CHOICE_HIT }.Deserialize);
+            UILabelEllipsis bubble = Host.HostConsole.Find("PlayerUI2").GetComponent<BJM_PlayerUI>().ChattingBubbleLabel;
+            Assert.True(Run(() => bubble.text == "Hit!", 10), "no advice shown: " + bubble.text + "; errors: " + Errors());
+            Command("send playChoiceButton OnClickChoice BJM_CHOICE_STAND");
+            // He stands when his turn comes; after the result, the table stuff: mine thrown at him.
+            var stand = new BaseRecord { Info = new Coordinate { X = other.Usn, Y = 2, Z = 0 }, Revision = (int)BlackjackChoice.BJM_CHOICE_STAND };
+            Assert.True(Run(() => { Game(other, GroupId.GROUP_GAME, (uint)ExtendedRequest.ExtendedKind.BJM_TAG_CG_CHOICE, stand.Deserialize); return State == GameState.GS_TABLESTUFF; }, 60),
+                "no table stuff; state " + State + "; errors: " + Errors());
+            long before = Account.Money;
+            Command("send PlayerUI0 OnClickTableStuff SymbolZero");
+            Assert.True(Run(() => Account.Money == before - BlackjackTable.Stuffs[TableStuff.SymbolZero], 10), "stuff not bought; errors: " + Errors());
+            Assert.True(Run(() => Host.HostConsole.Find("PlayerUI0/tableStuffThrow").gameObject.activeSelf, 10), "nothing thrown; errors: " + Errors());
+        }
+
+        [Fact]
         public void DealThenStandSettlesTheHandAndPaysTheWin()
         {
             // me 10, 9 (19); the dealer 7 up, jack in the hole (17): he stands, I win 1:1.

@@ -102,6 +102,31 @@ namespace Game.Tests
             Assert.True(Run(InLobbyScene), "lobby scene not reached; errors: " + string.Join(" | ", EngineLoop.Errors));
         }
 
+        /// <summary>A second player at my table, played through the stand-in: his own link (its messages drained),
+        /// in my room, seated (the seat asked for).</summary>
+        protected Host.Server.Session SecondPlayer(int seat)
+        {
+            var link = new System.Net.Sockets.TcpClient(Server.GameServerHost, Server.GameServerPort);
+            new System.Threading.Thread(() => { try { link.GetStream().CopyTo(System.IO.Stream.Null); } catch (System.Exception) { } }) { IsBackground = true }.Start();
+            Host.Server.Session mine = System.Linq.Enumerable.Single(Server.Tcp.Sessions, x => x.Account != null), other = null;
+            Assert.True(Run(() => (other = System.Linq.Enumerable.FirstOrDefault(Server.Tcp.Sessions, x => x.Account == null)) != null, 5));
+            other.Account = Server.State.NewGuest();
+            other.Usn = other.Account.Usn;
+            typeof(Handlers).GetMethod("Enter", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { other, Handlers.RoomOf(mine) });
+            Game(other, App.Models.GroupId.LNT_GALVELIO, (uint)App.Models.MSG_TYPE.MT_JOIN_ROOM, null);
+            Game(other, App.Models.GroupId.LNT_GALVELIO, (uint)App.Models.MSG_TYPE.MT_SIT_DOWN, Handlers.Ints(seat));
+            return other;
+        }
+
+        /// <summary>A game message from that player's client.</summary>
+        protected static void Game(Host.Server.Session s, App.Models.GroupId group, uint tag, System.Action<System.IO.MemoryStream> write)
+        {
+            var body = new System.IO.MemoryStream();
+            write?.Invoke(body);
+            body.Position = 0;
+            Handlers.GameMessages[(group, tag)](s, Handlers.RoomOf(s), body);
+        }
+
         /// <summary>One console line (`send`, `type`, `show`), as a user gives it to the running program.</summary>
         protected static void Command(string line) => new Host.HostConsole().Execute(line);
     }
