@@ -9,7 +9,7 @@
 // Every MissionEvery-th round is a mission round (the dealer's mission: the mission game's intro, the reward shown, then
 // the round; when every hand of it wins, the wins are paid MissionTimes over). After the result, the table stuff
 // (GS_TABLESTUFF): each seated player is offered the stuffs, and one bought is thrown at the others.
-// A watcher's advice during a hand's choice goes to that hand's player (BJM_TAG_GC_ADVICE_NTF).
+// Another seated player's advice during a hand's choice goes to that hand's player (BJM_TAG_GC_ADVICE_NTF).
 // The state time that goes with a state is in seconds (BJM_StateTimer). The table waits for the client's
 // NextFlowStateReq after the states whose animation ends with one, and times the others.
 using System;
