@@ -30,6 +30,10 @@ public class LobbyUI : MonoBehaviour
 	[SerializeField]
 	PopupLvMission lvMission = null;
 
+	[SerializeField]
+	AlertGameInvite inviteAlert = null;
+	public AlertGameInvite InviteAlert { get { return inviteAlert; } }
+
 	AudioSource bgmPlayer = null;
 
 	public static LobbyUI Instance

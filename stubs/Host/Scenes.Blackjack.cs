@@ -39,6 +39,35 @@ namespace Host
                 // The state timer's slider tells the timer when it has run out.
                 var timer = (Component)Object.FindObjectOfType(Scenes.Resolve("BJM_StateTimer"));
                 SlotMachineScenes.SetField(timer.GetComponentInChildren(Scenes.Resolve("UITimeSlider")), "timeOutHandler", timer.gameObject);
+                // Each player UI's table stuffs (BJM_TableStuff: the stuff, its price label), shown when offered.
+                System.Type stuffType = Scenes.Resolve("BJM_TableStuff");
+                foreach (Component c in ui)
+                {
+                    System.Array stuffs = System.Array.CreateInstance(stuffType, 2);
+                    for (int k = 0; k < 2; k++)
+                    {
+                        var st = new GameObject(System.Enum.GetName(Scenes.Resolve("App.Models.TableStuff"), k));
+                        st.transform.SetParent(c.transform, false);
+                        st.SetActive(false);
+                        Component item = st.AddComponent(stuffType);
+                        SlotMachineScenes.SetField(item, "tableStuffValue", System.Enum.ToObject(Scenes.Resolve("App.Models.TableStuff"), k));
+                        stuffs.SetValue(item, k);
+                    }
+                    SlotMachineScenes.SetField(c, "tableStuffs", stuffs);
+                }
+                // The mission's success players, animated (ShowSuccess waits for the first one's clip).
+                Component mission = new GameObject("mission").AddComponent(Scenes.Resolve("BJM_Mission"));
+                mission.transform.SetParent(main.transform, false);
+                SlotMachineScenes.SetField(main, "mission", mission);
+                var winners = (System.Array)mission.GetType().GetField("successPlayers2", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(mission);
+                for (int i = 0; i < winners.Length; i++)
+                {
+                    var p = new GameObject("successPlayer" + i);
+                    p.transform.SetParent(mission.transform, false);
+                    p.SetActive(false);
+                    p.AddComponent<Animation>().clip = SlotMachineScenes.Clip("missionSuccess", 2f);
+                    SlotMachineScenes.SetField(winners.GetValue(i), "player", p);
+                }
             }
         };
     }

@@ -8,6 +8,7 @@ using DataPool;
 using Host.Server;
 using UnityEngine;
 using Xunit;
+using Session = Host.Server.Session;
 
 namespace Game.Tests
 {
@@ -110,6 +111,94 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BuyInOfAChosenAmountIsTheSeatsTableMoney()
+        {
+            EnterWatching();
+            Command("send BaccaratMain OnClickBuyIn");
+            Command("send GameBuyInPopup OnSliderChange 0.5");
+            Command("send GameBuyInPopup OnClickOk");
+            Assert.True(Run(() => GameDefine.BuyInMoney > 0, 10), "no buy-in; errors: " + Errors());
+            long buyIn = GameDefine.BuyInMoney;
+            Assert.Equal(100 + (Me.Money - 100) / 2, buyIn, 1.0);
+            Command("send BaccaratMain OnClickSeatDown Seat3");
+            Assert.True(Run(() => GameDefine.IsPlayerMe && MySeat == 3, 10), "not seated; errors: " + Errors());
+            Assert.Equal(buyIn, GameDefine.MyTableMoney);
+            Assert.Equal(Money(buyIn), MyUI.MoneyLabel.text);
+        }
+
+        [Fact]
+        public void EmoticonFromMyProfileShowsOverMySeat()
+        {
+            EnterWatching();
+            Command("send BaccaratMain OnClickSeatDown Seat3");
+            Assert.True(Run(() => GameDefine.IsPlayerMe && MySeat == 3, 10), "not seated; errors: " + Errors());
+            Command("send PlayerUI3 OnClickPlayer");
+            UILabel record = Host.HostConsole.Find("GameProfilePopup/recordInRoom").GetComponent<UILabel>();
+            Assert.True(Run(() => record.text == "+0", 5), "room record " + record.text);
+            Command("send GameProfilePopup OnClickEmoticon Happy");
+            Assert.True(Run(() => MyUI.Emoticons[(int)GameDefine.Emoticon.Happy].activeSelf, 10), "no emoticon; errors: " + Errors());
+        }
+
+        [Fact]
+        public void AboveTheZonesMaximumTheErrorShowsThenHides()
+        {
+            EnterSeated();
+            Command("send BettingChip OnClickChip Chip_100K");
+            // The pair zone takes a tenth of the table's maximum (1M): a second 100K is refused.
+            Command("send BaccaratMain OnClickBettingZone Banker");
+            Command("send BaccaratMain OnClickBettingZone BankerPair");
+            Command("send BaccaratMain OnClickBettingZone BankerPair");
+            var banker = Host.HostConsole.Find("BaccaratBettingZoneRoot/BankerPair").GetComponent<BaccaratBettingZoneButton>();
+            Assert.True(Run(() => Field<GameObject>(banker, "betErrorMax").activeSelf, 10), "no max error; errors: " + Errors());
+            Assert.True(banker.IsInvoking());
+            Assert.True(Run(() => !banker.IsInvoking(), 5));
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
+        public void FriendTickedInTheSeatsInviteIsInvited()
+        {
+            EnterWatching();
+            Account friend = Server.State.NewGuest();
+            Server.State.Change(Me, a => a.Friends.Add(friend.Usn));
+            Command("send BaccaratMain OnClickSeatDown Seat3");
+            Assert.True(Run(() => GameDefine.IsPlayerMe && MySeat == 3, 10), "not seated; errors: " + Errors());
+            Command("send BaccaratMain OnClickSeatDown Seat5");
+            Assert.True(Run(() => GameObject.Find("PopupIngameInviteItem(Clone)") != null, 10), "no friend listed; errors: " + Errors());
+            Assert.Equal(friend.Nickname, GameObject.Find("PopupIngameInviteItem(Clone)").GetComponent<PopupIngameInviteItem>().NickName);
+            Command("send PopupIngameInviteItem(Clone) OnClick");
+            Command("send PopupIngameInvite(Clone) OnClickInvite");
+            Assert.True(Run(() => GameObject.Find("PopupIngameInvite(Clone)") == null, 10), "not invited; errors: " + Errors());
+        }
+
+        [Fact]
+        public void AtOneTableEachSeesTheOthersBetAndTheAdviceReachesTheLeader()
+        {
+            BaccaratTable.ChanceGameEvery = 1;
+            try
+            {
+                EnterSeated();
+                Session other = SecondPlayer(5);
+                Assert.True(Run(() => Main.FindPlayerSeatIndex(other.Usn) == 5, 10), "the other player not seated; errors: " + Errors());
+                // His stake shows over his seat; mine is the bigger one, so I lead the chance game.
+                var chip = new ProgressHolder();
+                chip.Progress.Zone = (int)BonusKind.BANKER;
+                chip.Progress.Money = 1000;
+                Game(other, GroupId.Baccarat, 8, chip.Deserialize);
+                Assert.True(Run(() => Field<UILabel>(Main.GetPlayerUI(5), "labelBettingMoney").text == Money(1000), 10), "his bet not shown; errors: " + Errors());
+                Command("send BettingChip OnClickChip Chip_5K");
+                Command("send BaccaratMain OnClickBettingZone Player");
+                Command("send BaccaratMain OnClickDeal");
+                Game(other, GroupId.Baccarat, 9, new Tally { Total = (int)HandStage.Deal }.Deserialize);
+                Assert.True(Run(() => State == GameState.GS_CHANCE_GAME_SELECT_PB, 20), "no chance game; state " + State + "; errors: " + Errors());
+                Assert.Equal(GameDefine.MyUSN, BaccaratDataPool.Instance.chanceGameLeaderUSN);
+                Game(other, GroupId.Baccarat, 19, new Margins { Left = 1, Right = other.Usn, Top = GameDefine.MyUSN, Bottom = (int)BonusKind.BANKER }.Deserialize);
+                Assert.True(Run(() => Host.HostConsole.Find("AdvicePlayer5/adviceBanker(Clone)") != null, 10), "no advice shown; errors: " + Errors());
+            }
+            finally { BaccaratTable.ChanceGameEvery = 3; }
+        }
+
+        [Fact]
         public void ChatLineShowsInTheBubbleOverMySeatProfileOpensThenEscapeLeavesToTheLobby()
         {
             EnterSeated();
@@ -132,15 +221,6 @@ namespace Game.Tests
             Command("send Sequence OnKeyUpEscape");
             Assert.True(Run(() => InLobbyScene() && Sequence.Instance.State == Sequence.ClientState.LobbyIn), "not back in the lobby; errors: " + Errors());
             Assert.Null(Handlers.RoomOf(Server.Tcp.Sessions.Single(x => x.Account != null)));
-        }
-
-        [Fact(Skip = "PENDING: following needs another player seated at the table (the stand-in's baccarat tables are one player's each), "
-            + "and no code of the client takes a follow's start from the server: nothing sets FollowBet.status, so the follow and the advice "
-            + "(sent only while following) can't show")]
-        public void FollowBetMirrorsTheFollowedPlayersBet()
-        {
-            // Watching, the follow panel's row of the seated player asks to follow (FollowBet.FollowReq, confirmed),
-            // then that player's bet on Banker is staked for me too.
         }
 
         [Fact]

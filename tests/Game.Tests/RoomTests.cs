@@ -46,7 +46,12 @@ namespace Game.Tests
             // The chat tab's list (the panel's info tab has a list too, hidden while chatting).
             UITextListEx list = Object.FindObjectOfType<GameChat>().GetComponentsInChildren<UITextListEx>(true).FirstOrDefault(l => l.transform.parent.name == "chatUI");
             Assert.NotNull(list);
-            Assert.True(Run(() => TextOf(list).Contains("hello table"), 10), "chat line not shown: " + TextOf(list));
+            Assert.True(Run(() => TextOf(list).Contains(DataPool.MyInfo.Instance.NickName + ": hello table"), 10), "chat line not shown: " + TextOf(list));
+            // Closed, the panel leaves its notification button, which opens it again.
+            Command("send GameChat OnClickClose");
+            Assert.False(GameChat.IsActive());
+            Command("send GameChatNotification OnClick");
+            Assert.True(GameChat.IsActive());
         }
 
         /// <summary>The list's lines (its paragraphs' text).</summary>
@@ -71,6 +76,22 @@ namespace Game.Tests
             Command("send Sequence OnKeyUpEscape");
             Assert.True(Run(() => InLobbyScene() && Sequence.Instance.State == Sequence.ClientState.LobbyIn), "not back in the lobby; errors: " + string.Join(" | ", EngineLoop.Errors));
             Assert.Null(Handlers.RoomOf(Server.Tcp.Sessions.Single(x => x.Account != null)));
+        }
+
+        [Fact]
+        public void InvitationShownInTheLobbyAcceptedJoinsTheRoom()
+        {
+            StartToLobby();
+            // A friend's invitation to a baccarat table (the stand-in's GameInviteUserNtf).
+            Session me = Server.Tcp.Sessions.Single(x => x.Account != null);
+            var invite = new JobRecord { Indexes = new LinkedList<int>(new[] { 100099 }), Title = "Friend", Summary = "", StartTicks = 5000,
+                Details = new Size3D { Width = 103, Height = 1 }, Revision = (int)SeatType.Baccarat };
+            me.Send(8, new App.Models.Command(App.Models.Command.CommandKind.COM_ANS_INVITE_USER_NTF, invite));
+            AlertGameInvite alert = LobbyUI.Instance.InviteAlert;
+            Assert.True(Run(() => alert.gameObject.activeSelf, 10), "no invitation shown; errors: " + string.Join(" | ", EngineLoop.Errors));
+            Command("send AlertGameInvite OnClickAccept");
+            Assert.True(Run(() => GameModule.GameMain is BaccaratMain && GameNetwork.isGameMsgEnable, 30), "not at the table; errors: " + string.Join(" | ", EngineLoop.Errors));
+            Assert.Equal(103u, Handlers.RoomOf(me).Ssn);
         }
 
         // ---- rules ----

@@ -35,7 +35,7 @@ namespace Host.Server
         static readonly Dictionary<string, string> DefaultRules = new Dictionary<string, string>
         {
             ["UNITMONEY"] = "100", ["MINBETMONEY"] = "100", ["MAXBETMONEY"] = "100000", ["ENTRYLIMITMONEY"] = "0",
-            ["MINTABLEMONEY"] = "100",
+            ["MINTABLEMONEY"] = "100", ["MAXTABLEMONEY"] = "10000000",
         };
         /// <summary>Seats of a room by SSN (default 5); a one-seat game gets a room of its own.</summary>
         public static readonly Dictionary<uint, int> Seats = new Dictionary<uint, int> { [301] = 1 };
@@ -58,6 +58,10 @@ namespace Host.Server
         static readonly Dictionary<Session, Room> roomOf = new Dictionary<Session, Room>();
         /// <summary>The room a session asked for last (matched or named), until it joins it.</summary>
         static readonly Dictionary<Session, Size3D> pending = new Dictionary<Session, Size3D>();
+        /// <summary>The buy-in a player chose (GameBuyInPopup), and the money he keeps off the table while seated.</summary>
+        static readonly Dictionary<Session, long> buyIns = new Dictionary<Session, long>(), keeps = new Dictionary<Session, long>();
+        /// <summary>A player's money as he entered the room (the room's record: GameProfilePopup shows the change).</summary>
+        static readonly Dictionary<Session, long> entryMoney = new Dictionary<Session, long>();
 
         public static Room RoomOf(Session s) { lock (rooms) return roomOf.TryGetValue(s, out Room r) ? r : null; }
 
@@ -116,6 +120,16 @@ namespace Host.Server
                 if (GameMessages.TryGetValue(((GroupId)chunk.Length, tag), out var handler)) handler(req.Session, r, body);
                 else GameServer.Log("no game handler for group " + chunk.Length + " tag " + tag + " (ignored)");
             });
+            // GameInviteUser: each invitee online is told (GameInviteUserNtf: the request, its list naming the inviter).
+            g.Tcp.On(8, SlotPacket.SlotKind.COM_REQ_INVITE_USER, req =>
+            {
+                JobRecord p = req.Read<JobRecord>();
+                var invitees = new HashSet<int>(p.Indexes ?? new LinkedList<int>());
+                p.Indexes = new LinkedList<int>(new[] { req.Session.Usn });
+                foreach (Session s in g.Tcp.Sessions.Where(x => x.Account != null && x.Connected && invitees.Contains(x.Usn)))
+                    s.Send(8, new Command(Command.CommandKind.COM_ANS_INVITE_USER_NTF, p));
+                ReplyBlank(req, new Command(Command.CommandKind.COM_ANS_INVITE_USER));
+            });
             RegisterRoomMessages(g);
         }
 
@@ -159,6 +173,7 @@ namespace Host.Server
                 int seat = WatchOnEntry.Contains(r.Ssn) ? -1 : Enumerable.Range(0, SeatCount(r.Ssn)).Where(i => !r.Members.ContainsValue(i)).DefaultIfEmpty(-1).First();
                 r.Members[s] = seat;
                 roomOf[s] = r;
+                entryMoney[s] = s.Account?.Money ?? 0;
                 pending.Remove(s);
             }
             s.InLobby = false;
@@ -172,6 +187,7 @@ namespace Host.Server
                 if (!roomOf.TryGetValue(s, out r)) return;
                 if (OnLeaving.TryGetValue(r.Ssn, out Action<Session, Room> leaving)) leaving(s, r);
                 roomOf.Remove(s);
+                keeps.Remove(s);
                 r.Members.Remove(s);
                 r.GameState.Remove(s);
             }
@@ -185,17 +201,26 @@ namespace Host.Server
 
         static string Nickname(Session s) => s.Account?.Nickname ?? ("User" + s.Usn);
 
-        /// <summary>The player's profile as the room gives it: USN, nickname, image, money on the table (all of it), seat.</summary>
-        public static ExtendedProfile PlayerProfile(Session s, int seat) => new ExtendedProfile
+        /// <summary>The player's profile as the room gives it: USN, nickname, image, money on the table (a seated player's
+        /// buy-in at most, the rest kept), seat.</summary>
+        public static ExtendedProfile PlayerProfile(Session s, int seat)
         {
-            Code = s.Usn, Title = Nickname(s), Subtitle = Nickname(s), Publisher = community?.Image(s.Usn) ?? "", Amount = s.Account?.Money ?? 0, Alpha = seat,
-            Length = s.Account?.Money ?? 0, Depth = s.Account?.Money ?? 0,
-        };
+            long money = s.Account?.Money ?? 0, keep;
+            long start;
+            lock (rooms) { keep = seat >= 0 && keeps.TryGetValue(s, out long k) ? Math.Min(k, money) : 0; start = entryMoney.TryGetValue(s, out long e) ? e : money; }
+            return new ExtendedProfile
+            {
+                Code = s.Usn, Title = Nickname(s), Subtitle = Nickname(s), Publisher = community?.Image(s.Usn) ?? "", Amount = money - keep, Total = keep, Balance = BuyIn(s), Alpha = seat,
+                Length = money, Depth = money, Weight = start,
+            };
+        }
+
+        static long BuyIn(Session s) { lock (rooms) return buyIns.TryGetValue(s, out long b) ? b : 0; }
 
         /// <summary>The player's own profile (Document.Profile: a ProfileRecord on the wire, not its subclass).</summary>
         static ProfileRecord MyProfile(Session s) => new ProfileRecord
         {
-            Code = s.Usn, Title = Nickname(s), Subtitle = Nickname(s), Publisher = community?.Image(s.Usn) ?? "", Amount = s.Account?.Money ?? 0, Dimensions = LevelOf(s, false),
+            Code = s.Usn, Title = Nickname(s), Subtitle = Nickname(s), Publisher = community?.Image(s.Usn) ?? "", Amount = s.Account?.Money ?? 0, Dimensions = LevelOf(s, false), Balance = BuyIn(s),
             Length = s.Account?.Money ?? 0, Depth = s.Account?.Money ?? 0,
         };
 
@@ -251,10 +276,11 @@ namespace Host.Server
                 if (OnJoined.TryGetValue(r.Ssn, out var joined)) joined(s, r);
                 Joined(g, s, r.Ssn);
             };
-            // GameModule.SendBuyInInfo: echoed (GameDefine.BuyInMoney / BuyInAuto).
+            // GameModule.SendBuyInInfo: kept for the next sit-down and echoed (GameDefine.BuyInMoney / BuyInAuto).
             GameMessages[(GroupId.LNT_GALVELIO, (uint)MSG_TYPE.MT_REQ_BUY_INFO)] = (s, r, body) =>
             {
                 TimedFlag p = MessageStub.Convert<TimedFlag>(body);
+                lock (rooms) buyIns[s] = p.Duration;
                 SendGame(s, GroupId.LNT_GALVELIO, (uint)MSG_TYPE.MT_REQ_BUY_INFO, p.Deserialize);
             };
             // Sit down on the seat asked for (none, -2 = any, or taken: the first free one).
@@ -268,6 +294,8 @@ namespace Host.Server
                     seat = want >= 0 && want < SeatCount(r.Ssn) && !taken.Contains(want) ? want
                         : Enumerable.Range(0, SeatCount(r.Ssn)).Where(i => !taken.Contains(i)).DefaultIfEmpty(-1).First();
                     if (seat >= 0) r.Members[s] = seat;
+                    long buyIn = buyIns.TryGetValue(s, out long b) ? b : 0, money = s.Account?.Money ?? 0;
+                    keeps[s] = buyIn > 0 && money > buyIn ? money - buyIn : 0;
                 }
                 if (seat < 0) { SendGame(s, GroupId.LNT_GALVELIO, (uint)MSG_TYPE.MT_SIT_DOWN_REJECT, Ints((int)ResultCode.GRC_ERR_SITDOWN_ALREADY_SITDOWN)); return; }
                 var sit = new Layout { Primary = PlayerProfile(s, seat), Left = 0, Right = 0, Top = 0 };
