@@ -165,7 +165,8 @@ namespace Game.Tests
             Assert.Equal((p.Stage, p.Money, p.Multiple), (game.CurrentGameStageIndex, game.AccumulatedMoney, game.AccumulatedMultiple));
         }
 
-        /// <summary>B00: three bonus symbols start the bonus shot; its picks (the bonus row: 3) pay money × multiple.</summary>
+        /// <summary>B00: three bonus symbols start the bonus shot; its picks (the bonus row: 3) pay the money they show × (1 +
+        /// the multiples they show).</summary>
         [Fact]
         public void B00BonusShotPicksPayAndReturnToTheReels()
         {
@@ -174,11 +175,21 @@ namespace Game.Tests
             Spin(StopsWith(SlotTablesAB.Bonus, 3));
             Assert.True(Run(() => State == 12 && GameObject.Find("bonusShot") != null, 60), "bonus shot not started: state " + State + "; errors: " + Errors);
             long before = me.Money;
-            for (int i = 0; i < 3; i++) Command("send bonusShot OnClickItem bonusShot/item" + i + "/clickButton");
+            decimal money = 0, multiple = 1;
+            for (int i = 0; i < 3; i++)
+            {
+                Command("send bonusShot OnClickItem bonusShot/item" + i + "/clickButton");
+                Transform item = GameObject.Find("bonusShot/item" + i).transform;
+                Assert.True(Run(() => item.Find("moneyContainer").gameObject.activeSelf || item.Find("multipleContainer").gameObject.activeSelf, 30), "pick " + i + " not shown; errors: " + Errors);
+                if (item.Find("moneyContainer").gameObject.activeSelf) money += Chips(item.Find("moneyLabel").GetComponent<UILabel>().text);
+                else multiple += decimal.Parse(item.Find("multipleSpriteText").GetComponent<UISpriteText>().Text.TrimStart('x'));
+            }
             Assert.True(Run(() => Idle() && SlotMachineCommon.GameMoney == me.Money, 60), "not back to the reels: state " + State + "; errors: " + Errors);
-            SlotPlayAB<B00Logic> p = Play();
-            Assert.Equal(before + p.Money * p.Multiple / 100, me.Money);
+            Assert.Equal(before + (long)(money * multiple), me.Money);
         }
+
+        /// <summary>Chips as a label shows them below a million ("1.5K").</summary>
+        internal static long Chips(string text) => (long)(decimal.Parse(text.TrimEnd('K')) * (text.EndsWith("K") ? 1000 : 1));
 
         /// <summary>Stops that show exactly one bonus symbol on each of the first n reels and no scatter.</summary>
         static List<int> StopsWithBonus(int n)

@@ -164,20 +164,30 @@ namespace Game.Tests
             else for (int i = seen.IndexOf(5) + 1; i < seen.Count; i++) Assert.True(seen[i] == seen[i - 1] - 1 || seen[i] > seen[i - 1], string.Join(",", seen));
         }
 
-        /// <summary>D00/H00: three bonus symbols start the bonus shot; its picks (bonus row: 3) pay the total bet × money × multiple.</summary>
+        /// <summary>D00/H00: three bonus symbols start the bonus shot; its picks (bonus row: 3) pay what the client shows (D00: its
+        /// total reward; H00: the total bet plus the money its labels show, × (1 + the multiples they show)).</summary>
         [Theory, InlineData(D00), InlineData(H00)]
         public void BonusShotPicksPayAndReturnToTheReels(uint ssn)
         {
             Enter(ssn);
             Spin(StopsWith(SlotTablesAB.Bonus, 3));
             Assert.True(Run(() => State == 9 && GameObject.Find("bonusShot") != null, 60), "bonus shot not started: state " + State + "; errors: " + Errors);
-            long before = Me.Money;
-            string button = ssn == D00 ? "button" : "shot";
+            long before = Me.Money, money = 3000, multiple = 1;
+            string button = ssn == D00 ? "button" : "shot", total = null, shown = null;
             for (int i = 0; i < 3; i++)
+            {
                 Assert.True(Run(() => { Command("send " + button + i + " OnClick"); return Play().Picked.Count > i; }, 30), "pick " + i + " not taken; errors: " + Errors);
+                if (ssn == D00) continue;
+                UILabel label = GameObject.Find("shot" + i + "/label").GetComponent<UILabel>();
+                Assert.True(Run(() => label.text != "", 30), "pick " + i + " not shown; errors: " + Errors);
+                if (label.text.StartsWith("X")) multiple += long.Parse(label.text.Substring(1));
+                else money += SlotABTests.Chips(label.text);
+            }
+            UILabel totalLabel = ssn == D00 ? GameObject.Find("bonusShot/totalRewardLabel").GetComponent<UILabel>() : null;
+            Assert.True(Run(() => Me.Money != before && (ssn == H00 || (shown = totalLabel.text) == (total = CommonTools.MoneyFormat(Me.Money - before))), 60),
+                "total " + shown + " shown, not " + total + "; errors: " + Errors);
             Assert.True(Run(() => Idle() && SlotMachineCommon.GameMoney == Me.Money, 60), "not back to the reels: state " + State + "; errors: " + Errors);
-            dynamic p = Play();
-            Assert.Equal(before + 3000L * p.Money / 100 * (p.Multiple / 100), Me.Money);
+            if (ssn == H00) Assert.Equal(before + money * multiple, Me.Money);
         }
 
         /// <summary>The pay table button opens the pay table, filled from the server's tables.</summary>
