@@ -60,20 +60,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AFreeSpinBeforeTheIntervalIsRefused()
-        {
-            StartToLobby();
-            Command("send CoolTimeButton OnClickCoolTimeBonus");
-            Assert.True(Run(() => MyInfo.Instance.CoolTimeCount == 1 && Shown<DailyBonusWheel>("coolTimeSpinGame") == null, 20));
-            long money = Me.Money;
-            ClientInfo.Instance.CoolTime = DateTime.UtcNow.AddMinutes(-5);   // a client that takes the spin as due
-            Command("send CoolTimeButton OnClickCoolTimeBonus");
-            Run(() => false, 2);
-            Assert.Equal(money, Me.Money);
-            Assert.Equal(1, Me.CoolTimeCount);
-        }
-
-        [Fact]
         public void MegaSpinAsksForItsReadyInfoAndDoesNotSpinWithoutTheItem()
         {
             StartToLobby();

@@ -21,21 +21,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ChangedSettingIsReadBackAfterRestart()
-        {
-            StartToLobby();
-            Assert.Equal("True", SettingSystem.Instance.GetProfile(SettingSystem.SettingTypes.LobbyBGM, out string bgm));
-            SettingSystem.Instance.SetProfile(SettingSystem.SettingTypes.LobbyBGM, "False");
-            SettingSystem.Instance.SetProfile(SettingSystem.SettingTypes.GraphicFrame, GraphicFrameRateStr.LOW);
-
-            Restart();
-            Assert.Equal("False", SettingSystem.Instance.GetProfile(SettingSystem.SettingTypes.LobbyBGM, out bgm));
-            Assert.Equal("True", SettingSystem.Instance.GetProfile(SettingSystem.SettingTypes.LobbySound, out string sound));
-            // The saved frame rate is applied again at start-up.
-            Assert.Equal(GraphicFrameRate.LOW, Application.targetFrameRate);
-        }
-
-        [Fact]
         public void LanguageSelectionChangesShownTextsAndIsKept()
         {
             StartToLobby();
@@ -68,16 +53,20 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SettingsScreenTurnsTheLobbyMusicOffForGood()
+        public void SettingsScreenTurnsTheLobbyMusicOffAndTheFrameRateDownForGood()
         {
             StartToLobby();
             Command("send LobbyUI OnClickSettings");
             Run(() => false, 0.2);
             Assert.False(SoundObject.BGM.mute);
             Command("send LobbyBGM OnClick");
+            Command("send Low OnClick");
             Assert.True(SoundObject.BGM.mute);
             Restart();
             Assert.True(SoundObject.BGM.mute);
+            Assert.Equal("True", SettingSystem.Instance.GetProfile(SettingSystem.SettingTypes.LobbySound, out string sound));
+            // The saved frame rate is applied again at start-up.
+            Assert.Equal(GraphicFrameRate.LOW, Application.targetFrameRate);
             // In a game, from its top menu.
             Command("send VideoPoker MatchedRoom");
             Assert.True(Run(() => GameObject.Find("GameTopMenu(Clone)") != null, 30));
