@@ -127,6 +127,15 @@ namespace Game.Tests
             Handlers.GameMessages[(group, tag)](s, Handlers.RoomOf(s), body);
         }
 
+        /// <summary>The program stops (its objects gone, its statics as at load) and starts again in the same data folder
+        /// (PlayerPrefs and the stand-in's accounts kept), as a second `dotnet run --project stubs/Host` does.</summary>
+        protected void Restart()
+        {
+            EngineLoop.Reset(DataPath);
+            ResetStatics();
+            StartToLobby();
+        }
+
         /// <summary>One console line (`send`, `type`, `show`), as a user gives it to the running program.</summary>
         protected static void Command(string line) => new Host.HostConsole().Execute(line);
     }

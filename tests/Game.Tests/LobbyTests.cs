@@ -55,8 +55,12 @@ namespace Game.Tests
             Assert.True(Run(() => MyInfo.Instance.CoolTimeCount == 1 && MyInfo.Instance.PokerMoney == before + Handlers.WheelTable[3], 20),
                 string.Join(" | ", EngineLoop.Errors));
             Assert.Equal(before + Handlers.WheelTable[3], Me.Money);
-            // The spin game closed itself; the next free spin waits for the interval.
+            // The spin game closed itself; the next free spin waits for the interval, also after a new start.
             Assert.Null(Shown<DailyBonusWheel>("coolTimeSpinGame"));
+            Restart();
+            Assert.True(Run(() => MyInfo.Instance.CoolTimeCount == 1, 10));
+            Assert.False(Find("CoolTimeButton/on").activeSelf);
+            Assert.True(Find("CoolTimeButton/countDown").activeSelf);
         }
 
         [Fact]

@@ -11,15 +11,6 @@ namespace Game.Tests
     /// <summary>Settings kept over a restart, the settings screen, the language shown, the event log at the stand-in.</summary>
     public class SettingsTests : HostTest
     {
-        /// <summary>The program stops (its objects gone, its statics as at load) and starts again in the same data folder
-        /// (PlayerPrefs and the stand-in's accounts kept), as a second `dotnet run --project stubs/Host` does.</summary>
-        void Restart()
-        {
-            EngineLoop.Reset(DataPath);
-            typeof(HostTest).GetMethod("ResetStatics", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
-            StartToLobby();
-        }
-
         [Fact]
         public void LanguageSelectionChangesShownTextsAndIsKept()
         {
