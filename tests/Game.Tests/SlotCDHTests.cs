@@ -162,6 +162,7 @@ namespace Game.Tests
                 Assert.Equal(spin.Spins.Sum(x => x.Stops.Sum(k => SlotTablesC00.Collection.TryGetValue(k, out int m) ? m * 100L : 0)), C00Logic.Instance.FreeSpinsCollectionReward);
             }
             else for (int i = seen.IndexOf(5) + 1; i < seen.Count; i++) Assert.True(seen[i] == seen[i - 1] - 1 || seen[i] > seen[i - 1], string.Join(",", seen));
+            Assert.Empty(EngineLoop.Errors);
         }
 
         /// <summary>D00/H00: three bonus symbols start the bonus shot; its picks (bonus row: 3) pay the total bet × money × multiple.</summary>

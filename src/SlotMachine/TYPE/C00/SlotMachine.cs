@@ -97,11 +97,12 @@ namespace SlotMachine.TYPE.C00
 		}
 
 		/// <summary>
-		/// Free spins run from their start to their result; the reel tables and speeds follow it.
+		/// Free spins run from the first free spin to their result; the reel tables and speeds follow it. The spin whose
+		/// answer starts them (FreeSpinStart) is still a base spin, shown on the base reels without the bonus game.
 		/// </summary>
 		public bool IsFreeSpinState()
 		{
-			return InFreeSpin;
+			return InFreeSpin && State != GameCue.SMA00S_FreeSpinStart;
 		}
 #endregion
 
