@@ -83,7 +83,7 @@ namespace Host
                                              "Details/State/Success/Label_Money", "Details/State/Fail/Label_Money" })
                 Path(mybet, "Contents/" + label, "UILabel");
             foreach (string label in new[] { "Title/Home/Label_Team", "Title/Away/Label_Team" })
-                Path(mybet, "Contents/" + label, "UILabelEllipsis");
+                SetField(Path(mybet, "Contents/" + label, "UILabelEllipsis").GetComponent(Resolve("UILabelEllipsis")), "constMaxTextWidth", 200f);
             foreach (string label in new[] { "Inprogress", "Cancel", "Pending" })
                 Path(mybet, "Contents/Details/State/" + label + "/Label_Money", "UILabelEllipsisNumber");
             foreach (string icon in new[] { "Home", "Away", "Draw" })

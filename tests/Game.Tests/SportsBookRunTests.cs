@@ -55,10 +55,11 @@ namespace Game.Tests
                 "money " + MyInfo.Instance.PokerMoney + "; errors: " + string.Join(" | ", EngineLoop.Errors));
             Assert.Equal(before - stake, Server.State.ByUsn(MyInfo.Instance.USN).Money);
 
-            // My bets lists the placed pick: its team.
+            // My bets lists the placed pick: its team, and the match's away team in its title.
             Command("send SportsBookUI ShowMybet");
             Assert.True(Run(() => Object.FindObjectOfType<SportsBookMyBet>()?.GetComponentsInChildren<MybetItem>()
-                .Any(r => r.GetComponentsInChildren<UILabel>().Any(l => l.name == "Team" && l.text == picked.TeamHomeName)) == true));
+                .Any(r => r.GetComponentsInChildren<UILabel>().Any(l => l.name == "Team" && l.text == picked.TeamHomeName)
+                    && r.GetComponentsInChildren<UILabel>().Any(l => l.text == picked.TeamAwayName)) == true));
             Assert.Empty(EngineLoop.Errors);
         }
 
