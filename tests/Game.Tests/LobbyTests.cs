@@ -29,7 +29,7 @@ namespace Game.Tests
         public void DailyBonusWheelStopsOnTheServersSlotAndTheClaimShowsTheNewBalance()
         {
             StartToLobby();
-            // A new account counts its first day as taken; the next day's session asks again (/bonus/report).
+            // A new account's first session had the welcome bonus; the next day's session asks again (/bonus/report).
             Server.State.Change(Me, a => a.BonusDate = DateTime.UtcNow.AddDays(-1).ToString("yyyy-MM-dd"));
             long before = Me.Money;
             SequenceContents.Instance.GetBonusInfo();
@@ -198,11 +198,14 @@ namespace Game.Tests
         [Fact]
         public void TheFirstPurchaseOfferFollowsTheDaysBonusOnce()
         {
-            StartToLobby();
-            ClaimTheDaysBonus();
+            // A new account's first start: the welcome bonus, then the offer.
+            Host.Program.LoadFirstScene();
+            Assert.True(Run(() => Showing("welcomBonusMoney", "100K"), 20));
+            Command("send dailyBonusPopup OnClickClaim");
             Assert.True(Run(() => PopupFirstPurchase.IsVisible && PopupFirstPurchase.Instance.GetComponentsInChildren<UILabel>().Any(l => l.text == "$0.99"), 5));
             Command("send PopupFirstPurchase(Clone) OnClose");
-            LobbyUI.Instance.CheckLobbyContinuousPopup();
+            ClaimTheDaysBonus();
+            Run(() => false, 0.5);
             Assert.False(PopupFirstPurchase.IsVisible);
         }
 
@@ -211,9 +214,7 @@ namespace Game.Tests
         {
             Server.ExtraConfig["eventpopup"] = new Dictionary<string, object> { ["name"] = "Winter", ["start"] = DateTime.Now.AddDays(-1).ToString("s"),
                 ["end"] = DateTime.Now.AddDays(1).ToString("s"), ["url"] = Server.MembershipUrl + "event/winter" };
-            StartToLobby();
-            PlayerPrefs.SetString(CommonTools.GetStringConcatUSN("ShowNBUPopup"), "true");   // the offer was seen
-            ClaimTheDaysBonus();
+            StartToLobby();   // the welcome bonus, then the offer, then the event page
             Assert.True(Run(() => PopupWebview.IsVisible, 5));
             Assert.Equal(Server.MembershipUrl + "event/winter", PopupWebview.Instance.webView.url);
             Assert.Equal("true", PlayerPrefs.GetString(CommonTools.GetStringConcatUSN("Winter")));

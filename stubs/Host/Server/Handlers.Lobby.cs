@@ -24,6 +24,8 @@ namespace Host.Server
         /// <summary>Chips that a refill gives; the refills a day.</summary>
         public const long RefillMoney = 50000;
         public const int RefillsADay = 5;
+        /// <summary>A new account's welcome bonus (its first session's bonus, DailyBonusPopup's NRU layout).</summary>
+        public const long WelcomeBonus = 100000;
         /// <summary>Minutes between two free spins and free spins a day (the config's "contents" section tells the client;
         /// server-config.json may name others).</summary>
         public const int CoolTimeMinutes = 1, CoolTimesADay = 10;
@@ -36,12 +38,19 @@ namespace Host.Server
         {
             State state = g.State;
 
-            // SequenceContents.OnGetBonusInfo: "Y" when today's bonus was taken; else the day's bonus, already credited.
+            // SequenceContents.OnGetBonusInfo: "Y" when today's bonus was taken; else the day's bonus (a new account's first:
+            // the welcome bonus), already credited.
             WebCalls["/bonus/report"] = (s, body) =>
             {
                 Account a = s.Account;
                 if (a == null || a.BonusDate == Today()) return new Dictionary<string, object> { ["already_bonus"] = "Y" };
                 long before = a.Money;
+                if (a.BonusDate == "")
+                {
+                    state.Change(a, x => { x.BonusDate = Today(); x.Money += WelcomeBonus; });
+                    return new Dictionary<string, object> { ["already_bonus"] = "N", ["user_type"] = "NRU", ["welcome_bonus"] = new Dictionary<string, object> { ["reward"] = WelcomeBonus },
+                        ["total"] = WelcomeBonus, ["before_money"] = before, ["cmoney"] = a.Money };
+                }
                 int day = a.BonusDate == DateTime.UtcNow.AddDays(-1).ToString("yyyy-MM-dd") ? a.AttendDay % AttendTable.Length + 1 : 1;
                 long attend = AttendTable[day - 1], level = 1000L * a.Level, friends = 1000L * a.Friends.Count;
                 long wheel = WheelTable[WheelSlot()];

@@ -20,14 +20,14 @@ namespace Host.Server
         public string Nickname { get; set; } = "";
         public long Money { get; set; }
         public List<int> Friends { get; set; } = new List<int>();
-        // Lobby contents (Handlers.Lobby.cs): level, the day the daily bonus was last taken (a new account counts its
-        // first day as taken), days in a row, cool-time spins today and the last one's time (UTC), refills today.
+        // Lobby contents (Handlers.Lobby.cs): level, the day the daily bonus was last taken (none yet: a new account's
+        // welcome bonus is due), days in a row, cool-time spins today and the last one's time (UTC), refills today.
         public int Level { get; set; } = 1;
         /// <summary>The player whose invitation code this player entered (0: none yet).</summary>
         public int InvitedBy { get; set; }
         /// <summary>How many of server-config.json's gifts the player got.</summary>
         public int GiftsGiven { get; set; }
-        public string BonusDate { get; set; } = DateTime.UtcNow.ToString("yyyy-MM-dd");
+        public string BonusDate { get; set; } = "";
         public int AttendDay { get; set; } = 1;
         public int CoolTimeCount { get; set; }
         public string CoolTimeDate { get; set; } = "";
