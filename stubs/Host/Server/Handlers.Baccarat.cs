@@ -332,6 +332,7 @@ namespace Host.Server
                 {
                     long bet = staked.GetZone(zone);
                     if (bet <= 0) continue;
+                    Handlers.Staked(s, bet);
                     long won = chance && (zone == BonusKind.PLAYER || zone == BonusKind.BANKER)
                         ? ChancePayout(zone, x.Curr1.amount.GetZone(zone), x.Curr2.amount.GetZone(zone), winner, chanceSide)
                         : Payout(zone, bet, winner, pp, bp);

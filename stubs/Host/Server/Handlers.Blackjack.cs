@@ -554,6 +554,7 @@ namespace Host.Server
             long won = code == BonusKind2.SETTLEMENT_RESULT_WIN ? (bj ? h.Bet * 3 / 2 : h.Bet) : 0;
             long back = code == BonusKind2.SETTLEMENT_RESULT_LOSE ? 0 : h.Bet + won;
             if (back > 0) Pay(h.Owner, back);
+            Handlers.Staked(h.Owner.S, h.Bet);
             if (code != BonusKind2.SETTLEMENT_RESULT_WIN) missionAlive = false;
             h.Settled = true;
             var r = new SampleRecord { Core = Id(h), Code = (int)code, Stamp = won, Ticks = code == BonusKind2.SETTLEMENT_RESULT_LOSE ? h.Bet : 0, Span = h.Owner.Money };

@@ -243,9 +243,9 @@ namespace Host.Server
             return new Grid { Rows = level, Columns = s.Account?.LevelPoints ?? 0, IsActive = leveled, Duration = leveled ? LevelUpChips * level : 0 };
         }
 
-        /// <summary>A stake: it feeds the jackpot pot and the account's level (a level-up credits its chips; the round's
+        /// <summary>A stake (any game's, in chips): it feeds the jackpot pot and the account's level (a level-up credits its chips; the round's
         /// result tells it, LevelOf).</summary>
-        static void Staked(Session s, long stake)
+        public static void Staked(Session s, long stake)
         {
             bool up = false;
             if (s.Account != null)

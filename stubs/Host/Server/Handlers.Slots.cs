@@ -209,6 +209,7 @@ namespace Host.Server
         {
             if (p.SetCredit != null) p.SetCredit(p.GetCredit() + change);
             else if (s.Account != null) g.State.Change(s.Account, a => a.Money += change);
+            if (p.SetCredit == null && change < 0) Staked(s, -change);
         }
 
         static Grid SlotLevel(Session s) => new Grid { Rows = s.Account?.Level ?? 1, Columns = 0 };

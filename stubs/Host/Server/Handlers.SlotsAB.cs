@@ -170,6 +170,7 @@ namespace Host.Server
         static void PayAB(GameServer g, Session s, long change)
         {
             if (s.Account != null) g.State.Change(s.Account, a => a.Money += change);
+            if (change < 0) Staked(s, -change);
         }
 
         /// <summary>Tag 14: random stops paid by the client's logic. A paid spin takes the total bet; each line win is paid
