@@ -237,7 +237,7 @@ namespace Game.Tests
             Server.State.Community.AddGift(sender.Usn, usn, 100);
             Server.State.Community.AddRequest(other.Usn, usn);
             lock (Server.State.Community.Sync) Server.State.Community.Notes.Add(new P2pNote { From = other.Usn, To = usn, Text = "hi" });
-            Assert.True(Run(InLobbyScene, 30));
+            ToLobby();
             // The lobby's message centre button shows the count.
             Assert.True(Run(() => Host.HostConsole.Find("LobbyUI/unreadMsgCount")?.GetComponent<UILabel>().text == "3", 10));
         }

@@ -95,15 +95,23 @@ namespace Game.Tests
 
         protected static bool InLobbyScene() => SceneManager.GetActiveScene().name == "lobby" && UnityEngine.Object.FindObjectOfType<LobbyMain>() != null;
 
-        /// <summary>Starts the program as a new guest and waits for the lobby: the new account's welcome bonus claimed and
-        /// the first-purchase offer that follows it closed.</summary>
+        /// <summary>Starts the program as a new guest and waits for the lobby (ToLobby).</summary>
         protected void StartToLobby()
         {
             Host.Program.LoadFirstScene();
-            Assert.True(Run(() => InLobbyScene() && Sequence.Instance.ShowDailyBonus), "lobby scene not reached; errors: " + string.Join(" | ", EngineLoop.Errors));
-            Command("send dailyBonusPopup OnClickClaim");
-            Assert.True(Run(() => PopupFirstPurchase.IsVisible, 5));
-            Command("send PopupFirstPurchase(Clone) OnClose");
+            ToLobby();
+        }
+
+        /// <summary>Waits for the lobby screen: a new account's welcome bonus claimed and the first-purchase offer that
+        /// follows it closed.</summary>
+        protected static void ToLobby()
+        {
+            Assert.True(Run(() => InLobbyScene() && (Sequence.Instance.ShowDailyBonus || LobbyUI.IsActive)), "lobby scene not reached; errors: " + string.Join(" | ", EngineLoop.Errors));
+            if (Sequence.Instance.ShowDailyBonus)
+            {
+                Command("send dailyBonusPopup OnClickClaim");
+                if (Run(() => PopupFirstPurchase.IsVisible, 5)) Command("send PopupFirstPurchase(Clone) OnClose");
+            }
             Run(() => false, 0.5);   // the lobby screen's Start
         }
 

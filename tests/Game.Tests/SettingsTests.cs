@@ -125,13 +125,13 @@ namespace Game.Tests
             var log = new List<string>();
             EngineLoop.LogWriter = line => { lock (log) log.Add(line); };
             typeof(GalvelioEnvironment).GetProperty("IsVelrovoPlatform").SetValue(GalvelioEnvironment.Instance, true);
-            StartToLobby();
+            Host.Program.LoadFirstScene();
             // Fetched at the start from the code's address (pointed at the stand-in), shown before the lobby.
             Assert.True(Run(() => PopupCrossPromotion.IsVisible, 15));
             Assert.False(LobbyUI.IsActive);
             Command("send PopupCrossPromotion(Clone) OnClickCrossPromotion");
             lock (log) Assert.Contains("[Android] startActivity https://play.google.com/store/apps/details?id=com.example.puzzle", log);
-            Assert.True(Run(() => LobbyUI.IsActive, 5));
+            Assert.True(Run(() => Sequence.Instance.ShowDailyBonus, 5));   // the lobby goes on: the welcome bonus first
         }
 
         [Fact]

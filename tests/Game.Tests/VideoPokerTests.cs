@@ -165,7 +165,7 @@ namespace Game.Tests
             // Broke before the session opens (its /refill/info then offers a refill).
             Host.Program.LoadFirstScene();
             Assert.True(Run(() => Server.State.Count == 1), "no guest; errors: " + Errors);
-            Server.State.Change(Server.State.ByUsn(100001), a => a.Money = 0);
+            Server.State.Change(Server.State.ByUsn(100001), a => { a.Money = 0; a.BonusDate = System.DateTime.UtcNow.ToString("yyyy-MM-dd"); });   // no welcome bonus
             Assert.True(Run(InLobbyScene), "no lobby; errors: " + Errors);
             Command("send VideoPoker MatchedRoom");
             Assert.True(Run(() => Table != null && Visible("refillObject")), "no refill; errors: " + Errors);
