@@ -86,7 +86,8 @@ namespace Game.Tests
             bool spun = false;
             Assert.True(Run(() => (spun |= !Idle()) && Idle(), 60), "max bet spin not finished: state " + Machine.State);
             Assert.Equal((5000, 30, 5000, 30), (Machine.BetMoneyPerLine, Machine.BetLineCount, Play().BetPerLine, Play().Lines));
-            Assert.Equal(before - 150000 + G00Logic.Instance.RewardLine(5000), a.Money);
+            long levelUps = Handlers.LevelUpChips * Enumerable.Range(2, a.Level - 1).Sum();   // 150K staked: 15 levels
+            Assert.Equal(before - 150000 + G00Logic.Instance.RewardLine(5000) + levelUps, a.Money);
             Assert.Equal(a.Money, SlotMachineCommon.GameMoney);
         }
 
