@@ -17,7 +17,7 @@ namespace Host.Server
             // The in-game more-chips offers (PopupIngameMorechips): config productlist.class.<user class>.<room category>,
             // the srls of /shop/salelist that the popup shows (one slot each).
             var byCategory = new Dictionary<string, object> { ["1"] = "1,2,3", ["2"] = "2,3,1", ["3"] = "3,2,1", ["4"] = "3,2,1" };
-            g.ExtraConfig["productlist"] = new Dictionary<string, object> { ["class"] = new Dictionary<string, object> { ["1"] = byCategory, ["5"] = byCategory } };
+            g.ExtraConfig["productlist"] = new Dictionary<string, object> { ["class"] = new Dictionary<string, object> { ["1"] = byCategory, ["2"] = byCategory, ["5"] = byCategory } };
             // The lobby's first-purchase offer (PopupFirstPurchase): config productlist.NBU.
             ((Dictionary<string, object>)g.ExtraConfig["productlist"])["NBU"] = "1,2,3";
             g.Tcp.On(6, PurchaseRequest.PurchaseRequestCode.PURCHASEVERIFY_REQ_NFY, req =>

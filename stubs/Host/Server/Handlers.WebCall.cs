@@ -63,12 +63,15 @@ namespace Host.Server
 
         static int RefillsUsed(Account a) => a != null && a.RefillDate == Today() ? a.RefillCount : 0;
 
-        /// <summary>The shop's user class (ShopButton's offer): "1", the starter pack, until a day after the account was
-        /// made (its end is the offer's countdown); then "5", the plain shop.</summary>
+        /// <summary>The shop's user class (ShopButton's offer; no account has bought here, a purchase is never verified):
+        /// "1", the starter pack, until a day after the account was made (its end is the offer's countdown); "2", the
+        /// first-purchase sale (PopupSpecialOffer), until the seventh day's end; then "5", the plain shop.</summary>
         static Dictionary<string, object> UserClass(Account a)
         {
-            DateTime end = DateTime.ParseExact(a?.Created ?? Now(), "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture).AddDays(1);
-            return new Dictionary<string, object> { ["class"] = end > DateTime.UtcNow ? "1" : "5", ["end_datetime"] = end.ToString("yyyy-MM-dd HH:mm:ss") };
+            DateTime made = DateTime.ParseExact(a?.Created ?? Now(), "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture), end = made.AddDays(1);
+            bool sale = end <= DateTime.UtcNow;
+            if (sale) end = made.AddDays(7);
+            return new Dictionary<string, object> { ["class"] = end <= DateTime.UtcNow ? "5" : sale ? "2" : "1", ["end_datetime"] = end.ToString("yyyy-MM-dd HH:mm:ss") };
         }
 
         static Dictionary<string, object> Product(string srl, string name, string usd, long chips) => new Dictionary<string, object>
@@ -82,7 +85,7 @@ namespace Host.Server
             ["msn"] = 0,
             ["reward"] = new Dictionary<string, object> { ["base"] = chips.ToString(), ["total"] = chips.ToString(), ["rate"] = "0" },
             ["type"] = "M",
-            ["class"] = "0",   // "1": kept off the shop's tiles (PopupShop), "2": a special offer
+            ["class"] = srl == "3" ? "0" : "2",   // "1": kept off the shop's tiles (PopupShop), "2": the special offer's two
         };
     }
 }

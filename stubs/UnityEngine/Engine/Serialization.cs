@@ -83,7 +83,8 @@ namespace UnityEngine
         }
 
         /// <summary>A scene component's unassigned references get blank children (or art placeholders); a type on the
-        /// object or its parents is reused.</summary>
+        /// object or its parents is reused. A component's link to another of its own type (a digit's next digit) stays
+        /// unset: the path would give it itself.</summary>
         internal static void FillScene(Component root)
         {
             var path = new List<GameObject>();
@@ -101,7 +102,7 @@ namespace UnityEngine
             {
                 Type ft = f.FieldType;
                 object v = f.GetValue(target);
-                if (IsRef(ft)) { if (Unset(v)) f.SetValue(target, Make(ft, f.Name, owner, path, depth)); continue; }
+                if (IsRef(ft)) { if (Unset(v) && ft != target.GetType()) f.SetValue(target, Make(ft, f.Name, owner, path, depth)); continue; }
                 Type elem = ListElem(ft);
                 if (elem != null && v is IList l)
                 {
