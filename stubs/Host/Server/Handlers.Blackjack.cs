@@ -554,6 +554,7 @@ namespace Host.Server
             long won = code == BonusKind2.SETTLEMENT_RESULT_WIN ? (bj ? h.Bet * 3 / 2 : h.Bet) : 0;
             long back = code == BonusKind2.SETTLEMENT_RESULT_LOSE ? 0 : h.Bet + won;
             if (back > 0) Pay(h.Owner, back);
+            Handlers.Staked(h.Owner.S, h.Bet);
             if (code != BonusKind2.SETTLEMENT_RESULT_WIN) missionAlive = false;
             h.Settled = true;
             var r = new SampleRecord { Core = Id(h), Code = (int)code, Stamp = won, Ticks = code == BonusKind2.SETTLEMENT_RESULT_LOSE ? h.Bet : 0, Span = h.Owner.Money };
@@ -614,8 +615,9 @@ namespace Host.Server
         static void RegisterBlackjack(GameServer g)
         {
             WatchOnEntry.Add(BlackjackSsn);
-            // The most money for this channel (the start money): a player who sat down with no more and won past it is offered the next.
-            RoomRules[BlackjackSsn] = new Dictionary<string, string> { ["ENTRYLIMITMONEY"] = "1000000" };
+            // The most money for this channel (a new account's: the start money and the welcome bonus): a player who sat down
+            // with no more and won past it is offered the next.
+            RoomRules[BlackjackSsn] = new Dictionary<string, string> { ["ENTRYLIMITMONEY"] = "1100000" };
             // The table starts once the join answer is out; it deals when the player has sat down, and stops when he has
             // left the room or his link is gone.
             lock (blackjackTables) blackjackTables.Clear();
