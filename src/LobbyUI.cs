@@ -100,6 +100,9 @@ public class LobbyUI : MonoBehaviour
 		PopupTools.ShowLoading(false);
 		PlayBGM();
 		CommonTools.SetActive(upgradeButton, MembershipManager.Instance.CanShowUpgradeButton());
+		// The upgrade's reward that arrived before the lobby was shown.
+		if (MembershipMigrationInfo.HaveUpgradePopup)
+			CheckLobbyContinuousPopup();
 	}
 
 	/// <summary>A lobby popup may open while the lobby screen is up and the daily bonus is not.</summary>

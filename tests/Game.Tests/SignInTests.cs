@@ -125,6 +125,10 @@ namespace Game.Tests
             Assert.Equal(usn, Server.State.ByEmail("up@example.com").Usn);
             Assert.Equal(money, MyInfo.Instance.PokerMoney);
             Assert.Null(Object.FindObjectOfType<PopupDisconnected>());
+            // The upgrade's welcome: its reward popup in the lobby, its bonus chips in the gift inbox.
+            string reward = SettingSystem.Instance.Localize("Popup.Upgrade.Reward");
+            Assert.True(Run(() => Object.FindObjectsOfType<PopupMessage>().Any(p => p.Message == reward), 10), "no upgrade reward popup");
+            Assert.Contains(Server.State.Community.Gifts, g => g.To == usn && g.Chips == Handlers.UpgradeBonus);
         }
 
         [Fact]

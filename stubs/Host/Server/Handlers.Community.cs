@@ -119,6 +119,20 @@ namespace Host.Server
             CommunityState c = g.State.Community;
             int Ok = (int)ResultCode.CMS_OK;
 
+            // RequestSomething (ReportHeader2: RowCount the kind): kind 4 is the welcome after a guest's upgrade
+            // (MembershipManager.OnJoinLobby), whose bonus chips go to the gift inbox once. The answer gives the kind
+            // back (Green) with CMS_OK (Red), which the client reads as done.
+            On<ReportHeader2>(g, SlotPacket.SlotKind.REQUEST_SOMETHING_REQ, (req, p) =>
+            {
+                Account a = req.Session.Account;
+                if (p.RowCount == 4 && a != null && !a.UpgradeBonusGiven)
+                {
+                    g.State.Change(a, x => x.UpgradeBonusGiven = true);
+                    c.AddGift(0, a.Usn, UpgradeBonus).Name = "Upgrade";
+                }
+                Answer(req, Command.CommandKind.REQUEST_SOMETHING_ANS, new Palette { Red = Ok, Green = p.RowCount });
+            });
+
             // ---- session start: unread count, invite code, message list ----
             On(g, SlotPacket.SlotKind.COM_REQ_UNREAD_COUNT, (req, p) =>
             {
@@ -367,6 +381,9 @@ namespace Host.Server
                 Answer(req, Command.CommandKind.COM_ANS_MSG_CONTENTS, new Pivot2 { Row = Ok, Column = p.Rank });
             });
         }
+
+        /// <summary>The chips of the upgrade's welcome bonus.</summary>
+        public const long UpgradeBonus = 100000;
 
         /// <summary>Registers a service-8 request read as the client's packet class T.</summary>
         static void On<T>(GameServer g, SlotPacket.SlotKind kind, Action<Request, T> handle) where T : IBinaryPacket, new() =>

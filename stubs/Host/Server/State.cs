@@ -38,6 +38,8 @@ namespace Host.Server
         /// all-games mission was paid (Handlers.Lobby.cs).</summary>
         public List<int> Played { get; set; } = new List<int>();
         public bool TourPaid { get; set; }
+        /// <summary>Whether the upgrade's welcome bonus was given (Handlers.Community.cs).</summary>
+        public bool UpgradeBonusGiven { get; set; }
         /// <summary>Points toward the next level (a point a hundred chips staked; Handlers.Lobby.cs).</summary>
         public int LevelPoints { get; set; }
         /// <summary>When the account was made (UTC): its first day is the shop's starter-pack day (Handlers.WebCall.cs).</summary>
