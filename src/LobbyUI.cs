@@ -174,13 +174,6 @@ public class LobbyUI : MonoBehaviour
 		CommonTools.SetActive(lvMission, true);
 	}
 
-	/// <summary>The lobby's notice button: the notices and events, newest first.</summary>
-	void OnClickNotice()
-	{
-		ShowPopup<PopupNotice>();
-		PopupNotice.Instance.Initialize();
-	}
-
 	/// <summary>The guest's upgrade button: the sign-up screen makes this account an e-mail account (usn and money kept).</summary>
 	void OnClickUpgrade()
 	{

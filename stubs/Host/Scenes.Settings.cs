@@ -25,7 +25,11 @@ namespace Host
             .Concat(new[] {
                 Switch("push", "Push", "UIButtonMessage", "UICheckboxPush"),
                 Scenes.Child(null, "UIPopupList", "LanguageSelectionSetting").Named("LanguageList"),
-                Scenes.Child("notice", "PopupNotice").Named("PopupNotice").Inactive() }).ToArray());
+                // the notice tab: the list and its item (kept under an inactive child, set as the list's itemPrefab in Wire)
+                Scenes.Child("notice", "PopupNotice").Named("PopupNotice").Inactive().With(Scenes.Child("list", "UITable").Named("list"),
+                    Scenes.Child("templates").Inactive().With(Scenes.Child(null, "PopupNoticeItem")
+                        .With(Scenes.Child("title", "UILabelEllipsis").Named("title").Set("constMaxTextWidth", 600f),
+                            Scenes.Child("upDown", "UIButtonMessage").Named("upDown").Set("functionName", "OnClickConfirm")))) }).ToArray());
 
         public static Node CrossPromotion() => Scenes.Child(null, "PopupCrossPromotion", "UIRoot").With(Scenes.Child("texture", "UITexture").Named("texture"));
 
@@ -33,7 +37,7 @@ namespace Host
         public static Node Menus() => new Node { Name = "menus", Components = new string[0] }.Inactive().With(
             Scenes.Child(null, "GameRoomBar", "MenuSetting").Named("GameTopMenu"));
 
-        /// <summary>After the intro is built: the switches' messages go to the screen; the top menu is a prefab.</summary>
+        /// <summary>After the intro is built: the switches' messages go to the screen, the notice tab has its item; the top menu is a prefab.</summary>
         public static void Wire()
         {
             GameObject popup = null, menus = null;
@@ -55,6 +59,10 @@ namespace Host
                     c.eventReceiver = popup;
                     c.functionName = "OnSwitch";
                 }
+            // the notice row's arrow opens the row (PopupNoticeItem.OnClick sends it the click)
+            Transform notice = popup.transform.Find("PopupNotice"), item = notice.Find("templates/PopupNoticeItem");
+            SlotMachineScenes.SetField(notice.GetComponent<PopupNotice>(), "itemPrefab", item.gameObject);
+            item.Find("upDown").GetComponent<UIButtonMessage>().target = item.gameObject;
             Object.DontDestroyOnLoad(menus);
             EngineLoop.Prefabs["Prefabs/Window - GameTopMenu"] = menus.transform.Find("GameTopMenu").gameObject;
         }

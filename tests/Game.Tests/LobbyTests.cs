@@ -154,11 +154,15 @@ namespace Game.Tests
         public void TheServersBroadcastsAndNoticesAreShown()
         {
             Server.ExtraConfig["broadcasts"] = JsonDocument.Parse("[{\"type\":\"BE_VIDEOPOKER_ROYALFLUSH\",\"nickname\":\"Lucky\",\"money\":2500000}]").RootElement.Clone();
-            Server.ExtraConfig["notices"] = JsonDocument.Parse("[{\"code\":\"E\",\"title\":\"Winter event\",\"contents\":\"Double chips\"}]").RootElement.Clone();
+            Server.ExtraConfig["notices"] = JsonDocument.Parse("[{\"code\":\"E\",\"title\":\"Winter event\",\"contents\":\"Double chips\"},{\"code\":\"N\"}]").RootElement.Clone();
             StartToLobby();
             Assert.True(Run(() => Showing("nickname", "Lucky") && Showing("rewardMoney", "2.5M"), 10));
-            Command("send LobbyUI OnClickNotice");
+            Command("send LobbyUI OnClickSettings");
+            Command("send PopupSettings(Clone) OnClickNotice");
             Assert.True(Run(() => Showing("label", "Winter event") && Showing("noticeType", "Event"), 10));
+            Command("send PopupNoticeItem(Clone) OnClick");   // one read: one of the two is new
+            Assert.True(Showing("newNoticeLabel", "1"));
+            Assert.Empty(EngineLoop.Errors);
         }
 
         [Fact]
