@@ -96,9 +96,14 @@ namespace Game.Tests
         {
             StartToLobby();
             PopupTools.CreateFreeChipPopup(PopupTools.Layer.NORMAL);   // PopupShop.OnClickFreeChip
-            Assert.True(Run(() => ContentsInfo.Instance.LevelMissionInfoData2 != null, 10));
+            Assert.True(Run(() => ContentsInfo.Instance.LevelMissionInfoData2 != null && ContentsInfo.Instance.AllGamePlayInfoData != null, 10));
             Assert.Equal(5, ContentsInfo.Instance.LevelMissionInfoData2.targetCount);
             Assert.False(ContentsInfo.Instance.LevelMissionInfoData2.canApply);
+            // The missions not reached: their cheer-up notes.
+            Command("send RewardMissionItemLevel OnClick");
+            Assert.True(Showing("message", "Reach level 5 and get a reward!") && Showing("reward", "50K"));
+            Command("send RewardMissionItemPlayGame OnClick");
+            Assert.True(Showing("message", "Play 4 more of the 4 games and get a reward!") && Showing("reward", "100K"));
         }
 
         [Fact]
