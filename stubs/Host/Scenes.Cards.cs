@@ -2,7 +2,7 @@
 // seven players and player UIs, seven seats, the five betting zones (objects PlayerPair, Player, Tie, Banker,
 // BankerPair carrying BaccaratBettingZone and its button), the chips (objects Chip_100 ... Chip_10K under
 // BettingChip), the two hands (Player, Banker, three card slots each) and the UI roots that listen to
-// BaccaratCallback, the room's chat panel and popups (saved hidden). The other references are the engine stand-in's
+// BaccaratCallback, the room's chat panel and popups (saved hidden), the UI camera. The other references are the engine stand-in's
 // blank children.
 using System;
 using System.Linq;
@@ -31,7 +31,7 @@ namespace Host
             Scenes.Root("BaccaratHand").Named("BankerHand").Set("hand", "Banker"),
             Scenes.Root("BaccaratCards"), Scenes.Root("BaccaratBettingTimer"), Scenes.Root("BaccaratChanceGameAdviceRoot"),
             Scenes.Root("BaccaratTableStuffRoot"), Scenes.Root("BaccaratBettingMoneyInfoRoot"),
-            Scenes.Root("BaccaratCategoryMinMaxRoot"), Scenes.Root("BaccaratBettingZoneBackgroundRoot"))
+            Scenes.Root("BaccaratCategoryMinMaxRoot"), Scenes.Root("BaccaratBettingZoneBackgroundRoot"), Scenes.Camera())
         {
             Extra = () =>
             {

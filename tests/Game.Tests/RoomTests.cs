@@ -52,6 +52,10 @@ namespace Game.Tests
             Assert.False(GameChat.IsActive());
             Command("send GameChatNotification OnClick");
             Assert.True(GameChat.IsActive());
+            Command("type GameChat/pcInputUI again");
+            Command("send GameChat OnClickSendButton");
+            Assert.True(Run(() => TextOf(list).Contains(": again"), 10), "chat line not shown: " + TextOf(list));
+            Assert.Empty(EngineLoop.Errors);
         }
 
         /// <summary>The list's lines (its paragraphs' text).</summary>
