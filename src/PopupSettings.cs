@@ -8,7 +8,7 @@ using DrareVo.Network;
 /// <summary>
 /// Settings popup. Its switches keep the settings that the code reads (each switch is named after
 /// its SettingSystem.SettingTypes; the frame rate switches after a GraphicFrameRateStr value); the
-/// push switch asks the server and keeps what it answers; the language list, log out and help.
+/// push switch asks the server and keeps what it answers; the language list and log out.
 /// Its notice tab (PopupNotice) reports each notice the player opens; the tab's
 /// badge shows how many stored notices are still unread (Count 0).
 /// </summary>
@@ -111,15 +111,6 @@ public class PopupSettings : PopupBase<PopupSettings>
 	{
 		OnClose();
 		Sequence.Instance.Logout();
-	}
-
-	/// <summary>The help page on the contents server, in the game's language; its close link closes it.</summary>
-	void OnClickHelp()
-	{
-		string url = string.Format("{0}/help/{1}", GalvelioConfig.Instance.GetGameConfig("membership.contentsserver"), MembershipUtil.GetLanguageUrlPrefix());
-		PopupWebview web = null;
-		web = PopupTools.CreateWebPopup(PopupTools.GetNextLayer(transform.localPosition), url, Screen.width, Screen.height,
-			link => { if (link.EndsWith("cancel")) web.OnClickClose(web.gameObject); });
 	}
 
 	public void ReadNotice(int noticeSrl)

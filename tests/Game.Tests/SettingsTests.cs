@@ -87,19 +87,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void HelpButtonShowsTheStandInsHelpPage()
-        {
-            StartToLobby();
-            Command("send LobbyUI OnClickSettings");
-            Command("send PopupSettings(Clone) OnClickHelp");
-            Assert.True(Run(() => PopupWebview.IsVisible && PopupWebview.Instance.masking.activeSelf, 15));
-            Assert.Equal(Server.ContentsServer + "/help/en", PopupWebview.Instance.webView.url);
-            Command("send webView TouchLink cancel");   // the page's close link
-            Run(() => false, 0.2);
-            Assert.False(PopupWebview.IsVisible);
-        }
-
-        [Fact]
         public void CrossPromotionShowsTheStandInsPromotionAndOpensItsApp()
         {
             var log = new List<string>();

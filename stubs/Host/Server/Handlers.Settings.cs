@@ -1,5 +1,5 @@
 // Stands in for the servers' side of the settings screen: the push setting (contents web call /user/setpush, kept in
-// the account and given back at sign-in as push_receive) and the help page (<contentsserver>/help/<language>); and for
+// the account and given back at sign-in as push_receive); and for
 // the cross promotion's server (its fixed address is pointed here by the host: WWW.Hosts): one promotion and its image.
 using System.Collections.Generic;
 using System.Text.Json;
@@ -26,9 +26,6 @@ namespace Host.Server
             };
             // The image (the engine stand-in does not decode images).
             g.Http.Routes["ExtNotify/banner.png"] = form => "PNG";
-            // PopupSettings' help page; its link "uniwebview://cancel" closes it.
-            g.Http.Routes["contents/help/*"] = form => "<html><body><h1>Help</h1><p>Touch a game in the lobby to play. Chips are bought in the shop.</p>" +
-                "<a href=\"uniwebview://cancel\">Close</a></body></html>";
         }
     }
 }
