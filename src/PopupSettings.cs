@@ -72,12 +72,6 @@ public class PopupSettings : PopupBase<PopupSettings>
 			{
 				SettingSystem.Instance.SetProfile(SettingSystem.SettingTypes.GraphicFrame, s.name);
 				SettingSystem.Instance.ChangeGraphicFrameRate(s.name);
-				foreach (UICheckbox other in frameRates)
-					if (other != s) other.isChecked = false;
-			}
-			else if (!state && rate == s.name)
-			{
-				s.isChecked = true;   // one rate is always chosen
 			}
 		}
 		else if (System.Array.IndexOf(switches, s) >= 0 && SettingSystem.Instance.GetProfile(Setting(s), out value) != state.ToString())

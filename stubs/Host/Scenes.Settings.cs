@@ -1,7 +1,7 @@
 // Stands in for the settings screen's prefab ("Popups/PopupSettings") and the games' top menu prefab
 // ("Prefabs/Window - GameTopMenu", named GameTopMenu here: its MenuSetting opens the settings over the game).
 // PopupSettings: a switch (UICheckbox) per setting that the code reads, named after its SettingSystem.SettingTypes,
-// the frame rate switches (named after GraphicFrameRateStr), the push switch (its button message and UICheckboxPush's
+// the frame rate boxes (named after GraphicFrameRateStr, one radio group), the push switch (its button message and UICheckboxPush's
 // drag go to the screen's OnClickPush), the language list (UIPopupList with LanguageSelectionSetting) and the notice
 // tab (PopupNotice). The switches' messages go to the screen, as the prefab's references would send them.
 // Also the cross promotion's popup ("Popups/PopupCrossPromotion": its texture; a UIRoot, the UI root it sits under).
@@ -21,8 +21,10 @@ namespace Host
 
         public static Node Popup() => Scenes.Child(null, "PopupSettings").With(
             Settings.Select(s => Switch("switches[]", s))
-            .Concat(new[] { GraphicFrameRateStr.HIGH, GraphicFrameRateStr.MID, GraphicFrameRateStr.LOW }.Select(s => Switch("frameRates[]", s)))
             .Concat(new[] {
+                // the frame rate boxes: one radio group (set in Wire)
+                new Node { Name = "frameRates", Components = new string[0] }.With(new[] { GraphicFrameRateStr.HIGH, GraphicFrameRateStr.MID, GraphicFrameRateStr.LOW }
+                    .Select(s => Scenes.Child(null, "UICheckbox").Named(s)).ToArray()),
                 Switch("push", "Push", "UIButtonMessage", "UICheckboxPush"),
                 Scenes.Child(null, "UIPopupList", "LanguageSelectionSetting").Named("LanguageList"),
                 // the notice tab: the list and its item (kept under an inactive child, set as the list's itemPrefab in Wire)
@@ -37,7 +39,7 @@ namespace Host
         public static Node Menus() => new Node { Name = "menus", Components = new string[0] }.Inactive().With(
             Scenes.Child(null, "GameRoomBar", "MenuSetting").Named("GameTopMenu"));
 
-        /// <summary>After the intro is built: the switches' messages go to the screen, the notice tab has its item; the top menu is a prefab.</summary>
+        /// <summary>After the intro is built: the switches' messages go to the screen, the frame rates are a group, the notice tab has its item; the top menu is a prefab.</summary>
         public static void Wire()
         {
             GameObject popup = null, menus = null;
@@ -60,6 +62,10 @@ namespace Host
                     c.functionName = "OnSwitch";
                 }
             // the notice row's arrow opens the row (PopupNoticeItem.OnClick sends it the click)
+            Transform rates = popup.transform.Find("frameRates");
+            UICheckbox[] boxes = rates.GetComponentsInChildren<UICheckbox>(true);
+            foreach (UICheckbox b in boxes) b.radioButtonRoot = rates;
+            SlotMachineScenes.SetField(popup.GetComponent<PopupSettings>(), "frameRates", boxes);
             Transform notice = popup.transform.Find("PopupNotice"), item = notice.Find("templates/PopupNoticeItem");
             SlotMachineScenes.SetField(notice.GetComponent<PopupNotice>(), "itemPrefab", item.gameObject);
             item.Find("upDown").GetComponent<UIButtonMessage>().target = item.gameObject;

@@ -52,6 +52,7 @@ namespace Game.Tests
             Assert.False(SoundObject.BGM.mute);
             Command("send LobbyBGM OnClick");
             Command("send Low OnClick");
+            Assert.False(GameObject.Find("High").GetComponent<UICheckbox>().isChecked);   // one rate of the group
             Assert.True(SoundObject.BGM.mute);
             Restart();
             Assert.True(SoundObject.BGM.mute);
