@@ -128,9 +128,9 @@ public class LobbyUI : MonoBehaviour
 		{
 			ShopInfo shop = ContentsInfo.Instance.ShopInfoData;
 			if (shop != null && shop.userClassInfo.userClass == "2")
-				ShowPopup<PopupSpecialOffer>();
+				PopupTools.Show<PopupSpecialOffer>(PopupTools.Layer.NORMAL);
 			else
-				ShowPopup<PopupFirstPurchase>();
+				PopupTools.Show<PopupFirstPurchase>(PopupTools.Layer.NORMAL);
 		}
 		else if (SequenceContents.Instance.CheckOpenEventPopup() && TakeWaiting(ZalbeZa<GalvelioConfig>.Instance.GetGameConfig("eventpopup.name")))
 		{
@@ -146,13 +146,6 @@ public class LobbyUI : MonoBehaviour
 			return false;
 		PlayerPrefs.SetString(key, "true");
 		return true;
-	}
-
-	static void ShowPopup<T>() where T : DrareVo.Network.NmZalderenMono
-	{
-		if (!PopupBase<T>.IsActive)
-			CommonTools.LoadResourceClone("Popups/" + typeof(T).Name, null);
-		PopupBase<T>.Show();
 	}
 
 	/// <summary>The lobby's "Earn Free Chips" button.</summary>
@@ -191,7 +184,7 @@ public class LobbyUI : MonoBehaviour
 	/// <summary>The lobby's settings button.</summary>
 	void OnClickSettings()
 	{
-		PopupSettings.Open(PopupTools.Layer.NORMAL);
+		PopupTools.Show<PopupSettings>(PopupTools.Layer.NORMAL);
 	}
 
 	/// <summary>The lobby's message centre button (EventAction.OnClickMessageCenter).</summary>

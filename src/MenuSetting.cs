@@ -18,7 +18,7 @@ public class MenuSetting : MonoBehaviour
 	/// <summary>The menu's settings button: the settings screen over the game.</summary>
 	void OnClickSettings()
 	{
-		PopupSettings.Open(PopupTools.Layer.INGAME);
+		PopupTools.Show<PopupSettings>(PopupTools.Layer.INGAME);
 	}
 
 	/// <summary>

@@ -25,15 +25,6 @@ public class PopupSettings : PopupBase<PopupSettings>
 	[SerializeField]
 	PopupNotice notice;
 
-	/// <summary>Opens the settings screen at the layer (the lobby's and the games' menu buttons).</summary>
-	public static PopupSettings Open(Vector3 position)
-	{
-		if (!IsActive) CommonTools.LoadResourceClone("Popups/PopupSettings", null);
-		Instance.transform.localPosition = position;
-		Instance.Visible(true);
-		return Instance;
-	}
-
 	protected override void OnEnable()
 	{
 		UpdateNewNotice();

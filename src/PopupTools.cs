@@ -234,7 +234,7 @@ public static class PopupTools
 	}
 
 	/// <summary>The kept popup of that class, placed at position and shown.</summary>
-	static T Show<T>(Vector3 position) where T : DrareVo.Network.NmZalderenMono
+	public static T Show<T>(Vector3 position) where T : DrareVo.Network.NmZalderenMono
 	{
 		T popup = Kept<T>();
 		popup.transform.localPosition = position;
