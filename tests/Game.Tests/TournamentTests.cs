@@ -112,10 +112,21 @@ namespace Game.Tests
         [Fact]
         public void TheResultPopsAtTimeOutAndClosingItGoesBackToTheTournamentLobby()
         {
-            Handlers.TournamentSeconds = 4;
             long jackpot = Handlers.TournamentJackpot;
             EnterTournament();
-            Assert.True(Run(() => GameObject.Find("popupTNMTTimeOutResult") != null, 30), "no time-out result; errors: " + Errors);
+            // Auto-spin with one bonus symbol short of the bonus game, timed out while the reels stop.
+            SlotPlay play;
+            lock (Handlers.Slots) play = Handlers.Slots.Values.Single();
+            var rnd = new System.Random(5);
+            List<int> stops;
+            do play.Logic.UpdateResultTable(0, stops = Enumerable.Range(0, 5).Select(_ => rnd.Next(32)).ToList(), play.Lines);
+            while (play.Logic.BonusCount(5) != play.Logic.PayCount(12) - 1 || play.Logic.IsMadeScatter());
+            lock (Handlers.NextSlotStops) Handlers.NextSlotStops.Enqueue(stops);
+            Command("send SlotMachine OnSelectAutoSpin 10");
+            Assert.True(Run(() => Machine.ReelPlayer.StoppedReelCount == 1, 60));
+            Handlers.Tournaments.Single().Timer.Change(0, -1);
+            Assert.True(Run(() => GameObject.Find("popupTNMTTimeOutResult") != null && !Machine.ReelPlayer.IsPlayReels(), 30), "no time-out result; errors: " + Errors);
+            Assert.False(Run(() => Errors != "", 1), Errors);
             Assert.True(TNMTGameMain.IsTimeOut);
             Assert.Equal(CommonTools.MoneyFormat(Handlers.TournamentChannels[0].Prize, MoneyType.Normal), Label("popupTNMTTimeOutResult/prizeMoney").text);
 

@@ -234,6 +234,8 @@ namespace SlotMachine.TYPE.G00
         {
             // Counts stops; the final reel resets the counter and reports the result in place of
             // running fever checks.
+            // A tournament's time-out resets the machine and shows its result: later stops count no more.
+            if (SlotMachineCommon.IsTournament() && TOURNAMENT.TNMTGameMain.IsTimeOut) return;
             StoppedReelCount++;
             if (StoppedReelCount < Logic.ReelCount)
             {
