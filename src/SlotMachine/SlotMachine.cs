@@ -1123,6 +1123,9 @@ namespace SlotMachine
                     }
 
                     yield return StartCoroutine(OnResultWin(0f, FreeSpinReward, playmode));
+                    // In a tournament, OnResultWin has already added the win to the score once.
+                    if (!SlotMachineCommon.IsTournament())
+                        PlayResultWinTicker("RESULT.Win.Big.Ticker", FreeSpinReward, playmode);
 
                     State = BgmTrack.BetAnswer;
                     OnDelayResultWin();
@@ -1187,6 +1190,8 @@ namespace SlotMachine
                         yield return StartCoroutine(TransitionBonus.PlaySummary(BonusGame.AccumulatedLoot, BonusGame.AccumulatedMultiplier, BonusGame.Jackpot));
 
                         yield return StartCoroutine(OnResultWin(0f, BonusGame.Reward, playmode));
+                        if (!SlotMachineCommon.IsTournament())
+                            PlayResultWinTicker("RESULT.Win.Big.Ticker", BonusGame.Reward, playmode);
 
                         State = BgmTrack.BetAnswer;
                         OnDelayResultWin();

@@ -109,7 +109,7 @@ namespace Game.Tests
             Assert.True(GameNetwork.Send(GroupId.GROUP_GAME, 301u, 7, -8));
             MemoryStream request = server.ReadFrame();
             request.Position = 17;   // length, protocol, src, dst, message id
-            byte[] echo = LoopbackServer.Frame(4, new ResultMessage(ResultMessage.ResultCode.GameData).Id, MessageStub.Convert<Packet>(request));
+            byte[] echo = LoopbackServer.Frame(4, new ResultMessage(ResultMessage.ResultCode.GameData, null).Id, MessageStub.Convert<Packet>(request));
 
             GameNetwork.isGameMsgEnable = false;
             server.Send(echo);

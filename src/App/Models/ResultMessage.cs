@@ -6,7 +6,7 @@ namespace App.Models
     public class ResultMessage: NetMessage
     {
         public ResultMessage() { }
-        public ResultMessage(ResultCode code, IBinaryPacket body = null) : base((uint)code, body) { }
+        public ResultMessage(ResultCode code, IBinaryPacket body) : base((uint)code, body) { }
 
         public enum ResultCode
         {
