@@ -920,7 +920,23 @@ public sealed class SequenceCommunity : NmZalderenMonoSingleton<SequenceCommunit
 		m_callback.RaiseCallback("OnUpdateChannelInfoListNtf", message);
 	}
 	
+	/// <summary>
+	/// A friend's invitation to his room: the room's invite alert in a game, else the lobby's.
+	/// </summary>
+	private void OnGameInviteUserNtf(object message)
+	{
+		App.Models.JobRecord invite = message as App.Models.JobRecord;
+		AlertGameInvite alert = GameModule.GameMain != null ? GameModule.GameMain.InviteAlert : (LobbyUI.IsActive ? LobbyUI.Instance.InviteAlert : null);
+		if (invite == null || alert == null || invite.Indexes.Count == 0)
+			return;
 
+		App.Models.ContactInfo inviter = new App.Models.ContactInfo();
+		inviter.Kind = invite.Indexes.First.Value;
+		inviter.Email = invite.Title;
+		inviter.Address = invite.Summary;
+		alert.Initialize(inviter, invite.StartTicks, invite.Details, (App.Models.SeatType)invite.Revision);
+	}
+	
 	#region External Callback
 	
 	private void OnWarning(string log)
@@ -939,21 +955,4 @@ public sealed class SequenceCommunity : NmZalderenMonoSingleton<SequenceCommunit
 	}
 	
 	#endregion External Callback
-
-	/// <summary>
-	/// A friend's invitation to his room: the room's invite alert in a game, else the lobby's.
-	/// </summary>
-	private void OnGameInviteUserNtf(object message)
-	{
-		App.Models.JobRecord invite = message as App.Models.JobRecord;
-		AlertGameInvite alert = GameModule.GameMain != null ? GameModule.GameMain.InviteAlert : (LobbyUI.IsActive ? LobbyUI.Instance.InviteAlert : null);
-		if (invite == null || alert == null || invite.Indexes.Count == 0)
-			return;
-
-		App.Models.ContactInfo inviter = new App.Models.ContactInfo();
-		inviter.Kind = invite.Indexes.First.Value;
-		inviter.Email = invite.Title;
-		inviter.Address = invite.Summary;
-		alert.Initialize(inviter, invite.StartTicks, invite.Details, (App.Models.SeatType)invite.Revision);
-	}
 }

@@ -16,7 +16,7 @@ namespace SlotMachine.Common
 	public abstract class SlotMachineTypeBase<TState> : SlotMachineBase
 		where TState : struct, System.Enum
 	{
-		protected const int Wait = 1, Betting = 3, FreeSpinStart = 5, FreeSpin = 6, FreeSpinResult = 7;
+		protected const int Wait = 1, Betting = 3, FreeSpinStart = 5, FreeSpin = 6, FreeSpinResult = 7, BonusGameStart = 9;
 
 		/// <summary>
 		/// The machine's requests, in the order of its request table: reset, spin, bet.
@@ -439,7 +439,7 @@ namespace SlotMachine.Common
 			if (ResultScatter != null) ResultScatter.Reset();
 			if (ResultBonus != null) ResultBonus.Reset();
 			if (ReelPlayer != null) ReelPlayer.Reset();
-			if (!Is(9)) ResetBonus();
+			if (!Is(BonusGameStart)) ResetBonus();
 		}
 
 		/// <summary>
@@ -548,7 +548,7 @@ namespace SlotMachine.Common
 		/// </summary>
 		protected virtual IEnumerator PlayBonus()
 		{
-			if (!Is(9)) return null;
+			if (!Is(BonusGameStart)) return null;
 			PlayBGM(bonusGameBGM);
 			return ResultBonus.PlayResult(true);
 		}

@@ -5,8 +5,7 @@ namespace SlotMachine.TYPE.A00
 
 	/// <summary>
 	/// Tables and spin evaluation of the A00 machines: those of SlotMachineLogicBase, the same for
-	/// A00, B00, D00 and H00;
-	/// its bonus game's stage count and starting multiple are its own.
+	/// A00, B00, D00 and H00; its bonus game's stage count and starting multiple are its own.
 	/// </summary>
 	[AddComponentMenu("GALVELIO/SLOTMACHINE/TYPE.A00/SlotMachineLogic")]
 	public class SlotMachineLogic : SlotMachineLogicBase<SlotMachineLogic>

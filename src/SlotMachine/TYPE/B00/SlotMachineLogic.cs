@@ -5,8 +5,7 @@ namespace SlotMachine.TYPE.B00
 
 	/// <summary>
 	/// Tables and spin evaluation of the B00 machines: those of SlotMachineLogicBase, the same for
-	/// A00, B00, D00 and H00;
-	/// the bonus and special game settings are its own.
+	/// A00, B00, D00 and H00; the bonus and special game settings are its own.
 	/// </summary>
 	[AddComponentMenu("GALVELIO/SLOTMACHINE/TYPE.B00/SlotMachineLogic")]
 	public class SlotMachineLogic : SlotMachineLogicBase<SlotMachineLogic>
