@@ -6,13 +6,12 @@
 //   EngineLoop.Step()                            one frame of FrameTime: pending scene load, Start, FixedUpdate,
 //                                                Update, coroutines, Invokes, LateUpdate, WaitForEndOfFrame, Destroy
 //   EngineLoop.RunFor(float seconds)             Step() for that much game time
-//   EngineLoop.RunUntil(Func<bool> done, float maxSeconds) -> bool   Step() until done() (checked before each frame)
 //   EngineLoop.FrameTime = 1/30f;  EngineLoop.QuitRequested (set by Application.Quit)
 //   EngineLoop.ResourcesPath   folder read by Resources.Load (default: src/Resources found upward from the program
 //                              folder or the current folder; the GAME_RESOURCES variable overrides it);  EngineLoop.Prefabs[path] = object  (Resources.Load
 //                              returns it for that path; no file prefabs exist)
 //   EngineLoop.AllObjects      the live GameObjects, active or not, in creation order
-//   EngineLoop.SendApplicationPause(bool) / SendApplicationQuit()   the two messages to active components
+//   EngineLoop.SendApplicationQuit()   OnApplicationQuit to active components
 //   EngineLoop.LogWriter (Action<string>, default Console.WriteLine) gets every Debug line; EngineLoop.Errors
 //                              keeps LogError/LogException/Assert texts (cleared by Reset)
 //   Scene table: SceneManager.AddScene(string name, params Type[] rootComponents) and
@@ -24,7 +23,7 @@
 // SendMessage reaches the object's components even when it is inactive; BroadcastMessage only active objects.
 // Invokes fire while the object is inactive; coroutines stop when it is deactivated or destroyed.
 // Time.realtimeSinceStartup is the unscaled game time, so runs are repeatable.
-// With HTTP in flight, RunFor/RunUntil sleep one frame of real time per frame so that WWW can finish.
+// With HTTP in flight, RunFor sleeps one frame of real time per frame so that WWW can finish.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -99,23 +98,12 @@ namespace UnityEngine
             for (int n = Math.Max(1, (int)Math.Round(seconds / FrameTime)); n > 0; n--) StepPaced();
         }
 
-        public static bool RunUntil(Func<bool> done, float maxSeconds)
-        {
-            for (float t = 0; t < maxSeconds; t += FrameTime)
-            {
-                if (done()) return true;
-                StepPaced();
-            }
-            return done();
-        }
-
         static void StepPaced()
         {
             Step();
             if (WWW.inFlight > 0) System.Threading.Thread.Sleep((int)(FrameTime * 1000));
         }
 
-        public static void SendApplicationPause(bool paused) => ForEach("OnApplicationPause", paused);
         public static void SendApplicationQuit() => ForEach("OnApplicationQuit");
 
         // ---- components and lifecycle ----

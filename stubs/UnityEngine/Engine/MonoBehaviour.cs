@@ -26,10 +26,8 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) => EngineLoop.StopRoutines(this, c => c.routine == routine);
         public void StopCoroutine(Coroutine routine) => EngineLoop.StopRoutines(this, c => c == routine);
         public void StopCoroutine(string methodName) => EngineLoop.StopRoutines(this, c => c.method == methodName);
-        public void StopAllCoroutines() => EngineLoop.StopRoutines(this, c => true);
 
         public void Invoke(string methodName, float time) => EngineLoop.AddInvoke(this, methodName, time, -1f);
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => EngineLoop.AddInvoke(this, methodName, time, repeatRate);
         public void CancelInvoke() => EngineLoop.CancelInvokes(this, null);
         public void CancelInvoke(string methodName) => EngineLoop.CancelInvokes(this, methodName);
         public bool IsInvoking() => EngineLoop.IsInvoking(this, null);

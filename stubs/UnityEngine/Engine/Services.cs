@@ -12,16 +12,15 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup => unscaledTime;
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
 
-        internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = 0; frameCount = 0; timeScale = 1f; }
+        internal static void Reset() { time = deltaTime = unscaledTime = 0; frameCount = 0; timeScale = 1f; }
         internal static void Advance(float dt)
         {
             frameCount++;
-            unscaledDeltaTime = dt; unscaledTime += dt;
+            unscaledTime += dt;
             deltaTime = dt * timeScale; time += deltaTime;
         }
     }

@@ -6,7 +6,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
         /// <summary>World-space box; a plain collider is a point at its transform.</summary>
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
     }
@@ -30,7 +29,6 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public bool isTrigger { get; set; }
     }
 
     public class PolygonCollider2D : Collider2D
