@@ -225,15 +225,12 @@ namespace Game.Tests
         [Fact]
         public void UnreadCountAtTheStartCountsGiftsRequestsAndNotes()
         {
-            // The first guest's usn is known before the start: seed its inbox.
-            int me = 100001;
             Account other = Server.State.NewGuest();
-            Assert.Equal(me, other.Usn);
             Account sender = Server.State.NewGuest();
-            // The start registers a new guest (100003); seed its inbox when it exists.
+            // The start registers a new guest; seed its inbox once the client has its number.
             Host.Program.LoadFirstScene();
-            Assert.True(Run(() => Server.State.Count == 3, 30));
-            int usn = Server.State.ByUsn(100003).Usn;
+            Assert.True(Run(() => Me != 0, 30));
+            int usn = Me;
             Server.State.Community.AddGift(sender.Usn, usn, 100);
             Server.State.Community.AddRequest(other.Usn, usn);
             lock (Server.State.Community.Sync) Server.State.Community.Notes.Add(new P2pNote { From = other.Usn, To = usn, Text = "hi" });

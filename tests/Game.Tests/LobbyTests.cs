@@ -256,9 +256,14 @@ namespace Game.Tests
         public void RefillInfoTakesTheServersCountAndFiveOnANewDay()
         {
             StartToLobby();
-            // At the start (/refill/info bundled in the session): money left, so no refill; the day's count.
+            // At the start (/refill/info bundled in the session): money left, so no refill.
             Assert.False(ContentsInfo.Instance.CanRefill);
-            Assert.Equal(5, ContentsInfo.Instance.RefillCount);
+            Server.State.Change(Me, a => { a.RefillDate = DateTime.UtcNow.ToString("yyyy-MM-dd"); a.RefillCount = 2; });
+            SequenceContents.Instance.GetRefillInfo();
+            Assert.True(Run(() => ContentsInfo.Instance.RefillCount == 3));
+            Server.State.Change(Me, a => a.RefillDate = DateTime.UtcNow.AddDays(-1).ToString("yyyy-MM-dd"));
+            SequenceContents.Instance.GetRefillInfo();
+            Assert.True(Run(() => ContentsInfo.Instance.RefillCount == 5));
         }
     }
 }

@@ -151,18 +151,21 @@ namespace Game.Tests
             Spin(StopsWith(SlotTablesAB.Bonus, 3));
             SlotMachine.TYPE.A00.SlotMachineBonusGame game = Machine.BonusGame;
             int picks = 0;
+            long before = 0, won = 0;
             Assert.True(Run(() =>
             {
                 if (State == Betting && picks > 0) return true;
+                if (State == 9 && before == 0) before = me.Money;
+                if (State == 10) won = game.Reward();
                 if (State == 9 && game.gameObject.activeInHierarchy && game.CurrentGameStage.EnableStage) Command("send bonusGame OnClickStage");
                 GameObject item = GameObject.Find("bonusGame/stage" + game.CurrentGameStageIndex + "/item1/itemClose");
                 if (State == 9 && item != null && item.GetComponent<UIButton>().isEnabled) { Command("send bonusGame/stage" + game.CurrentGameStageIndex + "/item1/itemClose OnClick"); picks++; }
                 return false;
             }, 120), "bonus game not over: state " + State + ", picks " + picks + "; errors: " + Errors);
             Assert.True(Run(() => Idle() && SlotMachineCommon.GameMoney == me.Money, 30), "money not shown; errors: " + Errors);
-            // The stage reached, money and multiple shown are the stand-in's.
-            SlotPlayAB<A00Logic> p = Play();
-            Assert.Equal((p.Stage, p.Money, p.Multiple), (game.CurrentGameStageIndex, game.AccumulatedMoney, game.AccumulatedMultiple));
+            // The bonus game paid what it showed: the stages' money × multiple, and the last stage's prize.
+            Assert.True(won > 0);
+            Assert.Equal(before + won, me.Money);
         }
 
         /// <summary>B00: three bonus symbols start the bonus shot; its picks (the bonus row: 3) pay the money they show × (1 +
