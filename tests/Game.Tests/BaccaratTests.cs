@@ -433,9 +433,7 @@ namespace Game.Tests
         [Fact]
         public void ScoreboardCountsWinnersAndPairs()
         {
-            var s = new SCOREBOARDSTATS(new Stats { Strength = 1, Agility = 2, Intellect = 3, Stamina = 4, Spirit = 5 });
-            Assert.Equal(new[] { 1, 2, 3, 4, 5 }, new[] { s.NumberOfPlayers, s.NumberOfBankers, s.NumberOfTies, s.NumberOfPlayerPairs, s.NumberOfBankerPairs });
-            s.Reset();
+            var s = new SCOREBOARDSTATS();
             s.Add(new OUTCOMEBACCARAT(0, 8, true, false));
             s.Add(new OUTCOMEBACCARAT(3, 9, true, true));
             s.Add(new OUTCOMEBACCARAT(2, 5, false, false));

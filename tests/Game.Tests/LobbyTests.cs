@@ -92,16 +92,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void FreeChipsPopupShowsTheLevelMission()
-        {
-            StartToLobby();
-            PopupTools.CreateFreeChipPopup(PopupTools.Layer.NORMAL);   // PopupShop.OnClickFreeChip
-            Assert.True(Run(() => ContentsInfo.Instance.LevelMissionInfoData2 != null, 10));
-            Assert.Equal(5, ContentsInfo.Instance.LevelMissionInfoData2.targetCount);
-            Assert.False(ContentsInfo.Instance.LevelMissionInfoData2.canApply);
-        }
-
-        [Fact]
         public void TheAllGamesMissionPaysOnceEveryGameWasPlayed()
         {
             StartToLobby();

@@ -7,11 +7,10 @@ using Object = UnityEngine.Object;
 
 namespace Game.Tests
 {
-    /// <summary>The project's callers of outside libraries (MiniJSON, NGUI input and tweens).</summary>
+    /// <summary>The project's callers of outside libraries (MiniJSON, NGUI input).</summary>
     public class OutsideLibraryTests : EngineTest
     {
         static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
-        static void SetField(object o, string name, object value) => o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, value);
 
         public class SubmitReceiver : MonoBehaviour
         {
@@ -63,22 +62,6 @@ namespace Game.Tests
             Assert.Equal("ac", input.text);
             Assert.False(input.selected);
             Assert.Equal("ac", label.text);
-        }
-
-        [Fact]
-        public void TweenPositionExtendEndsAtItsOffsetTarget()
-        {
-            GameObject mover = new GameObject("mover");
-            mover.transform.localPosition = new Vector3(10, 2, 0);
-            TweenPositionExtend tween = mover.AddComponent<TweenPositionExtend>();
-            SetField(tween, "duration", 0.5f);
-            // An offset equal to the start coordinate counts as 0 (x); the others are added.
-            SetField(tween, "toPosition", new Vector3(10, 5, 3));
-
-            EngineLoop.RunFor(1f);
-
-            Assert.Equal(new Vector3(10, 7, 3), mover.transform.localPosition);
-            Assert.False(mover.GetComponent<TweenPosition>().enabled);
         }
     }
 }

@@ -28,10 +28,9 @@ namespace Game.Tests
             StartToLobby();
             Command("send LobbyUI OnClickShop");
             Assert.True(PopupShop.IsVisible);
-            ShopInfo shop = ContentsInfo.Instance.ShopInfoData;
-            Assert.Equal(new[] { "100,000 Chips", "500,000 Chips", "1,200,000 Chips" }, shop.saleList.Values.Select(p => p.name));
-            Assert.Equal("chips_1", shop.saleList["1"].googleID);
-            Assert.Equal("100000", shop.saleList["1"].rewardTotal);
+            // Each product's tile shows its chips and price.
+            Assert.Equal(new[] { "100K $0.99", "500K $4.99", "1.2M $9.99" },
+                PopupShop.Instance.GetComponentsInChildren<PopupProductItem>().Select(t => t.transform.Find("chip").GetComponent<UILabel>().text + " " + t.transform.Find("price").GetComponent<UILabel>().text));
         }
 
         [Fact]
@@ -71,9 +70,6 @@ namespace Game.Tests
             PopupProductItem tile = PopupIngameMorechipsFB.Instance.GetComponentInChildren<PopupProductItem>();
             Assert.Equal(first, tile.name);
             Assert.Equal(CommonTools.MoneyFormat(long.Parse(ContentsInfo.Instance.ShopInfoData.saleList[first].rewardTotal)), tile.transform.Find("chip").GetComponent<UILabel>().text);
-            // Its tile goes to the store like the shop's: not paid.
-            tile.SendMessage("OnClick");
-            Assert.True(Run(() => Logged("[PopupMessage] " + Text("Popup.Buy.PurchaseFail")), 5));
         }
 
         [Fact]

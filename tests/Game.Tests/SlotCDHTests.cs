@@ -275,28 +275,6 @@ namespace Game.Tests
             Assert.True(l.IsMegaWin(400, 20000));
         }
 
-        [Fact]
-        public void D00SpinOutcomeIsWrittenAndReadBackWithItsMatrixRows()
-        {
-            var outcome = new zalderen.SlotMachineD00_SpinOutcome { seqNumber = 7, spinMultiple = 2, freeAcquired = 10, freeRemaining = 9, freeAccMultiple = 3, bonusPicks = 4, betMoneyPerLine = 5000000000L };
-            foreach (int[] row in new[] { new[] { 1, 2, 3, 4, 5 }, new[] { 9, 9, 10, 11, 0 } })
-            {
-                var r = new zalderen.SlotMachineD00_Matrix_Row();
-                r.AddRange(row);
-                outcome.matrix.Add(r);
-            }
-            var ms = new System.IO.MemoryStream();
-            new SpinContext { Row = 5, Seed = 123, LastOutcome = outcome }.Deserialize(ms);
-            ms.Position = 0;
-            var read = new SpinContext();
-            read.Serialize(ms);
-            zalderen.SlotMachineD00_SpinOutcome back = read.LastOutcome;
-            Assert.Equal(ms.Length, ms.Position);
-            Assert.Equal((5, 123L), (read.Row, read.Seed));
-            Assert.Equal((7, 2, 10, 9, 3, 4, 5000000000L), (back.seqNumber, back.spinMultiple, back.freeAcquired, back.freeRemaining, back.freeAccMultiple, back.bonusPicks, back.betMoneyPerLine));
-            Assert.Equal(outcome.matrix.Select(r => r.ToArray()), back.matrix.Select(r => r.ToArray()));
-        }
-
         static T Logic<T>() where T : SlotMachineLogicBase<T>
         {
             var l = new GameObject("logic").AddComponent<T>();

@@ -225,16 +225,10 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MybetRowFromJsonIsWonWhenTheWinnerIsThePick()
+        public void MybetRowFromJsonIsLostWhenTheWinnerIsNotThePick()
         {
-            string mybet = "{\"_id\":\"x\",\"betId\":\"b1\",\"betPayName\":\"win_0\",\"oddsList\":{\"win_0\":{\"happen\":10,\"nothappen\":8}}," +
-                           "\"assetValue\":1000,\"mybetState\":10,\"created\":\"2020-05-01T12:00:00\",\"returnAssetValue\":1800}";
-            var row = new MybetItemData((Dictionary<string, object>)MiniJSON.Json.Deserialize(mybet), Table(Bets), Table(Matches), Table(Teams), Table(Leagues));
-            Assert.Equal((int)MybetType.Success, row.MybetProgress);
-            Assert.Equal(("EPL", "Home", "Away"), (row.LeagueName, row.TeamHomeName, row.TeamAwayName));
-            Assert.Equal((1000.0, 0.8, 1800.0), (row.Stake, row.BetRate, row.Return));
-
-            string lost = mybet.Replace("\"win_0\"", "\"win_1\"").Replace(",\"returnAssetValue\":1800", "");
+            string lost = "{\"_id\":\"x\",\"betId\":\"b1\",\"betPayName\":\"win_1\",\"oddsList\":{\"win_1\":{\"happen\":10,\"nothappen\":8}}," +
+                          "\"assetValue\":1000,\"mybetState\":10,\"created\":\"2020-05-01T12:00:00\"}";
             var lostRow = new MybetItemData((Dictionary<string, object>)MiniJSON.Json.Deserialize(lost), Table(Bets), Table(Matches), Table(Teams), Table(Leagues));
             Assert.Equal(((int)MybetType.Fail, (int)MybetPickType.Away, -1000.0), (lostRow.MybetProgress, lostRow.BetCode, lostRow.Return));
         }

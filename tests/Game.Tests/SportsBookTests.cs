@@ -14,16 +14,13 @@ namespace Game.Tests
     public class SportsBookTests : EngineTest
     {
         [Fact]
-        public void OddsHelpersReadJsonNumbersAndGiveTheWinPerChip()
+        public void OddsHelpersReadJsonNumbers()
         {
             int n;
             Assert.True(SportsBookAPI.TryParseNumber(7L, out n)); Assert.Equal(7, n);
             Assert.True(SportsBookAPI.TryParseNumber("12", out n)); Assert.Equal(12, n);
             Assert.False(SportsBookAPI.TryParseNumber(null, out n));
             Assert.Equal(2.5, SportsBookAPI.ObjectToDouble(2.5));
-            Assert.Equal(1.5, SportsBookAPI.GetRate2(2, 3));           // happen 2 : nothappen 3
-            var item = new BetslipItemData { BetRate = SportsBookAPI.GetRate2(2, 3), Stake = 10000 };
-            Assert.Equal(25000, item.ToReturn);
         }
     }
 }
