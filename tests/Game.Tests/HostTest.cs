@@ -41,7 +41,7 @@ namespace Game.Tests
 
         /// <summary>Each test is a new start of the program: the static fields of the program's own classes (caches,
         /// flags, events) go back to what they held before the first start in this process.</summary>
-        static void ResetStatics()
+        protected static void ResetStatics()
         {
             const BindingFlags all = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             if (statics == null)

@@ -190,6 +190,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheSpecialOfferFollowsTheDaysBonusOnTheAccountsDaysTwoToSeven()
+        {
+            StartToLobby();
+            // Made three days ago, signed in on another device (no offer shown there yet) on a new day.
+            Server.State.Change(Me, a => { a.Created = DateTime.UtcNow.AddDays(-3).ToString("yyyy-MM-dd HH:mm:ss"); a.BonusDate = DateTime.UtcNow.AddDays(-1).ToString("yyyy-MM-dd"); });
+            PlayerPrefs.DeleteKey(CommonTools.GetStringConcatUSN("ShowNBUPopup"));
+            Restart();
+            Assert.True(Run(() => PopupSpecialOffer.IsVisible && PopupSpecialOffer.Instance.GetComponentsInChildren<UILabel>().Any(l => l.text == "$4.99"), 5));
+        }
+
+        [Fact]
+        public void AGameThatTheServerClosedShowsItsButtonClosed()
+        {
+            Server.ExtraConfig["maintenance"] = new Dictionary<string, object> { ["closedgamessn"] = new[] { (int)zalderen.GALVELIOGameSSN.NGSSN_BACCARAT } };
+            StartToLobby();
+            Assert.True(Find("Baccarat/disable").activeSelf);
+            Assert.False(Find("VideoPoker/disable").activeSelf);
+        }
+
+        [Fact]
         public void TheEventPageShowsOnceWhileTheEventIsOpen()
         {
             Server.ExtraConfig["eventpopup"] = new Dictionary<string, object> { ["name"] = "Winter", ["start"] = DateTime.Now.AddDays(-1).ToString("s"),

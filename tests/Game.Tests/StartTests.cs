@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -15,6 +17,17 @@ namespace Game.Tests
             Assert.Equal(1, Server.State.Count);
             Assert.Equal(MembershipInfo.MemberType.Guest, MembershipInfo.AccessTokenUserType);
             Assert.Equal(DataPool.MyInfo.Instance.USN, Server.State.ByToken(MembershipInfo.AccessToken).Usn);
+        }
+
+        [Fact]
+        public void TheServersIntroNoticeShowsAtTheNextStart()
+        {
+            Server.ExtraConfig["intronotice"] = new Dictionary<string, object> { ["title"] = "Winter", ["contents"] = "Double chips", ["image"] = "icon_event", ["enddate"] = DateTime.UtcNow.AddDays(1).ToString("o") };
+            StartToLobby();
+            EngineLoop.Reset(DataPath);
+            ResetStatics();
+            Host.Program.LoadFirstScene();
+            Assert.True(Run(() => Host.HostConsole.Find("noticeObj")?.activeSelf == true && Host.HostConsole.Find("IntroNotice/contents").GetComponent<UILabel>().text == "Double chips", 5));
         }
     }
 }

@@ -82,6 +82,14 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheServersEmergencyNoticeIsToldOnJoiningTheRoom()
+        {
+            Server.ExtraConfig["emergency"] = System.Text.Json.JsonDocument.Parse("{\"target\":\"A\"}").RootElement.Clone();
+            Enter();
+            Assert.True(Run(() => GameObject.Find("PopupMessage")?.GetComponentInChildren<UILabel>().text == string.Format(SettingSystem.Instance.Localize("Popup.Emergency.Msg"), "All Game"), 5));
+        }
+
+        [Fact]
         public void DoubleUpTryResolves()
         {
             Enter();
