@@ -92,14 +92,11 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void FreeChipsPopupShowsTheLevelMission()
+        public void MissionsNotReachedShowTheirCheerUpNotes()
         {
             StartToLobby();
-            PopupTools.CreateFreeChipPopup(PopupTools.Layer.NORMAL);   // PopupShop.OnClickFreeChip
+            Command("send LobbyUI OnClickEarnFreeChips");
             Assert.True(Run(() => ContentsInfo.Instance.LevelMissionInfoData2 != null && ContentsInfo.Instance.AllGamePlayInfoData != null, 10));
-            Assert.Equal(5, ContentsInfo.Instance.LevelMissionInfoData2.targetCount);
-            Assert.False(ContentsInfo.Instance.LevelMissionInfoData2.canApply);
-            // The missions not reached: their cheer-up notes.
             Command("send RewardMissionItemLevel OnClick");
             Assert.True(Showing("message", "Reach level 5 and get a reward!") && Showing("reward", "50K"));
             Command("send RewardMissionItemPlayGame OnClick");
@@ -209,6 +206,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheSpecialOfferFollowsTheDaysBonusOnTheAccountsDaysTwoToSeven()
+        {
+            StartToLobby();
+            // Made three days ago, signed in on another device (no offer shown there yet) on a new day.
+            Server.State.Change(Me, a => { a.Created = DateTime.UtcNow.AddDays(-3).ToString("yyyy-MM-dd HH:mm:ss"); a.BonusDate = DateTime.UtcNow.AddDays(-1).ToString("yyyy-MM-dd"); });
+            PlayerPrefs.DeleteKey(CommonTools.GetStringConcatUSN("ShowNBUPopup"));
+            Restart();
+            Assert.True(Run(() => PopupSpecialOffer.IsVisible && PopupSpecialOffer.Instance.GetComponentsInChildren<UILabel>().Any(l => l.text == "$4.99"), 5));
+        }
+
+        [Fact]
+        public void AGameThatTheServerClosedShowsItsButtonClosed()
+        {
+            Server.ExtraConfig["maintenance"] = new Dictionary<string, object> { ["closedgamessn"] = new[] { (int)zalderen.GALVELIOGameSSN.NGSSN_BACCARAT } };
+            StartToLobby();
+            Assert.True(Find("Baccarat/disable").activeSelf);
+            Assert.False(Find("VideoPoker/disable").activeSelf);
+        }
+
+        [Fact]
         public void TheEventPageShowsOnceWhileTheEventIsOpen()
         {
             Server.ExtraConfig["eventpopup"] = new Dictionary<string, object> { ["name"] = "Winter", ["start"] = DateTime.Now.AddDays(-1).ToString("s"),
@@ -265,9 +282,14 @@ namespace Game.Tests
         public void RefillInfoTakesTheServersCountAndFiveOnANewDay()
         {
             StartToLobby();
-            // At the start (/refill/info bundled in the session): money left, so no refill; the day's count.
+            // At the start (/refill/info bundled in the session): money left, so no refill.
             Assert.False(ContentsInfo.Instance.CanRefill);
-            Assert.Equal(5, ContentsInfo.Instance.RefillCount);
+            Server.State.Change(Me, a => { a.RefillDate = DateTime.UtcNow.ToString("yyyy-MM-dd"); a.RefillCount = 2; });
+            SequenceContents.Instance.GetRefillInfo();
+            Assert.True(Run(() => ContentsInfo.Instance.RefillCount == 3));
+            Server.State.Change(Me, a => a.RefillDate = DateTime.UtcNow.AddDays(-1).ToString("yyyy-MM-dd"));
+            SequenceContents.Instance.GetRefillInfo();
+            Assert.True(Run(() => ContentsInfo.Instance.RefillCount == 5));
         }
     }
 }

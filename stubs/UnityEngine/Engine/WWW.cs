@@ -11,7 +11,6 @@ namespace UnityEngine
 {
     public class WWW : IDisposable
     {
-        internal static int inFlight;
         static readonly HttpClient client = new HttpClient();
         readonly CancellationTokenSource cancel = new CancellationTokenSource();
         volatile bool done;
@@ -47,7 +46,6 @@ namespace UnityEngine
         void Begin(string address, byte[] post, Dictionary<string, string> headers)
         {
             url = address;
-            Interlocked.Increment(ref inFlight);
             Task.Run(async () =>
             {
                 try
@@ -70,7 +68,7 @@ namespace UnityEngine
                     if (!resp.IsSuccessStatusCode) err = (int)resp.StatusCode + " " + resp.ReasonPhrase;
                 }
                 catch (Exception e) { err = e.Message; }
-                finally { done = true; Interlocked.Decrement(ref inFlight); }
+                finally { done = true; }
             });
         }
     }

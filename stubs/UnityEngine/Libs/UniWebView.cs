@@ -30,7 +30,6 @@ public class UniWebView : MonoBehaviour
     {
         string address = url;
         beginPending = true;
-        Interlocked.Increment(ref WWW.inFlight);
         loading = Task.Run(async () =>
         {
             try
@@ -40,7 +39,6 @@ public class UniWebView : MonoBehaviour
                 return answer.IsSuccessStatusCode ? null : "HTTP " + (int)answer.StatusCode + " " + answer.ReasonPhrase;
             }
             catch (Exception e) { return e.Message; }
-            finally { Interlocked.Decrement(ref WWW.inFlight); }
         });
     }
 
