@@ -164,6 +164,8 @@ namespace Game.Tests
             Assert.True(Run(() => Showing("label", "Winter event") && Showing("noticeType", "Event"), 10));
             Command("send PopupNoticeItem(Clone) OnClick");   // one read: one of the two is new
             Assert.True(Showing("newNoticeLabel", "1"));
+            Command("send PopupSettings(Clone) OnClickNotice");   // listed again: the read one is drawn read
+            Assert.True(Run(() => UnityEngine.Object.FindObjectsOfType<UILabel>().Count(l => l.name == "noticeType" && l.color.a < 1f) == 1, 10));
             Assert.Empty(EngineLoop.Errors);
         }
 

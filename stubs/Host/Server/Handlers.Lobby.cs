@@ -153,7 +153,8 @@ namespace Host.Server
             g.Tcp.On(8, SlotPacket.SlotKind.NOTICE_REQ, req => req.Reply(new Command(Command.CommandKind.NOTICE_ANS, new Queue2
             {
                 Tokens = new LinkedList<MeasurementRecord>(Listed(g, "notices").Select((n, i) => new MeasurementRecord
-                    { Slot = i + 1, Code = Text(n, "code"), Owner = Text(n, "title"), Path = Text(n, "contents"), Size = TimeNumber(DateTime.Now), Span = i })),
+                    { Slot = i + 1, Code = Text(n, "code"), Owner = Text(n, "title"), Path = Text(n, "contents"), Size = TimeNumber(DateTime.Now), Span = i,
+                      Count = req.Session.Account?.NoticesRead.Contains(i + 1) == true ? 1 : 0 })),
             })));
             g.Tcp.On(8, SlotPacket.SlotKind.COM_REQ_ALL_BROADCAST, req => req.Reply(new Command(Command.CommandKind.COM_ANS_ALL_BROADCAST, new Inbox
             {

@@ -46,6 +46,8 @@ namespace Host.Server
         public string Created { get; set; } = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
         /// <summary>Push messages wanted ("Y"/"N"; Handlers.Settings.cs).</summary>
         public string Push { get; set; } = "Y";
+        /// <summary>The notices (their Slot) that the player opened (Handlers.Settings.cs).</summary>
+        public List<int> NoticesRead { get; set; } = new List<int>();
     }
 
     public class State
