@@ -133,9 +133,10 @@ namespace Game.Tests
         public void StakesRaiseTheLevelAndItsMissionPays()
         {
             StartToLobby();
+            Server.State.Change(Me, a => a.Level = 4);
             Command("send VideoPoker MatchedRoom");
             Assert.True(Run(() => UnityEngine.Object.FindObjectOfType<Videopoker>()?.State == App.Models.VideopokerState.VPS_Reset, 20));
-            for (int i = 0; i < 4; i++) Command("send VideopokerGameMain OnClickChip Chip_10K");   // 40K: four levels
+            for (int i = 0; i < 4; i++) Command("send VideopokerGameMain OnClickChip Chip_10K");   // 40K: level 4's stake
             Command("send VideopokerGameMain OnClickDeal dealButton");
             Assert.True(Run(() => UnityEngine.Object.FindObjectOfType<Videopoker>().State == App.Models.VideopokerState.VPS_Hold, 10));
             Command("send VideopokerGameMain OnClickDraw");

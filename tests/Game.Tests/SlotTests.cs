@@ -86,8 +86,9 @@ namespace Game.Tests
             bool spun = false;
             Assert.True(Run(() => (spun |= !Idle()) && Idle(), 60), "max bet spin not finished: state " + Machine.State);
             Assert.Equal((5000, 30, 5000, 30), (Machine.BetMoneyPerLine, Machine.BetLineCount, Play().BetPerLine, Play().Lines));
-            long levelUps = Handlers.LevelUpChips * Enumerable.Range(2, a.Level - 1).Sum();   // 150K staked: 15 levels
-            Assert.Equal(before - 150000 + G00Logic.Instance.RewardLine(5000) + levelUps, a.Money);
+            // 150K staked from level 1: levels 2 to 6 (10K, 20K, ... 50K), paid 1K × each new level
+            Assert.Equal(6, DataPool.MyInfo.Instance.Level);
+            Assert.Equal(before - 150000 + G00Logic.Instance.RewardLine(5000) + 20000, a.Money);
             Assert.Equal(a.Money, SlotMachineCommon.GameMoney);
         }
 

@@ -224,12 +224,12 @@ namespace Host.Server
         /// <summary>The jackpot pot that the rooms show (the join answer's Timestamp); each stake adds a hundredth.</summary>
         public static long JackpotPot = 10000000;
 
-        /// <summary>Points a level takes (the level table, COM_ANS_LEVEL_INFO_LST), chips staked a point, the chips a
-        /// level-up gives a level.</summary>
-        public const int PointsALevel = 100, ChipsAPoint = 100;
-        public const long LevelUpChips = 10000;
+        /// <summary>The points that level L takes to L+1 are L × PointsALevel (the level table, COM_ANS_LEVEL_INFO_LST);
+        /// chips staked a point; a level-up gives LevelUpChips × the new level; the table's last level.</summary>
+        public const int PointsALevel = 100, ChipsAPoint = 100, LastLevel = 99;
+        public const long LevelUpChips = 1000;
 
-        static LinkedList<Range7> LevelTable() => new LinkedList<Range7>(Enumerable.Range(1, 99).Select(l => new Range7 { Start = l, End = PointsALevel }));
+        static LinkedList<Range7> LevelTable() => new LinkedList<Range7>(Enumerable.Range(1, LastLevel).Select(l => new Range7 { Start = l, End = PointsALevel * l }));
 
         /// <summary>The accounts (usn) whose stakes raised their level since their last round's result.</summary>
         static readonly HashSet<int> leveledUp = new HashSet<int>();
@@ -243,8 +243,8 @@ namespace Host.Server
             return new Grid { Rows = level, Columns = s.Account?.LevelPoints ?? 0, IsActive = leveled, Duration = leveled ? LevelUpChips * level : 0 };
         }
 
-        /// <summary>A stake (any game's, in chips): it feeds the jackpot pot and the account's level (a level-up credits its chips; the round's
-        /// result tells it, LevelOf).</summary>
+        /// <summary>A stake (any game's, in chips, counted when its round is played): it feeds the jackpot pot and the
+        /// account's level (a level-up credits its chips; the round's result tells it, LevelOf).</summary>
         public static void Staked(Session s, long stake)
         {
             bool up = false;
@@ -252,7 +252,7 @@ namespace Host.Server
                 store.Change(s.Account, x =>
                 {
                     x.LevelPoints += (int)(stake / ChipsAPoint);
-                    for (; x.LevelPoints >= PointsALevel; up = true) { x.LevelPoints -= PointsALevel; x.Level++; x.Money += LevelUpChips * x.Level; }
+                    for (; x.Level < LastLevel && x.LevelPoints >= PointsALevel * x.Level; up = true) { x.LevelPoints -= PointsALevel * x.Level; x.Level++; x.Money += LevelUpChips * x.Level; }
                 });
             if (up) lock (leveledUp) leveledUp.Add(s.Usn);
             FeedJackpot(s, stake);
