@@ -120,11 +120,13 @@ namespace Game.Tests
         public void TheTablesJackpotShowsThePotThatStakesFeed()
         {
             StartToLobby();
-            long pot = Handlers.JackpotPot;
+            long pot = Handlers.JackpotPot, before = Me.Money;
             Func<string> shown = () => UnityEngine.Object.FindObjectOfType<PokerJackpotMoney>()?.MoneyLabel.text;
             Command("send VideoPoker MatchedRoom");
             Assert.True(Run(() => shown() == pot.ToString("#,0") && UnityEngine.Object.FindObjectOfType<Videopoker>().State == App.Models.VideopokerState.VPS_Reset, 20));
             Command("send VideopokerGameMain OnClickChip Chip_1K");
+            Assert.True(Run(() => Me.Money == before - 1000, 10));
+            Assert.False(Run(() => shown() != pot.ToString("#,0"), 1));   // a chip placed is not staked yet: it comes back until the deal
             Command("send VideopokerGameMain OnClickDeal dealButton");
             Assert.True(Run(() => shown() == (pot + 10).ToString("#,0"), 10));
         }

@@ -67,7 +67,6 @@ namespace Host.Server
         static void Money(Session s, long delta)
         {
             if (s.Account != null && delta != 0) store.Change(s.Account, a => a.Money += delta);
-            if (delta < 0) Staked(s, -delta);
         }
 
         static long MoneyOf(Session s) => s.Account?.Money ?? 0;
@@ -118,6 +117,7 @@ namespace Host.Server
                 if (autoBought) Money(s, -v.KenoStake);
                 else if (!v.KenoPaid) v.KenoLeft = 0;
                 v.KenoPaid = false;
+                Staked(s, v.Bet + (v.KenoLeft > 0 ? v.KenoStake : 0));   // the hand and its ticket are played now
                 var keno = v.KenoLeft > 0 ? new WindowState { Index = v.KenoLeft, IsLocked = autoBought } : new WindowState { IsVisible = true };
                 SendGame(s, VP, (uint)EVMessageKind.VMK_SC_DEAL_ANS,
                     new BetRecord { Id = 0, Round = (int)VideopokerState.VPS_Deal, Codes = v.Hand.ToList(), Detail = keno }.Deserialize);
