@@ -1,8 +1,8 @@
 // Stands in for the blackjack table's scene content that the code can't do without: BJM_Main with its six places
 // (objects Place0 ... Place5, the dealer's is Place5), the players and their UIs (Player0 ..., PlayerUI0 ... with
 // their colliders), the chips (objects Chip_100 ... Chip_100K under BettingChip), the room's chat and popups (saved
-// hidden), the state timer and its slider, the mission and change-channel alerts (their objects animated), and the card
-// and chip managers. Hands, buttons and the other references
+// hidden), the state timer and its slider, the mission and change-channel alerts (their objects animated), the menu root
+// (GameMain.LoadMenu), and the card and chip managers. Hands, buttons and the other references
 // are the engine stand-in's blank children.
 using UnityEngine;
 
@@ -17,7 +17,8 @@ namespace Host
                 Scenes.Child("vacateConfirmPopup", "GameConfirmPopup").Named("vacateConfirmPopup").Inactive(),
                 Scenes.Child("exitConfirmPopup", "GameConfirmPopup").Named("exitConfirmPopup").Inactive(), Scenes.Child("stateTimer", "BJM_StateTimer").With(Scenes.Child("timerSlider", "UITimeSlider")),
                 Scenes.Child("missionAlertPopup", "BJM_MissionAlertPopup").With(Scenes.Child("popupObj", "UnityEngine.Animation").Named("missionAlert")),
-                Scenes.Child("changeChannelPopup", "BJM_ChangeChannelPopup").With(Scenes.Child("popupObj", "UnityEngine.Animation").Named("changeChannelAlert"))),
+                Scenes.Child("changeChannelPopup", "BJM_ChangeChannelPopup").With(Scenes.Child("popupObj", "UnityEngine.Animation").Named("changeChannelAlert")),
+                Scenes.Child(null, "MenuInitialize")),
             Scenes.Root("BJM_CardManager"), Scenes.Root("BJM_ChipManager"))
         {
             Extra = () =>

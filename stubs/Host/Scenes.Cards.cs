@@ -2,8 +2,8 @@
 // seven players and player UIs, seven seats, the five betting zones (objects PlayerPair, Player, Tie, Banker,
 // BankerPair carrying BaccaratBettingZone and its button), the chips (objects Chip_100 ... Chip_10K under
 // BettingChip), the two hands (Player, Banker, three card slots each) and the UI roots that listen to
-// BaccaratCallback, the room's chat panel and popups (saved hidden). The other references are the engine stand-in's
-// blank children.
+// BaccaratCallback, the room's chat panel and popups (saved hidden), the menu root (GameMain.LoadMenu). The other
+// references are the engine stand-in's blank children.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -25,7 +25,7 @@ namespace Host
                 Scenes.Child("bettingChip", "BettingChip").Named("BettingChip"),
                 Scenes.Child("followBet", "FollowBet").Named("FollowBet"), Scenes.Child(null, "GameChat"),
                 Scenes.Child("profilePopup", "GameProfilePopup").Inactive(), Scenes.Child("buyInPopup", "GameBuyInPopup").Inactive(),
-                Scenes.Child("dealerPopup", "GameDealerPopup").Inactive()),
+                Scenes.Child("dealerPopup", "GameDealerPopup").Inactive(), Scenes.Child(null, "MenuInitialize")),
             Scenes.Root("BaccaratBettingZoneRoot"),
             Scenes.Root("BaccaratHand").Named("PlayerHand").Set("hand", "Player"),
             Scenes.Root("BaccaratHand").Named("BankerHand").Set("hand", "Banker"),

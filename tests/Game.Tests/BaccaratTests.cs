@@ -60,6 +60,7 @@ namespace Game.Tests
         public void BetOnBankerDealShowsTheResultAndTheMoneyOfTheSettlement()
         {
             EnterSeated();
+            Server.State.Change(Me, a => a.LevelPoints = 90);   // 1K short of level 2
             long before = Me.Money;
             Command("send BettingChip OnClickChip Chip_1K");
             Command("send BaccaratMain OnClickBettingZone Banker");
@@ -71,7 +72,8 @@ namespace Game.Tests
             // Banker pays 0.95 to 1; a tie returns the stake.
             int player = Points("PlayerHand"), banker = Points("BankerHand");
             long back = banker > player ? 1950 : banker == player ? 1000 : 0;
-            Assert.Equal(before - 1000 + back, Me.Money);
+            Assert.Equal(before - 1000 + back + 2000, Me.Money);   // and level 2's chips, its popup shown
+            Assert.True(Run(() => GameLevelUp.IsVisible && Host.HostConsole.Find("LevelUp2(Clone)/level").GetComponent<UILabel>().text == "2", 5));
             // Shown: the winner's effect, my win or loss over my seat, my money; the scoreboard counts the round.
             Assert.True(Field<GameObject[]>(Main, "winner_effect")[outcome.winner].activeSelf);
             Assert.Equal(CommonTools.MoneyFormat(back == 0 ? -1000 : back - 1000, GameDefine.GameMoneyCurrency, MoneyType.Normal, true, true),

@@ -159,9 +159,11 @@ namespace Game.Tests
             Assert.Equal(new List<int> { 19 }, mine.Status.Codes);
             Assert.Equal(2, dealer.CardCount);
             Assert.False(Main.DealerFirstCardIsAceOrTen());
+            Server.State.Change(Account, a => a.LevelPoints = 90);   // 1K short of level 2: its chips and popup come with the result
             Command("send playChoiceButton OnClickChoice BJM_CHOICE_STAND");
-            Assert.True(Run(() => Account.Money == before + 1000 && Me.Money == before + 1000, 30), "not paid; errors: " + Errors());
+            Assert.True(Run(() => Account.Money == before + 3000 && Me.Money == before + 3000, 30), "not paid; errors: " + Errors());
             Assert.Equal(new List<int> { 17 }, dealer.Status.Codes);
+            Assert.True(Run(() => GameLevelUp.IsVisible && Host.HostConsole.Find("LevelUp2(Clone)/level").GetComponent<UILabel>().text == "2", 10));
         }
 
         [Fact]

@@ -341,7 +341,7 @@ namespace Host.Server
                     samples.Add(new Sample { Index = (int)zone, Start = won == 0 ? bet : 0, End = Math.Max(0, won - bet) });
                 }
                 if (paid > 0) g.State.Change(s.Account, a => a.Money += paid);
-                section.Parts.Add(new Bundle { Version = s.Usn, Batch = new SampleBatch { Samples = samples }, Payload = Handlers.PlayerProfile(s, seat(s)) });
+                section.Parts.Add(new Bundle { Version = s.Usn, Batch = new SampleBatch { Samples = samples }, Payload = Handlers.PlayerProfile(s, seat(s), true) });
             }
             ChangeState(GameState.GS_RESULT);
             Send(14, section);

@@ -585,7 +585,7 @@ namespace Host.Server
             Send(Kind.BJM_TAG_GC_RESULT_NTF, new ItemCollection
             {
                 Traces = results.OrderBy(r => r.Core.Y).ThenBy(r => r.Core.Z).ToList(),
-                Items = SeatedPlayers.Select(x => new MarkedItem { Meta = Handlers.PlayerProfile(x.S, seat(x.S)) }).ToList(),
+                Items = SeatedPlayers.Select(x => new MarkedItem { Meta = Handlers.PlayerProfile(x.S, seat(x.S), true) }).ToList(),
             });
             After(StepSeconds, TableStuffTime);
         }

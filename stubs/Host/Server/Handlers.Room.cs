@@ -202,8 +202,8 @@ namespace Host.Server
         static string Nickname(Session s) => s.Account?.Nickname ?? ("User" + s.Usn);
 
         /// <summary>The player's profile as the room gives it: USN, nickname, image, money on the table (a seated player's
-        /// buy-in at most, the rest kept), seat.</summary>
-        public static ExtendedProfile PlayerProfile(Session s, int seat)
+        /// buy-in at most, the rest kept), seat, level (with a round's result: its level-up, LevelOf).</summary>
+        public static ExtendedProfile PlayerProfile(Session s, int seat, bool result = false)
         {
             long money = s.Account?.Money ?? 0, keep;
             long start;
@@ -211,7 +211,7 @@ namespace Host.Server
             return new ExtendedProfile
             {
                 Code = s.Usn, Title = Nickname(s), Subtitle = Nickname(s), Publisher = community?.Image(s.Usn) ?? "", Amount = money - keep, Total = keep, Balance = BuyIn(s), Alpha = seat,
-                Length = money, Depth = money, Weight = start,
+                Dimensions = LevelOf(s, result), Length = money, Depth = money, Weight = start,
             };
         }
 
