@@ -96,6 +96,7 @@ namespace Game.Tests
         [Fact]
         public void WonPastTheEntryLimitTheChangeChannelPopupTakesMeToTheNextChannel()
         {
+            Handlers.RoomRules[102]["ENTRYLIMITMONEY"] = "1100000";   // a new account's chips: sat down with them, the win goes past
             DealToChoice(8, 5, 7, 21);
             uint channel = DrareVo.Common.ZalbeZa<GameDataMan>.Instance.GetRoomCategory();
             Command("send playChoiceButton OnClickChoice BJM_CHOICE_STAND");
@@ -174,6 +175,7 @@ namespace Game.Tests
             BJM_Hand mine = Me.GetMainPlace().hands[0];
             Assert.True(Run(() => State == GameState.GS_END, 30), "round not over; errors: " + Errors());
             Assert.True(Run(() => State == GameState.GS_BETTING_MAIN && mine.betAmount == 1000, 30), "no rebet; errors: " + Errors());
+            Assert.Null(GameObject.Find("changeChannelAlert"));   // a new account's win offers no channel change
             Assert.Equal(before, Account.Money);                // won 1K, 1K down again
             Assert.Equal(before, Me.Money);
             Assert.Equal((int)BlackjackGameplayStatus.BJM_GAMEPLAY_STATUS_REDEAL, Main.BettingButton.status.Level2);

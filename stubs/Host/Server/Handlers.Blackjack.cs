@@ -615,9 +615,8 @@ namespace Host.Server
         static void RegisterBlackjack(GameServer g)
         {
             WatchOnEntry.Add(BlackjackSsn);
-            // The most money for this channel (a new account's: the start money and the welcome bonus): a player who sat down
-            // with no more and won past it is offered the next.
-            RoomRules[BlackjackSsn] = new Dictionary<string, string> { ["ENTRYLIMITMONEY"] = "1100000" };
+            // The room rules' defaults: no entry limit (ENTRYLIMITMONEY "0"), so no channel change is offered.
+            RoomRules[BlackjackSsn] = new Dictionary<string, string>();
             // The table starts once the join answer is out; it deals when the player has sat down, and stops when he has
             // left the room or his link is gone.
             lock (blackjackTables) blackjackTables.Clear();
