@@ -122,11 +122,13 @@ namespace Game.Tests
         public void TheTablesJackpotShowsThePotThatStakesFeed()
         {
             StartToLobby();
-            long pot = Handlers.JackpotPot;
+            long pot = Handlers.JackpotPot, before = Me.Money;
             Func<string> shown = () => UnityEngine.Object.FindObjectOfType<PokerJackpotMoney>()?.MoneyLabel.text;
             Command("send VideoPoker MatchedRoom");
             Assert.True(Run(() => shown() == pot.ToString("#,0") && UnityEngine.Object.FindObjectOfType<Videopoker>().State == App.Models.VideopokerState.VPS_Reset, 20));
             Command("send VideopokerGameMain OnClickChip Chip_1K");
+            Assert.True(Run(() => Me.Money == before - 1000, 10));
+            Assert.False(Run(() => shown() != pot.ToString("#,0"), 1));   // a chip placed is not staked yet: it comes back until the deal
             Command("send VideopokerGameMain OnClickDeal dealButton");
             Assert.True(Run(() => shown() == (pot + 10).ToString("#,0"), 10));
         }
@@ -135,9 +137,10 @@ namespace Game.Tests
         public void StakesRaiseTheLevelAndItsMissionPays()
         {
             StartToLobby();
+            Server.State.Change(Me, a => a.Level = 4);
             Command("send VideoPoker MatchedRoom");
             Assert.True(Run(() => UnityEngine.Object.FindObjectOfType<Videopoker>()?.State == App.Models.VideopokerState.VPS_Reset, 20));
-            for (int i = 0; i < 4; i++) Command("send VideopokerGameMain OnClickChip Chip_10K");   // 40K: four levels
+            for (int i = 0; i < 4; i++) Command("send VideopokerGameMain OnClickChip Chip_10K");   // 40K: level 4's stake
             Command("send VideopokerGameMain OnClickDeal dealButton");
             Assert.True(Run(() => UnityEngine.Object.FindObjectOfType<Videopoker>().State == App.Models.VideopokerState.VPS_Hold, 10));
             Command("send VideopokerGameMain OnClickDraw");

@@ -585,7 +585,7 @@ namespace Host.Server
             Send(Kind.BJM_TAG_GC_RESULT_NTF, new ItemCollection
             {
                 Traces = results.OrderBy(r => r.Core.Y).ThenBy(r => r.Core.Z).ToList(),
-                Items = SeatedPlayers.Select(x => new MarkedItem { Meta = Handlers.PlayerProfile(x.S, seat(x.S)) }).ToList(),
+                Items = SeatedPlayers.Select(x => new MarkedItem { Meta = Handlers.PlayerProfile(x.S, seat(x.S), true) }).ToList(),
             });
             After(StepSeconds, TableStuffTime);
         }
@@ -615,9 +615,8 @@ namespace Host.Server
         static void RegisterBlackjack(GameServer g)
         {
             WatchOnEntry.Add(BlackjackSsn);
-            // The most money for this channel (a new account's: the start money and the welcome bonus): a player who sat down
-            // with no more and won past it is offered the next.
-            RoomRules[BlackjackSsn] = new Dictionary<string, string> { ["ENTRYLIMITMONEY"] = "1100000" };
+            // The room rules' defaults: no entry limit (ENTRYLIMITMONEY "0"), so no channel change is offered.
+            RoomRules[BlackjackSsn] = new Dictionary<string, string>();
             // The table starts once the join answer is out; it deals when the player has sat down, and stops when he has
             // left the room or his link is gone.
             lock (blackjackTables) blackjackTables.Clear();
