@@ -212,7 +212,8 @@ namespace Host.Server
             if (p.SetCredit == null && change < 0) Staked(s, -change);
         }
 
-        static Grid SlotLevel(Session s) => new Grid { Rows = s.Account?.Level ?? 1, Columns = 0 };
+        /// <summary>The level that a slot's answer carries: with the level-up flag and chips of the spin that raised it, once.</summary>
+        static Grid SlotLevel(Session s) => LevelOf(s);
 
         /// <summary>Tag 13: the state, money, bet, lines and the tables.</summary>
         static void SlotInfo(GameServer g, Session s, SlotPlay p)
