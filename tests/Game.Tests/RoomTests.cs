@@ -94,6 +94,31 @@ namespace Game.Tests
             Assert.Equal(103u, Handlers.RoomOf(me).Ssn);
         }
 
+        [Fact]
+        public void BuyInMaxIsTheTableMaximumAndTheSeatShowsItsTableMoneyAfterABet()
+        {
+            StartToLobby();
+            Session s = Server.Tcp.Sessions.Single(x => x.Account != null);
+            Server.State.Change(s.Account, a => a.Money = 30000000);      // more than the table's maximum
+            Command("send Baccarat MatchedRoom");
+            Assert.True(Run(() => GameModule.GameMain is BaccaratMain && GameNetwork.isGameMsgEnable), "not at the table; errors: " + string.Join(" | ", EngineLoop.Errors));
+            long max = GameDataMan.Instance.Rule_TableMax();
+            Command("send BaccaratMain OnClickBuyIn");
+            Command("send GameBuyInPopup OnClickMax");
+            UILabel amount = Host.HostConsole.Find("GameBuyInPopup/buyInMoneyLabel").GetComponent<UILabel>();
+            Assert.True(Run(() => amount.text == CommonTools.MoneyFormat(max, GameDefine.GameMoneyCurrency, MoneyType.FullMoney, true, false), 5), "buy-in shows " + amount.text);
+            Command("send GameBuyInPopup OnClickOk");
+            Command("send BaccaratMain OnClickSeatDown Seat3");
+            BaccaratMain main = (BaccaratMain)GameModule.GameMain;
+            Assert.True(Run(() => GameDefine.IsPlayerMe && main.CurrentGameState == GameState.GS_BETTING_0 && GameObject.Find("Banker") != null, 20), "not betting; errors: " + string.Join(" | ", EngineLoop.Errors));
+            Command("send BettingChip OnClickChip Chip_1K");
+            Command("send BaccaratMain OnClickBettingZone Banker");
+            // The seat's money is its table money less the stake, the rest of the money kept.
+            UILabel money = ((BaccaratPlayerUI)main.GetPlayerUI(3)).MoneyLabel;
+            string expected = CommonTools.MoneyFormat(max - 1000, GameDefine.GameMoneyCurrency, MoneyType.Normal, true, false);
+            Assert.True(Run(() => s.Account.Money == 30000000 - 1000 && money.text == expected, 10), "seat shows " + money.text + "; errors: " + string.Join(" | ", EngineLoop.Errors));
+        }
+
         // ---- rules ----
 
         [Fact]

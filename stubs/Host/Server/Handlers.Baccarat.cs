@@ -36,7 +36,7 @@ namespace Host.Server
                 Table = t;
                 S = s;
                 Control.Init(MinBet, MaxBet, new BETAMOUNT(), Prev1, Prev2, Curr1, Curr2,
-                    () => s.Account.Money, v => t.g.State.Change(s.Account, a => a.Money = v),
+                    () => Handlers.TableMoney(s), v => { long change = v - Handlers.TableMoney(s); t.g.State.Change(s.Account, a => a.Money += change); },
                     e => { Toggle x = BETERROR.GetZALDERENMsg(e); x.Enabled = true; t.SendTo(s, 11, x); },
                     st => t.SendTo(s, 18, BACCARAT.STATES.GetZALDERENMsg(st)),
                     r => t.Send(10, r));

@@ -43,7 +43,7 @@ namespace Host.Server
             public readonly HashSet<int> Sides = new HashSet<int>();
             /// <summary>The last round's stakes by box (-1: not his box then); null before his first round.</summary>
             public long[] Prev;
-            public long Money => S.Account.Money;
+            public long Money => Handlers.TableMoney(S);
             public Player(BlackjackTable t, Session s) { Table = t; S = s; }
             public void FlowDone(GameState done) => Table.FlowDone(done);
         }
@@ -104,7 +104,7 @@ namespace Host.Server
                 var p = new Player(this, s);
                 // A player's own notices are his client's (its bet control answers him at once); here his boxes take the
                 // amounts that they report, as the client's do.
-                p.Control.Init(() => minBet, () => maxBet, () => p.Money, v => g.State.Change(s.Account, a => a.Money = v),
+                p.Control.Init(() => minBet, () => maxBet, () => p.Money, v => Pay(p, v - p.Money),
                     pb => { for (int i = 0; i < 5; i++) pb.Set(i, owner[i] == p ? bets[i] : -1); },
                     pb => { for (int i = 0; i < 5; i++) if (owner[i] == p && bets[i] >= 0) bets[i] = pb[i]; },
                     box => Place(p, box, false), n => Take(p, n.Slots), n => Take(p, n.Slots), n => Take(p, n.Slots));

@@ -217,6 +217,13 @@ namespace Host.Server
 
         static long BuyIn(Session s) { lock (rooms) return buyIns.TryGetValue(s, out long b) ? b : 0; }
 
+        /// <summary>A seated player's money on the table (his buy-in at most, the rest kept), which his stakes come from.</summary>
+        public static long TableMoney(Session s)
+        {
+            long money = s.Account?.Money ?? 0;
+            lock (rooms) return money - (keeps.TryGetValue(s, out long k) ? Math.Min(k, money) : 0);
+        }
+
         /// <summary>The player's own profile (Document.Profile: a ProfileRecord on the wire, not its subclass).</summary>
         static ProfileRecord MyProfile(Session s) => new ProfileRecord
         {
