@@ -147,6 +147,29 @@ namespace Game.Tests
             Command("send PlayerUI0 OnClickTableStuff SymbolZero");
             Assert.True(Run(() => Account.Money == before - BlackjackTable.Stuffs[TableStuff.SymbolZero], 10), "stuff not bought; errors: " + Errors());
             Assert.True(Run(() => Host.HostConsole.Find("PlayerUI0/tableStuffThrow").gameObject.activeSelf, 10), "nothing thrown; errors: " + Errors());
+            // His bought in turn: thrown from his seat on my screen.
+            Game(other, GroupId.IGA_C2S_REQ_BJM, (uint)BlackjackTable.TableStuffTag, new Delta { Amount = (int)TableStuff.SymbolOne }.Deserialize);
+            Assert.True(Run(() => Host.HostConsole.Find("PlayerUI2/tableStuffThrow/SymbolOne(Clone)") != null, 10), "his not thrown; errors: " + Errors());
+        }
+
+        [Fact]
+        public void AtOneTableEachStakeIsThePlayersOwnPick()
+        {
+            Enter();
+            Command("send Place0 OnClickSit");
+            Host.Server.Session other = SecondPlayer(2);
+            Assert.True(Run(() => Me != null && Main.FindPlayer(other.Usn) != null && State == GameState.GS_BETTING_MAIN, 20), "not both at the table betting; errors: " + Errors());
+            long mine = Account.Money, his = other.Account.Money;
+            // He touches no chip and is done; I pick 1K and bet.
+            Game(other, GroupId.GROUP_GAME, (uint)ExtendedRequest.ExtendedKind.BJM_TAG_CG_BETDONE, null);
+            Command("send BettingChip OnClickChip Chip_1K");
+            Command("send Place0 OnClickBettingZone");
+            Command("send bettingButton OnClickBet");
+            Assert.True(Run(() => Main.GetPlace(0).hands[0].CardCount == 2, 30), "not dealt; errors: " + Errors());
+            Assert.Equal(1000, Main.GetPlace(0).hands[0].betAmount);
+            Assert.Equal(mine - 1000, Account.Money);
+            Assert.Equal(0, Main.GetPlace(2).hands[0].CardCount);
+            Assert.Equal(his, other.Account.Money);
         }
 
         [Fact]
