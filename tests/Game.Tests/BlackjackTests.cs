@@ -133,6 +133,7 @@ namespace Game.Tests
             Command("send Place0 OnClickBettingZone");
             Game(other, GroupId.GROUP_GAME, (uint)ExtendedRequest.ExtendedKind.BJM_TAG_CG_BET, new TierRecord { Tier = 2, Cost = 1000 }.Deserialize);
             Game(other, GroupId.GROUP_GAME, (uint)ExtendedRequest.ExtendedKind.BJM_TAG_CG_BETDONE, null);
+            Assert.True(Run(() => Main.GetPlace(2).hands[0].betAmount == 1000, 10), "his bet not shown; errors: " + Errors());
             Command("send bettingButton OnClickBet");
             Assert.True(Run(() => State == GameState.GS_PLAYERHAND_CHOICE, 30), "no choice; errors: " + Errors());
             // The other player's advice shows over his seat to me, whose hand it is.

@@ -103,11 +103,12 @@ namespace Host.Server
             {
                 var p = new Player(this, s);
                 // A player's own notices are his client's (its bet control answers him at once); here his boxes take the
-                // amounts that they report, as the client's do.
+                // amounts that they report, as the client's do, and the others' screens get them.
                 p.Control.Init(() => minBet, () => maxBet, () => p.Money, v => Pay(p, v - p.Money),
                     pb => { for (int i = 0; i < 5; i++) pb.Set(i, owner[i] == p ? bets[i] : -1); },
                     pb => { for (int i = 0; i < 5; i++) if (owner[i] == p && bets[i] >= 0) bets[i] = pb[i]; },
-                    box => Place(p, box, false), n => Take(p, n.Slots), n => Take(p, n.Slots), n => Take(p, n.Slots));
+                    box => Place(p, box, false), n => Notice(p, Kind.BJM_TAG_GC_BETCHIP_NTF, n), n => Notice(p, Kind.BJM_TAG_GC_BETBUTTON_NTF, n),
+                    n => Notice(p, Kind.BJM_TAG_GC_BETADJUST_NTF, n));
                 players[s] = p;
                 Prune();
                 if (stopped) { stopped = false; WaitForSeat(); }
@@ -117,6 +118,12 @@ namespace Host.Server
         }
 
         void Take(Player p, List<SlotRecord> slots) { foreach (SlotRecord r in slots) if (owner[r.Slot] == p && bets[r.Slot] >= 0) bets[r.Slot] = r.Ended; }
+
+        void Notice(Player p, Kind tag, StatusRecord n)
+        {
+            Take(p, n.Slots);
+            foreach (Session x in players.Keys.ToList()) if (x != p.S) SendTo(x, tag, n);
+        }
 
         // ---- sending ----
         void Send(Kind tag, IBinaryPacket p) { foreach (Session x in players.Keys.ToList()) SendTo(x, tag, p); }

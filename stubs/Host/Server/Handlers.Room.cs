@@ -205,9 +205,9 @@ namespace Host.Server
         /// buy-in at most, the rest kept), seat, level (with a round's result: its level-up, LevelOf).</summary>
         public static ExtendedProfile PlayerProfile(Session s, int seat, bool result = false)
         {
-            long money = s.Account?.Money ?? 0, keep;
+            long money = s.Account?.Money ?? 0, keep = seat >= 0 ? money - TableMoney(s) : 0;
             long start;
-            lock (rooms) { keep = seat >= 0 && keeps.TryGetValue(s, out long k) ? Math.Min(k, money) : 0; start = entryMoney.TryGetValue(s, out long e) ? e : money; }
+            lock (rooms) start = entryMoney.TryGetValue(s, out long e) ? e : money;
             return new ExtendedProfile
             {
                 Code = s.Usn, Title = Nickname(s), Subtitle = Nickname(s), Publisher = community?.Image(s.Usn) ?? "", Amount = money - keep, Total = keep, Balance = BuyIn(s), Alpha = seat,
