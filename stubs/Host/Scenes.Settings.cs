@@ -61,11 +61,11 @@ namespace Host
                     c.eventReceiver = popup;
                     c.functionName = "OnSwitch";
                 }
-            // the notice row's arrow opens the row (PopupNoticeItem.OnClick sends it the click)
             Transform rates = popup.transform.Find("frameRates");
             UICheckbox[] boxes = rates.GetComponentsInChildren<UICheckbox>(true);
             foreach (UICheckbox b in boxes) b.radioButtonRoot = rates;
             SlotMachineScenes.SetField(popup.GetComponent<PopupSettings>(), "frameRates", boxes);
+            // the notice row's arrow opens the row (PopupNoticeItem.OnClick sends it the click)
             Transform notice = popup.transform.Find("PopupNotice"), item = notice.Find("templates/PopupNoticeItem");
             SlotMachineScenes.SetField(notice.GetComponent<PopupNotice>(), "itemPrefab", item.gameObject);
             item.Find("upDown").GetComponent<UIButtonMessage>().target = item.gameObject;
