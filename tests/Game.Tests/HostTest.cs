@@ -29,6 +29,9 @@ namespace Game.Tests
 
         public override void Dispose()
         {
+            // The program ends before its server: the dispatcher's OnDestroy lets go of the link's disconnect handler, so
+            // the server's stop posts nothing from a socket thread into the next test's engine.
+            EngineLoop.Reset(DataPath);
             Server?.Stop();
             base.Dispose();
         }
