@@ -1,9 +1,9 @@
 // Stands in for the blackjack table's scene content that the code can't do without: BJM_Main with its six places
 // (objects Place0 ... Place5, the dealer's is Place5), the players and their UIs (Player0 ..., PlayerUI0 ... with
 // their colliders), the chips (objects Chip_100 ... Chip_100K under BettingChip), the room's chat and popups (saved
-// hidden), the UI camera, the state timer and its slider, the mission and change-channel alerts (their objects animated), the menu root
-// (GameMain.LoadMenu), and the card and chip managers. Hands, buttons and the other references
-// are the engine stand-in's blank children.
+// hidden), the UI camera, the state timer and its slider, the mission and change-channel alerts (their objects
+// animated), the menu root (GameMain.LoadMenu), and the card and chip managers. Hands, buttons and the other
+// references are the engine stand-in's blank children.
 using UnityEngine;
 
 namespace Host

@@ -44,7 +44,7 @@ namespace Game.Tests
 
         /// <summary>Each test is a new start of the program: the static fields of the program's own classes (caches,
         /// flags, events) go back to what they held before the first start in this process.</summary>
-        protected static void ResetStatics()
+        static void ResetStatics()
         {
             const BindingFlags all = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             if (statics == null)
@@ -144,12 +144,13 @@ namespace Game.Tests
         }
 
         /// <summary>The program stops (its objects gone, its statics as at load) and starts again in the same data folder
-        /// (PlayerPrefs and the stand-in's accounts kept), as a second `dotnet run --project stubs/Host` does.</summary>
-        protected void Restart()
+        /// (PlayerPrefs and the stand-in's accounts kept), as a second `dotnet run --project stubs/Host` does; toLobby:
+        /// it waits for the lobby, else the test goes on from the intro.</summary>
+        protected void Restart(bool toLobby = true)
         {
             EngineLoop.Reset(DataPath);
             ResetStatics();
-            StartToLobby();
+            if (toLobby) StartToLobby(); else Host.Program.LoadFirstScene();
         }
 
         /// <summary>One console line (`send`, `type`, `show`), as a user gives it to the running program.</summary>

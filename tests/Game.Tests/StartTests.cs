@@ -24,9 +24,7 @@ namespace Game.Tests
         {
             Server.ExtraConfig["intronotice"] = new Dictionary<string, object> { ["title"] = "Winter", ["contents"] = "Double chips", ["image"] = "icon_event", ["enddate"] = DateTime.UtcNow.AddDays(1).ToString("o") };
             StartToLobby();
-            EngineLoop.Reset(DataPath);
-            ResetStatics();
-            Host.Program.LoadFirstScene();
+            Restart(toLobby: false);
             Assert.True(Run(() => Host.HostConsole.Find("noticeObj")?.activeSelf == true && Host.HostConsole.Find("IntroNotice/contents").GetComponent<UILabel>().text == "Double chips", 5));
         }
     }

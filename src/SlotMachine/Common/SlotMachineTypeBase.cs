@@ -10,8 +10,8 @@ namespace SlotMachine.Common
 	/// What the A00, B00, C00, D00 and H00 machines share between SlotMachineBase and their own
 	/// SlotMachine: the bet buttons and labels, the bet, the machine state (TState: GameCue, on
 	/// B00 BackgroundMusic; their servers' state numbers are the same: 1 wait, 3 betting, 4 spin,
-	/// 5 free-spin start, 6 free spin, 7 free-spin result) and the buttons it enables, the
-	/// music, and the spin and bet input.
+	/// 5 free-spin start, 6 free spin, 7 free-spin result, 9 bonus-game start) and the buttons
+	/// it enables, the music, and the spin and bet input.
 	/// </summary>
 	public abstract class SlotMachineTypeBase<TState> : SlotMachineBase
 		where TState : struct, System.Enum

@@ -6,7 +6,6 @@
 // OnReceivedMessage with rawData "<path>". OnWebViewShouldClose comes from the device's back button: never raised.
 using System;
 using System.Net.Http;
-using System.Threading;
 using System.Threading.Tasks;
 using UnityEngine;
 

@@ -232,10 +232,10 @@ namespace SlotMachine.TYPE.G00
 
         public void OnStopReel(SlotMachineReel reel)
         {
-            // Counts stops; the final reel resets the counter and reports the result in place of
-            // running fever checks.
             // A tournament's time-out resets the machine and shows its result: later stops count no more.
             if (SlotMachineCommon.IsTournament() && TOURNAMENT.TNMTGameMain.IsTimeOut) return;
+            // Counts stops; the final reel resets the counter and reports the result in place of
+            // running fever checks.
             StoppedReelCount++;
             if (StoppedReelCount < Logic.ReelCount)
             {
