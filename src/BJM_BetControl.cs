@@ -497,9 +497,8 @@ public class BJM_BetControl
         m_NotifyBetChip(m_BetChipNtf);
     }
     /// <summary>
-    /// Closes betting. A main box with chips below the minimum is topped up through BetChip before
-    /// m_Done is set, because Bet rejects every event once m_Done is true; an empty main box stays
-    /// empty (no stake this round). Other short boxes are vacated.
+    /// Closes betting. A main box below the minimum is topped up through BetChip before m_Done is
+    /// set, because Bet rejects every event once m_Done is true. Other short boxes are vacated.
     /// </summary>
     public BJM_BetControl SetDone()
     {
@@ -517,7 +516,7 @@ public class BJM_BetControl
             }
             if(i == m_MainPlace) {
                 // For example, with a minimum of 100 and 30 on the main box, a chip of 70 is bet.
-                if(prev[i] > 0) BetChip(m_MinBet() - prev[i], i);   // for main, top up to the minimum bet
+                BetChip(m_MinBet() - prev[i], i);   // for main, top up to the minimum bet
             } else {
                 m_Vacate(i);                        // for others, release place
             }

@@ -105,6 +105,11 @@ public class BJM_ButtonsObserver : BJM_Buttons
 		UserTracking.Instance.OneGroupEvent("블랙잭 버튼", "랜덤 자리 앉기 버튼");
 	}
 	
+	public void OnClickBuyIn()
+	{
+		GameModule.GameMain.OnClickBuyIn();
+	}
+	
 	public void OnClickBuyChips()
 	{
 		GameModule.Instance.OnClickBuyChips();

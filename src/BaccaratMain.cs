@@ -957,13 +957,6 @@ public class BaccaratMain : GameMain
 		GameNetwork.Send(GroupId.Room, Protocol.SITDOWN, randomSeat);
 	}
 
-	public void OnClickBuyIn()
-	{
-		// The table's buy-in popup sends the chosen buy-in itself.
-		if (this.buyInPopup != null)
-			this.buyInPopup.SetActive(true);
-	}
-
 	public void OnClickFollowBet()
 	{
 	}

@@ -487,6 +487,13 @@ public abstract class GameMain : GameWnd
 	#endregion
 
 	#region Buy-in / Room info / Menu
+	public void OnClickBuyIn()
+	{
+		// The table's buy-in popup sends the chosen buy-in itself.
+		if (buyInPopup != null)
+			buyInPopup.SetActive(true);
+	}
+
 	public virtual void OnUpdateBuyInInfo()
 	{
 		if (buyInPopup != null)

@@ -60,7 +60,7 @@ namespace Game.Tests
         public void BetOnBankerDealShowsTheResultAndTheMoneyOfTheSettlement()
         {
             EnterSeated();
-            Server.State.Change(Me, a => a.LevelPoints = 90);   // 1K short of level 2
+            Server.State.Change(Me, a => a.LevelPoints = 290);  // 1K short of levels 2 and 3
             long before = Me.Money;
             Command("send BettingChip OnClickChip Chip_1K");
             Command("send BaccaratMain OnClickBettingZone Banker");
@@ -72,8 +72,9 @@ namespace Game.Tests
             // Banker pays 0.95 to 1; a tie returns the stake.
             int player = Points("PlayerHand"), banker = Points("BankerHand");
             long back = banker > player ? 1950 : banker == player ? 1000 : 0;
-            Assert.Equal(before - 1000 + back + 2000, Me.Money);   // and level 2's chips, its popup shown
-            Assert.True(Run(() => GameLevelUp.IsVisible && Host.HostConsole.Find("LevelUp2(Clone)/level").GetComponent<UILabel>().text == "2", 5));
+            Assert.Equal(before - 1000 + back + 5000, Me.Money);   // and levels 2 and 3's chips, the popup's reward
+            Assert.True(Run(() => GameLevelUp.IsVisible && Host.HostConsole.Find("LevelUp2(Clone)/level").GetComponent<UILabel>().text == "3", 5));
+            Assert.Equal(CommonTools.MoneyFormat(5000, MoneyType.Normal), Host.HostConsole.Find("LevelUp2(Clone)/reward").GetComponent<UILabel>().text);
             // Shown: the winner's effect, my win or loss over my seat, my money; the scoreboard counts the round.
             Assert.True(Field<GameObject[]>(Main, "winner_effect")[outcome.winner].activeSelf);
             Assert.Equal(CommonTools.MoneyFormat(back == 0 ? -1000 : back - 1000, GameDefine.GameMoneyCurrency, MoneyType.Normal, true, true),

@@ -57,6 +57,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void WatchersBuyInIsTheNextSeatsTableMoney()
+        {
+            Enter();
+            Command("send observerButton OnClickBuyIn");
+            Command("send GameBuyInPopup OnSliderChange 0.5");
+            Command("send GameBuyInPopup OnClickOk");
+            Assert.True(Run(() => GameDefine.BuyInMoney > 0, 10), "no buy-in; errors: " + Errors());
+            long buyIn = GameDefine.BuyInMoney, min = DrareVo.Common.ZalbeZa<GameDataMan>.Instance.Rule_TableMin();
+            Assert.Equal(min + (Account.Money - min) / 2, buyIn, 1.0);
+            Command("send observerButton OnClickSitRandom");
+            Assert.True(Run(() => Me != null, 10), "not seated; errors: " + Errors());
+            Assert.Equal(buyIn, GameDefine.MyTableMoney);
+            Assert.Equal(buyIn, Me.Money);
+        }
+
+        [Fact]
         public void LeavingWhileBettingAsksFirstAndGivesTheStakeBack()
         {
             long start = BetOneK();
@@ -155,23 +171,23 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AtOneTableEachStakeIsThePlayersOwnPick()
+        public void AtOneTableAPlayerWhoPicksNoChipPlaysTheTableMinimum()
         {
             Enter();
             Command("send Place0 OnClickSit");
             Host.Server.Session other = SecondPlayer(2);
             Assert.True(Run(() => Me != null && Main.FindPlayer(other.Usn) != null && State == GameState.GS_BETTING_MAIN, 20), "not both at the table betting; errors: " + Errors());
-            long mine = Account.Money, his = other.Account.Money;
-            // He touches no chip and is done; I pick 1K and bet.
+            long mine = Account.Money, his = other.Account.Money, min = DrareVo.Common.ZalbeZa<GameDataMan>.Instance.Rule_TableMin();
+            // He touches no chip and is done: his main box is topped up to the table minimum; I pick 1K and bet.
             Game(other, GroupId.GROUP_GAME, (uint)ExtendedRequest.ExtendedKind.BJM_TAG_CG_BETDONE, null);
             Command("send BettingChip OnClickChip Chip_1K");
             Command("send Place0 OnClickBettingZone");
             Command("send bettingButton OnClickBet");
-            Assert.True(Run(() => Main.GetPlace(0).hands[0].CardCount == 2, 30), "not dealt; errors: " + Errors());
+            Assert.True(Run(() => Main.GetPlace(0).hands[0].CardCount == 2 && Main.GetPlace(2).hands[0].CardCount == 2, 30), "not dealt; errors: " + Errors());
             Assert.Equal(1000, Main.GetPlace(0).hands[0].betAmount);
             Assert.Equal(mine - 1000, Account.Money);
-            Assert.Equal(0, Main.GetPlace(2).hands[0].CardCount);
-            Assert.Equal(his, other.Account.Money);
+            Assert.Equal(min, Main.GetPlace(2).hands[0].betAmount);
+            Assert.Equal(his - min, other.Account.Money);
         }
 
         [Fact]

@@ -67,7 +67,8 @@ namespace App.Models
 		[NotOnWire] public int LevelGrade { get { return Columns; } set { Columns = value; } }
 		[NotOnWire] public int nko { get { return Columns; } set { Columns = value; } }
 		[NotOnWire] public bool LevelUpFlag { get { return IsActive; } set { IsActive = value; } }
-		[NotOnWire] public bool Changed { get { return IsActive; } set { IsActive = value; } }
+		// A flag of the client's own, which the packet does not carry.
+		[NotOnWire] public bool Changed { get; set; }
 		[NotOnWire] public long LevelUpReward { get { return Duration; } set { Duration = value; } }
 	}
 }

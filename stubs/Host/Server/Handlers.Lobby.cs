@@ -232,30 +232,33 @@ namespace Host.Server
 
         static LinkedList<Range7> LevelTable() => new LinkedList<Range7>(Enumerable.Range(1, LastLevel).Select(l => new Range7 { Start = l, End = PointsALevel * l }));
 
-        /// <summary>The accounts (usn) whose stakes raised their level since their last round's result.</summary>
-        static readonly HashSet<int> leveledUp = new HashSet<int>();
+        /// <summary>The accounts (usn) whose stakes raised their level since their last round's result, with the chips
+        /// that those level-ups credited.</summary>
+        static readonly Dictionary<int, long> leveledUp = new Dictionary<int, long>();
 
         /// <summary>The account's level and points (a ProfileRecord's Dimensions); leveled (a round's result): with the
-        /// level-up flag and its chips, once.</summary>
+        /// level-up flag and the chips of its level-ups, once.</summary>
         static Grid LevelOf(Session s, bool leveled = true)
         {
             int level = s.Account?.Level ?? 1;
-            lock (leveledUp) leveled = leveled && leveledUp.Remove(s.Usn);
-            return new Grid { Rows = level, Columns = s.Account?.LevelPoints ?? 0, IsActive = leveled, Duration = leveled ? LevelUpChips * level : 0 };
+            long chips = 0;
+            lock (leveledUp) leveled = leveled && leveledUp.Remove(s.Usn, out chips);
+            return new Grid { Rows = level, Columns = s.Account?.LevelPoints ?? 0, IsActive = leveled, Duration = chips };
         }
 
         /// <summary>A stake (any game's, in chips, counted when its round is played): it feeds the jackpot pot and the
         /// account's level (a level-up credits its chips; the round's result tells it, LevelOf).</summary>
         public static void Staked(Session s, long stake)
         {
-            bool up = false;
+            long chips = 0;
             if (s.Account != null)
                 store.Change(s.Account, x =>
                 {
                     x.LevelPoints += (int)(stake / ChipsAPoint);
-                    for (; x.Level < LastLevel && x.LevelPoints >= PointsALevel * x.Level; up = true) { x.LevelPoints -= PointsALevel * x.Level; x.Level++; x.Money += LevelUpChips * x.Level; }
+                    for (; x.Level < LastLevel && x.LevelPoints >= PointsALevel * x.Level; chips += LevelUpChips * x.Level) { x.LevelPoints -= PointsALevel * x.Level; x.Level++; }
+                    x.Money += chips;
                 });
-            if (up) lock (leveledUp) leveledUp.Add(s.Usn);
+            if (chips > 0) lock (leveledUp) leveledUp[s.Usn] = leveledUp.GetValueOrDefault(s.Usn) + chips;
             FeedJackpot(s, stake);
         }
 
