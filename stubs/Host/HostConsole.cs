@@ -8,6 +8,8 @@
 //   wait <s>                         runs frames for s seconds before the next command
 //   swipe x0,y0 x1,y1                a finger drawn over the screen (pixels, 0,0 bottom left) in 0.6 s: Input's
 //                                    button 0 held while its mousePosition moves (the touch stand-in of B00's slicing)
+//   pause / resume                   the app sent to the background and back: OnApplicationPause(true / false) to
+//                                    the active components, as the player sends it
 //   quit                             ends the program
 // <object> is a name or a path ("TorbetiaLogin/email"): an active object first, else any live one. "name#n" is the
 // n-th active object of that name.
@@ -53,8 +55,10 @@ namespace Host
                     new GameObject("[swipe]").AddComponent<Swipe>().Path = (Swipe.Point(w[1]), Swipe.Point(w[2]));
                     waitUntil = Time.time + Swipe.Duration + 0.1f;
                     break;
+                case "pause": EngineLoop.SendApplicationPause(true); break;
+                case "resume": EngineLoop.SendApplicationPause(false); break;
                 case "quit": QuitRequested = true; break;
-                default: Write("[host] commands: send <object> <message> [arg] | type <object> <text> | swipe x0,y0 x1,y1 | show | wait <s> | quit"); break;
+                default: Write("[host] commands: send <object> <message> [arg] | type <object> <text> | swipe x0,y0 x1,y1 | show | wait <s> | pause | resume | quit"); break;
             }
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Game.Tests
@@ -17,6 +18,18 @@ namespace Game.Tests
             Assert.Equal(1, Server.State.Count);
             Assert.Equal(MembershipInfo.MemberType.Guest, MembershipInfo.AccessTokenUserType);
             Assert.Equal(DataPool.MyInfo.Instance.USN, Server.State.ByToken(MembershipInfo.AccessToken).Usn);
+        }
+
+        [Fact]
+        public void APauseOfHalfAnHourStartsAgainAtTheIntroAndReachesTheLobby()
+        {
+            StartToLobby();
+            Command("pause");
+            PlayerPrefs.SetInt("PauseTime", PlayerPrefs.GetInt("PauseTime") - 30 * 60);
+            Command("resume");
+            Assert.True(Run(() => SceneManager.GetActiveScene().buildIndex == 0, 5), "the intro not loaded again");
+            ToLobby();
+            Assert.Equal(Sequence.ClientState.LobbyIn, Sequence.Instance.State);
         }
 
         [Fact]

@@ -82,6 +82,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void PausedWithAChipDownTheResumedSessionEntersTheTableAgainAndPlays()
+        {
+            Enter();
+            long start = Money;
+            Videopoker paused = Table;
+            Command("send VideopokerGameMain OnClickChip Chip_1K");
+            Assert.True(Run(() => Money == start - 1000, 5), "chip not down; errors: " + Errors);
+            Command("pause");
+            Run(() => false, 3);
+            Command("resume");
+            // The server reconnects the new session to the room (the dropped link's chip given back): the table comes again.
+            Assert.True(Run(() => Table != paused && State == VideopokerState.VPS_Reset && GameObject.Find("PopupLoading") == null, 20),
+                "not at the table again; state " + Sequence.Instance.State + "; errors: " + Errors);
+            Assert.Equal(start, Money);
+            Cards(12, 25, 3, 17, 33, 38, 29);
+            Play("Card2");
+            Payout(start + 16000);
+        }
+
+        [Fact]
         public void TheServersEmergencyNoticeIsToldOnJoiningTheRoom()
         {
             Server.ExtraConfig["emergency"] = System.Text.Json.JsonDocument.Parse("{\"target\":\"A\"}").RootElement.Clone();

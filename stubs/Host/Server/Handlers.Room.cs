@@ -195,6 +195,17 @@ namespace Host.Server
             foreach (Session other in Others(r, s)) SendGame(other, GroupId.LNT_GALVELIO, (uint)MSG_TYPE.MT_NTF_ROOMEXIT, note.Deserialize);
         }
 
+        /// <summary>The room that the account's dropped link was in, if any: that link leaves it (its round settled), so that
+        /// the account's new session enters it again (Sequence's room reconnect).</summary>
+        static Room Dropped(Account a)
+        {
+            Session gone;
+            lock (rooms) gone = roomOf.Keys.FirstOrDefault(x => x.Account == a && !x.Connected);
+            Room r = gone == null ? null : RoomOf(gone);
+            if (r != null) Exit(gone);
+            return r;
+        }
+
         static Session[] Others(Room r, Session s) { lock (rooms) return r.Members.Keys.Where(x => x != s).ToArray(); }
         static Session[] Everyone(Room r) { lock (rooms) return r.Members.Keys.ToArray(); }
         static int SeatOf(Room r, Session s) { lock (rooms) return r.Members.TryGetValue(s, out int seat) ? seat : -1; }

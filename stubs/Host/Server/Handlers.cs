@@ -91,9 +91,13 @@ namespace Host.Server
                 ResultCode result = SessionResult(g, req.Session, a, p.Title);
                 bool ok = result == ResultCode.CON_ERR_CONNECT_SUCCESS;
                 if (ok) { req.Session.Account = a; req.Session.Usn = a.Usn; }
+                // The account's previous link dropped in a room: the server reconnects the session to that room.
+                Room back = ok ? Dropped(a) : null;
                 req.Reply(new KindEntry(KindEntry.KindCode.CONNECTION_CREATE_SESSION_ANS, new FlaggedRecord
                 {
-                    Width = (int)result,
+                    Width = (int)(back != null ? ResultCode.CON_ERR_CONNECT_RECONNECT : result),
+                    Height = back != null ? (int)LogicalAddressType.Room : 0,
+                    Items = back?.Id ?? new Size3D(),
                     Caption = ok ? g.ConfigJson() : "",
                 }));
                 if (!ok || p.Attributes == null) return;

@@ -10,7 +10,7 @@
 //                              folder or the current folder; the GAME_RESOURCES variable overrides it);  EngineLoop.Prefabs[path] = object  (Resources.Load
 //                              returns it for that path; no file prefabs exist)
 //   EngineLoop.AllObjects      the live GameObjects, active or not, in creation order
-//   EngineLoop.SendApplicationQuit()   OnApplicationQuit to active components
+//   EngineLoop.SendApplicationPause(bool) / SendApplicationQuit()   the two messages to active components
 //   EngineLoop.LogWriter (Action<string>, default Console.WriteLine) gets every Debug line; EngineLoop.Errors
 //                              keeps LogError/LogException/Assert texts (cleared by Reset)
 //   Scene table: SceneManager.AddScene(string name, params Type[] rootComponents) and
@@ -91,6 +91,7 @@ namespace UnityEngine
             components.RemoveAll(c => c.destroyed);
         }
 
+        public static void SendApplicationPause(bool paused) => ForEach("OnApplicationPause", paused);
         public static void SendApplicationQuit() => ForEach("OnApplicationQuit");
 
         // ---- components and lifecycle ----
