@@ -195,12 +195,16 @@ namespace Host.Server
             foreach (Session other in Others(r, s)) SendGame(other, GroupId.LNT_GALVELIO, (uint)MSG_TYPE.MT_NTF_ROOMEXIT, note.Deserialize);
         }
 
-        /// <summary>The room that the account's dropped link was in, if any: that link leaves it (its round settled), so that
-        /// the account's new session enters it again (Sequence's room reconnect).</summary>
+        /// <summary>How long a dropped link's room waits for its player: as long as the client's own wait after a pause
+        /// (Sequence.pauseWaitTime), past which it starts again from the intro.</summary>
+        const int RoomKeptMinutes = 30;
+
+        /// <summary>The room that the account's link, dropped less than RoomKeptMinutes ago, was in, if any: that link
+        /// leaves it (its round settled), so that the account's new session enters it again (Sequence's room reconnect).</summary>
         static Room Dropped(Account a)
         {
             Session gone;
-            lock (rooms) gone = roomOf.Keys.FirstOrDefault(x => x.Account == a && !x.Connected);
+            lock (rooms) gone = roomOf.Keys.FirstOrDefault(x => x.Account == a && !x.Connected && DateTime.UtcNow - x.DroppedAt < TimeSpan.FromMinutes(RoomKeptMinutes));
             Room r = gone == null ? null : RoomOf(gone);
             if (r != null) Exit(gone);
             return r;

@@ -40,6 +40,8 @@ namespace Host.Server
         public Account Account;
         public int Usn;
         public bool InLobby;
+        /// <summary>When the link dropped.</summary>
+        public DateTime DroppedAt;
 
         public Session(TcpClient client) { this.client = client; stream = client.GetStream(); }
 
@@ -83,6 +85,7 @@ namespace Host.Server
                 }
             }
             catch (Exception e) when (e is IOException || e is ObjectDisposedException) { }
+            DroppedAt = DateTime.UtcNow;
             Close();
         }
 
