@@ -5,11 +5,12 @@
 //                                    (a Vector2 as "x,y": send Lever OnDrag 0,300)
 //   type <object> <text>             fills the object's (or its child's) UIInput / UIInputEx text
 //   show                             the active objects with their label texts, sprite names, switches (on)/(off) and lists {items} (the screen)
-//   wait <s>                         runs frames for s seconds before the next command
+//   wait <s>                         runs frames for s seconds before the next command (while paused: s real
+//                                    seconds, with no frame)
 //   swipe x0,y0 x1,y1                a finger drawn over the screen (pixels, 0,0 bottom left) in 0.6 s: Input's
 //                                    button 0 held while its mousePosition moves (the touch stand-in of B00's slicing)
 //   pause / resume                   the app sent to the background and back: OnApplicationPause(true / false) to
-//                                    the active components, as the player sends it
+//                                    the active components, as the player sends it; no frame runs between them
 //   quit                             ends the program
 // <object> is a name or a path ("TorbetiaLogin/email"): an active object first, else any live one. "name#n" is the
 // n-th active object of that name.
@@ -29,9 +30,13 @@ namespace Host
         public Action<string> Write = Console.WriteLine;
         public bool QuitRequested { get; private set; }
         float waitUntil = -1;
+        DateTime pausedWaitUntil;
 
-        /// <summary>True while a `wait` still runs: no command is taken then.</summary>
-        public bool Waiting => Time.time < waitUntil;
+        /// <summary>True between `pause` and `resume`: the app is in the background and the player runs no frame.</summary>
+        public bool Paused { get; private set; }
+
+        /// <summary>True while a `wait` still runs: no command is taken then. While paused it counts real seconds.</summary>
+        public bool Waiting => Paused ? DateTime.UtcNow < pausedWaitUntil : Time.time < waitUntil;
 
         public void Execute(string line)
         {
@@ -49,14 +54,15 @@ namespace Host
                     break;
                 case "show": Show(); break;
                 case "wait" when w.Length >= 2 && float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float s):
-                    waitUntil = Time.time + s;
+                    if (Paused) pausedWaitUntil = DateTime.UtcNow.AddSeconds(s);
+                    else waitUntil = Time.time + s;
                     break;
                 case "swipe" when w.Length >= 3:
                     new GameObject("[swipe]").AddComponent<Swipe>().Path = (Swipe.Point(w[1]), Swipe.Point(w[2]));
                     waitUntil = Time.time + Swipe.Duration + 0.1f;
                     break;
-                case "pause": EngineLoop.SendApplicationPause(true); break;
-                case "resume": EngineLoop.SendApplicationPause(false); break;
+                case "pause": EngineLoop.SendApplicationPause(true); Paused = true; break;
+                case "resume": Paused = false; EngineLoop.SendApplicationPause(false); break;
                 case "quit": QuitRequested = true; break;
                 default: Write("[host] commands: send <object> <message> [arg] | type <object> <text> | swipe x0,y0 x1,y1 | show | wait <s> | pause | resume | quit"); break;
             }

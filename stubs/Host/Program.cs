@@ -1,6 +1,6 @@
 // Stands in for the Unity player: the program's start. Starts the game-server stand-in, fills the scene table,
-// loads scene 0 and runs frames (about 30 a second, paced in real time) until Application.Quit or `quit`, taking
-// console commands (HostConsole) between frames. PlayerPrefs and the stand-in's accounts live in one data folder,
+// loads scene 0 and runs frames (about 30 a second, paced in real time; none while the app is paused) until
+// Application.Quit or `quit`, taking console commands (HostConsole) between frames. PlayerPrefs and the stand-in's accounts live in one data folder,
 // so a second start finds the saved token. A second program started while the ports are taken (give it its own
 // --data folder) plays on the stand-in of the first, so two players meet.
 //   dotnet run --project stubs/Host [-- [--data <folder>] [--verbose]]   (default folder: ~/.local/share/casino-client)
@@ -51,6 +51,8 @@ namespace Host
             {
                 while (!console.Waiting && !console.QuitRequested && lines.TryDequeue(out string line)) console.Execute(line);
                 if (console.QuitRequested) break;
+                // In the background the player runs no frame; after the resume the pace starts again from there.
+                if (console.Paused) { Thread.Sleep(10); clock.Restart(); frame = 0; continue; }
                 EngineLoop.Step();
                 frame++;
                 int ahead = (int)(frame * EngineLoop.FrameTime * 1000 - clock.ElapsedMilliseconds);

@@ -199,15 +199,16 @@ namespace Host.Server
         /// (Sequence.pauseWaitTime), past which it starts again from the intro.</summary>
         const int RoomKeptMinutes = 30;
 
-        /// <summary>The room that the account's link, dropped less than RoomKeptMinutes ago, was in, if any: that link
-        /// leaves it (its round settled), so that the account's new session enters it again (Sequence's room reconnect).</summary>
+        /// <summary>The account's dropped link, whatever its age, leaves the room that it was in (its round settled, an
+        /// undealt stake given back); that room is returned when the link dropped less than RoomKeptMinutes ago, so that
+        /// the account's new session enters it again (Sequence's room reconnect).</summary>
         static Room Dropped(Account a)
         {
             Session gone;
-            lock (rooms) gone = roomOf.Keys.FirstOrDefault(x => x.Account == a && !x.Connected && DateTime.UtcNow - x.DroppedAt < TimeSpan.FromMinutes(RoomKeptMinutes));
+            lock (rooms) gone = roomOf.Keys.FirstOrDefault(x => x.Account == a && !x.Connected);
             Room r = gone == null ? null : RoomOf(gone);
             if (r != null) Exit(gone);
-            return r;
+            return r != null && DateTime.UtcNow - gone.DroppedAt < TimeSpan.FromMinutes(RoomKeptMinutes) ? r : null;
         }
 
         static Session[] Others(Room r, Session s) { lock (rooms) return r.Members.Keys.Where(x => x != s).ToArray(); }
