@@ -1,8 +1,8 @@
 // Stands in for the Unity player: the program's start. Starts the game-server stand-in, fills the scene table,
 // loads scene 0 and runs frames (about 30 a second, paced in real time; none while the app is paused) until
-// Application.Quit or `quit`, taking console commands (HostConsole) between frames. PlayerPrefs and the stand-in's accounts live in one data folder,
-// so a second start finds the saved token. A second program started while the ports are taken (give it its own
-// --data folder) plays on the stand-in of the first, so two players meet.
+// Application.Quit or `quit`, taking console commands (HostConsole) between frames. PlayerPrefs and the stand-in's
+// accounts live in one data folder, so a second start finds the saved token. A second program started while the
+// ports are taken (give it its own --data folder) plays on the stand-in of the first, so two players meet.
 //   dotnet run --project stubs/Host [-- [--data <folder>] [--verbose]]   (default folder: ~/.local/share/casino-client)
 using System;
 using System.Collections.Concurrent;
