@@ -10,6 +10,8 @@ public class AnimationEventHandlerLauncher : MonoBehaviour {
 		AnimationEventHandler[] animationEventHandlerComponents = GetComponents<AnimationEventHandler>();
 		foreach( AnimationEventHandler animationEventHandler in animationEventHandlerComponents ) {
 			animationEventHandler.SendMessage("_Event",key);
+			// SendMessage reaches every behaviour on this object, so one call suffices.
+			break;
 		}
 	}
 }
