@@ -10,6 +10,7 @@ public class BJM_BettingZone : MonoBehaviour {
 	[SerializeField] float resetDistance = 50.0f;
 
 	Vector3 originalPos = Vector3.zero;
+	bool resetRequested = false;
 	
 	void Start() {
 		originalPos = chipTransform.localPosition;
@@ -50,10 +51,11 @@ public class BJM_BettingZone : MonoBehaviour {
 			}
 		}
 		
-		if(IsResetPosition() == true)
+		if(IsResetPosition() == true && resetRequested == false)
 		{
-			// The collider is disabled so further drags cannot send a second reset request while
+			// The flag keeps further drags from sending a second reset request while
 			// the first is pending.
+			resetRequested = true;
 			GetComponent<Collider>().enabled = false;
 			
 			//Request Delete To Server
@@ -75,6 +77,7 @@ public class BJM_BettingZone : MonoBehaviour {
 			
 			// The handler unsubscribes itself in OnRcvBetButtonNtf, so each subscription here is
 			// paired with one notification.
+			bjm_main.onRcvBetButtonNtf -= OnRcvBetButtonNtf;
 			bjm_main.onRcvBetButtonNtf += OnRcvBetButtonNtf;
 			JOB.Manager.Instance.StartJob(WaitNtfMsg());
 		}
@@ -94,6 +97,7 @@ public class BJM_BettingZone : MonoBehaviour {
 	void Restore() {
 		StopCoroutine("WaitNtfMsg");
 		
+		resetRequested = false;
 		GetComponent<Collider>().enabled = true;
 		
 		if(chipTransform != null)
