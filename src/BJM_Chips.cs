@@ -92,6 +92,6 @@ public class BJM_Chips : MonoBehaviour
 
     public Vector3 GetLastChipPosition()
     {
-        return this.transform.TransformPoint(GetLastChipLocalPosistion());
+        return this.transform.TransformPoint(GetLastChipLocalPosistion() - this.transform.localPosition);
     }
 }
