@@ -2025,7 +2025,7 @@ public class BJM_Main : GameMain
                 }
 
                 // 내 버튼상태 갱신
-                if (player.IsMe()) if (bettingButton != null) bettingButton.SetStatus(betInfo.Config);
+                if (player != null && player.IsMe()) if (bettingButton != null) bettingButton.SetStatus(betInfo.Config);
             }
 
             // Zones refresh and auto betting starts only after the bet animation time has passed.
@@ -2167,7 +2167,7 @@ public class BJM_Main : GameMain
         }
 
         // 내 베팅버튼 상태 표시
-        if (player.IsMe())
+        if (player != null && player.IsMe())
         {
             if (bettingButton != null)
             {
