@@ -161,6 +161,9 @@ public class BJM_Player : GamePlayer
         if(playerUI != null)            
             playerUI.OnUpdatePlayerInfo(CurrentPlayerInfo);
 
+        if(GetMainPlace() == null)
+            return;
+
         //메인유저 자리 배팅 설정
         bool ret = betControl.Start(GetUSN(), GetMainPlace().constSeatIDX);               
     }
