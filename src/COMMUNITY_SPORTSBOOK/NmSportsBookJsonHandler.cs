@@ -102,8 +102,10 @@ namespace COMMUNITY_SPORTSBOOK
             	// target object alive check
             	if(j.TargetObject is NmSportsBookJsonProxy) {
 	                j.TargetObject.SendMessage(j.TargetObjectMethod, ans);
+	                if(step < listTargetInfo.size && listTargetInfo[step] != j) { --step; }
             	} else {
 					listTargetInfo.Remove(j);
+					--step;
             	}
            }
         }
