@@ -108,7 +108,6 @@ public class DailyBonusPopup : MonoBehaviour {
 		// The back key claims the bonus, just as the claim button does.
 		if(Input.GetKeyUp(KeyCode.Escape)){
 			OnClickClaim();
-			NGUITools.FindInParents<LobbyMain>(gameObject).SendMessage("OnClickClaim");
 		}
 	}
 
