@@ -50,7 +50,9 @@ namespace DrareVo.Network {
         protected virtual void OnCreateInstance() { }
 
         protected virtual void OnDestroy() {
-            instance = null;
+            if (instance == this as T) {
+                instance = null;
+            }
         }
 
         public static bool IsActive {
