@@ -61,8 +61,12 @@ public class ForgotPassword : MonoBehaviour
 					this.alertEmail.text = this.email.text;
 					NmZalderenMonoSingleton<MembershipManager>.Instance.RequestTempPassword(this.email.text, delegate(bool s, string t, string e)
 					{
-						// The alert view replaces the form when the request callback runs, without
-						// checking its success flag.
+						// The alert view replaces the form only when the request reports success.
+						if (!s)
+						{
+							PopupMessage tempPasswordFailPopup = PopupTools.CreateMessagePopup(MembershipUtil.GetJsonValue(t, "body", "msg"), 5f, null);
+							return;
+						}
 						this.main.SetActive(false);
 						this.alert.SetActive(true);
 					});
