@@ -176,9 +176,9 @@ public partial class GalvelioConfig : ZalbeZa<GalvelioConfig>
 		key = key.ToLower();
 		GameConfig gc = null;
 		
-		// An unknown ssn returns an empty string instead of defaultValue.
+		// An unknown ssn returns defaultValue.
 		if(!configGame.TryGetValue(ssn, out gc)){
-			return string.Empty;
+			return defaultValue;
 		}
 
 		string value = string.Empty;
