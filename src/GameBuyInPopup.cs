@@ -51,7 +51,7 @@ public class GameBuyInPopup : GameWnd
 		}
 		else if (buyInMoney > ruleMax)
 		{
-			buyInMoney = ruleMax;
+			buyInMoney = (totalMoney < ruleMax) ? totalMoney : ruleMax;
 		}
 		else if (buyInMoney > totalMoney)
 		{
