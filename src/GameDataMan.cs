@@ -54,7 +54,7 @@ public class GameDataMan : ZalbeZa<GameDataMan>
 
 
         // Rule
-        long ante = Convert.ToInt32(gameRule["UNITMONEY"]);
+        long ante = Convert.ToInt64(gameRule["UNITMONEY"]);
 
         // Returns false only after roomInfo and the rules were already stored, so callers must not
         // assume a false result left the state unchanged.
