@@ -148,8 +148,8 @@ public abstract class GamePlayerHand : GameWnd
 			for (int j = i + 1; j < slotLength; ++j)
 			{
 				// Cards are ordered in ascending order by swapping pairs. A -1 in position i is
-				// always swapped with later entries.
-				if (-1 != cards[i] && cards[i] <= cards[j]) {
+				// swapped with later cards, so empty slots end up at the end.
+				if (-1 == cards[j] || (-1 != cards[i] && cards[i] <= cards[j])) {
 					continue;
 				}
 
