@@ -8,10 +8,10 @@ using DrareVo.Network;
 namespace LOBBY
 {
     /// <summary>
-    /// The second generic argument is LeaveLobby, not GetChannelInfo, so the singleton type it
-    /// binds to is LeaveLobby's.
+    /// The second generic argument is GetChannelInfo, so the singleton type it
+    /// binds to is GetChannelInfo's.
     /// </summary>
-    public class GetChannelInfo : NmZalderenHandler<NCSLink, LeaveLobby>
+    public class GetChannelInfo : NmZalderenHandler<NCSLink, GetChannelInfo>
     {
         public GetChannelInfo() { }
 
