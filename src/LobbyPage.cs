@@ -147,7 +147,7 @@ public class LobbyPage : MonoBehaviour
                 continue;
             }
 
-            if (windowLeft <= pageEnd && pageEnd < windowLeft + width)
+            if (windowLeft < pageEnd && pageEnd < windowLeft + width)
             {
                 retVal.Add((PageName)i);
                 continue;
