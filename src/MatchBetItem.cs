@@ -516,8 +516,10 @@ public partial class MatchBetItem : MonoBehaviour
 			Transform	node;
 			UICheckbox	checkbox;
 			node = transform.Find (path + "/Checkbox");
-			checkbox = node.gameObject.GetComponent<UICheckbox> ();
-			checkbox.isChecked = isChecked;
+			if (node != null) {
+				checkbox = node.gameObject.GetComponent<UICheckbox> ();
+				checkbox.isChecked = isChecked;
+			}
 		} catch (UnityException) {
 
 		}
@@ -525,7 +527,7 @@ public partial class MatchBetItem : MonoBehaviour
 		try {
 			Transform node;
 			node = transform.Find (path + "/CheckIn");
-			node.gameObject.SetActive (isChecked);
+			if (node != null) node.gameObject.SetActive (isChecked);
 		} catch (UnityException) {
 
 		}
@@ -533,7 +535,7 @@ public partial class MatchBetItem : MonoBehaviour
 		try {
 			Transform node;
 			node = transform.Find (path + "/CheckOut");
-			node.gameObject.SetActive (!isChecked);
+			if (node != null) node.gameObject.SetActive (!isChecked);
 		} catch (UnityException) {
 
 		}
