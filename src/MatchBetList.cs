@@ -45,6 +45,7 @@ public partial class MatchBetList
 
 	double lastPos = 0;
 	bool BtnLeagueEnabled = true;
+	int updateDataVersion = 0;
 
 	Dictionary<string, Deferred<object>> WaitDataList = new Dictionary<string, Deferred<object>>();
 
@@ -184,6 +185,10 @@ public partial class MatchBetList
 		if (slider)
 		{
 			slider.onDragFinished -= OnDragFinished;
+			if (slider.verticalScrollBar != null)
+			{
+				slider.verticalScrollBar.onDragFinished -= OnDragFinished;
+			}
 		}
 
 		List<string> gameNames = SportsBookUI.gameNames;
@@ -319,6 +324,8 @@ public partial class MatchBetList
 
 		var matchBetInfo = ZalbeZa<SportsBookModule>.Instance.GetData("MatchBetItems" + gameNameSelected);
 		Dictionary<string, MatchBetItemData> matchBetItems = matchBetInfo as Dictionary<string, MatchBetItemData>;
+		if (matchBetItems == null)
+			matchBetItems = new Dictionary<string, MatchBetItemData>();
 		
 		Dictionary<string, MatchBetItemData> filteredMatchBetItems = null;
 
@@ -598,6 +605,7 @@ public partial class MatchBetList
 	}
 
 	IEnumerator ReloadData(Dictionary<string, MatchBetItemData> data) {
+		++updateDataVersion;
 		
 		sportsBookUI.ShowMainMenu(true);
 
@@ -710,12 +718,15 @@ public partial class MatchBetList
 	{
 		// Children are destroyed one per frame in reverse index order, so removal does not shift
 		// the indices still to visit.
+		int version = ++updateDataVersion;
 		for (int i = grid.transform.childCount - 1; i >= 0; i--) {
 			DestroyImmediate(grid.transform.GetChild(i).gameObject);
 			yield return 0;
+			if (version != updateDataVersion) yield break;
 		}
 
 		yield return new WaitForEndOfFrame();
+		if (version != updateDataVersion) yield break;
 
 		List<string> keys = new List<string>();
 		foreach (var item in data.Keys) {
