@@ -80,10 +80,10 @@ public class PokerChipsStack : MonoBehaviour
             float dropOffset = PokerChips.GetChipDropOffset();
             float dropDuration = PokerChips.GetChipDropDuration();
 
-            // The child count becomes the slot for the new chip. Glow and shadow are subtracted
-            // only once there are more than two children, so the first chips still count them.
+            // The child count becomes the slot for the new chip. Glow and shadow children are
+            // subtracted so only chips are counted.
             int numChildrenChips = transform.childCount;
-            if(numChildrenChips > 2)
+            if(numChildrenChips > 0)
             {
                 if (glow != null)
                 {
