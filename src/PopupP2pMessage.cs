@@ -375,7 +375,7 @@ public class PopupP2pMessage : PopupItemListBase<PopupMessageReadUserItem>
 		// A positive y offset means the content has been dragged below the top edge, i.e. the user
 		// pulled past the oldest message.
 		Vector3 constraintOffset = dragPanel.panel.CalculateConstrainOffset(dragPanel.bounds.min, dragPanel.bounds.max);
-		if (constraintOffset.y > 0f)
+		if (constraintOffset.y > 0f && messageList.Count > 0)
 		{
 			Asset info;
 			if (ZalbeZa<CommunityInfo>.Instance.P2pMessageListData.TryGetValue(selectOppUSN, out info))
