@@ -290,6 +290,7 @@ public class PopupWebview : PopupBase<PopupWebview> {
         Coroutine load = StartCoroutine("OnLoadFailCheck");
         // Lets DoCloseJob run only once per open, whichever close path reaches it first.
         haveOnCloseJob = true;
+        isLoadComplete = false;
 
         if (clickcallback != null) {
             linkClickCallback = clickcallback;
