@@ -24,6 +24,7 @@ public class ShopButton :
 	
 	private void OnEnable()
 	{
+		ZalbeZa<ContentsInfo>.Instance.OnShopInfo -= this.OnShopInfo;
 		ZalbeZa<ContentsInfo>.Instance.OnShopInfo += this.OnShopInfo;
 		// Applies the cached shop info at once, because the event fires only on later updates.
 		OnShopInfo(ZalbeZa<ContentsInfo>.Instance.ShopInfoData);
