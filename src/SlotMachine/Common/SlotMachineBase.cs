@@ -149,9 +149,11 @@ namespace SlotMachine.Common
 		public override void PlayerSitdown(App.Models.ExtendedProfile playerInfo, bool isOnJoin)
 		{
 			if (GameDefine.MyUSN == playerInfo.Code)
+			{
 				GameDefine.IsPlayerMe = true;
 
-			ZalbeZa<DataPool.MyInfo>.Instance.PokerMoney = playerInfo.Amount;
+				ZalbeZa<DataPool.MyInfo>.Instance.PokerMoney = playerInfo.Amount;
+			}
 
 			 /* 슬롯에서는 다른 이벤트들이 밀리는 경우가 있어서 리스트를 업데이트 시켜줌 */
 			if (!isOnJoin)
