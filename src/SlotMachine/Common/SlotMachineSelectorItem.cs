@@ -80,7 +80,8 @@ namespace SlotMachine.Common
                 CommonTools.SetActive(eventIcon, value == 1);
 
                 // 레벨제한은 최소레벨보다 높은지 검사한다.
-                SetEnable((MyInfo.Instance.Level >= value)? isOpen:false);
+                SetEnable(MyInfo.Instance.Level >= value);
+                SetOpen(isOpen);
 
                 if (lockLabel != null)
                 {
