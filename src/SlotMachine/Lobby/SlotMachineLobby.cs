@@ -381,7 +381,7 @@ namespace SlotMachine.Lobby
             if (notice.Subject != ClientInfo.Instance.Platform && notice.Subject != "T") { return; }
 
             if (notice.Body == "S" && !SlotMachineCommon.IsTournament((zalderen.GALVELIOGameSSN)notice.Status)) { return; }
-            if (notice.Body != "L" && notice.Body != "A" && notice.Body != "G") { return; }
+            if (notice.Body != "S" && notice.Body != "L" && notice.Body != "A" && notice.Body != "G") { return; }
 
             if (notice.Body == "S")
             {
