@@ -137,6 +137,13 @@ public class SlotMachineLobbyBanner : PopupBaseItemList<SlotMachineLobbyBanner, 
 
 		LoadItemInfo();
 
+		// Restart auto-advance so it picks up the new banner count.
+		if (isActiveAndEnabled)
+		{
+			OnDisable();
+			OnEnable();
+		}
+
 		OnUpdateMachines();
 	}
 
