@@ -261,7 +261,7 @@ namespace Host.Server
             if (pick.Width != 2) p.Stage++;
             if (over)
             {
-                long reward = (long)(p.Money * (p.Multiple / 100.0f)) + (last ? (long)(p.FinalMoney * (pick.Depth / 100.0f)) : 0);
+                long reward = (long)(p.Money * (p.Multiple / 100.0)) + (last ? (long)(p.FinalMoney * (pick.Depth / 100.0)) : 0);
                 PayAB(g, s, reward);
                 p.State = SlotTablesAB.A00BonusGameResult;
             }

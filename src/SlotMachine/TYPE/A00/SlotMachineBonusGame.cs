@@ -371,7 +371,7 @@ namespace SlotMachine.TYPE.A00
                             label.text = "+";
                             // Depth is a percentage of the total bet: a bet of 1,000 and depth 250
                             // shows "+2,500".
-                            label.text += CommonTools.MoneyFormat((long)(Machine.TotalBetMoney * (CurrentItem.Depth / 100.0f)), MoneyCurrency.None, MoneyType.FullMoney,true, false);
+                            label.text += CommonTools.MoneyFormat((long)(Machine.TotalBetMoney * (CurrentItem.Depth / 100.0)), MoneyCurrency.None, MoneyType.FullMoney,true, false);
                         }
                     break;
                     case BonusGameItemInfo.Multiple:
@@ -404,7 +404,7 @@ namespace SlotMachine.TYPE.A00
                 // Final payout is the final reward money scaled by the last item's depth
                 // percentage, e.g. 10,000 at 300 gives 30,000. Only set when the win object has an
                 // Animation.
-                finalResult.Money = (long)(FinalRewardMoney * (CurrentItem.Depth / 100.0f));
+                finalResult.Money = (long)(FinalRewardMoney * (CurrentItem.Depth / 100.0));
                 gameOverWin.GetComponent<Animation>().Play();
                 yield return new WaitForSeconds(gameOverWin.GetComponent<Animation>().clip.length);
             }
@@ -442,14 +442,14 @@ namespace SlotMachine.TYPE.A00
                 if (CurrentGameStageIndex == Logic.BonusGameStageCount)
                 {
                     //보너스 게임 결과보상
-                    totalReward += (long)(AccumulatedMoney * (AccumulatedMultiple / 100.0f));
+                    totalReward += (long)(AccumulatedMoney * (AccumulatedMultiple / 100.0));
                     // Adds the final reward to the accumulated score, e.g. 2,000 at 150 plus
                     // 10,000 at 300 pays 3,000 + 30,000 = 33,000.
-                    totalReward += (long)(FinalRewardMoney * (CurrentItem.Depth / 100.0f));
+                    totalReward += (long)(FinalRewardMoney * (CurrentItem.Depth / 100.0));
                 }
                 else
                 {
-                    totalReward += (long)(AccumulatedMoney * (AccumulatedMultiple / 100.0f));
+                    totalReward += (long)(AccumulatedMoney * (AccumulatedMultiple / 100.0));
                 }
             }
 
@@ -462,7 +462,7 @@ namespace SlotMachine.TYPE.A00
         private void UpdateResultScore()
         {
             // Casting truncates, so 333 at 150 gives 499, not 499.5.
-            long result = (long)(AccumulatedMoney * (AccumulatedMultiple / 100.0f));
+            long result = (long)(AccumulatedMoney * (AccumulatedMultiple / 100.0));
 
             // The label and sprite text are only rewritten when the shown result changes.
             if (scoreResult.Money != result)
