@@ -191,10 +191,6 @@ namespace SlotMachine.TYPE.A00
 			{
 				this.BonusFeverFx.gameObject.SetActive(false);
 			}
-			if (this.BackgroundFeverFx != null)
-			{
-				this.ScatterFeverFx.gameObject.SetActive(false);
-			}
 			this.StopSounds();
 		}
 		private void OnDestroy()
