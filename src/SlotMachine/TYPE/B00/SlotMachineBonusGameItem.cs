@@ -84,7 +84,7 @@ namespace SlotMachine.TYPE.B00
                 }
             }
 
-            Animation[] animations = sliceEffect.GetComponentsInChildren<Animation>();
+            Animation[] animations = sliceEffect ? sliceEffect.GetComponentsInChildren<Animation>() : null;
             // The delay is at least one second, and longer if any effect animation runs longer.
             float length = 1.0f;
             if (animations != null)
