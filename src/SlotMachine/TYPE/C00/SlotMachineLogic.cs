@@ -487,11 +487,16 @@ namespace SlotMachine.TYPE.C00
 					spinResult.Mode = count;
 					if(count != 0)
 					{
-						var list = CollectionSymbols;
-						// This comparer returns random answers, so the order it produces is not a
-						// uniform shuffle, and the sort works on the CollectionSymbols list
-						// itself, not on a copy.
-						list.Sort(delegate (int x, int y) { return UnityEngine.Random.Range(0f, 1f) < 0.5f ? -1 : 1; });
+						var list = new List<int>(CollectionSymbols);
+						// A uniform Fisher-Yates shuffle of a copy, so the CollectionSymbols list
+						// itself keeps its order.
+						for (int i = list.Count - 1; i > 0; --i)
+						{
+							int j = UnityEngine.Random.Range(0, i + 1);
+							int tmp = list[i];
+							list[i] = list[j];
+							list[j] = tmp;
+						}
 						// Requires at least three collection symbols; GetRange throws when fewer
 						// are set.
 						spinResult.Indices = list.GetRange(0, 3);
