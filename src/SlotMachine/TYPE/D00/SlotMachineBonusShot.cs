@@ -342,8 +342,8 @@ namespace SlotMachine.TYPE.D00 {
 		private void StopTimer() {
 			if (timerCoroutine != null) {
 				StopCoroutine(timerCoroutine);
-				// timerUI is used here without the null check ShowTimer has.
-				if (timerUI.gameObject.activeSelf) {
+				// timerUI is used here with the same null check ShowTimer has.
+				if (timerUI != null && timerUI.gameObject.activeSelf) {
 					timerUI.Hide();
 					SoundSystem.Instance.PlaySound(Machine.TimerHideSound);
 				}
