@@ -150,8 +150,6 @@ namespace SlotMachine.TYPE.D00
 				ScatterFeverFx.gameObject.SetActive(false);
 			if (BonusFeverFx != null)
 				BonusFeverFx.gameObject.SetActive(false);
-			if (BackgroundFeverFx != null)
-				ScatterFeverFx.gameObject.SetActive(false);
 			StopSounds();
 		}
 
