@@ -28,12 +28,13 @@ namespace SlotMachine.TYPE.D00
 		public void Show(bool show)
 		{
 			// If the panel is already in the requested state, nothing happens. During a close
-			// animation the object is still active, so Show(true) is ignored and the pending hide
-			// still fires.
-			if (show == gameObject.activeSelf) return;
+			// animation the object is still active, so Show(true) cancels the pending hide and
+			// shows the panel again.
+			if (show == gameObject.activeSelf && !(show && IsInvoking("HideObject"))) return;
 
 			if (show)
 			{
+				CancelInvoke("HideObject");
 				gameObject.SetActive(true);
 
 				//연계 UI On
