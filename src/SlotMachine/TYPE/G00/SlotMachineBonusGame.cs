@@ -287,9 +287,6 @@ namespace SlotMachine.TYPE.G00 {
 			this.AccumulatedLoot = accLoot;
 			this.AccumulatedMultiplier = accMultiplier;
 			this.AccumulatedStrikes = accStrikes;
-			// Input is enabled only in the normal BG state. A restore in the final state stays
-			// non-interactive.
-			this.Interactive = this.Machine.State == BgmTrack.BG;
 		
 			if (this.Machine.UISpin != null) this.Machine.UISpin.Show(false);
 			if (this.Machine.ReelPlayer != null) this.Machine.ReelPlayer.Show(false);
@@ -302,6 +299,9 @@ namespace SlotMachine.TYPE.G00 {
 			// If the index is invalid, the previous ActiveGroup stays in use.
 			if (!SetActiveGroup(group)) Debug.LogError("Cannot get the active group index=" + group);
 			if (this.ActiveGroup != null) this.ActiveGroup.OnRestore(stage, resultItems, accLoot, accMultiplier, accStrikes);
+			// Input is enabled only in the normal BG state. A restore in the final state stays
+			// non-interactive.
+			this.Interactive = this.Machine.State == BgmTrack.BG;
 			var wcoroutine = this.StartCoroutine(UpdateWinnings());
 			StartCoroutine(UpdateMultiplier());
 			var scoroutine = this.StartCoroutine(UpdateStrikes());
