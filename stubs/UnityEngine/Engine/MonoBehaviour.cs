@@ -26,6 +26,7 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) => EngineLoop.StopRoutines(this, c => c.routine == routine);
         public void StopCoroutine(Coroutine routine) => EngineLoop.StopRoutines(this, c => c == routine);
         public void StopCoroutine(string methodName) => EngineLoop.StopRoutines(this, c => c.method == methodName);
+        public void StopAllCoroutines() => EngineLoop.StopRoutines(this, c => true);
 
         public void Invoke(string methodName, float time) => EngineLoop.AddInvoke(this, methodName, time, -1f);
         public void CancelInvoke() => EngineLoop.CancelInvokes(this, null);

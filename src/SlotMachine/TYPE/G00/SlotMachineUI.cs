@@ -11,6 +11,8 @@ namespace SlotMachine.TYPE.G00
 		[SerializeField] private Animation		showingFx;		//! 열기,닫기 애니메이션
 
 		public Animation	ShowingFx { get { return showingFx; } }
+
+		private bool closing;		//! 닫기 연출 진행 중
 		
 		//! 초기화
 		public void Reset()
@@ -26,7 +28,11 @@ namespace SlotMachine.TYPE.G00
 		public void Show(bool show, bool animate)
 		{
 			//! 동일한 상태인 경우 무시
-			if (show == gameObject.activeSelf)
+			if (show && closing) {
+				StopAllCoroutines();
+				closing		= false;
+			}
+			else if (show == gameObject.activeSelf)
 				return;
 
 			//! 보여주기/숨기기
@@ -44,6 +50,7 @@ namespace SlotMachine.TYPE.G00
 			else {
 				// Closing runs as a coroutine on this object, so the object must be active when
 				// Show(false) is called; the check above ensures it is.
+				closing		= true;
 				StartCoroutine( Close(animate) );
 			}
 		}
@@ -79,9 +86,11 @@ namespace SlotMachine.TYPE.G00
 				}
 
 				//! 연출 종료
+				closing		= false;
 				gameObject.SetActive( false );
 			}
 			else {
+				closing		= false;
 				gameObject.SetActive( false );
 			}
 		}
