@@ -26,13 +26,14 @@ namespace SlotMachine.TYPE.H00
         {
             // Does nothing when the panel is already in the requested state, which also stops
             // linked panels from reopening each other in a cycle.
-            if(this.gameObject.activeSelf != show)
+            if(this.gameObject.activeSelf != show || (show == true && this.IsInvoking("HideObject")))
             {
                 if(show == true)
                 {
                     // Activated before the open clip plays, because an Animation on an inactive
                     // object does not play.
                     this.gameObject.SetActive(true);
+                    this.CancelInvoke("HideObject");
 
                     // 함께 보여야하는 항목들은 켜고,...
                     if(enableObjects != null && enableObjects.Length > 0)
