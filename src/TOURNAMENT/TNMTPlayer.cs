@@ -101,7 +101,7 @@ namespace TOURNAMENT
 
 					for (int i = 0; i < players.Length; ++i)
 					{
-						if (i != (int)uiStatus)
+						if (i != (int)this.uiStatus)
 						{
 							CommonTools.SetActive(players[i], false);
 						}
