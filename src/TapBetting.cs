@@ -244,6 +244,15 @@ public partial class TapBetting : MonoBehaviour
 				{
 					count = 5;
 				}
+				for (int i = gridComponent.transform.childCount - 1; i >= 0; --i)
+				{
+					Transform child = gridComponent.transform.GetChild(i);
+					if (child.name.StartsWith("fixtureitemat"))
+					{
+						child.parent = null;
+						Destroy(child.gameObject);
+					}
+				}
 				for ( int index = 0 ; index < count ; ++index)
 				{
 					string id = idList[index];
