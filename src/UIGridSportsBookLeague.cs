@@ -140,6 +140,7 @@ public class UIGridSportsBookLeague : MonoBehaviour
 					
 					// The delay uses the list index, so skipped inactive items still add to it.
 					item_amim.delay = i * 0.1f;
+					item_amim.enabled = true;
 					
 					if (amim == null) amim = item_amim;
 				}
