@@ -75,7 +75,7 @@ public class UILabelEllipsis : MonoBehaviour
 				{
 					var lineCount = lines.Length;
 					
-					if(lines.Length >= maxLineCount)
+					if(maxLineCount > 1 ? lines.Length > (int)maxLineCount : lines.Length >= maxLineCount)
 					{
 						// Keeps at most maxLineCount lines; the last is trimmed one text element
 						// at a time until it plus the ellipsis fits unwrapped, or is empty.
