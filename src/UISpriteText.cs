@@ -74,11 +74,12 @@ public class UISpriteText : MonoBehaviour
 		initialized = true;
 		// Reset clears the text, so it must follow the measurement; any text set before Awake is
 		// restored below from the cached value.
+		string pendingText = this.text;
 		this.Reset();
 
-		if(!string.IsNullOrEmpty(text))
+		if(!string.IsNullOrEmpty(pendingText))
 		{
-			UpdateText(this.text, false);
+			UpdateText(pendingText, false);
 		}
 	}
 
