@@ -179,7 +179,7 @@ public class UITablePositioned : MonoBehaviour
 			else
 			{
 				pos.y = y + b.extents.y - b.center.y;
-				pos.y += ((b.max.y - b.min.y) - (mrb.max.y - mrb.min.y)) * 0.5f - padding.y;
+				pos.y -= ((b.max.y - b.min.y) - (mrb.max.y - mrb.min.y)) * 0.5f - padding.y;
 			}
 			
 			// Every cell advances by its column's full width plus padding on both sides.
