@@ -795,11 +795,13 @@ public class Videopoker : GameMain, IKeno
                 break;
             case AssetBundleSystem.State.Canceled:
                 kenoAlarmScript.OnDownloaded();
+                ShowKenoAlarmScript(true);
                 HP.DownloadCancel();
                 State = StatePrev;
                 break;
             case AssetBundleSystem.State.Failed:
                 kenoAlarmScript.OnDownloaded();
+                ShowKenoAlarmScript(true);
                 HP.DownloadError();
                 State = StatePrev;
                 break;
