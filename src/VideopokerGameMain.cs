@@ -418,10 +418,11 @@ public class VideopokerGameMain : MonoBehaviour {
                 yield return StartCoroutine(Videopoker.Instance.WaitState(VideopokerState.VPS_Reset, VideopokerState.VPS_Betting));
 
             }
+            bool wasReset = Videopoker.Instance.State == VideopokerState.VPS_Reset;
             if (ThrowChip(chip) == true) {
                 // Only the first chip of a round, thrown while the state is still Reset, turns the
                 // cards face down.
-                if (Videopoker.Instance.State == VideopokerState.VPS_Reset) {
+                if (wasReset) {
                     DrawCards();
                     StartCoroutine("Showing");
                 }
@@ -446,9 +447,9 @@ public class VideopokerGameMain : MonoBehaviour {
         BettingMoney += chipMoney;
         VideopokerTools.UpdateGameMoney(-chipMoney);
 
-        // Clamps the index from bettingScript to at most prefabBetting.Length before choosing
-        // which betting prefab to spawn for this chip.
-        int bettingIndex = Mathf.Min(bettingScript.Index(chip), prefabBetting.Length);
+        // Clamps the index from bettingScript to at most the last index of prefabBetting before
+        // choosing which betting prefab to spawn for this chip.
+        int bettingIndex = Mathf.Min(bettingScript.Index(chip), prefabBetting.Length - 1);
         GameObject spawn = NGUITools.AddChild(effectWindow, prefabBetting[bettingIndex]);
         potScript.AddChip(spawn);
         spawn.GetComponent<UISprite>().spriteName = VideopokerTools.ChipSpriteName(spriteIndex);
