@@ -146,9 +146,6 @@ namespace SlotMachine.TYPE.H00 {
 			if( this.BonusFeverFx != null )
 				this.BonusFeverFx.gameObject.SetActive( false );
 
-			if( this.BackgroundFeverFx != null )
-				this.ScatterFeverFx.gameObject.SetActive( false );
-
 			StopSounds();
 		}
 
