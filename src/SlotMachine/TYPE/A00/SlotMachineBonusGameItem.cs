@@ -211,7 +211,7 @@ namespace SlotMachine.TYPE.A00
                 {
                     UILabel label = rewardLabel[i];
                     // Depth is a percentage of the total bet: a bet of 1,000 at 50 shows 500.
-                    label.text = CommonTools.MoneyFormat((long)(Machine.TotalBetMoney * (reward / 100.0f)), MoneyCurrency.None, MoneyType.Normal, true, false);
+                    label.text = CommonTools.MoneyFormat((long)(Machine.TotalBetMoney * (reward / 100.0)), MoneyCurrency.None, MoneyType.Normal, true, false);
                 }
             }
 

@@ -101,7 +101,7 @@ namespace SlotMachine.TYPE.B00
 			moneyContainer.SetActive(true);
 			// Reward is a percentage of the total bet scaled by 100: a bet of 1000 with reward 250
 			// shows 2500.
-			moneyLabel.text = CommonTools.MoneyFormat((long)(Machine.TotalBetMoney * (reward / 100f)));
+			moneyLabel.text = CommonTools.MoneyFormat((long)(Machine.TotalBetMoney * (reward / 100.0)));
 
 			// Returns how long the reveal animation runs so the caller can wait; falls back to 2
 			// seconds without an animation or clip.

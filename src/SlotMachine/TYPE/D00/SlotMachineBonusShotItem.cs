@@ -115,7 +115,7 @@ namespace SlotMachine.TYPE.D00 {
 		public float UpdateRewardMoney(long reward, bool showSelect) {
 			selected = true;
 			// reward is a percent of the bet: reward 250 on a bet of 1000 shows 2500.
-			moneyLabel.text = ((long)(Machine.TotalBetMoney * (reward / 100f))).MoneyFormat();
+			moneyLabel.text = ((long)(Machine.TotalBetMoney * (reward / 100.0))).MoneyFormat();
 			Coroutine co = StartCoroutine(_UpdateRewardMoney(showSelect));
 
 			float waitTime = 0f;

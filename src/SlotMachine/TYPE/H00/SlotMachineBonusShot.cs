@@ -64,7 +64,7 @@ namespace SlotMachine.TYPE.H00
 			if (shotLabels != null && item.Count >= 0 && item.Count < shotLabels.Length && shotLabels[item.Count] != null)
 			{
 				shotLabels[item.Count].text = item.Symbol == 0
-					? CommonTools.MoneyFormat((long)(Machine.TotalBetMoney * (item.Min / 100f)), MoneyCurrency.None, MoneyType.Normal, true, false)
+					? CommonTools.MoneyFormat((long)(Machine.TotalBetMoney * (item.Min / 100.0)), MoneyCurrency.None, MoneyType.Normal, true, false)
 					: "X" + (item.Min / 100f);
 			}
 			yield return new WaitForSeconds(1f);
