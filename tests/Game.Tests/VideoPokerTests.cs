@@ -63,6 +63,8 @@ namespace Game.Tests
             Cards(12, 25, 3, 17, 33, 38, 29);
             VideopokerGameMain main = Table.MG;
             Command("send VideopokerGameMain OnClickChip Chip_1K");
+            // The round's first chip turns the cards face down.
+            Assert.True(Run(() => main.cardScripts.All(c => c.IsShown() && c.cardSprite.spriteName == VideopokerDefine.HIDDEN_CARDNAME), 3), "cards not face down; errors: " + Errors);
             Command("send VideopokerGameMain OnClickChip Chip_1K");
             Command("send VideopokerGameMain OnClickDeal dealButton");
             Assert.True(Run(() => State == VideopokerState.VPS_Hold), "no hand dealt; errors: " + Errors);
