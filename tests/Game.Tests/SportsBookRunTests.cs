@@ -102,9 +102,12 @@ namespace Game.Tests
                 && list.GetComponentsInChildren<UILabel>().Any(l => l.text == "Leeds Whites")),
                 "soccer list: " + list.GetComponentsInChildren<MatchBetItem>().Length + "; errors: " + string.Join(" | ", EngineLoop.Errors));
 
-            // The league popup narrows the list to La Liga: its three matches, Leeds gone.
+            // The league popup narrows the list to La Liga: its three matches, Leeds gone, also when another league was
+            // picked just before.
             Command("send SportsBookUI OnClickShowLeague");
-            Object.FindObjectsOfType<LeagueItem>().Single(i => i.name == "La Liga").OnClickItem();
+            LeagueItem[] leagues = Object.FindObjectsOfType<LeagueItem>();
+            leagues.First(i => i.name != "La Liga").OnClickItem();
+            leagues.Single(i => i.name == "La Liga").OnClickItem();
             Assert.True(Run(() => list.GetComponentsInChildren<MatchBetItem>().Length == 3
                 && !list.GetComponentsInChildren<UILabel>().Any(l => l.text == "Leeds Whites")));
             Assert.Empty(EngineLoop.Errors);
