@@ -38,6 +38,14 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ARoomWhoseUnitMoneyPassesTheIntRangeIsEnteredAllTheSame()
+        {
+            Handlers.RoomRules[301]["UNITMONEY"] = "3000000000";   // a high-stakes table's unit
+            EnterVideoPoker();
+            Assert.Equal(3000000000L, GameDataMan.Instance.Rule_BETTING_Ante());
+        }
+
+        [Fact]
         public void ChatLineComesBackOnScreen()
         {
             EnterVideoPoker();
