@@ -1451,7 +1451,7 @@ namespace SlotMachine
 
                 void OnRcvReconnectGameInfo(MemoryStream stream) {
                     ExtendedState res = new ExtendedState();
-                    res.__ndbc1b4c900ffe48d575b5da5(stream);
+                    res.Serialize(stream);
 
                     // State, bet and free-spin values are assigned before the tables and Startup,
                     // because Startup and OnResult(Restore) read them. BetLineCount must be set
@@ -1490,7 +1490,7 @@ namespace SlotMachine
 
                 void OnRcvResetAns(MemoryStream stream) {
                     SessionData res = new SessionData();
-                    res.__ndbc1b4c900ffe48d575b5da5(stream);
+                    res.Serialize(stream);
 
                     // A non-zero UserId leaves every value as it was, with State still BetAnswer.
                     if (res.UserId != 0) {
@@ -1518,7 +1518,7 @@ namespace SlotMachine
 
                 void OnRcvSpinAns(MemoryStream stream) {
                     BattleState res = new BattleState();
-                    res.__ndbc1b4c900ffe48d575b5da5(stream);
+                    res.Serialize(stream);
 
                     // A non-zero Round returns before State is set, so State stays Entering and
                     // spin and bet buttons stay disabled.
@@ -1548,7 +1548,7 @@ namespace SlotMachine
 
                 void OnRcvBonusGameAns(MemoryStream stream) {
                     InventoryData res = new InventoryData();
-                    res.__ndbc1b4c900ffe48d575b5da5(stream);
+                    res.Serialize(stream);
                     if (res.Capacity != 0) {
                         return;
                     }

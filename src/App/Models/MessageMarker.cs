@@ -213,6 +213,5 @@ namespace App.Models
     {
         public static void Serialize(this IBinaryPacket p, MemoryStream ms) { p.Serialize(ms); }
         public static void Deserialize(this IBinaryPacket p, MemoryStream ms) { p.Deserialize(ms); }
-        public static void __ndbc1b4c900ffe48d575b5da5(this IBinaryPacket p, MemoryStream ms) { p.Serialize(ms); }
     }
 }

@@ -690,7 +690,7 @@ namespace SlotMachine.Common
 		void OnRcvBettingAns(MemoryStream stream)
 		{
 			SessionData res = new SessionData();
-			res.__ndbc1b4c900ffe48d575b5da5(stream);
+			res.Serialize(stream);
 			if (res.UserId != 0) return;
 
 			bool first = Logic.BetMoneyTable.Count == 0;
@@ -731,7 +731,7 @@ namespace SlotMachine.Common
 		protected BattleState OnRcvSpinBattle(MemoryStream stream)
 		{
 			BattleState res = new BattleState();
-			res.__ndbc1b4c900ffe48d575b5da5(stream);
+			res.Serialize(stream);
 			if (res.Round != 0) return null;
 			FreeSpinCount = res.Damage;
 			FreeSpinMultiplier = res.Healing;

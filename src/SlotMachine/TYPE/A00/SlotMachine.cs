@@ -87,7 +87,7 @@ namespace SlotMachine.TYPE.A00
 		{
 			if (tagID != SlotMessageID.RESPONSE_BONUS_GAME) return;
 			Layout2 res = new Layout2();
-			res.__ndbc1b4c900ffe48d575b5da5(stream);
+			res.Serialize(stream);
 			if (OnBonusAnswer(res.Width, res.Height, res.Extras, res.Phase, res.Phase - DataPool.MyInfo.Instance.PokerMoney))
 				StartCoroutine(BonusGame.OnResult(res.Layers, res.Items, res.Rows, res.Offset, res.Columns, res.Tick));
 		}

@@ -197,7 +197,7 @@ namespace SlotMachine.TYPE.B00
 			if (tagID == SlotMessageID.RESPONSE_BONUS_SHOT)
 			{
 				BonusState res = new BonusState();
-				res.__ndbc1b4c900ffe48d575b5da5(stream);
+				res.Serialize(stream);
 				if (OnBonusAnswer(res.Stage, res.Round, res.Reels, res.Prize, res.Pot))
 					StartCoroutine(bonusShot.OnResult(res.CurrentPick, res.Picks, res.Index));
 				return;
@@ -205,7 +205,7 @@ namespace SlotMachine.TYPE.B00
 			// A finished wave of the bonus game (or its end, state OnPaused); the special game's
 			// cutting reward, then its finish multiple and total reward.
 			InventoryData answer = new InventoryData();
-			answer.__ndbc1b4c900ffe48d575b5da5(stream);
+			answer.Serialize(stream);
 			if (!OnBonusAnswer(answer.Capacity, answer.Slots, answer.Bonuses, answer.Revision, answer.Revision - DataPool.MyInfo.Instance.PokerMoney)) return;
 			if (tagID == SlotMessageID.RESPONSE_BONUS_GAME) StartCoroutine(BonusGame.OnResult(answer.Encumbrance, answer.Refreshed));
 			else if (tagID == SlotMessageID.RESPONSE_SPECIAL_FINISH) StartCoroutine(SpecialGame.OnResult(answer.Refreshed, answer.Encumbrance));

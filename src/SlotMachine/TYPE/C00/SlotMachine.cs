@@ -251,7 +251,7 @@ namespace SlotMachine.TYPE.C00
 		void OnRcvPayTable(MemoryStream stream)
 		{
 			IntListGroup res = new IntListGroup();
-			res.__ndbc1b4c900ffe48d575b5da5(stream);
+			res.Serialize(stream);
 			Logic.winningCombinationPayout.Clear();
 			foreach (IntList entry in res)
 			{
@@ -264,7 +264,7 @@ namespace SlotMachine.TYPE.C00
 		void OnRcvBettingAns(MemoryStream stream)
 		{
 			GameState2 res = new GameState2();
-			res.__ndbc1b4c900ffe48d575b5da5(stream);
+			res.Serialize(stream);
 			if (res.Round != 0) return;
 
 			bool first = Logic.BetMoneyTable == null || Logic.BetMoneyTable.Count == 0;
@@ -294,7 +294,7 @@ namespace SlotMachine.TYPE.C00
 		void OnRcvSpinAns(MemoryStream stream)
 		{
 			PaylineState res = new PaylineState();
-			res.__ndbc1b4c900ffe48d575b5da5(stream);
+			res.Serialize(stream);
 
 			if (IsFreeSpinState() && Logic.SpinResult != null)
 			{

@@ -80,7 +80,7 @@ namespace SlotMachine.TYPE.D00
 		protected override void OnRcvSpinAns(MemoryStream stream)
 		{
 			SpinContext spin = new SpinContext();
-			spin.__ndbc1b4c900ffe48d575b5da5(stream);
+			spin.Serialize(stream);
 			zalderen.SlotMachineD00_SpinOutcome outcome = spin.LastOutcome;
 			if (outcome.matrix.Count == 0) return;
 			FreeSpinCount = outcome.freeRemaining;
@@ -94,7 +94,7 @@ namespace SlotMachine.TYPE.D00
 		{
 			if (tagID != SlotMessageID.RESPONSE_BONUS_SHOT) return;
 			RoundState res = new RoundState();
-			res.__ndbc1b4c900ffe48d575b5da5(stream);
+			res.Serialize(stream);
 			if (OnBonusAnswer(res.Lane, res.Slot, res.Board, res.Jackpot, res.Progress))
 				StartCoroutine(BonusShot.OnResult(res.Item, res.Items, res.Cost));
 		}

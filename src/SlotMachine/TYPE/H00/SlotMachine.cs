@@ -49,7 +49,7 @@ namespace SlotMachine.TYPE.H00
 		protected override void OnRcvBonusAns(SlotMessageID tagID, MemoryStream stream)
 		{
 			RoundState res = new RoundState();
-			res.__ndbc1b4c900ffe48d575b5da5(stream);
+			res.Serialize(stream);
 			if (OnBonusAnswer(res.Lane, res.Slot, res.Board, res.Jackpot, res.Progress)) StartCoroutine(BonusShot.OnResult(res.Item, res.Cost));
 		}
 	}
