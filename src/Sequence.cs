@@ -291,7 +291,7 @@ public sealed class Sequence : NmZalderenMonoSingleton<Sequence>, INmCallback
 			{
 				return;
 			}
-			PopupTools.ShowLoading(true, default(float), null);
+			PopupTools.ShowLoading(true, 0f, null);
 			// Cancelling first keeps a single pending Resume when pause and resume events arrive
 			// in quick succession.
 			base.CancelInvoke("Resume");
@@ -328,7 +328,7 @@ public sealed class Sequence : NmZalderenMonoSingleton<Sequence>, INmCallback
 		NmZalderenMonoSingleton<SequenceGame>.Instance.PushReqRoomID = null;
 		if (this.State == Sequence.ClientState.None || this.State == Sequence.ClientState.AuthorizeFail || this.State == Sequence.ClientState.AuthorizeWait || this.State == Sequence.ClientState.Login)
 		{
-			PopupTools.ShowLoading(false, default(float), null);
+			PopupTools.ShowLoading(false, 0f, null);
 			return;
 		}
 		// Without a saved pause time there is nothing to measure, so only the loading indicator is
@@ -357,7 +357,7 @@ public sealed class Sequence : NmZalderenMonoSingleton<Sequence>, INmCallback
 		}
 		else
 		{
-			PopupTools.ShowLoading(false, default(float), null);
+			PopupTools.ShowLoading(false, 0f, null);
 		}
 	}
 
@@ -467,7 +467,7 @@ public sealed class Sequence : NmZalderenMonoSingleton<Sequence>, INmCallback
 
 	public void OnDisconnectedNetwork()
 	{
-		PopupTools.ShowLoading(false, default(float), null);
+		PopupTools.ShowLoading(false, 0f, null);
 		this.StopCheckNetwork();
 		if (!ZalbeZa<ClientInfo>.Instance.StartAppChange)
 		{
@@ -477,8 +477,7 @@ public sealed class Sequence : NmZalderenMonoSingleton<Sequence>, INmCallback
 			if (this.State == Sequence.ClientState.InitLobbyWait || this.State == Sequence.ClientState.InitLobby || this.State == Sequence.ClientState.LobbyWait || this.State == Sequence.ClientState.LobbyIn)
 			{
 				this.State = Sequence.ClientState.Authorized;
-				bool onAuthorizeParm = true;
-				this.OnAuthorize(onAuthorizeParm);
+				this.OnAuthorize(true);
 			}
 			else if (this.State != Sequence.ClientState.ServiceDown)
 			{
@@ -488,8 +487,7 @@ public sealed class Sequence : NmZalderenMonoSingleton<Sequence>, INmCallback
 		else
 		{
 			this.State = Sequence.ClientState.Authorized;
-			bool onAuthorizeParm = true;
-			this.OnAuthorize(onAuthorizeParm);
+			this.OnAuthorize(true);
 		}
 		this.Callback.RaiseCallback("OnDisconnectedNetwork", GalvelioPlugin.GetIPAddress());
 	}
@@ -754,7 +752,7 @@ public sealed class Sequence : NmZalderenMonoSingleton<Sequence>, INmCallback
 			ZalbeZa<MaintenanceInfo>.Instance.CloseWebPopup();
 			if (ZalbeZa<MaintenanceInfo>.Instance.RestartOnExitMaintenance)
 			{
-				PopupTools.ShowLoading(true, default(float), null);
+				PopupTools.ShowLoading(true, 0f, null);
 				ZalbeZa<MaintenanceInfo>.Instance.RestartOnExitMaintenance = false;
 				this.Restart();
 			}
@@ -866,8 +864,7 @@ public sealed class Sequence : NmZalderenMonoSingleton<Sequence>, INmCallback
 					if (MembershipInfo.AccessTokenUserType == MembershipInfo.MemberType.Guest)
 					{
 						this.State = Sequence.ClientState.Authorized;
-						bool onAuthorizeParm = true;
-						this.OnAuthorize(onAuthorizeParm);
+						this.OnAuthorize(true);
 					}
 					else
 					{
@@ -906,7 +903,7 @@ public sealed class Sequence : NmZalderenMonoSingleton<Sequence>, INmCallback
 
 	public void Logout()
 	{
-		PopupTools.ShowLoading(true, default(float), null);
+		PopupTools.ShowLoading(true, 0f, null);
 		NmZalderenMonoSingleton<MembershipManager>.Instance.RequestLogout();
 	}
 
@@ -978,7 +975,7 @@ public sealed class Sequence : NmZalderenMonoSingleton<Sequence>, INmCallback
 				}
 				if (this.State != Sequence.ClientState.LobbyIn)
 				{
-					PopupTools.ShowLoading(true, default(float), null);
+					PopupTools.ShowLoading(true, 0f, null);
 				}
 			}
 			this.callLoadLobby = false;
