@@ -104,8 +104,8 @@ public class BaccaratBetControl
 			m_Prev = m_Curr1;
 			m_Curr = m_Curr2;			
 			
-			// These assign the same reference to both limits, so m_Min and m_Max alias
-			// m_Curr1.amount from here on.
+			// Both limits get a copy of the first-round stake (BETAMOUNT is a struct), so m_Min and
+			// m_Max equal m_Curr1.amount as it stands now.
 			m_Min = m_Curr1.amount;
 			m_Max = m_Curr1.amount;
 
