@@ -63,6 +63,7 @@ namespace DrareVo.Util {
 			if (javaVibrator != null) {
 				javaVibrator.Call("vibrate", milliseconds);
 			}	
+			this.vibrateTimeLeft = milliseconds / 1000f;
 		}
 		
 		public void Vibrate(long[] pattern, int repeat) {
