@@ -173,8 +173,6 @@ public class FacebookUtil : ScriptableObject
 		{
 			friends = (List<object>) objName;
 			
-			// The loop ends after the first entry, so only that notification is enriched; the rest
-			// are returned unchanged.
 			for (int idx = 0; idx < friends.Count; idx++)
 			{
 				Dictionary <string,object> f = (Dictionary <string,object>) friends[idx];
@@ -194,8 +192,6 @@ public class FacebookUtil : ScriptableObject
 					f["sender_value"] = (string)dic["value"];
 				f["sender_fbusn"] = Convert.ToString(sender_uid);
 				f["time"] = Convert.ToString(time);
-				
-				break;
 			}
 		}
 		return friends;
