@@ -162,19 +162,19 @@ namespace SlotMachine.TYPE.C00
 		}
 
 		/// <summary>
-		/// Subtracts the largest remaining spin count from every reel, so each count ends at zero
-		/// or below. For example, counts 3, 5, 2 become -2, 0, -3.
+		/// Adds the largest number of loops left to every reel, so each reel has reached its maximum
+		/// and stops at its next loop. For example, counts 1, 0, 2 of maxima 1, 2, 3 become 3, 2, 4.
 		/// </summary>
 		public void StopSpin()
 		{
 			int num = 0;
 			for (int i = 0; i < this.Logic.ReelCount; i++)
 			{
-				num = Math.Max(this.Reels[i].CurrentSpinCount, num);
+				num = Math.Max(this.Reels[i].MaxSpinCount - this.Reels[i].CurrentSpinCount, num);
 			}
 			for (int j = 0; j < this.Logic.ReelCount; j++)
 			{
-				this.Reels[j].CurrentSpinCount -= num;
+				this.Reels[j].CurrentSpinCount += num;
 			}
 		}
 

@@ -239,20 +239,20 @@ namespace SlotMachine.TYPE.C00
         }
 
 		/// <summary>
-		/// Subtracts the largest spin count from every reel, so each count ends at zero or below.
-		/// This gives reels more spins before they reach their maximum and settle.
+		/// Adds the largest number of loops left to every reel, so each reel has reached its maximum
+		/// and stops at its next loop once the spin answer is in.
 		/// </summary>
 		public void StopSpin()
 		{
             int spinCount = 0;
 			for (int r = 0; r < this.Logic.ReelCount; ++r)
 			{
-				spinCount = System.Math.Max(this.Reels[r].CurrentSpinCount, spinCount);
+				spinCount = System.Math.Max(this.Reels[r].MaxSpinCount - this.Reels[r].CurrentSpinCount, spinCount);
 			}
 
 			for (int r = 0; r < this.Logic.ReelCount; ++r)
 			{
-				this.Reels[r].CurrentSpinCount -= spinCount;
+				this.Reels[r].CurrentSpinCount += spinCount;
 			}
 		}
 
