@@ -130,6 +130,8 @@ public class PopupFriendRequest : PopupItemListBase<PopupFriendRequestItem>
 	void OnAddTorbetiaFriend(TorbetiaFriendInfo friend)
 	{
 		PopupFriendRequestItem item = FindItem(friend.Data.ouf);
+		if (item == null)
+			return;
 		item.SuccessAddFriend();
 		MinusTotalCount();
 	}

@@ -183,10 +183,14 @@ namespace Game.Tests
             // The other player's code: friends, and a bonus gift in each inbox.
             Account other = Other();
             Command("send PopupCopyInviteCode(Clone) OnClose");
+            // Entered while the message centre's friend requests are open, where the new friend has no request.
+            Command("send LobbyUI OnClickMessageCenter");
+            Command("send PopupMessageCenter(Clone) OnClickFriendsTab");
             Command("send LobbyUI OnClickEnterInvitationCode");
             Command("type PopupEnterInvitationCode(Clone)/invitationCode " + other.Usn.ToString("X12"));
             Command("send PopupEnterInvitationCode(Clone) OnClickConfirm");
             Assert.True(Run(() => FriendsInfo.Instance.FindTorbetiaFriend(other.Usn) != null, 10));
+            Assert.Empty(EngineLoop.Errors);
             Assert.Equal(20000, Server.State.Community.Gifts.Single(x => x.To == Me).Chips);
             Assert.Equal(50000, Server.State.Community.Gifts.Single(x => x.To == other.Usn).Chips);
             Assert.Equal(other.Usn, Server.State.ByUsn(Me).InvitedBy);
